@@ -1,0 +1,10 @@
+namespace LogicEngine
+{
+    public interface IHasKnowledge
+    {
+        /// <summary>
+        /// Returns one knowledge type for the object.
+        /// </summary>
+        clKnowledgeType GetKnowledge();
+    }
+}
