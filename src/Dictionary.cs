@@ -6,7 +6,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Diagnostics;
-using MemBuffer;
 
 namespace LogicEngine
 {

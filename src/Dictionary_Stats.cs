@@ -1,5 +1,3 @@
-using Server;
-using MemBuffer;
 
 #pragma warning disable 109
 #pragma warning disable 1591

@@ -1,6 +1,4 @@
 using System;
-using Logic;
-using LogicEngine.Filters;
 
 namespace LogicEngine
 {

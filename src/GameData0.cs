@@ -1,4 +1,3 @@
-using LogicEngine.ItemsLib;
 using System;
 using Key = System.UInt64;
 

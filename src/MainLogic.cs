@@ -1,7 +1,7 @@
 using System;
 using System.Timers;
 using System.Collections.Generic;
-using GameData;
+using static LogicEngine.GameData;
 
 namespace LogicEngine
 {

@@ -1,4 +1,3 @@
-using AI;
 using System.Collections.Generic;
 using System.IO;
 using System;

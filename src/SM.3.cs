@@ -10,7 +10,6 @@ namespace LogicEngine
     using System;
     using System.Collections.Generic;
     using System.IO;
-    using System.Windows;
     using System.Diagnostics;
 
     public static partial class SM

@@ -1,13 +1,6 @@
 using LogicEngine;
-using LogicEngine.Events;
-using LogicEngine.Exceptions;
-using LogicEngine.Interfaces;
-using LogicEngine.Knowledge;
-using LogicEngine.Serialization;
-using LogicEngine.Tasks;
 using System;
 using System.Collections.Generic;
-using LogicEngine.Interrogation;
 
 namespace LogicEngine
 {

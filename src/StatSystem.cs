@@ -1,4 +1,3 @@
-using GameScript;
 using System;
 using System.IO;
 using System.IO.Compression;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameBoxBase;
 using System.IO;
 using IO = System.IO;
 using System.Xml.Serialization;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Windows;
 using System.Threading;
 using System.Collections.Generic;
 

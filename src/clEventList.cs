@@ -16,7 +16,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 
-using Utility;
 
 namespace LogicEngine
 {

@@ -2,7 +2,6 @@ namespace LogicEngine
 {
 	using System;
 	using System.IO;
-	using Utilitys;
 	using System.Collections.Generic;
 	using System.Linq;
 	/// <summary>

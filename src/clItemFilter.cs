@@ -4,12 +4,9 @@ namespace LogicEngine
 	using System.IO;
 	using System.Collections.Generic;
 	using System.Threading;
-	using System.Windows.Forms;
 	using System.Reflection.Emit;
 	using System.Runtime.Serialization.Formatters.Binary;
 
-	using Utilites;
-	using Save;
 
 	public class clItemFilter : ISerializeBin
 	{

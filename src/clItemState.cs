@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnitEngine;
-using Multiplayer;
 using System.Linq;
 using System.IO;
 namespace LogicEngine

@@ -1,5 +1,3 @@
-using E8A220D3842895589;
-using LogicAPI.Getters;
 using System.Collections.Generic;
 
 namespace LogicEngine

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using LogicEngine.Interfaces;
-using LogicEngine.Implementation;
 
 namespace LogicEngine
 {

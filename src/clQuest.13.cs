@@ -2,8 +2,6 @@ using LogicEngine;
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using LogicEngine.Interface;
-using LogicEngine.Interface.Impl;
 
 namespace LogicEngine
 {

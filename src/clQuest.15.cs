@@ -1,8 +1,3 @@
-using LogicAPI.Data;
-using LogicAPI;
-using Game;
-using GameLib.Unity.Math;
-using UnityEngine;
 
 namespace LogicEngine
 {

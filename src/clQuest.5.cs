@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using BaseClasses;
-using ClassManager;
-using Common;
 
 namespace LogicEngine
 {

@@ -1,4 +1,3 @@
-using CommonClasses;
 using System.IO;
 
 namespace LogicEngine

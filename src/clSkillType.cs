@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Design;
 using System.IO.Compression;
 
 namespace LogicEngine

@@ -5,7 +5,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Threading.Tasks;
-using System.Security.Policy;
 using System.Dynamic;
 namespace LogicEngine
 {
