@@ -6,10 +6,6 @@ namespace LogicEngine
 {
     public static partial class CONST
     {
-        private static Dictionary<string, DReadCONSTField> ReadField;
-
-        public static Action OnBeforeDeserialize;
-        public static Action OnAfterDeserialize;
         /// <summary>
         /// A missing file is ignored without an error and all values stay as they were; other read
         /// failures propagate to the caller.

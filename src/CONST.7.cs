@@ -4,8 +4,6 @@ using System.IO;
 namespace LogicEngine {
     // Contains all constant values.
     public static partial class CONST {
-        public static Action OnBeforeSerialize, OnAfterSerialize, OnBeforeDeserialize, OnAfterDeserialize;
-
         /// <summary>
         /// Raises OnBeforeSerialize and then writes the whole set under the "CONST" tag. The writer
         /// overload raises OnAfterSerialize, so each call through here fires both hooks once,

@@ -7,12 +7,6 @@ namespace LogicEngine
 {
     public static partial class CONST
     {
-        /// <summary>
-        /// A single static hook shared by every caller. It is invoked on each call to
-        /// SerializeBin(GBufferWriter), including calls made through SerializeBin() and
-        /// SerializeToBinFile.
-        /// </summary>
-        public static Action OnBeforeSerialize;
         public static string SourcePath
         {
             get

@@ -9,6 +9,7 @@ public class Character : IHaveInventory, IHaveStats, IPartyMember, ISerializeBin
 {
  public Party Party { get { return s_Party; } set { s_Party = value; } }
  public Inventory Inventory { get { return s_Inventory; } set { s_Inventory = value; } }
+ public List<clItem> GetItems() { List<clItem> items = new List<clItem>(); if (Dress != null) items.Add(Dress); return items; }
  /// <summary>
  /// These stat properties forward to StatSystem, so they require StatSystem to be set.
  /// </summary>

@@ -102,7 +102,7 @@ namespace LogicEngine {
     /// <summary>
     /// Random selection from items from list or null. Using RollObj.Possibility for calculations
     /// </summary>
-    public static object Roll(List<clRollObj> RollList, bool Exclude) {
+    public static object Roll(List<clRollObj> RollList, bool Exclude = false) {
       int Total = 0;
       int Current;
       // Items with no positive weight are removed from the caller's list before the roll, even
@@ -128,7 +128,7 @@ namespace LogicEngine {
       return null;
     }
 
-    public static clAbilityMod RollAbility(List<clAbilityMod> Abilities, int IdlePercent, int MaxAbilities = 0) {
+    public static clAbilityMod RollAbility(List<clAbilityMod> Abilities, int IdlePercent = 0, int MaxAbilities = 0) {
       if (Abilities == null || Abilities.Count == 0) return null;
       // A single ability is returned without a roll, regardless of IdlePercent and its own
       // Priority.

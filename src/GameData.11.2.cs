@@ -6,7 +6,7 @@ namespace LogicEngine
         /// Aliases for Origins slots 0 to 11. From index 4 onward, entries come in pairs that
         /// differ only in the parent or the gender.
         /// </summary>
-        public static class Origins_Obj
+        public static partial class Origins_Obj
         {
             /// <summary>
             /// Происхождение "Из серых камней замка" 

@@ -7,7 +7,7 @@ namespace LogicEngine
         /// getter and setter only reads or replaces one slot at a constant index. Neither checks
         /// bounds or null, so a table that lacks a slot fails here on first access.
         /// </summary>
-        public static class LogTexts_Obj
+        public static partial class LogTexts_Obj
         {
             #region Gift
 

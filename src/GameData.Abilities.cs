@@ -10,7 +10,7 @@ namespace LogicEngine
 			/// name and the entry, so inserting, removing or reordering table entries silently
 			/// changes which ability every caller reaches.
 			/// </summary>
-			public static GameData.clAbility SleepHeal
+			public static clAbility SleepHeal
 			{
 				get
 				{
@@ -24,7 +24,7 @@ namespace LogicEngine
 					GameData.Abilities[74] = value;
 				}
 			}
-			public static GameData.clAbility HungerChange
+			public static clAbility HungerChange
 			{
 				get
 				{
@@ -35,7 +35,7 @@ namespace LogicEngine
 					GameData.Abilities[75] = value;
 				}
 			}
-			public static GameData.clAbility StaminaChange
+			public static clAbility StaminaChange
 			{
 				get
 				{
@@ -46,7 +46,7 @@ namespace LogicEngine
 					GameData.Abilities[76] = value;
 				}
 			}
-			public static GameData.clAbility MoodChange
+			public static clAbility MoodChange
 			{
 				get
 				{
@@ -57,7 +57,7 @@ namespace LogicEngine
 					GameData.Abilities[77] = value;
 				}
 			}
-			public static GameData.clAbility Drunkiness
+			public static clAbility Drunkiness
 			{
 				get
 				{
@@ -68,7 +68,7 @@ namespace LogicEngine
 					GameData.Abilities[78] = value;
 				}
 			}
-			public static GameData.clAbility EnergyChange
+			public static clAbility EnergyChange
 			{
 				get
 				{
@@ -79,7 +79,7 @@ namespace LogicEngine
 					GameData.Abilities[79] = value;
 				}
 			}
-			public static GameData.clAbility ResearchSpeedChange
+			public static clAbility ResearchSpeedChange
 			{
 				get
 				{
@@ -90,7 +90,7 @@ namespace LogicEngine
 					GameData.Abilities[80] = value;
 				}
 			}
-			public static GameData.clAbility SpireCurse
+			public static clAbility SpireCurse
 			{
 				get
 				{
@@ -101,7 +101,7 @@ namespace LogicEngine
 					GameData.Abilities[81] = value;
 				}
 			}
-			public static GameData.clAbility SkillValueChange
+			public static clAbility SkillValueChange
 			{
 				get
 				{
@@ -112,7 +112,7 @@ namespace LogicEngine
 					GameData.Abilities[82] = value;
 				}
 			}
-			public static GameData.clAbility HungerImpact
+			public static clAbility HungerImpact
 			{
 				get
 				{
@@ -123,7 +123,7 @@ namespace LogicEngine
 					GameData.Abilities[83] = value;
 				}
 			}
-			public static GameData.clAbility SkillInterestLevelChange
+			public static clAbility SkillInterestLevelChange
 			{
 				get
 				{
@@ -134,7 +134,7 @@ namespace LogicEngine
 					GameData.Abilities[84] = value;
 				}
 			}
-			public static GameData.clAbility PoisonDamage
+			public static clAbility PoisonDamage
 			{
 				get
 				{
@@ -145,7 +145,7 @@ namespace LogicEngine
 					GameData.Abilities[85] = value;
 				}
 			}
-			public static GameData.clAbility DiseaseTreatment
+			public static clAbility DiseaseTreatment
 			{
 				get
 				{
@@ -156,7 +156,7 @@ namespace LogicEngine
 					GameData.Abilities[86] = value;
 				}
 			}
-			public static GameData.clAbility Antidote
+			public static clAbility Antidote
 			{
 				get
 				{
@@ -167,7 +167,7 @@ namespace LogicEngine
 					GameData.Abilities[87] = value;
 				}
 			}
-			public static GameData.clAbility Painkiller
+			public static clAbility Painkiller
 			{
 				get
 				{
@@ -178,7 +178,7 @@ namespace LogicEngine
 					GameData.Abilities[88] = value;
 				}
 			}
-			public static GameData.clAbility Antiseptic
+			public static clAbility Antiseptic
 			{
 				get
 				{
@@ -189,7 +189,7 @@ namespace LogicEngine
 					GameData.Abilities[89] = value;
 				}
 			}
-			public static GameData.clAbility StopBleed
+			public static clAbility StopBleed
 			{
 				get
 				{
@@ -200,7 +200,7 @@ namespace LogicEngine
 					GameData.Abilities[90] = value;
 				}
 			}
-			public static GameData.clAbility PoisonHealing
+			public static clAbility PoisonHealing
 			{
 				get
 				{
@@ -215,7 +215,7 @@ namespace LogicEngine
 			/// The three named antidotes occupy the consecutive slots 92, 93 and 94. Code that
 			/// walks them as a range depends on this order staying as declared.
 			/// </summary>
-			public static GameData.clAbility CreepingAntidote
+			public static clAbility CreepingAntidote
 			{
 				get
 				{
@@ -226,7 +226,7 @@ namespace LogicEngine
 					GameData.Abilities[92] = value;
 				}
 			}
-			public static GameData.clAbility PaleAntidote
+			public static clAbility PaleAntidote
 			{
 				get
 				{
@@ -237,7 +237,7 @@ namespace LogicEngine
 					GameData.Abilities[93] = value;
 				}
 			}
-			public static GameData.clAbility MacabreAntidote
+			public static clAbility MacabreAntidote
 			{
 				get
 				{
@@ -252,7 +252,7 @@ namespace LogicEngine
 			/// This is the highest slot aliased here. A table holding fewer than 96 entries fails
 			/// on this access rather than returning a default.
 			/// </summary>
-			public static GameData.clAbility WildGen
+			public static clAbility WildGen
 			{
 				get
 				{

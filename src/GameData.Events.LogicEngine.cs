@@ -9,7 +9,7 @@ namespace LogicEngine
     {
         public static List<clCharacter> People;
         public static int Difficulty;
-        public static UIEngine.BaseObject EventObject;
+        public static BaseObject EventObject;
 
         #region custom static fields
 
@@ -50,13 +50,13 @@ namespace LogicEngine
 
         public static byte[] SerializeBin()
         {
-            using (GameEngine.GBufferWriter bw = new GameEngine.GBufferWriter())
+            using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
                 return bw.ToArray();
             }
         }
-        public static void SerializeBin(GameEngine.GBufferWriter bw)
+        public static void SerializeBin(GBufferWriter bw)
         {
             if (OnBeforeSerialize != null)
                 OnBeforeSerialize();
@@ -69,13 +69,13 @@ namespace LogicEngine
 
         public static byte[] SerializeBinVersionSafe()
         {
-            using (GameEngine.GBufferWriter bw = new GameEngine.GBufferWriter())
+            using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBinVersionSafe(bw);
                 return bw.ToArray();
             }
         }
-        public static void SerializeBinVersionSafe(GameEngine.GBufferWriter bw)
+        public static void SerializeBinVersionSafe(GBufferWriter bw)
         {
             // This field count is read back first by DeserializeBinVersionSafe. No fields follow,
             // so the count is 0.
@@ -95,7 +95,7 @@ namespace LogicEngine
         /// the version-safe loader.
         /// </summary>
         static Dictionary<string, DReadQuestEventLogicField> ReadField;
-        private delegate void DReadQuestEventLogicField(GameEngine.GBufferReader br);
+        private delegate void DReadQuestEventLogicField(GBufferReader br);
         /// <summary>
         /// The ReadField table starts empty, so every version-safe field lookup falls through to
         /// the "not found" path and is skipped.
@@ -117,13 +117,13 @@ namespace LogicEngine
 
         public static void DeserializeBin(byte[] data)
         {
-            using (GameEngine.GBufferReader br = new GameEngine.GBufferReader(data, 0))
+            using (GBufferReader br = new GBufferReader(data, 0))
             {
                 DeserializeBin(br);
             }
         }
 
-        public static void DeserializeBin(GameEngine.GBufferReader br)
+        public static void DeserializeBin(GBufferReader br)
         {
             // Nothing is read between the before and after hooks. The plain binary format carries
             // no fields.
@@ -137,7 +137,7 @@ namespace LogicEngine
         public static System.Action OnBeforeDeserialize;
         public static System.Action OnAfterDeserialize;
 
-        public static void DeserializeBinVersionSafe(GameEngine.GBufferReader br)
+        public static void DeserializeBinVersionSafe(GBufferReader br)
         {
             // The leading Int32 is the number of stored fields. SerializeBinVersionSafe writes 0
             // there, so that data reads back with no fields.
@@ -148,7 +148,7 @@ namespace LogicEngine
             }
         }
 
-        static void DeserializeFieldVersionSafe(GameEngine.GBufferReader br)
+        static void DeserializeFieldVersionSafe(GBufferReader br)
         {
             // The before and after hooks fire once for each field, not once per load. Handlers
             // must tolerate being called repeatedly.
@@ -191,7 +191,7 @@ namespace LogicEngine
 
         public static void DeserializeBinVersionSafe(byte[] data)
         {
-            using (GameEngine.GBufferReader br = new GameEngine.GBufferReader(data, 0))
+            using (GBufferReader br = new GBufferReader(data, 0))
             {
                 DeserializeBinVersionSafe(br);
             }
@@ -201,7 +201,7 @@ namespace LogicEngine
 
         #region FileSaveLoad
 
-        static void CalcMaxSize(TimeEngine.ProgressCalc pc)
+        static void CalcMaxSize(ProgressCalc pc)
         {
             // This reserves one progress step for saving and one for loading, so a single save
             // advances half of the total.
@@ -209,12 +209,12 @@ namespace LogicEngine
             pc.MaxValue++; // Load
         }
 
-        public static void Save(string fileName, TimeEngine.ProgressCalc prg = null)
+        public static void Save(string fileName, ProgressCalc prg = null)
         {
             if (prg != null) CalcMaxSize(prg);
 
             byte[] saved = null;
-            using (GameEngine.FileStringSaver fs = new FileStringSaver(prg))
+            using (FileStringSaver fs = new FileStringSaver(prg))
             {
                 // The class name and class ID are also passed as the object name and field ID for
                 // the top-level entry.
@@ -225,11 +225,11 @@ namespace LogicEngine
             File.WriteAllBytes(fileName, saved);
         }
 
-        public static void SaveStr(string fileName, TimeEngine.ProgressCalc prg = null)
+        public static void SaveStr(string fileName, ProgressCalc prg = null)
         {
             if (prg != null) CalcMaxSize(prg);
 
-            using (GameEngine.FileStringSaver fs = new FileStringSaver(fileName, prg))
+            using (FileStringSaver fs = new FileStringSaver(fileName, prg))
             {
                 Save(fs, "QuestEventLogic", "2FB94D5AC9039445");
             }
@@ -246,7 +246,7 @@ namespace LogicEngine
             fs.Write(new FSItem('E') { Name = objName, FieldID = objID });
         }
 
-        public static void Load(string fileName, TimeEngine.ProgressCalc prg = null)
+        public static void Load(string fileName, ProgressCalc prg = null)
         {
             if (File.Exists(fileName))
             {
@@ -257,7 +257,7 @@ namespace LogicEngine
             }
         }
 
-        public static void LoadStr(string fileName, TimeEngine.ProgressCalc prg = null)
+        public static void LoadStr(string fileName, ProgressCalc prg = null)
         {
             if (File.Exists(fileName))
             {
@@ -289,20 +289,20 @@ namespace LogicEngine
             if (OnBeforeSerialize != null)
                 OnBeforeSerialize();
 
-            using (GameEngine.GStringWriter sw = new GameEngine.GStringWriter())
+            using (GStringWriter sw = new GStringWriter())
             {
                 Serialize(sw, "QuestEventLogic");
                 return sw.ToString();
             }
         }
-        public static void Serialize(GameEngine.GStringWriter sw, string tag_name)
+        public static void Serialize(GStringWriter sw, string tag_name)
         {
             // An empty tag name falls back to the class name, so the result matches what
             // Deserialize(string) looks for.
             if (tag_name == "") tag_name = "QuestEventLogic";
 
             if (sw == null)
-                sw = new GameEngine.GStringWriter();
+                sw = new GStringWriter();
 
             // Only the object open and close tags are written. No fields are stored between them.
             sw.WriteObject(tag_name);
@@ -314,11 +314,11 @@ namespace LogicEngine
         }
         public static void Deserialize(string data)
         {
-            using (GameEngine.GStringReader sr = new GameEngine.GStringReader(data))
+            using (GStringReader sr = new GStringReader(data))
             {
                 if (sr.RootObject != null)
                 {
-                    GameEngine.ReadItem ri = sr.RootObject.ReadObject("QuestEventLogic");
+                    ReadItem ri = sr.RootObject.ReadObject("QuestEventLogic");
                     try
                     {
                         // Nested data is read only when the object exists and has at least one
@@ -342,7 +342,7 @@ namespace LogicEngine
             }
         }
 
-        public static void Deserialize(GameEngine.ReadItem sr, bool isStatic = true)
+        public static void Deserialize(ReadItem sr, bool isStatic = true)
         {
             if (OnBeforeDeserialize != null)
                 OnBeforeDeserialize();
@@ -364,11 +364,11 @@ namespace LogicEngine
         {
             if (!File.Exists(fileName)) return;
             string data = File.ReadAllText(fileName);
-            using (GameEngine.GStringReader sr = new GameEngine.GStringReader(data))
+            using (GStringReader sr = new GStringReader(data))
             {
                 if (sr.RootObject != null)
                 {
-                    GameEngine.ReadItem ri = sr.RootObject.ReadObject("QuestEventLogic");
+                    ReadItem ri = sr.RootObject.ReadObject("QuestEventLogic");
                     try
                     {
                         if (ri != null && ri.Fields != null && ri.Fields.Count > 0)
@@ -391,7 +391,7 @@ namespace LogicEngine
             TagValues.LoadMod(fileName);
             InitMod(fileName);
         }
-        public static void LoadMod(GameEngine.ReadItem sr)
+        public static void LoadMod(ReadItem sr)
         {
             if (sr == null) return;
         }
@@ -399,11 +399,11 @@ namespace LogicEngine
         {
             if (!File.Exists(fileName)) return;
             string data = File.ReadAllText(fileName);
-            using (GameEngine.GStringReader sr = new GameEngine.GStringReader(data))
+            using (GStringReader sr = new GStringReader(data))
             {
                 if (sr.RootObject != null)
                 {
-                    GameEngine.ReadItem ri = sr.RootObject.ReadObject("QuestEventLogic");
+                    ReadItem ri = sr.RootObject.ReadObject("QuestEventLogic");
                     try
                     {
                         if (ri != null && ri.Fields != null && ri.Fields.Count > 0)
@@ -422,7 +422,7 @@ namespace LogicEngine
                 }
             }
         }
-        public static void InitMod(GameEngine.ReadItem sr)
+        public static void InitMod(ReadItem sr)
         {
             if (sr == null) return;
         }
@@ -577,8 +577,8 @@ namespace LogicEngine
         public static eEventResult CatacombTrapsPoisonousDarts(clQuest Quest, clQuestEventType Event, clLocation Location)
         {
             // Обнаружение ловушки
-            People = SubEvents.GroupSkillCheck(Quest.WholeGroup, GameData.Skills_Obj.DomesticMagic, QuestEventLogic.Difficulty);
-            // Nobody passing DomesticMagic means the trap goes unnoticed. Those who then pass
+            People = SubEvents.GroupSkillCheck(Quest.WholeGroup, GameData.Skills_Obj.DomesticMagic, QuestEventLogic.Difficulty, false);
+            // Nobody passing DomesticMagic means the trap goes unnoticed. Those who then fail
             // Intuition 16 get CreepingVenom, as GroupStatCheck returns them.
             if (People.Count == 0)
             {
@@ -586,7 +586,7 @@ namespace LogicEngine
                 ReactionLogic.CheckReactions(Quest.WholeGroup, GameData.Reactions_Obj.TrapUnnoticed);
 
                 // Проверка на интуицию
-                People = SubEvents.GroupStatCheck(Quest.WholeGroup, GameData.Stats_Obj.Intuition, 16);
+                People = SubEvents.GroupStatCheck(Quest.WholeGroup, GameData.Stats_Obj.Intuition, 16, true);
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.CreepingVenom);
 
                 Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.TrapPoisonousDartsEnd);
@@ -1073,10 +1073,10 @@ namespace LogicEngine
 
                 // Each step narrows People, first with TravelMagic 1 and then with Health 8, and
                 // DullPain is added in between. The final Health result is stored but not used.
-                People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 1);
+                People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 1, true);
 
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.DullPain);
-                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Health, 8);
+                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Health, 8, true);
 
                 Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.HornetsEnd);
 
@@ -1261,12 +1261,12 @@ namespace LogicEngine
             }
             else
             {
-                People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 1);
+                People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 1, true);
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.DullPain);
 
                 // Those still on the list after Health 6 also get Pain, on top of the DullPain
                 // from the step before.
-                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Health, 6);
+                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Health, 6, true);
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.Pain);
 
                 Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.MidgesEnd);
@@ -1914,7 +1914,7 @@ namespace LogicEngine
             Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.ThornyThicketsStart);
             ReactionLogic.CheckReactions(Quest.WholeGroup, GameData.Reactions_Obj.ThornyThickets);
 
-            People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 1);
+            People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 1, true);
             if (People.Count == 0)
             {
                 Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.ThornyThicketsSuccess);
@@ -1959,9 +1959,9 @@ namespace LogicEngine
             {
                 ReactionLogic.CheckReactions(People, GameData.Reactions_Obj.TickReaction);
 
-                People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 1);
-                // DullPain goes only to those who pass both TravelMagic 1 and Health 2.
-                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Health, 2);
+                People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 1, true);
+                // DullPain goes only to those who fail both TravelMagic 1 and Health 2.
+                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Health, 2, true);
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.DullPain);
 
                 Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.TicksEnd);
@@ -2067,16 +2067,16 @@ namespace LogicEngine
                 ReactionLogic.CheckReactions(Quest.WholeGroup, GameData.Reactions_Obj.TrapUnnoticed);
 
                 // Последовательные проверки на интуицию
-                People = SubEvents.GroupStatCheck(Quest.WholeGroup, GameData.Stats_Obj.Intuition, 16);
+                People = SubEvents.GroupStatCheck(Quest.WholeGroup, GameData.Stats_Obj.Intuition, 16, true);
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.LightInjuryTorso);
 
-                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Intuition, 13);
+                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Intuition, 13, true);
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.InjuryTorso);
 
-                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Intuition, 10);
+                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Intuition, 10, true);
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.InjuryArm);
 
-                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Intuition, 6);
+                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Intuition, 6, true);
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.InjuryHead);
 
                 Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.TrapSpikedLogEnd);
@@ -2523,9 +2523,9 @@ namespace LogicEngine
             Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.WaterloggedAreaStart);
             ReactionLogic.CheckReactions(Quest.WholeGroup, GameData.Reactions_Obj.WaterloggedAreaReaction);
 
-            // Exposure is decided by a TravelMagic 2 check. Among those exposed, the ones who pass
+            // Exposure is decided by a TravelMagic 2 check. Among those exposed, the ones who fail
             // Health 8 get Chills.
-            People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 2);
+            People = SubEvents.GroupSkillCheck(People, GameData.Skills_Obj.TravelMagic, 2, true);
             if (People.Count == 0)
             {
                 Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.WaterloggedAreaSuccess);
@@ -2533,7 +2533,7 @@ namespace LogicEngine
             else
             {
                 Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.WaterloggedAreaFail, People);
-                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Health, 8);
+                People = SubEvents.GroupStatCheck(People, GameData.Stats_Obj.Health, 8, true);
                 SubEvents.GroupAddCondition(People, GameData.Conditions_Obj.Chills);
             }
             return eEventResult.Ok;

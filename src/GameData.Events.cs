@@ -14,7 +14,7 @@ namespace LogicEngine
 			/// Slot 0 is the first event type. Any loader that fills GameData.Events must keep
 			/// MakeFood first, or this alias will point at a different event.
 			/// </summary>
-			public static GameData.clEventType MakeFood
+			public static clEventType MakeFood
 			{
 				get
 				{
@@ -25,7 +25,7 @@ namespace LogicEngine
 					GameData.Events[0] = value;
 				}
 			}
-			public static GameData.clEventType BloodDamage
+			public static clEventType BloodDamage
 			{
 				get
 				{
@@ -36,7 +36,7 @@ namespace LogicEngine
 					GameData.Events[1] = value;
 				}
 			}
-			public static GameData.clEventType AppetiteCheck
+			public static clEventType AppetiteCheck
 			{
 				get
 				{
@@ -47,7 +47,7 @@ namespace LogicEngine
 					GameData.Events[2] = value;
 				}
 			}
-			public static GameData.clEventType HealthDamageCheck
+			public static clEventType HealthDamageCheck
 			{
 				get
 				{
@@ -58,7 +58,7 @@ namespace LogicEngine
 					GameData.Events[3] = value;
 				}
 			}
-			public static GameData.clEventType SleepComfortCheck
+			public static clEventType SleepComfortCheck
 			{
 				get
 				{
@@ -69,7 +69,7 @@ namespace LogicEngine
 					GameData.Events[4] = value;
 				}
 			}
-			public static GameData.clEventType SleepWishCheck
+			public static clEventType SleepWishCheck
 			{
 				get
 				{
@@ -80,7 +80,7 @@ namespace LogicEngine
 					GameData.Events[5] = value;
 				}
 			}
-			public static GameData.clEventType CharCapacityCheck
+			public static clEventType CharCapacityCheck
 			{
 				get
 				{
@@ -95,7 +95,7 @@ namespace LogicEngine
 			/// This is distinct from Parameters_Obj.ItemDamage. The two share a name but live in
 			/// different tables, Events slot 7 and Parameters slot 3, and are not interchangeable.
 			/// </summary>
-			public static GameData.clEventType ItemDamage
+			public static clEventType ItemDamage
 			{
 				get
 				{
@@ -106,7 +106,7 @@ namespace LogicEngine
 					GameData.Events[7] = value;
 				}
 			}
-			public static GameData.clEventType EfficiencyCheck
+			public static clEventType EfficiencyCheck
 			{
 				get
 				{
@@ -117,7 +117,7 @@ namespace LogicEngine
 					GameData.Events[8] = value;
 				}
 			}
-			public static GameData.clEventType MoodCheck
+			public static clEventType MoodCheck
 			{
 				get
 				{
@@ -128,7 +128,7 @@ namespace LogicEngine
 					GameData.Events[9] = value;
 				}
 			}
-			public static GameData.clEventType ConditionProgress
+			public static clEventType ConditionProgress
 			{
 				get
 				{
@@ -144,7 +144,7 @@ namespace LogicEngine
 			/// Scouting and TravelEquipment are far away at 39 to 42, so neighbouring indices do
 			/// not imply related events.
 			/// </summary>
-			public static GameData.clEventType TravelEvent
+			public static clEventType TravelEvent
 			{
 				get
 				{
@@ -155,7 +155,7 @@ namespace LogicEngine
 					GameData.Events[11] = value;
 				}
 			}
-			public static GameData.clEventType MorningEvent
+			public static clEventType MorningEvent
 			{
 				get
 				{
@@ -166,7 +166,7 @@ namespace LogicEngine
 					GameData.Events[12] = value;
 				}
 			}
-			public static GameData.clEventType ExploreEvent
+			public static clEventType ExploreEvent
 			{
 				get
 				{
@@ -177,7 +177,7 @@ namespace LogicEngine
 					GameData.Events[13] = value;
 				}
 			}
-			public static GameData.clEventType MiningEvent
+			public static clEventType MiningEvent
 			{
 				get
 				{
@@ -188,7 +188,7 @@ namespace LogicEngine
 					GameData.Events[14] = value;
 				}
 			}
-			public static GameData.clEventType FishingEvent
+			public static clEventType FishingEvent
 			{
 				get
 				{
@@ -199,7 +199,7 @@ namespace LogicEngine
 					GameData.Events[15] = value;
 				}
 			}
-			public static GameData.clEventType HuntEvent
+			public static clEventType HuntEvent
 			{
 				get
 				{
@@ -210,7 +210,7 @@ namespace LogicEngine
 					GameData.Events[16] = value;
 				}
 			}
-			public static GameData.clEventType LumberingEvent
+			public static clEventType LumberingEvent
 			{
 				get
 				{
@@ -221,7 +221,7 @@ namespace LogicEngine
 					GameData.Events[17] = value;
 				}
 			}
-			public static GameData.clEventType GatherEvent
+			public static clEventType GatherEvent
 			{
 				get
 				{
@@ -232,7 +232,7 @@ namespace LogicEngine
 					GameData.Events[18] = value;
 				}
 			}
-			public static GameData.clEventType SleepEvent
+			public static clEventType SleepEvent
 			{
 				get
 				{
@@ -243,7 +243,7 @@ namespace LogicEngine
 					GameData.Events[19] = value;
 				}
 			}
-			public static GameData.clEventType EatEvent
+			public static clEventType EatEvent
 			{
 				get
 				{
@@ -254,7 +254,7 @@ namespace LogicEngine
 					GameData.Events[20] = value;
 				}
 			}
-			public static GameData.clEventType CraftingEvent
+			public static clEventType CraftingEvent
 			{
 				get
 				{
@@ -265,7 +265,7 @@ namespace LogicEngine
 					GameData.Events[21] = value;
 				}
 			}
-			public static GameData.clEventType CookEvent
+			public static clEventType CookEvent
 			{
 				get
 				{
@@ -276,7 +276,7 @@ namespace LogicEngine
 					GameData.Events[22] = value;
 				}
 			}
-			public static GameData.clEventType ReadBookEvent
+			public static clEventType ReadBookEvent
 			{
 				get
 				{
@@ -287,7 +287,7 @@ namespace LogicEngine
 					GameData.Events[23] = value;
 				}
 			}
-			public static GameData.clEventType ResearchEvent
+			public static clEventType ResearchEvent
 			{
 				get
 				{
@@ -298,7 +298,7 @@ namespace LogicEngine
 					GameData.Events[24] = value;
 				}
 			}
-			public static GameData.clEventType HealEvent
+			public static clEventType HealEvent
 			{
 				get
 				{
@@ -309,7 +309,7 @@ namespace LogicEngine
 					GameData.Events[25] = value;
 				}
 			}
-			public static GameData.clEventType BreedingEvent
+			public static clEventType BreedingEvent
 			{
 				get
 				{
@@ -320,7 +320,7 @@ namespace LogicEngine
 					GameData.Events[26] = value;
 				}
 			}
-			public static GameData.clEventType FarmingEvent
+			public static clEventType FarmingEvent
 			{
 				get
 				{
@@ -331,7 +331,7 @@ namespace LogicEngine
 					GameData.Events[27] = value;
 				}
 			}
-			public static GameData.clEventType BrewEvent
+			public static clEventType BrewEvent
 			{
 				get
 				{
@@ -342,7 +342,7 @@ namespace LogicEngine
 					GameData.Events[28] = value;
 				}
 			}
-			public static GameData.clEventType StudyEvent
+			public static clEventType StudyEvent
 			{
 				get
 				{
@@ -353,7 +353,7 @@ namespace LogicEngine
 					GameData.Events[29] = value;
 				}
 			}
-			public static GameData.clEventType RitualEvent
+			public static clEventType RitualEvent
 			{
 				get
 				{
@@ -364,7 +364,7 @@ namespace LogicEngine
 					GameData.Events[30] = value;
 				}
 			}
-			public static GameData.clEventType DiplomacyEvent
+			public static clEventType DiplomacyEvent
 			{
 				get
 				{
@@ -375,7 +375,7 @@ namespace LogicEngine
 					GameData.Events[31] = value;
 				}
 			}
-			public static GameData.clEventType TradeEvent
+			public static clEventType TradeEvent
 			{
 				get
 				{
@@ -386,7 +386,7 @@ namespace LogicEngine
 					GameData.Events[32] = value;
 				}
 			}
-			public static GameData.clEventType EngageEvent
+			public static clEventType EngageEvent
 			{
 				get
 				{
@@ -397,7 +397,7 @@ namespace LogicEngine
 					GameData.Events[33] = value;
 				}
 			}
-			public static GameData.clEventType RecruitEvent
+			public static clEventType RecruitEvent
 			{
 				get
 				{
@@ -412,7 +412,7 @@ namespace LogicEngine
 			/// The property name is spelled ResqueEvent and callers must use that exact spelling.
 			/// Renaming it changes the public member name, but the slot stays 35.
 			/// </summary>
-			public static GameData.clEventType ResqueEvent
+			public static clEventType ResqueEvent
 			{
 				get
 				{
@@ -423,7 +423,7 @@ namespace LogicEngine
 					GameData.Events[35] = value;
 				}
 			}
-			public static GameData.clEventType ChasingEvent
+			public static clEventType ChasingEvent
 			{
 				get
 				{
@@ -434,7 +434,7 @@ namespace LogicEngine
 					GameData.Events[36] = value;
 				}
 			}
-			public static GameData.clEventType TeachEvent
+			public static clEventType TeachEvent
 			{
 				get
 				{
@@ -445,7 +445,7 @@ namespace LogicEngine
 					GameData.Events[37] = value;
 				}
 			}
-			public static GameData.clEventType WeatherEvent
+			public static clEventType WeatherEvent
 			{
 				get
 				{
@@ -456,7 +456,7 @@ namespace LogicEngine
 					GameData.Events[38] = value;
 				}
 			}
-			public static GameData.clEventType RiverObstacle
+			public static clEventType RiverObstacle
 			{
 				get
 				{
@@ -467,7 +467,7 @@ namespace LogicEngine
 					GameData.Events[39] = value;
 				}
 			}
-			public static GameData.clEventType CampEvent
+			public static clEventType CampEvent
 			{
 				get
 				{
@@ -478,7 +478,7 @@ namespace LogicEngine
 					GameData.Events[40] = value;
 				}
 			}
-			public static GameData.clEventType Scouting
+			public static clEventType Scouting
 			{
 				get
 				{
@@ -489,7 +489,7 @@ namespace LogicEngine
 					GameData.Events[41] = value;
 				}
 			}
-			public static GameData.clEventType TravelEquipment
+			public static clEventType TravelEquipment
 			{
 				get
 				{
@@ -500,7 +500,7 @@ namespace LogicEngine
 					GameData.Events[42] = value;
 				}
 			}
-			public static GameData.clEventType Support
+			public static clEventType Support
 			{
 				get
 				{
@@ -515,7 +515,7 @@ namespace LogicEngine
 			/// Attack (44) and Defense (45) are adjacent slots. Swapping their order in the table
 			/// swaps their meaning for every caller of these aliases.
 			/// </summary>
-			public static GameData.clEventType Attack
+			public static clEventType Attack
 			{
 				get
 				{
@@ -526,7 +526,7 @@ namespace LogicEngine
 					GameData.Events[44] = value;
 				}
 			}
-			public static GameData.clEventType Defense
+			public static clEventType Defense
 			{
 				get
 				{
@@ -537,7 +537,7 @@ namespace LogicEngine
 					GameData.Events[45] = value;
 				}
 			}
-			public static GameData.clEventType EnergyCreation
+			public static clEventType EnergyCreation
 			{
 				get
 				{
@@ -552,7 +552,7 @@ namespace LogicEngine
 			/// This is the last aliased slot, 47. The Events table must hold at least 48 entries
 			/// for every property here to resolve.
 			/// </summary>
-			public static GameData.clEventType MapGeneration
+			public static clEventType MapGeneration
 			{
 				get
 				{

@@ -11,7 +11,7 @@ namespace LogicEngine
 			/// fabrics and fibres take 61 to 69, plants and fungi 70 to 89, and occupations 90 to
 			/// 91. Code that iterates a band by index range depends on this order being kept.
 			/// </summary>
-			public static GameData.clKnowledgeType Rogue
+			public static clKnowledgeType Rogue
 			{
 				get
 				{
@@ -24,7 +24,7 @@ namespace LogicEngine
 					GameData.Knowledge[0] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Golem
+			public static clKnowledgeType Golem
 			{
 				get
 				{
@@ -35,7 +35,7 @@ namespace LogicEngine
 					GameData.Knowledge[1] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Phantom
+			public static clKnowledgeType Phantom
 			{
 				get
 				{
@@ -46,7 +46,7 @@ namespace LogicEngine
 					GameData.Knowledge[2] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Chest
+			public static clKnowledgeType Chest
 			{
 				get
 				{
@@ -60,7 +60,7 @@ namespace LogicEngine
 			/// <summary>
 			/// CreepingVenom, PaleTaint and MacabrePoison take the consecutive slots 4, 5 and 6.
 			/// </summary>
-			public static GameData.clKnowledgeType CreepingVenom
+			public static clKnowledgeType CreepingVenom
 			{
 				get
 				{
@@ -71,7 +71,7 @@ namespace LogicEngine
 					GameData.Knowledge[4] = value;
 				}
 			}
-			public static GameData.clKnowledgeType PaleTaint
+			public static clKnowledgeType PaleTaint
 			{
 				get
 				{
@@ -82,7 +82,7 @@ namespace LogicEngine
 					GameData.Knowledge[5] = value;
 				}
 			}
-			public static GameData.clKnowledgeType MacabrePoison
+			public static clKnowledgeType MacabrePoison
 			{
 				get
 				{
@@ -93,7 +93,7 @@ namespace LogicEngine
 					GameData.Knowledge[6] = value;
 				}
 			}
-			public static GameData.clKnowledgeType SorcerersMigraine
+			public static clKnowledgeType SorcerersMigraine
 			{
 				get
 				{
@@ -104,7 +104,7 @@ namespace LogicEngine
 					GameData.Knowledge[7] = value;
 				}
 			}
-			public static GameData.clKnowledgeType SwampFever
+			public static clKnowledgeType SwampFever
 			{
 				get
 				{
@@ -119,7 +119,7 @@ namespace LogicEngine
 			/// The wound tiers LightWound, MediumWound and SeriousWound occupy ascending slots 9,
 			/// 10 and 11. Their index order matches their declared order.
 			/// </summary>
-			public static GameData.clKnowledgeType LightWound
+			public static clKnowledgeType LightWound
 			{
 				get
 				{
@@ -130,7 +130,7 @@ namespace LogicEngine
 					GameData.Knowledge[9] = value;
 				}
 			}
-			public static GameData.clKnowledgeType MediumWound
+			public static clKnowledgeType MediumWound
 			{
 				get
 				{
@@ -141,7 +141,7 @@ namespace LogicEngine
 					GameData.Knowledge[10] = value;
 				}
 			}
-			public static GameData.clKnowledgeType SeriousWound
+			public static clKnowledgeType SeriousWound
 			{
 				get
 				{
@@ -152,7 +152,7 @@ namespace LogicEngine
 					GameData.Knowledge[11] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Scratches
+			public static clKnowledgeType Scratches
 			{
 				get
 				{
@@ -163,7 +163,7 @@ namespace LogicEngine
 					GameData.Knowledge[12] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Chills
+			public static clKnowledgeType Chills
 			{
 				get
 				{
@@ -174,7 +174,7 @@ namespace LogicEngine
 					GameData.Knowledge[13] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Eyeater
+			public static clKnowledgeType Eyeater
 			{
 				get
 				{
@@ -188,7 +188,7 @@ namespace LogicEngine
 			/// <summary>
 			/// OorlFrenzy keeps its name as declared, at slot 15.
 			/// </summary>
-			public static GameData.clKnowledgeType OorlFrenzy
+			public static clKnowledgeType OorlFrenzy
 			{
 				get
 				{
@@ -199,7 +199,7 @@ namespace LogicEngine
 					GameData.Knowledge[15] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Grayflesh
+			public static clKnowledgeType Grayflesh
 			{
 				get
 				{
@@ -210,7 +210,7 @@ namespace LogicEngine
 					GameData.Knowledge[16] = value;
 				}
 			}
-			public static GameData.clKnowledgeType WhispersOfFallen
+			public static clKnowledgeType WhispersOfFallen
 			{
 				get
 				{
@@ -221,7 +221,7 @@ namespace LogicEngine
 					GameData.Knowledge[17] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Pain
+			public static clKnowledgeType Pain
 			{
 				get
 				{
@@ -232,7 +232,7 @@ namespace LogicEngine
 					GameData.Knowledge[18] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Bleeding
+			public static clKnowledgeType Bleeding
 			{
 				get
 				{
@@ -243,7 +243,7 @@ namespace LogicEngine
 					GameData.Knowledge[19] = value;
 				}
 			}
-			public static GameData.clKnowledgeType HealthLack
+			public static clKnowledgeType HealthLack
 			{
 				get
 				{
@@ -257,7 +257,7 @@ namespace LogicEngine
 			/// <summary>
 			/// The terrain band starts here at slot 21 and runs to Road at slot 36.
 			/// </summary>
-			public static GameData.clKnowledgeType Farmland
+			public static clKnowledgeType Farmland
 			{
 				get
 				{
@@ -268,7 +268,7 @@ namespace LogicEngine
 					GameData.Knowledge[21] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Plain
+			public static clKnowledgeType Plain
 			{
 				get
 				{
@@ -279,7 +279,7 @@ namespace LogicEngine
 					GameData.Knowledge[22] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Hills
+			public static clKnowledgeType Hills
 			{
 				get
 				{
@@ -290,7 +290,7 @@ namespace LogicEngine
 					GameData.Knowledge[23] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Mountains
+			public static clKnowledgeType Mountains
 			{
 				get
 				{
@@ -301,7 +301,7 @@ namespace LogicEngine
 					GameData.Knowledge[24] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Lake
+			public static clKnowledgeType Lake
 			{
 				get
 				{
@@ -312,7 +312,7 @@ namespace LogicEngine
 					GameData.Knowledge[25] = value;
 				}
 			}
-			public static GameData.clKnowledgeType River
+			public static clKnowledgeType River
 			{
 				get
 				{
@@ -323,7 +323,7 @@ namespace LogicEngine
 					GameData.Knowledge[26] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Forest
+			public static clKnowledgeType Forest
 			{
 				get
 				{
@@ -334,7 +334,7 @@ namespace LogicEngine
 					GameData.Knowledge[27] = value;
 				}
 			}
-			public static GameData.clKnowledgeType AncientForest
+			public static clKnowledgeType AncientForest
 			{
 				get
 				{
@@ -345,7 +345,7 @@ namespace LogicEngine
 					GameData.Knowledge[28] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Swamp
+			public static clKnowledgeType Swamp
 			{
 				get
 				{
@@ -356,7 +356,7 @@ namespace LogicEngine
 					GameData.Knowledge[29] = value;
 				}
 			}
-			public static GameData.clKnowledgeType DistortedLands
+			public static clKnowledgeType DistortedLands
 			{
 				get
 				{
@@ -367,7 +367,7 @@ namespace LogicEngine
 					GameData.Knowledge[30] = value;
 				}
 			}
-			public static GameData.clKnowledgeType RustedForest
+			public static clKnowledgeType RustedForest
 			{
 				get
 				{
@@ -378,7 +378,7 @@ namespace LogicEngine
 					GameData.Knowledge[31] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Battlefields
+			public static clKnowledgeType Battlefields
 			{
 				get
 				{
@@ -389,7 +389,7 @@ namespace LogicEngine
 					GameData.Knowledge[32] = value;
 				}
 			}
-			public static GameData.clKnowledgeType BlackPools
+			public static clKnowledgeType BlackPools
 			{
 				get
 				{
@@ -400,7 +400,7 @@ namespace LogicEngine
 					GameData.Knowledge[33] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Chasm
+			public static clKnowledgeType Chasm
 			{
 				get
 				{
@@ -411,7 +411,7 @@ namespace LogicEngine
 					GameData.Knowledge[34] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Ocean
+			public static clKnowledgeType Ocean
 			{
 				get
 				{
@@ -422,7 +422,7 @@ namespace LogicEngine
 					GameData.Knowledge[35] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Road
+			public static clKnowledgeType Road
 			{
 				get
 				{
@@ -437,7 +437,7 @@ namespace LogicEngine
 			/// CommonBook at slot 37 separates the terrain band from the mineral band that begins
 			/// with Stone at 38.
 			/// </summary>
-			public static GameData.clKnowledgeType CommonBook
+			public static clKnowledgeType CommonBook
 			{
 				get
 				{
@@ -452,7 +452,7 @@ namespace LogicEngine
 			/// The mineral and gem band runs from slot 38 (Stone) to slot 60 (Diamond). A new
 			/// mineral placed inside this range would shift every later alias by one.
 			/// </summary>
-			public static GameData.clKnowledgeType Stone
+			public static clKnowledgeType Stone
 			{
 				get
 				{
@@ -463,7 +463,7 @@ namespace LogicEngine
 					GameData.Knowledge[38] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Clay
+			public static clKnowledgeType Clay
 			{
 				get
 				{
@@ -474,7 +474,7 @@ namespace LogicEngine
 					GameData.Knowledge[39] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Salt
+			public static clKnowledgeType Salt
 			{
 				get
 				{
@@ -485,7 +485,7 @@ namespace LogicEngine
 					GameData.Knowledge[40] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Copper
+			public static clKnowledgeType Copper
 			{
 				get
 				{
@@ -496,7 +496,7 @@ namespace LogicEngine
 					GameData.Knowledge[41] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Tin
+			public static clKnowledgeType Tin
 			{
 				get
 				{
@@ -507,7 +507,7 @@ namespace LogicEngine
 					GameData.Knowledge[42] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Coal
+			public static clKnowledgeType Coal
 			{
 				get
 				{
@@ -518,7 +518,7 @@ namespace LogicEngine
 					GameData.Knowledge[43] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Iron
+			public static clKnowledgeType Iron
 			{
 				get
 				{
@@ -529,7 +529,7 @@ namespace LogicEngine
 					GameData.Knowledge[44] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Oil
+			public static clKnowledgeType Oil
 			{
 				get
 				{
@@ -540,7 +540,7 @@ namespace LogicEngine
 					GameData.Knowledge[45] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Obsidian
+			public static clKnowledgeType Obsidian
 			{
 				get
 				{
@@ -551,7 +551,7 @@ namespace LogicEngine
 					GameData.Knowledge[46] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Lead
+			public static clKnowledgeType Lead
 			{
 				get
 				{
@@ -562,7 +562,7 @@ namespace LogicEngine
 					GameData.Knowledge[47] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Cinnabar
+			public static clKnowledgeType Cinnabar
 			{
 				get
 				{
@@ -573,7 +573,7 @@ namespace LogicEngine
 					GameData.Knowledge[48] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Marble
+			public static clKnowledgeType Marble
 			{
 				get
 				{
@@ -584,7 +584,7 @@ namespace LogicEngine
 					GameData.Knowledge[49] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Amber
+			public static clKnowledgeType Amber
 			{
 				get
 				{
@@ -595,7 +595,7 @@ namespace LogicEngine
 					GameData.Knowledge[50] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Sulfur
+			public static clKnowledgeType Sulfur
 			{
 				get
 				{
@@ -606,7 +606,7 @@ namespace LogicEngine
 					GameData.Knowledge[51] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Antimonite
+			public static clKnowledgeType Antimonite
 			{
 				get
 				{
@@ -617,7 +617,7 @@ namespace LogicEngine
 					GameData.Knowledge[52] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Silver
+			public static clKnowledgeType Silver
 			{
 				get
 				{
@@ -628,7 +628,7 @@ namespace LogicEngine
 					GameData.Knowledge[53] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Gold
+			public static clKnowledgeType Gold
 			{
 				get
 				{
@@ -639,7 +639,7 @@ namespace LogicEngine
 					GameData.Knowledge[54] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Malachite
+			public static clKnowledgeType Malachite
 			{
 				get
 				{
@@ -653,7 +653,7 @@ namespace LogicEngine
 			/// <summary>
 			/// Arcanite stays at slot 56 under its declared name.
 			/// </summary>
-			public static GameData.clKnowledgeType Arcanite
+			public static clKnowledgeType Arcanite
 			{
 				get
 				{
@@ -664,7 +664,7 @@ namespace LogicEngine
 					GameData.Knowledge[56] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Topaz
+			public static clKnowledgeType Topaz
 			{
 				get
 				{
@@ -675,7 +675,7 @@ namespace LogicEngine
 					GameData.Knowledge[57] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Opal
+			public static clKnowledgeType Opal
 			{
 				get
 				{
@@ -686,7 +686,7 @@ namespace LogicEngine
 					GameData.Knowledge[58] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Sapphire
+			public static clKnowledgeType Sapphire
 			{
 				get
 				{
@@ -697,7 +697,7 @@ namespace LogicEngine
 					GameData.Knowledge[59] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Diamond
+			public static clKnowledgeType Diamond
 			{
 				get
 				{
@@ -711,7 +711,7 @@ namespace LogicEngine
 			/// <summary>
 			/// Materials start at Wood, slot 61, and run to Flax at slot 69.
 			/// </summary>
-			public static GameData.clKnowledgeType Wood
+			public static clKnowledgeType Wood
 			{
 				get
 				{
@@ -722,7 +722,7 @@ namespace LogicEngine
 					GameData.Knowledge[61] = value;
 				}
 			}
-			public static GameData.clKnowledgeType RareWood
+			public static clKnowledgeType RareWood
 			{
 				get
 				{
@@ -733,7 +733,7 @@ namespace LogicEngine
 					GameData.Knowledge[62] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Fur
+			public static clKnowledgeType Fur
 			{
 				get
 				{
@@ -744,7 +744,7 @@ namespace LogicEngine
 					GameData.Knowledge[63] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Hide
+			public static clKnowledgeType Hide
 			{
 				get
 				{
@@ -755,7 +755,7 @@ namespace LogicEngine
 					GameData.Knowledge[64] = value;
 				}
 			}
-			public static GameData.clKnowledgeType CheapFabric
+			public static clKnowledgeType CheapFabric
 			{
 				get
 				{
@@ -766,7 +766,7 @@ namespace LogicEngine
 					GameData.Knowledge[65] = value;
 				}
 			}
-			public static GameData.clKnowledgeType ExpensiveFabric
+			public static clKnowledgeType ExpensiveFabric
 			{
 				get
 				{
@@ -777,7 +777,7 @@ namespace LogicEngine
 					GameData.Knowledge[66] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Wool
+			public static clKnowledgeType Wool
 			{
 				get
 				{
@@ -791,7 +791,7 @@ namespace LogicEngine
 			/// <summary>
 			/// Galric stays at slot 68 under its declared name.
 			/// </summary>
-			public static GameData.clKnowledgeType Galric
+			public static clKnowledgeType Galric
 			{
 				get
 				{
@@ -802,7 +802,7 @@ namespace LogicEngine
 					GameData.Knowledge[68] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Flax
+			public static clKnowledgeType Flax
 			{
 				get
 				{
@@ -816,7 +816,7 @@ namespace LogicEngine
 			/// <summary>
 			/// The plant and fungus band runs from slot 70 (WildSpice) to slot 89 (Hideroot).
 			/// </summary>
-			public static GameData.clKnowledgeType WildSpice
+			public static clKnowledgeType WildSpice
 			{
 				get
 				{
@@ -827,7 +827,7 @@ namespace LogicEngine
 					GameData.Knowledge[70] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Thistle
+			public static clKnowledgeType Thistle
 			{
 				get
 				{
@@ -838,7 +838,7 @@ namespace LogicEngine
 					GameData.Knowledge[71] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Snakehead
+			public static clKnowledgeType Snakehead
 			{
 				get
 				{
@@ -849,7 +849,7 @@ namespace LogicEngine
 					GameData.Knowledge[72] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Hurthead
+			public static clKnowledgeType Hurthead
 			{
 				get
 				{
@@ -860,7 +860,7 @@ namespace LogicEngine
 					GameData.Knowledge[73] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Amanita
+			public static clKnowledgeType Amanita
 			{
 				get
 				{
@@ -871,7 +871,7 @@ namespace LogicEngine
 					GameData.Knowledge[74] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Everlast
+			public static clKnowledgeType Everlast
 			{
 				get
 				{
@@ -882,7 +882,7 @@ namespace LogicEngine
 					GameData.Knowledge[75] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Blooddrinker
+			public static clKnowledgeType Blooddrinker
 			{
 				get
 				{
@@ -893,7 +893,7 @@ namespace LogicEngine
 					GameData.Knowledge[76] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Thornapple
+			public static clKnowledgeType Thornapple
 			{
 				get
 				{
@@ -904,7 +904,7 @@ namespace LogicEngine
 					GameData.Knowledge[77] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Belladonna
+			public static clKnowledgeType Belladonna
 			{
 				get
 				{
@@ -915,7 +915,7 @@ namespace LogicEngine
 					GameData.Knowledge[78] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Satanmushroom
+			public static clKnowledgeType Satanmushroom
 			{
 				get
 				{
@@ -926,7 +926,7 @@ namespace LogicEngine
 					GameData.Knowledge[79] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Sleepgrass
+			public static clKnowledgeType Sleepgrass
 			{
 				get
 				{
@@ -937,7 +937,7 @@ namespace LogicEngine
 					GameData.Knowledge[80] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Raveneye
+			public static clKnowledgeType Raveneye
 			{
 				get
 				{
@@ -951,7 +951,7 @@ namespace LogicEngine
 			/// <summary>
 			/// ClathrusRubber keeps its name as declared, at slot 82.
 			/// </summary>
-			public static GameData.clKnowledgeType ClathrusRubber
+			public static clKnowledgeType ClathrusRubber
 			{
 				get
 				{
@@ -962,7 +962,7 @@ namespace LogicEngine
 					GameData.Knowledge[82] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Mandrake
+			public static clKnowledgeType Mandrake
 			{
 				get
 				{
@@ -973,7 +973,7 @@ namespace LogicEngine
 					GameData.Knowledge[83] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Eyeflower
+			public static clKnowledgeType Eyeflower
 			{
 				get
 				{
@@ -984,7 +984,7 @@ namespace LogicEngine
 					GameData.Knowledge[84] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Lakenettle
+			public static clKnowledgeType Lakenettle
 			{
 				get
 				{
@@ -995,7 +995,7 @@ namespace LogicEngine
 					GameData.Knowledge[85] = value;
 				}
 			}
-			public static GameData.clKnowledgeType DeathbloomFruit
+			public static clKnowledgeType DeathbloomFruit
 			{
 				get
 				{
@@ -1006,7 +1006,7 @@ namespace LogicEngine
 					GameData.Knowledge[86] = value;
 				}
 			}
-			public static GameData.clKnowledgeType IronIvy
+			public static clKnowledgeType IronIvy
 			{
 				get
 				{
@@ -1017,7 +1017,7 @@ namespace LogicEngine
 					GameData.Knowledge[87] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Bubbleherb
+			public static clKnowledgeType Bubbleherb
 			{
 				get
 				{
@@ -1028,7 +1028,7 @@ namespace LogicEngine
 					GameData.Knowledge[88] = value;
 				}
 			}
-			public static GameData.clKnowledgeType Hideroot
+			public static clKnowledgeType Hideroot
 			{
 				get
 				{
@@ -1042,7 +1042,7 @@ namespace LogicEngine
 			/// <summary>
 			/// Herder (90) and Hunter (91) follow directly after the plant band.
 			/// </summary>
-			public static GameData.clKnowledgeType Herder
+			public static clKnowledgeType Herder
 			{
 				get
 				{
@@ -1057,7 +1057,7 @@ namespace LogicEngine
 			/// Slot 91 is the highest index aliased. The Knowledge table must hold at least 92
 			/// entries for every property in this class to resolve.
 			/// </summary>
-			public static GameData.clKnowledgeType Hunter
+			public static clKnowledgeType Hunter
 			{
 				get
 				{

@@ -9,7 +9,7 @@ namespace LogicEngine
 		/// </summary>
 		public static class Parameters_Obj
 		{
-			public static GameData.clParameterType Power
+			public static clParameterType Power
 			{
 				get
 				{
@@ -20,7 +20,7 @@ namespace LogicEngine
 					GameData.Parameters[0] = value;
 				}
 			}
-			public static GameData.clParameterType Percent
+			public static clParameterType Percent
 			{
 				get
 				{
@@ -31,7 +31,7 @@ namespace LogicEngine
 					GameData.Parameters[1] = value;
 				}
 			}
-			public static GameData.clParameterType Duration
+			public static clParameterType Duration
 			{
 				get
 				{
@@ -42,7 +42,7 @@ namespace LogicEngine
 					GameData.Parameters[2] = value;
 				}
 			}
-			public static GameData.clParameterType ItemDamage
+			public static clParameterType ItemDamage
 			{
 				get
 				{
@@ -53,7 +53,7 @@ namespace LogicEngine
 					GameData.Parameters[3] = value;
 				}
 			}
-			public static GameData.clParameterType Min
+			public static clParameterType Min
 			{
 				get
 				{
@@ -64,7 +64,7 @@ namespace LogicEngine
 					GameData.Parameters[4] = value;
 				}
 			}
-			public static GameData.clParameterType Max
+			public static clParameterType Max
 			{
 				get
 				{
@@ -79,7 +79,7 @@ namespace LogicEngine
 			/// RealPower is slot 6, separate from Power at slot 0. Each has its own entry, and
 			/// assigning one leaves the other unchanged.
 			/// </summary>
-			public static GameData.clParameterType RealPower
+			public static clParameterType RealPower
 			{
 				get
 				{

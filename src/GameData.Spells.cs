@@ -9,7 +9,7 @@ namespace LogicEngine
 		/// </summary>
 		public static class Spells_Obj
 		{
-			public static GameData.clSpell MagicShield
+			public static clSpell MagicShield
 			{
 				get
 				{
@@ -23,7 +23,7 @@ namespace LogicEngine
 					GameData.Spells[0] = value;
 				}
 			}
-			public static GameData.clSpell MagicalCharge
+			public static clSpell MagicalCharge
 			{
 				get
 				{
@@ -34,7 +34,7 @@ namespace LogicEngine
 					GameData.Spells[1] = value;
 				}
 			}
-			public static GameData.clSpell AcidSplash
+			public static clSpell AcidSplash
 			{
 				get
 				{
@@ -45,7 +45,7 @@ namespace LogicEngine
 					GameData.Spells[2] = value;
 				}
 			}
-			public static GameData.clSpell FireBurst
+			public static clSpell FireBurst
 			{
 				get
 				{
@@ -56,7 +56,7 @@ namespace LogicEngine
 					GameData.Spells[3] = value;
 				}
 			}
-			public static GameData.clSpell PoisonousCloud
+			public static clSpell PoisonousCloud
 			{
 				get
 				{
@@ -67,7 +67,7 @@ namespace LogicEngine
 					GameData.Spells[4] = value;
 				}
 			}
-			public static GameData.clSpell AcidicStream
+			public static clSpell AcidicStream
 			{
 				get
 				{
@@ -78,7 +78,7 @@ namespace LogicEngine
 					GameData.Spells[5] = value;
 				}
 			}
-			public static GameData.clSpell ChaosFlame
+			public static clSpell ChaosFlame
 			{
 				get
 				{
@@ -89,7 +89,7 @@ namespace LogicEngine
 					GameData.Spells[6] = value;
 				}
 			}
-			public static GameData.clSpell ConjureArmor
+			public static clSpell ConjureArmor
 			{
 				get
 				{
@@ -100,7 +100,7 @@ namespace LogicEngine
 					GameData.Spells[7] = value;
 				}
 			}
-			public static GameData.clSpell SourceControl
+			public static clSpell SourceControl
 			{
 				get
 				{
@@ -111,7 +111,7 @@ namespace LogicEngine
 					GameData.Spells[8] = value;
 				}
 			}
-			public static GameData.clSpell DrainEnergy
+			public static clSpell DrainEnergy
 			{
 				get
 				{
@@ -125,7 +125,7 @@ namespace LogicEngine
 			/// <summary>
 			/// Call and Bound keep their short names as declared, at slots 10 and 11.
 			/// </summary>
-			public static GameData.clSpell Call
+			public static clSpell Call
 			{
 				get
 				{
@@ -136,7 +136,7 @@ namespace LogicEngine
 					GameData.Spells[10] = value;
 				}
 			}
-			public static GameData.clSpell Bound
+			public static clSpell Bound
 			{
 				get
 				{
@@ -147,7 +147,7 @@ namespace LogicEngine
 					GameData.Spells[11] = value;
 				}
 			}
-			public static GameData.clSpell SecretKnowledge
+			public static clSpell SecretKnowledge
 			{
 				get
 				{
@@ -158,7 +158,7 @@ namespace LogicEngine
 					GameData.Spells[12] = value;
 				}
 			}
-			public static GameData.clSpell SorcererSight
+			public static clSpell SorcererSight
 			{
 				get
 				{
@@ -169,7 +169,7 @@ namespace LogicEngine
 					GameData.Spells[13] = value;
 				}
 			}
-			public static GameData.clSpell IdentifyMagic
+			public static clSpell IdentifyMagic
 			{
 				get
 				{
@@ -180,7 +180,7 @@ namespace LogicEngine
 					GameData.Spells[14] = value;
 				}
 			}
-			public static GameData.clSpell ControlEnergy
+			public static clSpell ControlEnergy
 			{
 				get
 				{
@@ -191,7 +191,7 @@ namespace LogicEngine
 					GameData.Spells[15] = value;
 				}
 			}
-			public static GameData.clSpell BreakBonds
+			public static clSpell BreakBonds
 			{
 				get
 				{
@@ -202,7 +202,7 @@ namespace LogicEngine
 					GameData.Spells[16] = value;
 				}
 			}
-			public static GameData.clSpell RecallParty
+			public static clSpell RecallParty
 			{
 				get
 				{
@@ -216,7 +216,7 @@ namespace LogicEngine
 			/// <summary>
 			/// Scriptum stays at slot 18 under its declared name.
 			/// </summary>
-			public static GameData.clSpell Scriptum
+			public static clSpell Scriptum
 			{
 				get
 				{
@@ -227,7 +227,7 @@ namespace LogicEngine
 					GameData.Spells[18] = value;
 				}
 			}
-			public static GameData.clSpell PrimalFear
+			public static clSpell PrimalFear
 			{
 				get
 				{
@@ -238,7 +238,7 @@ namespace LogicEngine
 					GameData.Spells[19] = value;
 				}
 			}
-			public static GameData.clSpell Charm
+			public static clSpell Charm
 			{
 				get
 				{
@@ -249,7 +249,7 @@ namespace LogicEngine
 					GameData.Spells[20] = value;
 				}
 			}
-			public static GameData.clSpell MentalSlave
+			public static clSpell MentalSlave
 			{
 				get
 				{
@@ -260,7 +260,7 @@ namespace LogicEngine
 					GameData.Spells[21] = value;
 				}
 			}
-			public static GameData.clSpell RemovePain
+			public static clSpell RemovePain
 			{
 				get
 				{
@@ -271,7 +271,7 @@ namespace LogicEngine
 					GameData.Spells[22] = value;
 				}
 			}
-			public static GameData.clSpell ProtectiveWind
+			public static clSpell ProtectiveWind
 			{
 				get
 				{
@@ -282,7 +282,7 @@ namespace LogicEngine
 					GameData.Spells[23] = value;
 				}
 			}
-			public static GameData.clSpell AirDome
+			public static clSpell AirDome
 			{
 				get
 				{
@@ -293,7 +293,7 @@ namespace LogicEngine
 					GameData.Spells[24] = value;
 				}
 			}
-			public static GameData.clSpell GuidingThread
+			public static clSpell GuidingThread
 			{
 				get
 				{
@@ -304,7 +304,7 @@ namespace LogicEngine
 					GameData.Spells[25] = value;
 				}
 			}
-			public static GameData.clSpell MagicPath
+			public static clSpell MagicPath
 			{
 				get
 				{
@@ -315,7 +315,7 @@ namespace LogicEngine
 					GameData.Spells[26] = value;
 				}
 			}
-			public static GameData.clSpell Camouflage
+			public static clSpell Camouflage
 			{
 				get
 				{
@@ -326,7 +326,7 @@ namespace LogicEngine
 					GameData.Spells[27] = value;
 				}
 			}
-			public static GameData.clSpell Invisibility
+			public static clSpell Invisibility
 			{
 				get
 				{
@@ -337,7 +337,7 @@ namespace LogicEngine
 					GameData.Spells[28] = value;
 				}
 			}
-			public static GameData.clSpell RelieveHunger
+			public static clSpell RelieveHunger
 			{
 				get
 				{
@@ -348,7 +348,7 @@ namespace LogicEngine
 					GameData.Spells[29] = value;
 				}
 			}
-			public static GameData.clSpell ThiefsLuck
+			public static clSpell ThiefsLuck
 			{
 				get
 				{
@@ -359,7 +359,7 @@ namespace LogicEngine
 					GameData.Spells[30] = value;
 				}
 			}
-			public static GameData.clSpell FeatherFall
+			public static clSpell FeatherFall
 			{
 				get
 				{
@@ -370,7 +370,7 @@ namespace LogicEngine
 					GameData.Spells[31] = value;
 				}
 			}
-			public static GameData.clSpell Levitation
+			public static clSpell Levitation
 			{
 				get
 				{
@@ -385,7 +385,7 @@ namespace LogicEngine
 			/// Slot 33 is the last spell aliased here. GameData.Spells needs at least 34 entries
 			/// for every property in this class to resolve.
 			/// </summary>
-			public static GameData.clSpell DestroyBarrier
+			public static clSpell DestroyBarrier
 			{
 				get
 				{

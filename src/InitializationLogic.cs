@@ -371,7 +371,7 @@ namespace LogicEngine
 		{
 			while(!sr.EndFile)
 			{
-				FSLine fs = sr.Read();
+				FSItem fs = sr.Read();
 				if(fs.Mode == 'E')
 					return;
 			}

@@ -357,7 +357,7 @@ public class Inventory : ISerializeBin
     public void Load(FileStringLoader sr) {
         while( !sr.EndFile )
         {
-            ReadItem item = sr.Read();
+            FSItem item = sr.Read();
             // The end marker ends the read; reaching the end of the file first is also accepted
             // without an error.
             if( item.Mode == 'E' ) return;

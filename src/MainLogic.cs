@@ -376,11 +376,11 @@ namespace LogicEngine
 			{
 				PropCount prc = new PropCount();
 				prc.propCounter = new Dictionary<long, int>();
-				foreach (var c in GameData.Dictionary.IngredientProperty)
+				foreach (var c in GameData.IngredientProperty)
 				{
 					if (c.Generate && c.Rarity == r) prc.propCounter.Add(c.ID, 0);
 				}				
-				foreach (var it in GameData.Dictionary.Items)
+				foreach (var it in GameData.Items)
 				{
 					foreach (var p in it.StableIngredientProps)
 					{
@@ -392,7 +392,7 @@ namespace LogicEngine
 				}
 				rarities.Add(r.ID, prc);
 			}
-			foreach (var it in GameData.Dictionary.Items)
+			foreach (var it in GameData.Items)
 			{
 				if (it.IngredientRarity.Count > 0)
 				{
@@ -421,7 +421,7 @@ namespace LogicEngine
 						rarities[rarity.ID].propCounter[prop_id] += it.Rarity.ResourceCount;
 
 						// добавляем свойство в ингредиент
-						foreach (var p in GameData.Dictionary.IngredientProperty) 
+						foreach (var p in GameData.IngredientProperty) 
 						    if (p.ID == prop_id)
 						{
 							l.Ingredients.Add(p);
@@ -441,13 +441,13 @@ namespace LogicEngine
 		{
 			//делаем список из знаний с уровнем 0
 			Dictionary<clKnowledgeType, int> counters = new Dictionary<clKnowledgeType, int>();
-			foreach (var c in GameData.Dictionary.Knowledge)
+			foreach (var c in GameData.Knowledge)
 			{
 				if (c.NotResearchable) continue;
 				counters.Add(c, 0);
 			}
 			//дополняем списки из книжек
-			foreach (var c in GameData.Dictionary.Books)
+			foreach (var c in GameData.Books)
 			{
 				if (!SM.BookKnowledge.ContainsKey(c.ID)) SM.BookKnowledge.Add(c.ID, new clKnowledgeList());
 				foreach (var c1 in c.KnowledgeList)
@@ -459,7 +459,7 @@ namespace LogicEngine
 				}
 			}
 			//заполняем книжки
-			foreach (var c in GameData.Dictionary.Books)
+			foreach (var c in GameData.Books)
 			{
 				if (c.IsFiction) continue;
 				foreach (var c1 in c.KnowledgeList) SM.BookKnowledge[c.ID].Knowledge.Add(c1);
@@ -524,38 +524,38 @@ namespace LogicEngine
 			clScheduleSettings ScheduleSettings = new clScheduleSettings();
 			for (int i = 0; i < CONST.HOURS_IN_DAY; i++)
 			{
-				clTaskType Type = GameData.Dictionary.Tasks_Obj.FreeTime;
+				clTaskType Type = GameData.Tasks_Obj.FreeTime;
 				// A sleep window that wraps past midnight includes both ends, WakeTime and
 				// SleepTime.
 				if ((i == ScheduleSettings.BreakfastTime) || (i == ScheduleSettings.DinnerTime) || (i == ScheduleSettings.LunchTime))
-					Type = GameData.Dictionary.Tasks_Obj.Eat;
+					Type = GameData.Tasks_Obj.Eat;
 				if (ScheduleSettings.SleepTime > ScheduleSettings.WakeTime)
 				{
 					if ((i <= ScheduleSettings.WakeTime) || (i >= ScheduleSettings.SleepTime))
-						Type = GameData.Dictionary.Tasks_Obj.Sleep;
+						Type = GameData.Tasks_Obj.Sleep;
 				}
 				else
 				{
 					if ((i <= ScheduleSettings.WakeTime) && (i >= ScheduleSettings.SleepTime))
-						Type = GameData.Dictionary.Tasks_Obj.Sleep;
+						Type = GameData.Tasks_Obj.Sleep;
 				}
 				SM.QuestSchedule[i] = Type;
 				SM.MageSchedule[i] = new clTask { Type = Type };
 
 				//не спящие ученики назначаются с задачей сделай сам
-				if (Type == GameData.Dictionary.Tasks_Obj.FreeTime) Type = GameData.Dictionary.Tasks_Obj.Work;
-				else Type = GameData.Dictionary.Tasks_Obj.FreeTime;
+				if (Type == GameData.Tasks_Obj.FreeTime) Type = GameData.Tasks_Obj.Work;
+				else Type = GameData.Tasks_Obj.FreeTime;
 				SM.StudentSchedule[i] = Type;
 				SM.DefaultSchedule[i] = Type;
 			}
-			if (SM.Mage == null) SM.Mage = ClientEvents.GenerateMage(GameData.Dictionary.Gender_Obj.Any, "");
+			if (SM.Mage == null) SM.Mage = ClientEvents.GenerateMage(Dictionary.Gender_Obj.Any, "");
 			SM.Characters.Add(SM.Mage);
 			// The mage's starting energy is a random share of the maximum energy, roughly 40% or
 			// more. For example, with a maximum of 200 and a roll of 10, energy is 200 * 50 / 100
 			// = 100.
 			SM.Mage.Energy = SM.Mage.GetMaxEnergy() * (40 + DM.RandomOut(20)) / 100;
 
-			if (SM.Settings.CurseTime > 0) SM.Mage.AddCondition(GameData.Dictionary.Conditions_Obj.SpireCurse);
+			if (SM.Settings.CurseTime > 0) SM.Mage.AddCondition(GameData.Conditions_Obj.SpireCurse);
 
 			//складываем вещи мага в штаб
 			for (int I = SM.Mage.Items.Count - 1; I >= 0; I--)
@@ -565,7 +565,7 @@ namespace LogicEngine
 			}
 			SM.Rituals.Add(new clRitual { Spell = Spells_Obj.Call, EnergyBalance = -Spells_Obj.Call.Upkeep });
 			SM.Knowledge = new Dictionary<long, clKnowledge>();
-			foreach (clKnowledgeType k in GameData.Dictionary.Knowledge)
+			foreach (clKnowledgeType k in GameData.Knowledge)
 			{
 				if (k.NotResearchable) continue;
 				// если знание простое или уже известно, либо есть подходящий навык
@@ -584,7 +584,7 @@ namespace LogicEngine
 			//Добавим учеников
 			for (int I = 0; I < CONST.STARTING_APPRENTICES; I++)
 			{
-				clCharacter discipleMat = ClientEvents.GenerateCharacter(GameData.Dictionary.Gender_Obj.Any, eVisibility.Visible, eOriginGroup.StartingDisciple);
+				clCharacter discipleMat = ClientEvents.GenerateCharacter(Dictionary.Gender_Obj.Any, eVisibility.Visible, eOriginGroup.StartingDisciple);
 				AddNewDisciple(discipleMat);
 				// Each starting apprentice is built twice: once as a clCharacter for the tower and
 				// once as a Character for the map party. The party copy takes its looks, origin,
@@ -595,7 +595,7 @@ namespace LogicEngine
 				character.Gender = discipleMat.Gender;
 				character.HomeLocation = discipleMat.HomeLocation;
 				character.Origin = discipleMat.Origin;
-				foreach (clSkillType item in GameData.Dictionary.Skills)
+				foreach (clSkillType item in GameData.Skills)
 					character.GetSkill(item).Level = discipleMat.GetSkill(item).Practice;
 
 				SM.Game.Characters.Add(character);
@@ -612,7 +612,7 @@ namespace LogicEngine
 				foreach (clPerk perk in character.Perks) perk.Visibility = eVisibility.Visible;
 			}
 			//добавляем в штаб стартовое шмутье			
-			foreach (var item in GameData.Dictionary.StartingEquipment)
+			foreach (var item in GameData.StartingEquipment)
 			{
 				if (item.StableDrop || (DM.RandomIn(100) < item.Possibility))
 				{
@@ -635,9 +635,9 @@ namespace LogicEngine
 		private static Character GenerateCharacter()
 		{
 			Character character = new Character();
-			character.StatSystem = new StatSystem(GameData.Dictionary.StartStats);
+			character.StatSystem = new StatSystem(GameData.StartStats);
 			character.SkillSystem = new SkillSystem();
-			foreach (clSkillType item in GameData.Dictionary.Skills)
+			foreach (clSkillType item in GameData.Skills)
 				character.SkillSystem.Skills.Add(new Skill { Type = item, Level = 0 });
 			return character;
 		}
@@ -709,13 +709,13 @@ namespace LogicEngine
 				Listerner.ChangeRelations(Speaker, relMul);
 				if (relMul > 3)
 				{
-					Speaker.AddCondition(GameData.Dictionary.Conditions_Obj.GoodTalk);
-					Listerner.AddCondition(GameData.Dictionary.Conditions_Obj.GoodTalk);
+					Speaker.AddCondition(GameData.Conditions_Obj.GoodTalk);
+					Listerner.AddCondition(GameData.Conditions_Obj.GoodTalk);
 				}
 				if (relMul < -3)
 				{
-					Speaker.AddCondition(GameData.Dictionary.Conditions_Obj.BadTalk);
-					Listerner.AddCondition(GameData.Dictionary.Conditions_Obj.BadTalk);
+					Speaker.AddCondition(GameData.Conditions_Obj.BadTalk);
+					Listerner.AddCondition(GameData.Conditions_Obj.BadTalk);
 				}
 			}
 			Speaker.ChatInterval = 0;
@@ -738,7 +738,7 @@ namespace LogicEngine
 		{
 			int current = 0;
 			int total = 0;
-			foreach (var ktype in GameData.Dictionary.Knowledge)
+			foreach (var ktype in GameData.Knowledge)
 			{
 				if (ktype.NotResearchable) continue; // для имбы
 				if (ktype.SkillType == Skill && ktype.SkillValue == Level)
@@ -776,7 +776,7 @@ namespace LogicEngine
 		/// </summary>
 		/// <param name="Knowledge">Тип знания.</param>
 		/// <param name="Level">Уровень знаний.</param>		
-		public static clKnowledgeList AddKnowledge(clKnowledgeType Knowledge, int Level)
+		public static clKnowledgeList AddKnowledge(clKnowledgeType Knowledge, int Level = 0)
 		{
 			//Добавляет новый уровень знания Knowledge - Level и
 			//если задается полное знание, то добавляет все нижестоящие знания
@@ -817,7 +817,7 @@ namespace LogicEngine
 			// this knowledge it adds the cheapest cure knowledge at level 0.
 			if (Level > 0)
 			{
-				foreach (var item in GameData.Dictionary.Knowledge)
+				foreach (var item in GameData.Knowledge)
 				{
 					if (item.NotResearchable) continue;
 					if (item.NeedKnowledge.Contains(Knowledge))
@@ -831,7 +831,7 @@ namespace LogicEngine
 					if (character.IsInTower()) character.UpdateKnowledge();
 				}
 				// ищем, нужны ли нам примочки для лечения
-				foreach(var cond in GameData.Dictionary.Conditions)
+				foreach(var cond in GameData.Conditions)
 				{
 					if(cond.Knowledge == Knowledge)
 					{
@@ -839,7 +839,7 @@ namespace LogicEngine
 						// ищем самый дешевый способ лечения
 						foreach(var ability in cond.HealMethods)
 						{
-							foreach (var item in GameData.Dictionary.Items)
+							foreach (var item in GameData.Items)
 							{
 								if (item.GetAbility(ability) != null)
 								{

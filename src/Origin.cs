@@ -5,15 +5,8 @@ using System.Xml.Serialization;
 
 namespace LogicEngine
 {
-    public enum eOriginTime { Default, Birth, BeforeBirth, AfterBirth, Early, BeforeStart, Place, End };
-
-
     public partial class clOrigin : BaseObject, ISerializeBin
     {
-        public long clOrigin_ObjectID;
-
-        public eOriginTime Time;
-
         /// <summary>
         /// Rebuilds every field from the reader. All lists are first replaced with empty ones and
         /// the single references set to null, so a null reader, or a section missing from the data,
@@ -115,10 +108,9 @@ namespace LogicEngine
                 FemaleName_TagID = sr.ReadInt64("FemaleName");
                 Text_TagID = sr.ReadInt64("Text");
                 FemaleText_TagID = sr.ReadInt64("FemaleText");
-                // Time falls back to Place, not to Default, when the value is absent or empty.
-                // TryParse sets its out value to default(eOriginTime), which is Default, when the
-                // text is not a member name. So an unknown name gives Default, while a missing
-                // name gives Place.
+                // Time falls back to Place when the value is absent or empty. TryParse sets its
+                // out value to default(eOriginTime), which is also Place, when the text is not a
+                // member name.
                 eOriginTime tTime = eOriginTime.Place;
                 enumVal = sr.ReadString("Time");
                 if (!string.IsNullOrEmpty(enumVal)) Enum.TryParse<eOriginTime>(enumVal, out tTime);

@@ -20,6 +20,16 @@ namespace LogicEngine
         public delegate Task ClientResponse();
 
 public Inventory Inventory { get => s_Inventory; set => s_Inventory = value; }
+        /// <summary>
+        /// The items its members hold; the party's Inventory holds none of its own.
+        /// </summary>
+        public List<clItem> GetItems()
+        {
+            List<clItem> items = new List<clItem>();
+            foreach (IPartyMember member in Members)
+                if (member is IHaveInventory owner) items.AddRange(owner.GetItems());
+            return items;
+        }
         
         public ClientResponse c_MoveTo;
         

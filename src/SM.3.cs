@@ -197,11 +197,11 @@ namespace LogicEngine
             // Game is written first, so any later field that refers to the same object sees it as
             // already saved and emits only its HashID.
             if (Game == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             if (Game.Static_ObjectID != 0)
             {
-                bw.Write((Int32)-2);
+                bw.Write((Int32)(-2));
                 bw.Write(Game.Static_ObjectID);
             }
             else
@@ -223,7 +223,7 @@ namespace LogicEngine
             }
             bw.Write((bool)SM.bActive);
             if (Characters == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 // A null list is written as -1 and an empty list as 0, so the two stay distinct
@@ -232,11 +232,11 @@ namespace LogicEngine
                 for (Int32 i0 = 0; i0 < Characters.Count; i0++)
                 {
                     if (Characters[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (Characters[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(Characters[i0].Static_ObjectID);
                     }
                     else
@@ -252,18 +252,18 @@ namespace LogicEngine
                 }
             }
             if (Dead == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)Dead.Count);
                 for (Int32 i0 = 0; i0 < Dead.Count; i0++)
                 {
                     if (Dead[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (Dead[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(Dead[i0].Static_ObjectID);
                     }
                     else
@@ -279,11 +279,11 @@ namespace LogicEngine
                 }
             }
             if (Mage == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             if (Mage.Static_ObjectID != 0)
             {
-                bw.Write((Int32)-2);
+                bw.Write((Int32)(-2));
                 bw.Write(Mage.Static_ObjectID);
             }
             else
@@ -297,18 +297,18 @@ namespace LogicEngine
                 }
             }
             if (Quests == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)Quests.Count);
                 for (Int32 i0 = 0; i0 < Quests.Count; i0++)
                 {
                     if (Quests[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (Quests[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(Quests[i0].Static_ObjectID);
                     }
                     else
@@ -324,18 +324,18 @@ namespace LogicEngine
                 }
             }
             if (OldQuests == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)OldQuests.Count);
                 for (Int32 i0 = 0; i0 < OldQuests.Count; i0++)
                 {
                     if (OldQuests[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (OldQuests[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(OldQuests[i0].Static_ObjectID);
                     }
                     else
@@ -351,18 +351,18 @@ namespace LogicEngine
                 }
             }
             if (Items == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)Items.Count);
                 for (Int32 i0 = 0; i0 < Items.Count; i0++)
                 {
                     if (Items[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (Items[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(Items[i0].Static_ObjectID);
                     }
                     else
@@ -378,18 +378,18 @@ namespace LogicEngine
                 }
             }
             if (Rituals == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)Rituals.Count);
                 for (Int32 i0 = 0; i0 < Rituals.Count; i0++)
                 {
                     if (Rituals[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (Rituals[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(Rituals[i0].Static_ObjectID);
                     }
                     else
@@ -408,11 +408,11 @@ namespace LogicEngine
             // of each.
             bw.Write((Int32)SM.Time);
             if (Map == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             if (Map.Static_ObjectID != 0)
             {
-                bw.Write((Int32)-2);
+                bw.Write((Int32)(-2));
                 bw.Write(Map.Static_ObjectID);
             }
             else
@@ -426,18 +426,18 @@ namespace LogicEngine
                 }
             }
             if (StudentSchedule == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)StudentSchedule.Length);
                 for (Int32 i0 = 0; i0 < StudentSchedule.Length; i0++)
                 {
                     if (StudentSchedule[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (StudentSchedule[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(StudentSchedule[i0].Static_ObjectID);
                     }
                     else
@@ -453,18 +453,18 @@ namespace LogicEngine
                 }
             }
             if (MageSchedule == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)MageSchedule.Length);
                 for (Int32 i0 = 0; i0 < MageSchedule.Length; i0++)
                 {
                     if (MageSchedule[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (MageSchedule[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(MageSchedule[i0].Static_ObjectID);
                     }
                     else
@@ -480,18 +480,18 @@ namespace LogicEngine
                 }
             }
             if (QuestSchedule == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)QuestSchedule.Length);
                 for (Int32 i0 = 0; i0 < QuestSchedule.Length; i0++)
                 {
                     if (QuestSchedule[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (QuestSchedule[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(QuestSchedule[i0].Static_ObjectID);
                     }
                     else
@@ -507,18 +507,18 @@ namespace LogicEngine
                 }
             }
             if (DefaultSchedule == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)DefaultSchedule.Length);
                 for (Int32 i0 = 0; i0 < DefaultSchedule.Length; i0++)
                 {
                     if (DefaultSchedule[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (DefaultSchedule[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(DefaultSchedule[i0].Static_ObjectID);
                     }
                     else
@@ -534,18 +534,18 @@ namespace LogicEngine
                 }
             }
             if (Idlers == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)Idlers.Count);
                 for (Int32 i0 = 0; i0 < Idlers.Count; i0++)
                 {
                     if (Idlers[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (Idlers[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(Idlers[i0].Static_ObjectID);
                     }
                     else
@@ -576,11 +576,11 @@ namespace LogicEngine
                     // byte.
                     bw.Write(i0.Key);
                     if (i0.Value == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (i0.Value.Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(i0.Value.Static_ObjectID);
                     }
                     else
@@ -604,11 +604,11 @@ namespace LogicEngine
                 {
                     bw.Write(i0.Key);
                     if (i0.Value == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (i0.Value.Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(i0.Value.Static_ObjectID);
                     }
                     else
@@ -632,11 +632,11 @@ namespace LogicEngine
                 {
                     bw.Write(i0.Key);
                     if (i0.Value == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (i0.Value.Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(i0.Value.Static_ObjectID);
                     }
                     else
@@ -655,18 +655,18 @@ namespace LogicEngine
             bw.Write((Int32)SM.CallToday);
             bw.Write((Int32)SM.CallsAccepted);
             if (CallLocations == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)CallLocations.Count);
                 for (Int32 i0 = 0; i0 < CallLocations.Count; i0++)
                 {
                     if (CallLocations[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (CallLocations[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(CallLocations[i0].Static_ObjectID);
                     }
                     else
@@ -682,11 +682,11 @@ namespace LogicEngine
                 }
             }
             if (GameLog == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             if (GameLog.Static_ObjectID != 0)
             {
-                bw.Write((Int32)-2);
+                bw.Write((Int32)(-2));
                 bw.Write(GameLog.Static_ObjectID);
             }
             else
@@ -701,18 +701,18 @@ namespace LogicEngine
             }
             bw.Write((Int32)SM.Mode);
             if (HospitalLog == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             {
                 bw.Write((Int32)HospitalLog.Count);
                 for (Int32 i0 = 0; i0 < HospitalLog.Count; i0++)
                 {
                     if (HospitalLog[i0] == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (HospitalLog[i0].Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(HospitalLog[i0].Static_ObjectID);
                     }
                     else
@@ -736,11 +736,11 @@ namespace LogicEngine
                 {
                     bw.Write(i0.Key);
                     if (i0.Value == null)
-                        bw.Write((Int32)-1);
+                        bw.Write((Int32)(-1));
                     else
                     if (i0.Value.Static_ObjectID != 0)
                     {
-                        bw.Write((Int32)-2);
+                        bw.Write((Int32)(-2));
                         bw.Write(i0.Value.Static_ObjectID);
                     }
                     else
@@ -756,11 +756,11 @@ namespace LogicEngine
                 }
             }
             if (Settings == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             if (Settings.Static_ObjectID != 0)
             {
-                bw.Write((Int32)-2);
+                bw.Write((Int32)(-2));
                 bw.Write(Settings.Static_ObjectID);
             }
             else
@@ -774,11 +774,11 @@ namespace LogicEngine
                 }
             }
             if (Spire == null)
-                bw.Write((Int32)-1);
+                bw.Write((Int32)(-1));
             else
             if (Spire.Static_ObjectID != 0)
             {
-                bw.Write((Int32)-2);
+                bw.Write((Int32)(-2));
                 bw.Write(Spire.Static_ObjectID);
             }
             else

@@ -246,8 +246,8 @@ public partial class clCharacter : BaseObject
   // The third argument is given only for HasRoom. It is presumably the default value, but
   // WriteField is not shown.
   sw.WriteField ("HasRoom",HasRoom ,false);
-  // The Awake status is never written. Reading must treat a missing HealingStatus as Awake.
-  if (this.HealingStatus != eHealingStatus.Awake) sw.WriteField ("HealingStatus",this.HealingStatus.ToString() );
+  // The None status is never written. Reading must treat a missing HealingStatus as None.
+  if (this.HealingStatus != eHealingStatus.None) sw.WriteField ("HealingStatus",this.HealingStatus.ToString() );
 
   if (this.HealthHistory != null)
   {

@@ -16,7 +16,7 @@ namespace LogicEngine
         /// consume exactly the bytes written for its field, because all reads follow one another on
         /// the same br. ID is a raw 64-bit value with no marker.
         /// </summary>
-        public static Dictionary<string, DReadclCharacterField> ReadField = new Dictionary<string, DReadclCharacterField>() { { Utils.GetHash("ID", "long"), (GBufferReader br, clCharacter obj) => { obj.ID = br.ReadInt64(); } }, { Utils.GetHash("AbItems", "List<clAbilityItem>"), (GBufferReader br, clCharacter obj) => { int tempTypeHash;
+        private static Dictionary<string, DReadclCharacterField> ReadField = new Dictionary<string, DReadclCharacterField>() { { Utils.GetHash("ID", "long"), (GBufferReader br, clCharacter obj) => { obj.ID = br.ReadInt64(); } }, { Utils.GetHash("AbItems", "List<clAbilityItem>"), (GBufferReader br, clCharacter obj) => { int tempTypeHash;
 int tempCountList;
 tempCountList = br.ReadInt32();
 // A count of -1 restores a null list, which is distinct from 0, which gives an empty list. Any

@@ -238,10 +238,10 @@ namespace LogicEngine {
 			if (HasRoom != false) {
 				fs.Write(new FSItem('P') { Name = "HasRoom", FieldType = "Bool", FieldID = "626C876FB104A947", Value = HasRoom.ToString()});
 			}
-			// Unhealthy is the value this method treats as the default, so it is omitted. Any
+			// None is the value this method treats as the default, so it is omitted. Any
 			// other status is written by its enum name, which means renaming an enum member
 			// changes what gets saved.
-			if (HealingStatus != LogicEngine.enHealthStatus.Unhealthy) {
+			if (HealingStatus != eHealingStatus.None) {
 				fs.Write(new FSItem('P') { Name = "HealingStatus", FieldID = "7EC3A8157F048B43", FieldType = "Enum", ClassID = "3FC3A6DA16048592", Value = HealingStatus.ToString()});
 			}
 			if (HealthHistory != null) {

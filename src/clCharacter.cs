@@ -19,7 +19,6 @@ namespace LogicEngine
 
 		public DCBAction<clCharacter, int, int> OnEnergyChanged;
 		public DCBAction<clCharacter, eHealingStatus, eHealingStatus> OnHealingStatusChanged;
-		static Dictionary<string, DReadclCharacterField> ReadField;
 
 		public DCBAction<clCharacter, clQuest, clQuest> OnQuestChanged;
 

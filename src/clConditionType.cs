@@ -3110,7 +3110,7 @@ namespace LogicEngine
 			{
 				if (sr.RootObject != null)
 				{
-					Mod.ReadItem readObj = sr.RootObject.ReadObject("clConditionType");
+					ReadItem readObj = sr.RootObject.ReadObject("clConditionType");
 					try
 					{
 						if ((readObj != null) && (readObj.Fields != null) && (readObj.Fields.Count > 0))
@@ -3134,14 +3134,14 @@ namespace LogicEngine
 		/// that ID in both static tables, replacing any earlier registration with the same ID.
 		/// Elements without a StaticObjectID are ignored.
 		/// </summary>
-		public override void LoadMod(LogicEngine.Mod.ReadItem sr)
+		public override void LoadMod(ReadItem sr)
 		{
 			if (sr != null)
 			{
 				int hashID;
 				long staticID;
-				Mod.ReadItem readObj = null;
-				Mod.ReadItem readModObj = null;
+				ReadItem readObj = null;
+				ReadItem readModObj = null;
 				if (sr.Exists("ID"))
 				{
 					ID = sr.ReadInt64("ID");
@@ -3448,7 +3448,7 @@ namespace LogicEngine
 			{
 				if (sr.RootObject != null)
 				{
-					Mod.ReadItem readObj = sr.RootObject.ReadObject("clConditionType");
+					ReadItem readObj = sr.RootObject.ReadObject("clConditionType");
 					try
 					{
 						if ((readObj != null) && (readObj.Fields != null) && (readObj.Fields.Count > 0))
@@ -3470,14 +3470,14 @@ namespace LogicEngine
 		/// exist with a matching static ID, and only re-points single references through "ValueID".
 		/// It never adds elements, never registers statics and never changes scalars.
 		/// </summary>
-		public override void InitMod(LogicEngine.Mod.ReadItem sr)
+		public override void InitMod(ReadItem sr)
 		{
 			if (sr != null)
 			{
 				int hashID;
 				long staticID;
-				Mod.ReadItem readObj = null;
-				Mod.ReadItem readModObj = null;
+				ReadItem readObj = null;
+				ReadItem readModObj = null;
 				readModObj = sr.ReadObject("AbItems");
 				if (readModObj != null)
 				{
@@ -3865,7 +3865,7 @@ namespace LogicEngine
 			{
 				if (sr.RootObject != null)
 				{
-					Mod.ReadItem readObj = sr.RootObject.ReadObject(tag_name);
+					ReadItem readObj = sr.RootObject.ReadObject(tag_name);
 					try
 					{
 						if ((readObj != null) && (readObj.Fields != null) && (readObj.Fields.Count > 0))
@@ -3895,7 +3895,7 @@ namespace LogicEngine
 		/// their indexes. With isStatic, StaticObjectID registers this object in AllStaticObjects
 		/// unless another object already holds that ID.
 		/// </summary>
-		public override void Deserialize(Mod.ReadItem sr, bool isStatic = false)
+		public override void Deserialize(ReadItem sr, bool isStatic = false)
 		{
 			AbItems = new List<clAbilityItem>();
 			StatChange = new List<clStat>();
@@ -3909,7 +3909,7 @@ namespace LogicEngine
 			{
 				int hashID;
 				long staticID;
-				Mod.ReadItem readObj = null;
+				ReadItem readObj = null;
 				int count;
 				if (sr.Exists("StaticObjectID") && isStatic)
 				{
@@ -3951,7 +3951,7 @@ namespace LogicEngine
 							else
 							{
 								AbItems[i1] = new clAbilityItem();
-								Mod.ReadItem readObjValue = readObj.ReadObject("AbItems[" + i1 + "]");
+								ReadItem readObjValue = readObj.ReadObject("AbItems[" + i1 + "]");
 								AbItems[i1].Deserialize(readObjValue, isStatic);
 								// The object is registered only after it has been fully read, so a
 								// reference back to it from inside its own body creates a separate
@@ -3990,7 +3990,7 @@ namespace LogicEngine
 							else
 							{
 								StatChange[i1] = new clStat();
-								Mod.ReadItem readObjValue = readObj.ReadObject("StatChange[" + i1 + "]");
+								ReadItem readObjValue = readObj.ReadObject("StatChange[" + i1 + "]");
 								StatChange[i1].Deserialize(readObjValue, isStatic);
 								if (hashID != 0)
 									readObj.StringReader.Objects[hashID] = StatChange[i1];
@@ -4014,7 +4014,7 @@ namespace LogicEngine
 					else
 					{
 						ConditionGroup = new clConditionGroup();
-						Mod.ReadItem readObjValue = sr.ReadObject("ConditionGroup");
+						ReadItem readObjValue = sr.ReadObject("ConditionGroup");
 						ConditionGroup.Deserialize(readObjValue, isStatic);
 						if (hashID != 0)
 							sr.StringReader.Objects[hashID] = ConditionGroup;
@@ -4044,7 +4044,7 @@ namespace LogicEngine
 							else
 							{
 								Symptoms[i1] = new clConditionProgression();
-								Mod.ReadItem readObjValue = readObj.ReadObject("Symptoms[" + i1 + "]");
+								ReadItem readObjValue = readObj.ReadObject("Symptoms[" + i1 + "]");
 								Symptoms[i1].Deserialize(readObjValue, isStatic);
 								if (hashID != 0)
 									readObj.StringReader.Objects[hashID] = Symptoms[i1];
@@ -4072,7 +4072,7 @@ namespace LogicEngine
 					else
 					{
 						Knowledge = new clKnowledgeType();
-						Mod.ReadItem readObjValue = sr.ReadObject("Knowledge");
+						ReadItem readObjValue = sr.ReadObject("Knowledge");
 						Knowledge.Deserialize(readObjValue, isStatic);
 						if (hashID != 0)
 							sr.StringReader.Objects[hashID] = Knowledge;
@@ -4102,7 +4102,7 @@ namespace LogicEngine
 							else
 							{
 								HealMethods[i1] = new clAbility();
-								Mod.ReadItem readObjValue = readObj.ReadObject("HealMethods[" + i1 + "]");
+								ReadItem readObjValue = readObj.ReadObject("HealMethods[" + i1 + "]");
 								HealMethods[i1].Deserialize(readObjValue, isStatic);
 								if (hashID != 0)
 									readObj.StringReader.Objects[hashID] = HealMethods[i1];
@@ -4134,7 +4134,7 @@ namespace LogicEngine
 							else
 							{
 								ImmuneMethods[i1] = new clAbility();
-								Mod.ReadItem readObjValue = readObj.ReadObject("ImmuneMethods[" + i1 + "]");
+								ReadItem readObjValue = readObj.ReadObject("ImmuneMethods[" + i1 + "]");
 								ImmuneMethods[i1].Deserialize(readObjValue, isStatic);
 								if (hashID != 0)
 									readObj.StringReader.Objects[hashID] = ImmuneMethods[i1];
@@ -4159,7 +4159,7 @@ namespace LogicEngine
 					else
 					{
 						Evolve = new clConditionEvolve();
-						Mod.ReadItem readObjValue = sr.ReadObject("Evolve");
+						ReadItem readObjValue = sr.ReadObject("Evolve");
 						Evolve.Deserialize(readObjValue, isStatic);
 						if (hashID != 0)
 							sr.StringReader.Objects[hashID] = Evolve;

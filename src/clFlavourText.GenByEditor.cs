@@ -3161,11 +3161,11 @@ namespace LogicEngine
                         sr.StringReader.Objects[cHash] = this.MageGender;
                 }
             }
-			eOriginGroup fld = eOriginGroup.None; //0
+			eOriginGroup needGroup = eOriginGroup.None; //0
 			// A missing value yields None.
 			s = sr.ReadString("NeedOriginGroup");
-			if (!string.IsNullOrEmpty(s)) Enum.TryParse<eOriginGroup>(s, out fld);
-            this.NeedOriginGroup = fld;
+			if (!string.IsNullOrEmpty(s)) Enum.TryParse<eOriginGroup>(s, out needGroup);
+            this.NeedOriginGroup = needGroup;
         }
         #endregion
     }

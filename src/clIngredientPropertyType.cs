@@ -930,8 +930,8 @@ Rarity = (clRarity)sr.StringReader.Objects[id];
 else 
 {
 Rarity = new clRarity();
-ReadItem r_sr = sr.ReadObject("Rarity");
-Rarity.Deserialize(r_sr, isStatic);
+ReadItem r_sr2 = sr.ReadObject("Rarity");
+Rarity.Deserialize(r_sr2, isStatic);
 if (id != 0) sr.StringReader.Objects[id] = Rarity;
 }}
                 Generate = sr.ReadBoolean("Generate");

@@ -157,11 +157,11 @@ namespace LogicEngine
     {
       int retVal = 100;
       bool allowedLocation = false;
-      // Only origins whose Time is eTime._0th count. The first match is enough, so the order of
-      // GameData.Origins does not matter.
+      // Only origins whose Time is eOriginTime.Place count. The first match is enough, so the
+      // order of GameData.Origins does not matter.
       foreach (var or in GameData.Origins)
       {
-        if (or.Time == eTime._0th &&
+        if (or.Time == eOriginTime.Place &&
             or.AllowedLocations.Contains(LocationType))
         {
           allowedLocation = true;

@@ -137,11 +137,11 @@ namespace LogicEngine {
 
             clScriptData scriptdata = new clScriptData();
 
-            var resultA = Character.RunScripts(Archetypes.Cast<IAbility>().ToList(), scriptdata);
+            Character.RunScripts(Archetypes.Cast<IAbility>().ToList(), scriptdata);
 
             clScriptData scriptdata2 = new clScriptData();
 
-            var resultD = Character.RunScripts(Antitypes.Cast<IAbility>().ToList(), scriptdata2);
+            Character.RunScripts(Antitypes.Cast<IAbility>().ToList(), scriptdata2);
         }
         public string EditorObjectName { get; set; }
         public long Static_ObjectID

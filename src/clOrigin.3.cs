@@ -15,16 +15,6 @@ namespace LogicEngine
         /// </summary>
         public static Action<clOrigin> OnObjectCreated;
         /// <summary>
-        /// Constant type identifier for this class, used as a key by ClassCreator.StaticObjects.
-        /// </summary>
-        public override long Static_ObjectID
-        {
-            get
-            {
-                return -4134572986571610394;
-            }
-        }
-        /// <summary>
         /// Constructor method
         /// </summary>
         public clOrigin():base()

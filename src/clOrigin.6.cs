@@ -10,7 +10,6 @@ namespace LogicEngine
 		/// Static_ObjectID.
 		/// </summary>
 		public long clOrigin_ObjectID;
-		public eOriginTime Time;
 		/// <summary>
 		/// Mod merging matches list entries by this value, so an origin whose clOrigin_ObjectID is
 		/// still zero can never be found by a mod entry.

@@ -5,12 +5,6 @@ namespace LogicEngine
     public partial class clOrigin : BaseObject, ISerializeBin
     {
 		/// <summary>
-		/// A nonzero value here is what other objects write as this origin's reference, in
-		/// OriginNeeds and OriginRestrict. Zero makes them embed this origin by hash instead.
-		/// </summary>
-		public long	clOrigin_ObjectID;
-		public eOriginTime Time;
-		/// <summary>
 		/// Fields are written in a fixed order: scalars, then list blocks, then single links. Items
 		/// are the one list whose rolls and chance are written before the list rather than after
 		/// it.
@@ -80,9 +74,9 @@ namespace LogicEngine
             sw.WriteField("FemaleName", FemaleName_TagID);
             sw.WriteField("Text", Text_TagID);
             sw.WriteField("FemaleText", FemaleText_TagID);
-            // Player is the value left out of the output. A reader has to treat a missing Time
-            // field as Player, and changing which value is skipped changes how older saves read.
-            if (Time != eOriginTime.Player)
+            // Place is the value left out of the output. A reader has to treat a missing Time
+            // field as Place, and changing which value is skipped changes how older saves read.
+            if (Time != eOriginTime.Place)
                 sw.WriteField("Time", Time.ToString());
             sw.WriteField("Possibility", Possibility);
             sw.WriteField("FemalePossChange", FemalePossChange);            if (Gender != null)
@@ -334,9 +328,9 @@ namespace LogicEngine
                     }
                 }
             }
-            // cHidden is skipped in the same way, so a missing TalentState field stands for
-            // cHidden.
-            if (TalentState != eVisibility.cHidden)
+            // Hidden is skipped in the same way, so a missing TalentState field stands for
+            // Hidden.
+            if (TalentState != eVisibility.Hidden)
                 sw.WriteField("TalentState", TalentState.ToString());
             // The third argument is passed alongside the value. It presumably lets the writer drop
             // the field when it equals false, matching the skip pattern used for Time and

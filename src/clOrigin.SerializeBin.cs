@@ -2,11 +2,6 @@ namespace LogicEngine {
 
 public partial class clOrigin : BaseObject, ISerializeBin {
 
-	public eOriginTime Time;
-
-	// Overrided properties
-	public override long Static_ObjectID { get { return clObjectDB.ObjectID_clOrigin; } }
-
 	/// <summary>
 	/// Writes the class name, the number 44 and then every field as a self-describing block: two
 	/// hashes naming the field and its type, an end offset, and the value. Fields are written in a

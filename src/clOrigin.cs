@@ -5,14 +5,6 @@ namespace LogicEngine
 {
 	public partial class clOrigin : BaseObject, ISerializeBin
 	{
-		public static Action<clOrigin> OnObjectCreated;
-
-		public long clOrigin_ObjectID;
-
-		private static Dictionary<string, DReadclOriginField> ReadField;
-
-		public eOriginTime Time;
-
 		public override string ToString()
 		{
 			// Falls back to a fixed label when Name is null; an empty but non-null Name is
@@ -21,13 +13,5 @@ namespace LogicEngine
 		}
 
 		public override string EditorObjectName { get; set; }
-
-		/// <summary>
-		/// Reports this instance's own clOrigin_ObjectID field.
-		/// </summary>
-		public override long Static_ObjectID
-		{
-			get { return clOrigin_ObjectID; }
-		}
 	}
 }

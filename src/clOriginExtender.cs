@@ -6,16 +6,10 @@ namespace LogicEngine
 	public partial class clOrigin
 	{
 		/// <summary>
-		/// Used in CalcMaxSize on objects that hold origins: a non-zero value makes the origin
-		/// count as one unit instead of being walked.
-		/// </summary>
-		public long clOrigin_ObjectID;
-		/// <summary>
 		/// Static and shared by every clOrigin instance. It maps a field HashID or HashName to the
 		/// reader for that field. A key that is not in this map makes the record get skipped.
 		/// </summary>
 		private static Dictionary<string, DReadclOriginField> ReadField;
-		public eOriginTime Time;
 		/// <summary>
 		/// Reads a field-tagged stream: an Int32 field count, then that many field records. Any
 		/// exception stops the read, is logged through Error.AddError and makes the result false.

@@ -191,10 +191,10 @@ namespace LogicEngine
               Group2[i].AddLogBlock(GameData.LogIcons_Obj.Study, CurrentSkill);
               if (CurrentCraft == null)
                 // обучаем ученика
-                Group2[i].AddExp(CurrentSkill, null, Ex);
+                Group2[i].AddExp(CurrentSkill, null, Ex, 0);
               else
               {
-                if (Group2[i].AddCraftExp(CurrentCraft, Ex))
+                if (Group2[i].AddCraftExp(CurrentCraft, Ex, 0))
                 {
                   // remove from work group
                   Group2.Remove(Group2[i]);

@@ -1,5 +1,6 @@
     using System;
     using System.Collections.Generic;
+    using System.Linq;
 
     namespace LogicEngine
     {
@@ -15,7 +16,7 @@
                     {
                         if (SM.DangerKnowledge.ContainsKey(location.GetLocationID()))
                         {
-                            foreach (var danger in SM.DangerKnowledge[location.GetLocationID()].Events)
+                            foreach (var danger in SM.DangerKnowledge[location.GetLocationID()].Events.OfType<clEventType>())
                             {
                                 // The Contains check keeps the list free of duplicates. Entries
                                 // the caller passed in are kept, so one list can gather dangers
@@ -26,7 +27,7 @@
                         }
                         if (DangerKnowledge.ContainsKey(location.GetLocationID()))
                         {
-                            foreach (var danger in DangerKnowledge[location.GetLocationID()].Events)
+                            foreach (var danger in DangerKnowledge[location.GetLocationID()].Events.OfType<clEventType>())
                             {
                                 if (!dangers.Contains(danger))
                                     dangers.Add(danger);

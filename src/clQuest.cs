@@ -468,14 +468,14 @@ namespace LogicEngine
             // Possible book damage
             if (DM.RandomOut(4) == 0)
             {
-                if (ItemLogic.DamageItem(BookItem, 2, 2, reader, this.SM.Items, null))
+                if (ItemLogic.DamageItem(BookItem, 2, 2, reader, SM.Items, null))
                 {
                     // Damage that uses the book up ends the quest when that copy was the goal.
                     if (this.Goal == BookItem) Finish();
                     // Checking if only book of this kind, ending quest in case of last one
-                    for (int i2 = this.SM.Quests.Count - 1; i2 >= 0; i2--)
+                    for (int i2 = SM.Quests.Count - 1; i2 >= 0; i2--)
                     {
-                        clQuest Q = this.SM.Quests[i2];
+                        clQuest Q = SM.Quests[i2];
                         if (!Q.Fake && Q.QuestType == GameData.QuestTypes_Obj.ReadBook && Q.Goal == this.Goal)
                         {
                             clSkillType GoalSkill = Goal as clSkillType;

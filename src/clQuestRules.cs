@@ -138,7 +138,7 @@ namespace LogicEngine
         public clQuestRules(clQuestRules obj)
         {
 			if (obj == null) return;
-			this.ID = global::Uin.NewUIN;
+			this.ID = Uin.NewUIN;
 			if (obj.AbItems != null) {
 				this.AbItems = new List<clAbilityItem>();
 				for(int i = 0; i< obj.AbItems.Count; i++)

@@ -22,16 +22,16 @@ namespace LogicEngine
             }
         }
 
-        [ParenthesizePropertyName(true), DisplayName("Item"),
+        [ParenthesizePropertyName(true),
         Category("Resource"), Description("")]
         public clItemType Item = null;
-        [ParenthesizePropertyName(true), DisplayName("Deposit"),
+        [ParenthesizePropertyName(true),
         Category("Resource"), Description("")]
         public int Deposit = 0;
-        [ParenthesizePropertyName(true), DisplayName("Richness"),
+        [ParenthesizePropertyName(true),
         Category("Resource"), Description("")]
         public int Richness = 0;
-        [ParenthesizePropertyName(true), DisplayName("MaxDeposit"),
+        [ParenthesizePropertyName(true),
         Category("Resource"), Description("")]
         public int MaxDeposit = 0;
 

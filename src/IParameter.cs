@@ -1,0 +1,9 @@
+namespace LogicEngine
+{
+    /// <summary>
+    /// Marks a parameter value object.
+    /// </summary>
+    public interface IParameter
+    {
+    }
+}
