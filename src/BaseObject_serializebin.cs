@@ -279,7 +279,7 @@ namespace LogicEngine
                         if (o != null)
                         {
                             br.AddToReadObject(t, o);
-                            o.DeserializeBinVersionSafe(br);
+                            o.DeserializeBin(br);
                         }
                         this.AbItems.Add(o);
                     }

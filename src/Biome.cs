@@ -513,7 +513,7 @@ namespace LogicEngine
             if(val != null)
             {
               br.AddToReadObject(TypeCode, val);
-              val.DeserializeBinVersionSafe(br);
+              val.DeserializeBin(br);
             }
             AbItems.Add(val);
           }
@@ -537,12 +537,12 @@ namespace LogicEngine
         if(Type != null)
         {
           br.AddToReadObject(TypeCode, Type);
-          Type.DeserializeBinVersionSafe(br);
+          Type.DeserializeBin(br);
         }
       }
       Level = br.ReadInt32();
       Visibility = (eVisibility) br.ReadInt32();
-      Coord = HexCoord.DeserializeObjectVersionSafe(br);
+      Coord = HexCoord.DeserializeObject(br);
     }
 
     public static Biome DeserializeObject(byte[] data)

@@ -352,7 +352,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
                         if (tobj != null)
                         {
                             br.AddToReadObject(objHash, tobj);
-                            tobj.DeserializeBinVersionSafe(br);
+                            tobj.DeserializeBin(br);
                         }
                         Knowledge.Add(tobj);
                     }

@@ -496,7 +496,7 @@ bw.Position = checkPos2;
 // The non-versioned reader still reads Coord with the version-safe HexCoord reader, while
 // SerializeBin writes it with HexCoord.SerializeBin. Nested Biome and Location bodies are likewise
 // read version-safe. Changing either side alone breaks round trips.
-Coord=HexCoord.DeserializeObjectVersionSafe(br);
+Coord=HexCoord.DeserializeObject(br);
             #region Biome
 liter = br.ReadInt32();
                 if (liter == -1) this.Biome= null;
@@ -516,7 +516,7 @@ liter = br.ReadInt32();
                     if (this.Biome != null)
                     {
                         br.AddToReadObject(liter, this.Biome);
-                        this.Biome.DeserializeBinVersionSafe(br);
+                        this.Biome.DeserializeBin(br);
                     }
                 }
             #endregion Biome
@@ -540,7 +540,7 @@ liter = br.ReadInt32();
                     if (this.Location != null)
                     {
                         br.AddToReadObject(liter, this.Location);
-                        this.Location.DeserializeBinVersionSafe(br);
+                        this.Location.DeserializeBin(br);
                     }
                 }
             #endregion Location

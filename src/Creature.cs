@@ -653,7 +653,7 @@ namespace LogicEngine
 							br.AddToReadObject(readType, createField);
 							// Nested objects are read with the version-safe reader even inside the
 							// plain format, so the nested body follows the tagged-field layout.
-							createField.DeserializeBinVersionSafe(br);
+							createField.DeserializeBin(br);
 						}
 						AbItems.Add(createField);
 					}
@@ -680,7 +680,7 @@ namespace LogicEngine
 				if (Type != null)
 				{
 					br.AddToReadObject(readType, Type);
-					Type.DeserializeBinVersionSafe(br);
+					Type.DeserializeBin(br);
 				}
 			}
 			readType = br.ReadInt32();
@@ -704,7 +704,7 @@ namespace LogicEngine
 				if (s_Party != null)
 				{
 					br.AddToReadObject(readType, s_Party);
-					s_Party.DeserializeBinVersionSafe(br);
+					s_Party.DeserializeBin(br);
 				}
 			}
 		}

@@ -2144,7 +2144,7 @@ namespace LogicEngine
 									br.AddToReadObject(hashid, item);
 									// Nested objects are read in version-safe form, even inside
 									// this untagged layout.
-									item.DeserializeBinVersionSafe(br);
+									item.DeserializeBin(br);
 								}
 								AbItems.Add(item);
 							}
@@ -2173,7 +2173,7 @@ namespace LogicEngine
 					if (Knowledge != null)
 					{
 						br.AddToReadObject(hashid, Knowledge);
-						Knowledge.DeserializeBinVersionSafe(br);
+						Knowledge.DeserializeBin(br);
 					}
 				}
 			}
@@ -2198,7 +2198,7 @@ namespace LogicEngine
 					if (Rarity != null)
 					{
 						br.AddToReadObject(hashid, Rarity);
-						Rarity.DeserializeBinVersionSafe(br);
+						Rarity.DeserializeBin(br);
 					}
 				}
 			}
@@ -2230,7 +2230,7 @@ namespace LogicEngine
 								if (item != null)
 								{
 									br.AddToReadObject(hashid, item);
-									item.DeserializeBinVersionSafe(br);
+									item.DeserializeBin(br);
 								}
 								LootTable.Add(item);
 							}
@@ -2268,7 +2268,7 @@ namespace LogicEngine
 								if (item != null)
 								{
 									br.AddToReadObject(hashid, item);
-									item.DeserializeBinVersionSafe(br);
+									item.DeserializeBin(br);
 								}
 								Biomes.Add(item);
 							}
@@ -2304,7 +2304,7 @@ namespace LogicEngine
 								if (item != null)
 								{
 									br.AddToReadObject(hashid, item);
-									item.DeserializeBinVersionSafe(br);
+									item.DeserializeBin(br);
 								}
 								Locations.Add(item);
 							}
@@ -2340,7 +2340,7 @@ namespace LogicEngine
 								if (item != null)
 								{
 									br.AddToReadObject(hashid, item);
-									item.DeserializeBinVersionSafe(br);
+									item.DeserializeBin(br);
 								}
 								TradeTable.Add(item);
 							}
@@ -2373,7 +2373,7 @@ namespace LogicEngine
 					if (StartReputation != null)
 					{
 						br.AddToReadObject(hashid, StartReputation);
-						StartReputation.DeserializeBinVersionSafe(br);
+						StartReputation.DeserializeBin(br);
 					}
 				}
 			}
@@ -2405,7 +2405,7 @@ namespace LogicEngine
 								if (item != null)
 								{
 									br.AddToReadObject(hashid, item);
-									item.DeserializeBinVersionSafe(br);
+									item.DeserializeBin(br);
 								}
 								Groups.Add(item);
 							}
@@ -2445,7 +2445,7 @@ namespace LogicEngine
 								if (item != null)
 								{
 									br.AddToReadObject(hashid, item);
-									item.DeserializeBinVersionSafe(br);
+									item.DeserializeBin(br);
 								}
 								BodyTargets.Add(item);
 							}
@@ -2475,7 +2475,7 @@ namespace LogicEngine
 					if (Event != null)
 					{
 						br.AddToReadObject(hashid, Event);
-						Event.DeserializeBinVersionSafe(br);
+						Event.DeserializeBin(br);
 					}
 				}
 			}
@@ -2507,7 +2507,7 @@ namespace LogicEngine
 								if (item != null)
 								{
 									br.AddToReadObject(hashid, item);
-									item.DeserializeBinVersionSafe(br);
+									item.DeserializeBin(br);
 								}
 								BaseEvents.Add(item);
 							}

@@ -724,10 +724,10 @@ namespace LogicEngine
 					br.AddToReadObject(HashID, Type);
 					// The nested object is read with the version-safe reader regardless of how it
 					// was written.
-					Type.DeserializeBinVersionSafe(br);
+					Type.DeserializeBin(br);
 				}
 			}
-			Coord = HexCoord.DeserializeObjectVersionSafe(br);
+			Coord = HexCoord.DeserializeObject(br);
 			Level = br.ReadInt32();
 			Visibility = (eVisibility)br.ReadInt32();
 			ID = br.ReadInt64();
@@ -761,7 +761,7 @@ namespace LogicEngine
 						if (v != null)
 						{
 							br.AddToReadObject(HashID, v);
-							v.DeserializeBinVersionSafe(br);
+							v.DeserializeBin(br);
 						}
 						AbItems.Add(v);
 					}
@@ -786,7 +786,7 @@ namespace LogicEngine
 				if (Resource != null)
 				{
 					br.AddToReadObject(HashID, Resource);
-					Resource.DeserializeBinVersionSafe(br);
+					Resource.DeserializeBin(br);
 				}
 			}
 		}

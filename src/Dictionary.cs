@@ -446,7 +446,7 @@ public static partial class Dictionary
                     if(obj != null)
                     {
                         br.AddToReadObject(clsInd, obj);
-                        obj.DeserializeBinVersionSafe(br);
+                        obj.DeserializeBin(br);
                     }
                     Rarity.Add(obj);
                 }
@@ -481,7 +481,7 @@ public static partial class Dictionary
                     if(obj != null)
                     {
                         br.AddToReadObject(clsInd, obj);
-                        obj.DeserializeBinVersionSafe(br);
+                        obj.DeserializeBin(br);
                     }
                     Gender.Add(obj);
                 }

@@ -734,10 +734,10 @@ namespace LogicEngine
 				if (Type != null) 
 				{ 
 					br.AddToReadObject (objCode, Type); 
-					Type.DeserializeBinVersionSafe(br); 
+					Type.DeserializeBin(br); 
 				}
 			}
-			Coord = HexCoord.DeserializeObjectVersionSafe (br);
+			Coord = HexCoord.DeserializeObject (br);
 			Level = br.ReadInt32 ();
 			Visibility = (eVisibility)br.ReadInt32 ();
 			ID = br.ReadInt64 ();
@@ -770,7 +770,7 @@ namespace LogicEngine
 						if (temp != null) 
 						{ 
 							br.AddToReadObject (objCode, temp); 
-							temp.DeserializeBinVersionSafe(br); 
+							temp.DeserializeBin(br); 
 						} 
 						AbItems.Add (temp); 
 					}
@@ -797,7 +797,7 @@ namespace LogicEngine
 				if (Creature != null) 
 				{ 
 					br.AddToReadObject (objCode, Creature); 
-					Creature.DeserializeBinVersionSafe(br); 
+					Creature.DeserializeBin(br); 
 				}
 			}
 			Population = br.ReadInt32 ();
@@ -822,7 +822,7 @@ namespace LogicEngine
 				if (BaseEvent != null) 
 				{ 
 					br.AddToReadObject (objCode, BaseEvent); 
-					BaseEvent.DeserializeBinVersionSafe(br); 
+					BaseEvent.DeserializeBin(br); 
 				}
 			}
 

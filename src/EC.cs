@@ -6,5 +6,9 @@ namespace LogicEngine
     /// </summary>
     public enum EC
     {
+        Slot0,
+        Slot1,
+        Slot2,
+        Slot3,
     }
 }

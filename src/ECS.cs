@@ -77,7 +77,7 @@ namespace LogicEngine
 	public static class ECS
 	{
 		public static IEntityPool[] Pools = new IEntityPool[0];
-		static EntityContext[] Contexts = null;
+		public static EntityContext[] Contexts = new EntityContext[0];
 
 		public static byte[] Serialize()
 		{
@@ -98,7 +98,7 @@ namespace LogicEngine
 
 		/// <summary>
 		/// Writes the pool count followed by each pool, then the context count followed by each
-		/// context. Contexts must be non-null here, or Length throws.
+		/// context.
 		/// </summary>
 		public static void Serialize(GBufferWriter bw)
 		{
@@ -131,8 +131,25 @@ namespace LogicEngine
 			}
 		}
 
+		/// <summary>
+		/// Reads into the registered pools and contexts in place; a context the stream has beyond
+		/// them is created.
+		/// </summary>
 		public static void Deserialize(GBufferReader br)
 		{
+			int count = br.ReadInt32();
+			for (int i = 0; i < count; i++)
+			{
+				Pools[i].Deserialize(br);
+			}
+
+			count = br.ReadInt32();
+			Array.Resize(ref Contexts, count);
+			for (int i = 0; i < count; i++)
+			{
+				if (Contexts[i] == null) Contexts[i] = new EntityContext();
+				Contexts[i].Deserialize(br);
+			}
 		}
 
 		public static void Close()
@@ -141,10 +158,12 @@ namespace LogicEngine
 
 		public static void Start()
 		{
+			foreach (EntityContext c in Contexts) c.Start();
 		}
 
 		public static void Stop()
 		{
+			foreach (EntityContext c in Contexts) c.Stop();
 		}
 	}
 
@@ -254,7 +273,7 @@ namespace LogicEngine
 					}
 				}
 				// When no slot is free, the pool grows by 10, for example from 100 to 110, and the
-				// first new slot is taken. Its Use flag is not set to 2 here.
+				// first new slot is taken.
 				int oldLength = entityPool.Length;
 				Array.Resize(ref entityPool, entityPool.Length + 10);
 				for (int i = oldLength; i < entityPool.Length; i++)
@@ -262,6 +281,7 @@ namespace LogicEngine
 					entityPool[i] = new Entity(i, "FreeEntity" + i, this);
 				}
 				e = entityPool[oldLength];
+				e.Use = 2;
 				if (key == "")
 				{
 					key = "Entity" + e.EntityNum;
@@ -321,19 +341,26 @@ namespace LogicEngine
 			foreach (EntitySerializeItem e in ls)
 			{
 				bw.Write(e.PoolNum);
+				bw.Write(e.Entity.ContextKey);
 				e.Entity.Serialize(bw);
 			}
 		}
 
 		public void Deserialize(GBufferReader br)
 		{
-			// ID is written first by Serialize but is not read back here. The reader is therefore
-			// positioned one long early, and this reads the wrong field.
+			ID = br.ReadInt64();
 			TimerInterval = br.ReadInt32();
+			// The slots are reset in place, as a pool's are, so entities made since the save are gone.
+			entityNameList.Clear();
+			for (int i = 0; i < entityPool.Length; i++)
+			{
+				entityPool[i] = new Entity(i, "FreeEntity" + i, this);
+			}
 			int count1 = br.ReadInt32();
 			for (int i = 0; i < count1; i++)
 			{
 				int num = br.ReadInt32();
+				string key = br.ReadString();
 
 				// The pool grows in steps of 10 until the saved slot number fits, for example to
 				// 130 for slot 125.
@@ -347,11 +374,15 @@ namespace LogicEngine
 					}
 				}
 
+				entityPool[num].ContextKey = key;
+				entityNameList[key] = num;
 				entityPool[num].Deserialize(br);
 			}
+			// Components were read past the indexer, so the systems re-check every slot.
+			foreach (Entity e in entityPool) CheckSystems(e);
 		}
 
-		public EntitySystem[] SystemList;
+		public EntitySystem[] SystemList = new EntitySystem[0];
 
 		public void Update()
 		{

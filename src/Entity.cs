@@ -6,7 +6,7 @@ using System.Threading;
 
 namespace LogicEngine
 {
-    public struct Entity
+    public class Entity
     {
         #region Local
 
@@ -57,7 +57,7 @@ namespace LogicEngine
             EntityNum = num;
             ContextKey = key;
             Context = context;
-            Components = new ComponentItem[0];
+            Components = new ComponentItem[EntityConst.ComponentCount];
             for (int i = 0; i < Components.Length; i++)
             {
                 Components[i].PoolNum = -1;
@@ -77,7 +77,8 @@ namespace LogicEngine
         {
             get
             {
-                return new EntityComponent { PoolNum = Components[(int)key].PoolNum };
+                ComponentItem c = Components[(int)key];
+                return new EntityComponent { PoolNum = c.PoolNum, Pool = c.Pool, Data = c.Pool?.GetComponent(c.PoolNum) };
             }
             set
             {
@@ -137,6 +138,7 @@ namespace LogicEngine
 
         public void Deserialize(GBufferReader br)
         {
+            Use = 2;
             int co = br.ReadInt32();
             for (int i = 0; i < co; i++)
             {

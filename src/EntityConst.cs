@@ -6,7 +6,7 @@ namespace LogicEngine
         public const int PoolAddSize = 10;
         public const int PoolCheckTime = 1000;
 
-        public const int ComponentCount = 0;
+        public const int ComponentCount = 4;
 
         public const int PoolUsed = 2;
         public const int PoolDoFree = 1;

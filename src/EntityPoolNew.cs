@@ -451,6 +451,7 @@ namespace LogicEngine
 
         public void Deserialize(GBufferReader br)
         {
+            ID = br.ReadInt64();
             lock (poolLocker)
             {
                 for (int i = 0; i < pool.Length; i++)

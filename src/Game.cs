@@ -579,7 +579,7 @@ namespace LogicEngine
 								// back-reference to it inside that data then resolves to this
 								// instance and does not create a second copy.
 								br.AddToReadObject(objectHash, (object)Map);
-								Map.DeserializeBinVersionSafe(br);
+								Map.DeserializeBin(br);
 							}
 						}
                       
@@ -601,7 +601,7 @@ namespace LogicEngine
 							if (Spire != null)
 							{
 								br.AddToReadObject(objectHash, (object)Spire);
-								Spire.DeserializeBinVersionSafe(br);
+								Spire.DeserializeBin(br);
 							}
 						}
                       
@@ -631,7 +631,7 @@ namespace LogicEngine
 									if (item != null)
 									{
 										br.AddToReadObject(objectHash, (object)item);
-										item.DeserializeBinVersionSafe(br);
+										item.DeserializeBin(br);
 									}
 									// The item is added even when creation failed, so the list
 									// keeps its original length and indices, with null standing in
@@ -667,7 +667,7 @@ namespace LogicEngine
 									if (item != null)
 									{
 										br.AddToReadObject(objectHash, (object)item);
-										item.DeserializeBinVersionSafe(br);
+										item.DeserializeBin(br);
 									}
 									Dead.Add(item);
 								}

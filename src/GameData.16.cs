@@ -84,7 +84,7 @@ public static void DeserializeBin(GBufferReader br)
                     br.AddToReadObject(objId, sv);
                     // The object reads its own fields from the same stream. Nested objects it
                     // reads may register more ids, which later sections can reuse.
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 // The entry is added after its data is read, so list order follows record order.
                 StatParameters.Add(sv);
@@ -122,7 +122,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 QuestTypes.Add(sv);
             }
@@ -160,7 +160,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 QuestDanger.Add(sv);
             }
@@ -197,7 +197,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 QuestSuccess.Add(sv);
             }
@@ -234,7 +234,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 QuestCaution.Add(sv);
             }
@@ -270,7 +270,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 QuestPathfinding.Add(sv);
             }
@@ -306,7 +306,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 QuestStates.Add(sv);
             }
@@ -343,7 +343,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 FlavourTexts.Add(sv);
             }
@@ -380,7 +380,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 QuestEvents.Add(sv);
             }
@@ -417,7 +417,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 QuestDecisions.Add(sv);
             }
@@ -454,7 +454,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 LogObjectTypes.Add(sv);
             }
@@ -490,7 +490,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 LogEventTypes.Add(sv);
             }
@@ -527,7 +527,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 LogTexts.Add(sv);
             }
@@ -564,7 +564,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 LogBlockTypes.Add(sv);
             }
@@ -600,7 +600,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 LogActions.Add(sv);
             }
@@ -637,7 +637,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 LogIcons.Add(sv);
             }
@@ -670,7 +670,7 @@ public static void DeserializeBin(GBufferReader br)
             // Registered before its data is read, so a reference to this id inside its own data
             // resolves to this instance.
             br.AddToReadObject(objId, StartStats);
-            StartStats.DeserializeBinVersionSafe(br);
+            StartStats.DeserializeBin(br);
         }
     }
     
@@ -698,7 +698,7 @@ public static void DeserializeBin(GBufferReader br)
         if(CharacterPrototype != null)
         {
             br.AddToReadObject(objId, CharacterPrototype);
-            CharacterPrototype.DeserializeBinVersionSafe(br);
+            CharacterPrototype.DeserializeBin(br);
         }
     }
     
@@ -732,7 +732,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Stats.Add(sv);
             }
@@ -769,7 +769,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Skills.Add(sv);
             }
@@ -806,7 +806,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 SkillChecks.Add(sv);
             }
@@ -842,7 +842,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Perks.Add(sv);
             }
@@ -879,7 +879,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Origins.Add(sv);
             }
@@ -916,7 +916,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Crafts.Add(sv);
             }
@@ -953,7 +953,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 ConditionGroups.Add(sv);
             }
@@ -990,7 +990,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Conditions.Add(sv);
             }
@@ -1026,7 +1026,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 CharacterNames.Add(sv);
             }
@@ -1063,7 +1063,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 CharacterEvents.Add(sv);
             }
@@ -1099,7 +1099,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 MoodConditions.Add(sv);
             }
@@ -1136,7 +1136,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 FaceGroups.Add(sv);
             }
@@ -1172,7 +1172,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 FaceParts.Add(sv);
             }
@@ -1209,7 +1209,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 FaceSubgroups.Add(sv);
             }
@@ -1245,7 +1245,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 RelationConditions.Add(sv);
             }
@@ -1281,7 +1281,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Reactions.Add(sv);
             }
@@ -1318,7 +1318,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 StatChecks.Add(sv);
             }
@@ -1355,7 +1355,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 BodyParts.Add(sv);
             }
@@ -1392,7 +1392,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 ConditionEvolve.Add(sv);
             }
@@ -1429,7 +1429,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 BodyDamage.Add(sv);
             }
@@ -1466,7 +1466,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 SkillGroups.Add(sv);
             }
@@ -1503,7 +1503,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 ItemGroups.Add(sv);
             }
@@ -1539,7 +1539,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Items.Add(sv);
             }
@@ -1575,7 +1575,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 ItemLegal.Add(sv);
             }
@@ -1611,7 +1611,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 IngredientProperty.Add(sv);
             }
@@ -1648,7 +1648,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Recipe.Add(sv);
             }
@@ -1684,7 +1684,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 ItemState.Add(sv);
             }
@@ -1721,7 +1721,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Books.Add(sv);
             }
@@ -1758,7 +1758,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 StartingEquipment.Add(sv);
             }
@@ -1795,7 +1795,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 EquipmentSlots.Add(sv);
             }
@@ -1831,7 +1831,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Loot.Add(sv);
             }
@@ -1868,7 +1868,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Biomes.Add(sv);
             }
@@ -1904,7 +1904,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 LocationTypes.Add(sv);
             }
@@ -1940,7 +1940,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Reputation.Add(sv);
             }
@@ -1977,7 +1977,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Creatures.Add(sv);
             }
@@ -2013,7 +2013,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 MapNames.Add(sv);
             }
@@ -2050,7 +2050,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 LocationGroups.Add(sv);
             }
@@ -2087,7 +2087,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 CreatureGroups.Add(sv);
             }
@@ -2124,7 +2124,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 EnemyGroups.Add(sv);
             }
@@ -2161,7 +2161,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 MapEvents.Add(sv);
             }
@@ -2197,7 +2197,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Rooms.Add(sv);
             }
@@ -2233,7 +2233,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Tasks.Add(sv);
             }
@@ -2269,7 +2269,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Activities.Add(sv);
             }
@@ -2305,7 +2305,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Abilities.Add(sv);
             }
@@ -2341,7 +2341,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Events.Add(sv);
             }
@@ -2379,7 +2379,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Parameters.Add(sv);
             }
@@ -2416,7 +2416,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Spells.Add(sv);
             }
@@ -2452,7 +2452,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Knowledge.Add(sv);
             }
@@ -2488,7 +2488,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 Colors.Add(sv);
             }
@@ -2524,7 +2524,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 ColorTypes.Add(sv);
             }
@@ -2561,7 +2561,7 @@ public static void DeserializeBin(GBufferReader br)
                 if(sv != null)
                 {
                     br.AddToReadObject(objId, sv);
-                    sv.DeserializeBinVersionSafe(br);
+                    sv.DeserializeBin(br);
                 }
                 GameEnds.Add(sv);
             }

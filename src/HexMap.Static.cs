@@ -500,7 +500,7 @@ namespace LogicEngine {
 						if (st != 0 && ClassCreator.StaticObjects.ContainsKey(st)) s_CoordDatas.Add((CoordData)ClassCreator.StaticObjects[st]); else s_CoordDatas.Add(null);
 					} else if (br.ContainReadObject(hdr)) s_CoordDatas.Add((CoordData)br.GetReadObject(hdr)); else {
 						CoordData val = ClassCreator.Create(br.ReadString()) as CoordData;
-						if (val != null) { br.AddToReadObject(hdr, val); val.DeserializeBinVersionSafe(br); }
+						if (val != null) { br.AddToReadObject(hdr, val); val.DeserializeBin(br); }
 						s_CoordDatas.Add(val);
 					}
 				}
@@ -515,7 +515,7 @@ namespace LogicEngine {
 						if (st != 0 && ClassCreator.StaticObjects.ContainsKey(st)) s_BiomeDatas.Add((BiomeData)ClassCreator.StaticObjects[st]); else s_BiomeDatas.Add(null);
 					} else if (br.ContainReadObject(hdr)) s_BiomeDatas.Add((BiomeData)br.GetReadObject(hdr)); else {
 						BiomeData val = ClassCreator.Create(br.ReadString()) as BiomeData;
-						if (val != null) { br.AddToReadObject(hdr, val); val.DeserializeBinVersionSafe(br); }
+						if (val != null) { br.AddToReadObject(hdr, val); val.DeserializeBin(br); }
 						s_BiomeDatas.Add(val);
 					}
 				}
@@ -530,7 +530,7 @@ namespace LogicEngine {
 						if (st != 0 && ClassCreator.StaticObjects.ContainsKey(st)) PlayerParties.Add((Party)ClassCreator.StaticObjects[st]); else PlayerParties.Add(null);
 					} else if (br.ContainReadObject(hdr)) PlayerParties.Add((Party)br.GetReadObject(hdr)); else {
 						Party val = ClassCreator.Create(br.ReadString()) as Party;
-						if (val != null) { br.AddToReadObject(hdr, val); val.DeserializeBinVersionSafe(br); }
+						if (val != null) { br.AddToReadObject(hdr, val); val.DeserializeBin(br); }
 						PlayerParties.Add(val);
 					}
 				}
@@ -545,7 +545,7 @@ namespace LogicEngine {
 						if (st != 0 && ClassCreator.StaticObjects.ContainsKey(st)) AIParties.Add((Party)ClassCreator.StaticObjects[st]); else AIParties.Add(null);
 					} else if (br.ContainReadObject(hdr)) AIParties.Add((Party)br.GetReadObject(hdr)); else {
 						Party val = ClassCreator.Create(br.ReadString()) as Party;
-						if (val != null) { br.AddToReadObject(hdr, val); val.DeserializeBinVersionSafe(br); }
+						if (val != null) { br.AddToReadObject(hdr, val); val.DeserializeBin(br); }
 						AIParties.Add(val);
 					}
 				}

@@ -405,7 +405,7 @@ namespace LogicEngine
                             // The object is registered before its body is read, so references back
                             // to it from inside its own data resolve to this instance.
                             br.AddToReadObject(typeField, obj);
-                            obj.DeserializeBinVersionSafe(br);
+                            obj.DeserializeBin(br);
                         }
                         this.AbItems.Add(obj);
                     }
@@ -431,10 +431,10 @@ namespace LogicEngine
                 {
                     // Registered before reading, for the same reason as ability items.
                     br.AddToReadObject(typeField, this.Type);
-                    this.Type.DeserializeBinVersionSafe(br);
+                    this.Type.DeserializeBin(br);
                 }
             }
-            this.Coord = HexCoord.DeserializeObjectVersionSafe(br);
+            this.Coord = HexCoord.DeserializeObject(br);
             this.Level = br.ReadInt32();
             this.Visibility = (eVisibility)br.ReadInt32();
             return;

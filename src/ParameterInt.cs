@@ -342,7 +342,7 @@ namespace LogicEngine
 		            // The nested type is read in version-safe form even though the compact writer
 		            // produces it with SerializeBin. Both sides must be kept in agreement before
 		            // either is changed.
-		            Type.DeserializeBinVersionSafe(br);
+		            Type.DeserializeBin(br);
 		        }
 		    }
 		    Value = br.ReadInt32();

@@ -811,10 +811,10 @@ public void SerializeToBinFile(string fileName)
         
        // The coordinates are read through the version-safe reader even on this plain path, so
        // their layout must match whatever HexCoord writes in this stream.
-       CurrentCoordinate = HexCoord.DeserializeObjectVersionSafe(br);
+       CurrentCoordinate = HexCoord.DeserializeObject(br);
        
 
-       TargetCoordinate = HexCoord.DeserializeObjectVersionSafe(br);
+       TargetCoordinate = HexCoord.DeserializeObject(br);
        
         id = br.ReadInt32();
                     
@@ -837,7 +837,7 @@ public void SerializeToBinFile(string fileName)
                                     br.AddToReadObject(id, s_Inventory);
                                     // Nested objects are read with their version-safe reader even
                                     // on the plain binary path.
-                                    s_Inventory.DeserializeBinVersionSafe(br);
+                                    s_Inventory.DeserializeBin(br);
                                     }
                                 }
                                                             
@@ -864,7 +864,7 @@ public void SerializeToBinFile(string fileName)
                                 if (Base != null)
                                     {
                                     br.AddToReadObject(id, Base);
-                                    Base.DeserializeBinVersionSafe(br);
+                                    Base.DeserializeBin(br);
                                     }
                                 }
                                             

@@ -446,7 +446,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 							// a later entry, or a cycle back to this object inside its own body,
 							// resolves to the same instance instead of reading a second copy.
 							br.AddToReadObject(h, newObj);
-							newObj.DeserializeBinVersionSafe(br);
+							newObj.DeserializeBin(br);
 						}
 						// When Create gives back no clAbilityItem, a null is still added so the
 						// list keeps the count that was written, but the body of that entry is

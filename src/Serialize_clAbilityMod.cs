@@ -545,7 +545,7 @@ namespace LogicEngine
               br.AddToReadObject(idType, AbilityItem);
               // Nested objects are read as versioned even in this plain reader, which matches what
               // DeserializeObject callers produce only if the writer did the same.
-              AbilityItem.DeserializeBinVersionSafe(br);
+              AbilityItem.DeserializeBin(br);
           }
      }
 	   idType = br.ReadInt32();
@@ -568,7 +568,7 @@ namespace LogicEngine
           if (Owner != null)
           {
               br.AddToReadObject(idType, Owner);
-              Owner.DeserializeBinVersionSafe(br);
+              Owner.DeserializeBin(br);
           }
      }
 	   idType = br.ReadInt32();
@@ -591,7 +591,7 @@ namespace LogicEngine
           if (AbilityData != null)
           {
               br.AddToReadObject(idType, AbilityData);
-              AbilityData.DeserializeBinVersionSafe(br);
+              AbilityData.DeserializeBin(br);
           }
      }
     }

@@ -299,7 +299,7 @@ namespace LogicEngine
 	{
 		Type = ClassCreator.Create(br.ReadString()) as clSkillType;
 		if (Type != null) br.AddToReadObject(hash, Type);
-		if (Type != null) Type.DeserializeBinVersionSafe(br);
+		if (Type != null) Type.DeserializeBin(br);
 	}
 		Level = br.ReadInt32();
 		Interest = br.ReadInt32();

@@ -325,7 +325,7 @@ namespace LogicEngine
 												// version-safe reader, even in the plain binary
 												// path, whose writer calls Skill.SerializeBin; both
 												// sides must agree on that format.
-												tmpField.DeserializeBinVersionSafe(br);
+												tmpField.DeserializeBin(br);
 											}
 											Skills.Add(tmpField);
 										}

@@ -441,7 +441,7 @@ namespace LogicEngine
                             // reuse this instance.
                             br.AddToReadObject(fieldType, newParameters);
 
-                            newParameters.DeserializeBinVersionSafe(br);
+                            newParameters.DeserializeBin(br);
 
                         }
                         Parameters.Add(newParameters);

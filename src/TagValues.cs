@@ -67,7 +67,7 @@ public static partial class TagValues {
     public static void LoadMod(string modFileName) {
         // An add-on keeps its language files in a Languages folder beside it, under the same file
         // name as the current language.
-        string fileName = Path.GetDirectoryName(modFileName) + "\\Languages\\" + Path.GetFileName(CurrLangFile);
+        string fileName = Path.Combine(Path.GetDirectoryName(modFileName), "Languages", Path.GetFileName(CurrLangFile));
         if (File.Exists(fileName)) {
             Load(fileName, true);
             }

@@ -186,11 +186,11 @@ namespace LogicEngine
         static byte[] ping_data;
 
         /// <summary>
-        /// These values are in Stopwatch raw ticks: 100,000,000 for a ping and 400,000,000 to give
-        /// up. The peer may miss about four ping intervals before the socket is closed.
+        /// These values are in Stopwatch ticks: 10 seconds for a ping and 40 seconds to give up.
+        /// The peer may miss about four ping intervals before the socket is closed.
         /// </summary>
-        static long PING_INTERVAL = 10 * 1000 * 1000 * 10;
-        static long DISCONNECT_INTERVAL = 40 * 1000 * 1000 * 10;
+        static long PING_INTERVAL = 10 * Stopwatch.Frequency;
+        static long DISCONNECT_INTERVAL = 40 * Stopwatch.Frequency;
 
         protected long lastSendPingTick;
         protected long lastReadPingTick;
@@ -448,7 +448,7 @@ namespace LogicEngine
         }
         public void SendCommand(ITPCommand com, EComFlag comFlags)
         {
-
+            SendData(TcpProtocol.BuildCommand(com.CommandID, com.Serialize(), 0, (byte)comFlags));
         }
         public void SendCommand(long comID, byte[] data)
         {
@@ -528,9 +528,8 @@ namespace LogicEngine
 
                     arg.ComNum = num;
                     arg.WaitEvent = ewt;
-                    // t_out is in milliseconds, multiplied by 10000. For example, 500 ms gives
-                    // 5,000,000 ticks.
-                    arg.TimeOutTick = sw.ElapsedTicks + t_out * 10000L;
+                    // t_out is in milliseconds, turned into Stopwatch ticks.
+                    arg.TimeOutTick = sw.ElapsedTicks + t_out * Stopwatch.Frequency / 1000;
 
                     return arg;
                 }
@@ -540,7 +539,7 @@ namespace LogicEngine
                 Answer = answ,
                 ComNum = num,
                 WaitEvent = ewt,
-                TimeOutTick = sw.ElapsedTicks + t_out * 10000L
+                TimeOutTick = sw.ElapsedTicks + t_out * Stopwatch.Frequency / 1000
             };
 
             return ria;
@@ -589,13 +588,11 @@ namespace LogicEngine
                 foreach (var s in waitList.Values)
                 {
                     s.WaitEvent.Set();
-                    waitFree(s);
                 }
-                waitList.Clear();
             }
         }
         /// <summary>
-        /// Wakes at most one waiting request per 100 ms tick, on a background worker. The timer is
+        /// Wakes at most one timed-out request per 100 ms tick, on a background worker. The timer is
         /// disabled while it runs, so ticks never overlap.
         /// </summary>
         void onWaitTimer(object sender, ElapsedEventArgs elapsedEventArgs)
@@ -608,7 +605,7 @@ namespace LogicEngine
                 {
                     foreach (var wci in waitList.Values)
                     {
-                        if (wci.TimeOutTick >= sw.ElapsedTicks)
+                        if (wci.TimeOutTick < sw.ElapsedTicks)
                         {
                             wc = wci;
                             break;
@@ -622,7 +619,7 @@ namespace LogicEngine
                     {
                         bgw.DoWork += (a, args) =>
                            {
-                               ((WaitComItem)a).WaitEvent.Set();
+                               ((WaitComItem)args.Argument).WaitEvent.Set();
                            };
                         bgw.RunWorkerAsync(wc);
                     }
@@ -638,6 +635,8 @@ namespace LogicEngine
                 var wci = waitNew(answ, ewt, com_num, tout);
 
                 waitList[com_num] = wci;
+                // The timer runs while requests wait; a closed connection stops it.
+                if (!waitStarted) { waitStarted = true; waitTimer.Enabled = true; }
             }
         }
         /// <summary>
@@ -746,7 +745,7 @@ namespace LogicEngine
         {
             checkConnect = false;
 
-            if (conThread != null) conThread.Abort();
+            autoEvent.Set();
         }
         public void StartCheckConnect()
         {
@@ -885,7 +884,7 @@ namespace LogicEngine
 
                 autoEvent.Set();
 
-                conThread.Abort();
+                conThread.Join();
                 conThread = null;
 
                 base.Close();

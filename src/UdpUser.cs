@@ -11,11 +11,11 @@ namespace LogicEngine {
 		public UDPServer Server;
 
 		/// <summary>
-		/// These are static: every UdpUser draws from one shared counter and one shared last
-		/// sequence. Clear on any user resets both for all users.
+		/// The counter is static: every UdpUser draws from one shared counter, and Clear on any
+		/// user resets it for all users. The last sequence received is each user's own.
 		/// </summary>
 		static int currNewSequence;
-		static int lastSequence;
+		int lastSequence;
 		public int GetNewSequence { 
 			get { return System.Threading.Interlocked.Increment(ref currNewSequence); } 
 		}

@@ -791,7 +791,7 @@ namespace LogicEngine
             if (o != null)
             {
               br.AddToReadObject(ftype, o);
-              o.DeserializeBinVersionSafe(br);
+              o.DeserializeBin(br);
             }
             AbItems.Add(o);
           }
@@ -822,7 +822,7 @@ namespace LogicEngine
             if (o != null)
             {
               br.AddToReadObject(ftype, o);
-              o.DeserializeBinVersionSafe(br);
+              o.DeserializeBin(br);
             }
             ModFlagList.Add(o);
           }
@@ -852,7 +852,7 @@ namespace LogicEngine
             if (o != null)
             {
               br.AddToReadObject(ftype, o);
-              o.DeserializeBinVersionSafe(br);
+              o.DeserializeBin(br);
             }
             EventTypes.Add(o);
           }
@@ -876,7 +876,7 @@ namespace LogicEngine
         if (Counter != null)
         {
           br.AddToReadObject(ftype, Counter);
-          Counter.DeserializeBinVersionSafe(br);
+          Counter.DeserializeBin(br);
         }
       }
       Name_TagID = br.ReadInt64();

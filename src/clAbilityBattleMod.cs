@@ -578,7 +578,7 @@ namespace LogicEngine
 				if (AbilityMod != null)
 				{
 					br.AddToReadObject(readHash, AbilityMod);
-					AbilityMod.DeserializeBinVersionSafe(br);
+					AbilityMod.DeserializeBin(br);
 				}
 			}
 			readHash = br.ReadInt32();
@@ -601,7 +601,7 @@ namespace LogicEngine
 				if (Target != null)
 				{
 					br.AddToReadObject(readHash, Target);
-					Target.DeserializeBinVersionSafe(br);
+					Target.DeserializeBin(br);
 				}
 			}
 			readLen = br.ReadInt32();
@@ -632,7 +632,7 @@ namespace LogicEngine
 						if (fld_elem != null)
 						{
 							br.AddToReadObject(readHash, fld_elem);
-							fld_elem.DeserializeBinVersionSafe(br);
+							fld_elem.DeserializeBin(br);
 						}
 						Targets.Add(fld_elem);
 					}

@@ -565,7 +565,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 						// The object is registered before its body is read, so a cycle back to it
 						// resolves to this instance.
 						br.AddToReadObject(_type, _clAbilityItem);
-						_clAbilityItem.DeserializeBinVersionSafe(br);
+						_clAbilityItem.DeserializeBin(br);
 					}
 					// A type name that ClassCreator cannot create as clAbilityItem adds a null
 					// slot, and no body is consumed for it.
@@ -592,7 +592,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 				if (Ability != null) 
 				{
 					br.AddToReadObject(_type, Ability);
-					Ability.DeserializeBinVersionSafe(br);
+					Ability.DeserializeBin(br);
 				}
 			}
 		}
@@ -620,7 +620,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 				if (Obj != null) 
 				{
 					br.AddToReadObject(_type, Obj);
-					Obj.DeserializeBinVersionSafe(br);
+					Obj.DeserializeBin(br);
 				}
 			}
 		}

@@ -295,7 +295,7 @@ namespace LogicEngine {
 					// Registered before the body is read so references back to this object inside
 					// its own body resolve to the same instance.
 					br.AddToReadObject( type, ParameterType );
-					ParameterType.DeserializeBinVersionSafe( br ); 
+					ParameterType.DeserializeBin( br ); 
 				}
 			}
 		}

@@ -1748,7 +1748,7 @@ namespace LogicEngine
                         if (item != null)
                         {
                             br.AddToReadObject(type, item);
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         AbItems.Add(item);
                     }
@@ -1787,7 +1787,7 @@ namespace LogicEngine
                         if (item != null)
                         {
                             br.AddToReadObject(type, item);
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         Friends.Add(item);
                     }
@@ -1826,7 +1826,7 @@ namespace LogicEngine
                         if (item != null)
                         {
                             br.AddToReadObject(type, item);
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         Enemies.Add(item);
                     }
@@ -1865,7 +1865,7 @@ namespace LogicEngine
                         if (item != null)
                         {
                             br.AddToReadObject(type, item);
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         BattleGroup.Add(item);
                     }
@@ -1894,7 +1894,7 @@ namespace LogicEngine
                 if (BattleLog != null)
                 {
                     br.AddToReadObject(type, BattleLog);
-                    BattleLog.DeserializeBinVersionSafe(br);
+                    BattleLog.DeserializeBin(br);
                 }
             }
 
@@ -1922,7 +1922,7 @@ namespace LogicEngine
                 if (ResultText != null)
                 {
                     br.AddToReadObject(type, ResultText);
-                    ResultText.DeserializeBinVersionSafe(br);
+                    ResultText.DeserializeBin(br);
                 }
             }
         }

@@ -744,7 +744,7 @@ namespace LogicEngine {
 						clAbilityItem readClassType = ClassCreator.Create(br.ReadString()) as clAbilityItem;
 						if (readClassType != null) {
 							br.AddToReadObject(ObjType, readClassType);
-							readClassType.DeserializeBinVersionSafe(br);
+							readClassType.DeserializeBin(br);
 						}
 						this.AbItems.Add(readClassType);
 					}
@@ -762,7 +762,7 @@ namespace LogicEngine {
 				this.Unit = ClassCreator.Create(br.ReadString()) as BaseObject;
 				if (Unit != null) {
 					br.AddToReadObject(ObjType, this.Unit);
-					this.Unit.DeserializeBinVersionSafe(br);
+					this.Unit.DeserializeBin(br);
 				}
 			}
 			ObjLength = br.ReadInt32();
@@ -782,7 +782,7 @@ namespace LogicEngine {
 						clEffect readClassType = ClassCreator.Create(br.ReadString()) as clEffect;
 						if (readClassType != null) {
 							br.AddToReadObject(ObjType, readClassType);
-							readClassType.DeserializeBinVersionSafe(br);
+							readClassType.DeserializeBin(br);
 						}
 						this.Effects.Add(readClassType);
 					}

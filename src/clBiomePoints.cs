@@ -437,7 +437,7 @@ namespace LogicEngine
                             if (v4 != null)
                             {
                                 br.AddToReadObject(hash, v4);
-                                v4.DeserializeBinVersionSafe(br);
+                                v4.DeserializeBin(br);
                             }
                         }
                     }

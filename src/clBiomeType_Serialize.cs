@@ -474,7 +474,7 @@ public partial class clBiomeType
 							// Registered before its fields are read, so a back-reference inside
 							// the item resolves to this same instance.
 							br.AddToReadObject(obj_hash, obj);
-							obj.DeserializeBinVersionSafe(br);
+							obj.DeserializeBin(br);
 						}
 						AbItems.Add(obj);
 					}
@@ -523,7 +523,7 @@ public partial class clBiomeType
 						if (obj != null)
 						{
 							br.AddToReadObject(obj_hash, obj);
-							obj.DeserializeBinVersionSafe(br);
+							obj.DeserializeBin(br);
 						}
 						PredictableEvents.Add(obj);
 					}

@@ -301,7 +301,7 @@ namespace LogicEngine
 				Part = ClassCreator.Create(br.ReadString()) as clWoundTable; 
 				if (Part != null) {
 					br.AddToReadObject(tp, Part);
-					Part.DeserializeBinVersionSafe(br);
+					Part.DeserializeBin(br);
 				}
 			}
 			// Field Chance

@@ -442,7 +442,7 @@ namespace LogicEngine
 				if (Knowledge != null)
 				{
 					br.AddToReadObject(CheckID, Knowledge);
-					Knowledge.DeserializeBinVersionSafe(br);
+					Knowledge.DeserializeBin(br);
 				}
 			}
 			Progress = br.ReadInt32();

@@ -1002,7 +1002,7 @@ namespace LogicEngine
 						// reference back to it from inside its own body then resolves to the same
 						// instance.
 						br.AddToReadObject(sz, Knowledge);
-						Knowledge.DeserializeBinVersionSafe(br);
+						Knowledge.DeserializeBin(br);
 					}
 				}
 			}
@@ -1030,7 +1030,7 @@ namespace LogicEngine
 					if(Rarity != null)
 					{
 						br.AddToReadObject(sz, Rarity);
-						Rarity.DeserializeBinVersionSafe(br);
+						Rarity.DeserializeBin(br);
 					}
 				}
 			}
@@ -1072,7 +1072,7 @@ namespace LogicEngine
 							if(groupsItem != null)
 							{
 								br.AddToReadObject(sz, groupsItem);
-								groupsItem.DeserializeBinVersionSafe(br);
+								groupsItem.DeserializeBin(br);
 							}
 							Groups.Add(groupsItem);
 						}
@@ -1103,7 +1103,7 @@ namespace LogicEngine
 					if(Legal != null)
 					{
 						br.AddToReadObject(sz, Legal);
-						Legal.DeserializeBinVersionSafe(br);
+						Legal.DeserializeBin(br);
 					}
 				}
 			}
@@ -1141,7 +1141,7 @@ namespace LogicEngine
 							if(ingredientRarityItem != null)
 							{
 								br.AddToReadObject(sz, ingredientRarityItem);
-								ingredientRarityItem.DeserializeBinVersionSafe(br);
+								ingredientRarityItem.DeserializeBin(br);
 							}
 							IngredientRarity.Add(ingredientRarityItem);
 						}
@@ -1172,7 +1172,7 @@ namespace LogicEngine
 					if(Slot != null)
 					{
 						br.AddToReadObject(sz, Slot);
-						Slot.DeserializeBinVersionSafe(br);
+						Slot.DeserializeBin(br);
 					}
 				}
 			}
@@ -1210,7 +1210,7 @@ namespace LogicEngine
 							if(stableIngredientPropsItem != null)
 							{
 								br.AddToReadObject(sz, stableIngredientPropsItem);
-								stableIngredientPropsItem.DeserializeBinVersionSafe(br);
+								stableIngredientPropsItem.DeserializeBin(br);
 							}
 							StableIngredientProps.Add(stableIngredientPropsItem);
 						}
@@ -1276,7 +1276,7 @@ namespace LogicEngine
 							if(biomesItem != null)
 							{
 								br.AddToReadObject(num, biomesItem);
-								biomesItem.DeserializeBinVersionSafe(br);
+								biomesItem.DeserializeBin(br);
 							}
 							Biomes.Add(biomesItem);
 						}
@@ -1317,7 +1317,7 @@ namespace LogicEngine
 							if(locationsItem != null)
 							{
 								br.AddToReadObject(num, locationsItem);
-								locationsItem.DeserializeBinVersionSafe(br);
+								locationsItem.DeserializeBin(br);
 							}
 							Locations.Add(locationsItem);
 						}
@@ -1366,7 +1366,7 @@ namespace LogicEngine
 							if(facePartsItem != null)
 							{
 								br.AddToReadObject(num, facePartsItem);
-								facePartsItem.DeserializeBinVersionSafe(br);
+								facePartsItem.DeserializeBin(br);
 							}
 							FaceParts.Add(facePartsItem);
 						}
@@ -1425,7 +1425,7 @@ namespace LogicEngine
 							if(abItemsItem != null)
 							{
 								br.AddToReadObject(num, abItemsItem);
-								abItemsItem.DeserializeBinVersionSafe(br);
+								abItemsItem.DeserializeBin(br);
 							}
 							AbItems.Add(abItemsItem);
 						}
@@ -1464,7 +1464,7 @@ namespace LogicEngine
 					if(Skill != null)
 					{
 						br.AddToReadObject(sz, Skill);
-						Skill.DeserializeBinVersionSafe(br);
+						Skill.DeserializeBin(br);
 					}
 				}
 			}
@@ -1492,7 +1492,7 @@ namespace LogicEngine
 					if(Craft != null)
 					{
 						br.AddToReadObject(sz, Craft);
-						Craft.DeserializeBinVersionSafe(br);
+						Craft.DeserializeBin(br);
 					}
 				}
 			}
@@ -1530,7 +1530,7 @@ namespace LogicEngine
 							if(knowledgeListItem != null)
 							{
 								br.AddToReadObject(sz, knowledgeListItem);
-								knowledgeListItem.DeserializeBinVersionSafe(br);
+								knowledgeListItem.DeserializeBin(br);
 							}
 							KnowledgeList.Add(knowledgeListItem);
 						}
@@ -1561,7 +1561,7 @@ namespace LogicEngine
 					if(NeedCraft != null)
 					{
 						br.AddToReadObject(sz, NeedCraft);
-						NeedCraft.DeserializeBinVersionSafe(br);
+						NeedCraft.DeserializeBin(br);
 					}
 				}
 			}

@@ -746,7 +746,7 @@ namespace LogicEngine
                         // Registered before the body is read, so self-references inside it resolve
                         // to this instance.
                         br.AddToReadObject(itemType, itm);    
-                                itm.DeserializeBinVersionSafe(br);
+                                itm.DeserializeBin(br);
                                 }
                             AbItems.Add(itm);
                 
@@ -770,7 +770,7 @@ namespace LogicEngine
                         EventType = ClassCreator.Create(br.ReadString()) as clCharacterEventType;
                             if(EventType != null){
                         br.AddToReadObject(itemType, EventType);    
-                                EventType.DeserializeBinVersionSafe(br);
+                                EventType.DeserializeBin(br);
                                 }
                     }
                 }             itemType = br.ReadInt32();
@@ -788,7 +788,7 @@ namespace LogicEngine
                         Location = ClassCreator.Create(br.ReadString()) as clLocation;
                             if(Location != null){
                         br.AddToReadObject(itemType, Location);    
-                                Location.DeserializeBinVersionSafe(br);
+                                Location.DeserializeBin(br);
                                 }
                     }
                 }             itemType = br.ReadInt32();
@@ -806,7 +806,7 @@ namespace LogicEngine
                         Quest = ClassCreator.Create(br.ReadString()) as clQuest;
                             if(Quest != null){
                         br.AddToReadObject(itemType, Quest);    
-                                Quest.DeserializeBinVersionSafe(br);
+                                Quest.DeserializeBin(br);
                                 }
                     }
                 }
@@ -832,7 +832,7 @@ namespace LogicEngine
                         var itm = ClassCreator.Create(br.ReadString()) as clCharacter;
                             if(itm != null){
                         br.AddToReadObject(itemType, itm);    
-                                itm.DeserializeBinVersionSafe(br);
+                                itm.DeserializeBin(br);
                                 }
                             Characters.Add(itm);
                 

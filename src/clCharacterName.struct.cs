@@ -530,7 +530,7 @@ namespace LogicEngine
                             // The new object is registered before its body is read, so references
                             // back to it from inside its own body resolve to this same instance.
                             br.AddToReadObject(HashID, SerObj);
-                            SerObj.DeserializeBinVersionSafe(br);
+                            SerObj.DeserializeBin(br);
                         }
                         AbItems.Add(SerObj);
                     }
@@ -554,7 +554,7 @@ namespace LogicEngine
                 if (Gender != null)
                 {
                     br.AddToReadObject(HashID, Gender);
-                    Gender.DeserializeBinVersionSafe(br);
+                    Gender.DeserializeBin(br);
                 }
             }
             HashID = br.ReadInt32();
@@ -574,7 +574,7 @@ namespace LogicEngine
                 if (Origin != null)
                 {
                     br.AddToReadObject(HashID, Origin);
-                    Origin.DeserializeBinVersionSafe(br);
+                    Origin.DeserializeBin(br);
                 }
             }
             Possibility = br.ReadInt32();

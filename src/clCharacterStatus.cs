@@ -587,7 +587,7 @@ namespace LogicEngine {
                                 // the same hash resolve to this instance instead of reading it
                                 // again.
                                 br.AddToReadObject(type, o);
-                                o.DeserializeBinVersionSafe(br);
+                                o.DeserializeBin(br);
                             }
                             HealthImpact.Add(o);
                         }
@@ -609,7 +609,7 @@ namespace LogicEngine {
                             clLogObject o = ClassCreator.Create(br.ReadString()) as clLogObject;
                             if (o != null) {
                                 br.AddToReadObject(type, o);
-                                o.DeserializeBinVersionSafe(br);
+                                o.DeserializeBin(br);
                             }
                             StaminaImpact.Add(o);
                         }
@@ -631,7 +631,7 @@ namespace LogicEngine {
                             clLogObject o = ClassCreator.Create(br.ReadString()) as clLogObject;
                             if (o != null) {
                                 br.AddToReadObject(type, o);
-                                o.DeserializeBinVersionSafe(br);
+                                o.DeserializeBin(br);
                             }
                             EnergyImpact.Add(o);
                         }

@@ -50,7 +50,7 @@ namespace LogicEngine
                         // and would build a second copy. If Create yields null or a type that is
                         // not a clAbilityItem, the body is not read. Later reads then start inside
                         // those unread bytes.
-                        val = ClassCreator.Create(sType) as clAbilityItem; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clAbilityItem; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     // Null entries from any branch are added as well, so the count always equals
                     // cnt.
@@ -71,7 +71,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                Activity = ClassCreator.Create(sType) as clTaskType; if (Activity != null) { br.AddToReadObject(sInd, Activity); Activity.DeserializeBinVersionSafe(br); }
+                Activity = ClassCreator.Create(sType) as clTaskType; if (Activity != null) { br.AddToReadObject(sInd, Activity); Activity.DeserializeBin(br); }
             }
             cnt = br.ReadInt32();
             if (cnt == -1) { Books = null; }
@@ -107,7 +107,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clFlavourText; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clFlavourText; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Comments.Add(val);
                 }
@@ -133,7 +133,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clCondition; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clCondition; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Conditions.Add(val);
                 }
@@ -160,7 +160,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clCraft; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clCraft; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     // A null value is stored under its key, so the key survives even when the
                     // object could not be resolved.
@@ -179,7 +179,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                Dress = ClassCreator.Create(sType) as clItem; if (Dress != null) { br.AddToReadObject(sInd, Dress); Dress.DeserializeBinVersionSafe(br); }
+                Dress = ClassCreator.Create(sType) as clItem; if (Dress != null) { br.AddToReadObject(sInd, Dress); Dress.DeserializeBin(br); }
             }
             Energy = br.ReadInt32();
             cnt = br.ReadInt32();
@@ -204,7 +204,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clItem; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clItem; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Equipment[key] = val;
                 }
@@ -221,7 +221,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                Face = ClassCreator.Create(sType) as clFace; if (Face != null) { br.AddToReadObject(sInd, Face); Face.DeserializeBinVersionSafe(br); }
+                Face = ClassCreator.Create(sType) as clFace; if (Face != null) { br.AddToReadObject(sInd, Face); Face.DeserializeBin(br); }
             }
             sInd = br.ReadInt32();
             if (sInd == -1) { Gender = null; }
@@ -235,7 +235,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                Gender = ClassCreator.Create(sType) as clGender; if (Gender != null) { br.AddToReadObject(sInd, Gender); Gender.DeserializeBinVersionSafe(br); }
+                Gender = ClassCreator.Create(sType) as clGender; if (Gender != null) { br.AddToReadObject(sInd, Gender); Gender.DeserializeBin(br); }
             }
             // Scalar fields sit between reference fields in the stream. Moving one of them breaks
             // every read after it.
@@ -262,7 +262,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clHealthItem; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clHealthItem; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     HealthHistory.Add(val);
                 }
@@ -286,7 +286,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clCharacterHistory; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clCharacterHistory; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     History.Add(val);
                 }
@@ -303,7 +303,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                HomeLocation = ClassCreator.Create(sType) as clLocation; if (HomeLocation != null) { br.AddToReadObject(sInd, HomeLocation); HomeLocation.DeserializeBinVersionSafe(br); }
+                HomeLocation = ClassCreator.Create(sType) as clLocation; if (HomeLocation != null) { br.AddToReadObject(sInd, HomeLocation); HomeLocation.DeserializeBin(br); }
             }
             HP = br.ReadInt32();
             Hunger = br.ReadInt32();
@@ -326,7 +326,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clItemEffect; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clItemEffect; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     ItemEffects.Add(val);
                 }
@@ -350,7 +350,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clItem; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clItem; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Items.Add(val);
                 }
@@ -374,7 +374,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clSpell; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clSpell; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     KnownSpells.Add(val);
                 }
@@ -403,7 +403,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clOrigin; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clOrigin; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Origin.Add(val);
                 }
@@ -427,7 +427,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clPerk; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clPerk; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Perks.Add(val);
                 }
@@ -444,7 +444,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                Quest = ClassCreator.Create(sType) as clQuest; if (Quest != null) { br.AddToReadObject(sInd, Quest); Quest.DeserializeBinVersionSafe(br); }
+                Quest = ClassCreator.Create(sType) as clQuest; if (Quest != null) { br.AddToReadObject(sInd, Quest); Quest.DeserializeBin(br); }
             }
             cnt = br.ReadInt32();
             if (cnt == -1) { Relations = null; }
@@ -465,7 +465,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clRelation; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clRelation; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Relations.Add(val);
                 }
@@ -489,7 +489,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clSkill; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clSkill; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Skills.Add(val);
                 }
@@ -515,7 +515,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clSpellData; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clSpellData; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Spells.Add(val);
                 }
@@ -540,7 +540,7 @@ namespace LogicEngine
                     else
                     {
                         string sType = br.ReadString();
-                        val = ClassCreator.Create(sType) as clStat; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBinVersionSafe(br); }
+                        val = ClassCreator.Create(sType) as clStat; if (val != null) { br.AddToReadObject(sInd, val); val.DeserializeBin(br); }
                     }
                     Stats.Add(val);
                 }
@@ -557,7 +557,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                StatusLog = ClassCreator.Create(sType) as clStatusLog; if (StatusLog != null) { br.AddToReadObject(sInd, StatusLog); StatusLog.DeserializeBinVersionSafe(br); }
+                StatusLog = ClassCreator.Create(sType) as clStatusLog; if (StatusLog != null) { br.AddToReadObject(sInd, StatusLog); StatusLog.DeserializeBin(br); }
             }
             sInd = br.ReadInt32();
             if (sInd == -1) { TravelLocation = null; }
@@ -571,7 +571,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                TravelLocation = ClassCreator.Create(sType) as clLocation; if (TravelLocation != null) { br.AddToReadObject(sInd, TravelLocation); TravelLocation.DeserializeBinVersionSafe(br); }
+                TravelLocation = ClassCreator.Create(sType) as clLocation; if (TravelLocation != null) { br.AddToReadObject(sInd, TravelLocation); TravelLocation.DeserializeBin(br); }
             }
             sInd = br.ReadInt32();
             if (sInd == -1) { TrueName = null; }
@@ -585,7 +585,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                TrueName = ClassCreator.Create(sType) as clCharacterName; if (TrueName != null) { br.AddToReadObject(sInd, TrueName); TrueName.DeserializeBinVersionSafe(br); }
+                TrueName = ClassCreator.Create(sType) as clCharacterName; if (TrueName != null) { br.AddToReadObject(sInd, TrueName); TrueName.DeserializeBin(br); }
             }
             // EffectSystem and ConditionSystem are read last. New fields in this fixed format can
             // only be added where the writer puts them.
@@ -601,7 +601,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                EffectSystem = ClassCreator.Create(sType) as clEffectSystem; if (EffectSystem != null) { br.AddToReadObject(sInd, EffectSystem); EffectSystem.DeserializeBinVersionSafe(br); }
+                EffectSystem = ClassCreator.Create(sType) as clEffectSystem; if (EffectSystem != null) { br.AddToReadObject(sInd, EffectSystem); EffectSystem.DeserializeBin(br); }
             }
             sInd = br.ReadInt32();
             if (sInd == -1) { ConditionSystem = null; }
@@ -615,7 +615,7 @@ namespace LogicEngine
             else
             {
                 string sType = br.ReadString();
-                ConditionSystem = ClassCreator.Create(sType) as clConditionSystem; if (ConditionSystem != null) { br.AddToReadObject(sInd, ConditionSystem); ConditionSystem.DeserializeBinVersionSafe(br); }
+                ConditionSystem = ClassCreator.Create(sType) as clConditionSystem; if (ConditionSystem != null) { br.AddToReadObject(sInd, ConditionSystem); ConditionSystem.DeserializeBin(br); }
             }
         }
 

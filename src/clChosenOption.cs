@@ -688,7 +688,7 @@ namespace LogicEngine
                     // Registered before the body is read, so references back to this object inside
                     // its own data resolve to the same instance.
                     br.AddToReadObject(refID, this.Character);
-                    this.Character.DeserializeBinVersionSafe(br);
+                    this.Character.DeserializeBin(br);
                 }
             }
             // Option
@@ -710,7 +710,7 @@ namespace LogicEngine
                 if (Option != null)
                 {
                     br.AddToReadObject(refID, Option);
-                    Option.DeserializeBinVersionSafe(br);
+                    Option.DeserializeBin(br);
                 }
             }
             // The three ints have no markers, so they are read positionally, exactly as
@@ -746,7 +746,7 @@ namespace LogicEngine
                         if (obj_PositivePerks != null)
                         {
                             br.AddToReadObject(refID, obj_PositivePerks);
-                            obj_PositivePerks.DeserializeBinVersionSafe(br);
+                            obj_PositivePerks.DeserializeBin(br);
                         }
                         PositivePerks.Add(obj_PositivePerks);
                     }
@@ -778,7 +778,7 @@ namespace LogicEngine
                         if (obj_NegativePerks != null)
                         {
                             br.AddToReadObject(refID, obj_NegativePerks);
-                            obj_NegativePerks.DeserializeBinVersionSafe(br);
+                            obj_NegativePerks.DeserializeBin(br);
                         }
                         NegativePerks.Add(obj_NegativePerks);
                     }

@@ -411,7 +411,7 @@ public class clColor : BaseObject, ISerializeBin
 						var __item__ = ClassCreator.Create(br.ReadString()) as clAbilityItem; 
 						if(__item__ != null) {
 						br.AddToReadObject(hash_id, __item__);
-						__item__.DeserializeBinVersionSafe(br);
+						__item__.DeserializeBin(br);
 						}
 						AbItems.Add(__item__);
 						}}}hash_id = br.ReadInt32();
@@ -423,7 +423,7 @@ public class clColor : BaseObject, ISerializeBin
 					ColorType = ClassCreator.Create(br.ReadString()) as clColorType; 
 					if(ColorType != null) {
 					br.AddToReadObject(hash_id, ColorType);
-					ColorType.DeserializeBinVersionSafe(br);
+					ColorType.DeserializeBin(br);
 					}}RGB = br.ReadString();
 		AdditionalRGB = br.ReadString();
 		Possibility = br.ReadInt32();

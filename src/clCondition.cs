@@ -774,7 +774,7 @@ namespace LogicEngine
                                 // The class name is read before this call, so a name ClassCreator
                                 // cannot create leaves that object's bytes unread and the
                                 // following reads start at the wrong place.
-                                bic_varname.DeserializeBinVersionSafe(br);
+                                bic_varname.DeserializeBin(br);
                             }
                             AbItems.Add(bic_varname);
                         }
@@ -800,7 +800,7 @@ namespace LogicEngine
                     if (ParentCond != null)
                     {
                         br.AddToReadObject(t1, ParentCond);
-                        ParentCond.DeserializeBinVersionSafe(br);
+                        ParentCond.DeserializeBin(br);
                     }
                 }                
             }     
@@ -828,7 +828,7 @@ namespace LogicEngine
                             if (bic_varname != null)
                             {
                                 br.AddToReadObject(t1, bic_varname);
-                                bic_varname.DeserializeBinVersionSafe(br);
+                                bic_varname.DeserializeBin(br);
                             }
                             ChildCond.Add(bic_varname);
                         }
@@ -854,7 +854,7 @@ namespace LogicEngine
                     if (ConditionType != null)
                     {
                         br.AddToReadObject(t1, ConditionType);
-                        ConditionType.DeserializeBinVersionSafe(br);
+                        ConditionType.DeserializeBin(br);
                     }
                 }                
             }  

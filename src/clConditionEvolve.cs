@@ -695,7 +695,7 @@ namespace LogicEngine
                   // Registered before its body is read, so later references to the same hash
                   // inside that body resolve to this object.
                   br.AddToReadObject(itemType, res);
-                  res.DeserializeBinVersionSafe(br);
+                  res.DeserializeBin(br);
                 }
                 Progression.Add(res);
               }
@@ -729,7 +729,7 @@ namespace LogicEngine
             AddBonus = (ClassCreator.Create(br.ReadString()) as clAbility);
             if ((AddBonus != null)) {
               br.AddToReadObject(itemType, AddBonus);
-              AddBonus.DeserializeBinVersionSafe(br);
+              AddBonus.DeserializeBin(br);
             }
           }
         }

@@ -483,7 +483,7 @@ namespace LogicEngine
                             // The item is registered before its body is read, so later references
                             // to the same key inside the body resolve to it.
                             br.AddToReadObject(tag, obj);
-                            obj.DeserializeBinVersionSafe(br);
+                            obj.DeserializeBin(br);
                         }
                         AbItems.Add(obj);
                     }

@@ -515,7 +515,7 @@ namespace LogicEngine
                     if (Condition != null)
                     {
                         br.AddToReadObject(index, Condition);
-                        Condition.DeserializeBinVersionSafe(br);
+                        Condition.DeserializeBin(br);
                     }
                 }
             }

@@ -959,7 +959,7 @@ namespace LogicEngine
 							if (readObj != null)
 							{
 								br.AddToReadObject(objType, readObj);
-								readObj.DeserializeBinVersionSafe(br);
+								readObj.DeserializeBin(br);
 							}
 							
 							AbItems.Add(readObj);
@@ -993,7 +993,7 @@ namespace LogicEngine
 							if (readObj != null)
 							{
 								br.AddToReadObject(objType, readObj);
-								readObj.DeserializeBinVersionSafe(br);
+								readObj.DeserializeBin(br);
 							}
 							
 							Healed.Add(readObj);

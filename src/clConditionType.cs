@@ -1170,7 +1170,7 @@ namespace LogicEngine
 							// its own children, then resolves to this instance instead of reading
 							// it again.
 							br.AddToReadObject(hashID, tempAbItems);
-							tempAbItems.DeserializeBinVersionSafe(br);
+							tempAbItems.DeserializeBin(br);
 						}
 						AbItems.Add(tempAbItems);
 					}
@@ -1207,7 +1207,7 @@ namespace LogicEngine
 						if (tempStatChange != null)
 						{
 							br.AddToReadObject(hashID, tempStatChange);
-							tempStatChange.DeserializeBinVersionSafe(br);
+							tempStatChange.DeserializeBin(br);
 						}
 						StatChange.Add(tempStatChange);
 					}
@@ -1233,7 +1233,7 @@ namespace LogicEngine
 				if (ConditionGroup != null)
 				{
 					br.AddToReadObject(hashID, ConditionGroup);
-					ConditionGroup.DeserializeBinVersionSafe(br);
+					ConditionGroup.DeserializeBin(br);
 				}
 			}
 			count = br.ReadInt32();
@@ -1263,7 +1263,7 @@ namespace LogicEngine
 						if (tempSymptoms != null)
 						{
 							br.AddToReadObject(hashID, tempSymptoms);
-							tempSymptoms.DeserializeBinVersionSafe(br);
+							tempSymptoms.DeserializeBin(br);
 						}
 						Symptoms.Add(tempSymptoms);
 					}
@@ -1293,7 +1293,7 @@ namespace LogicEngine
 				if (Knowledge != null)
 				{
 					br.AddToReadObject(hashID, Knowledge);
-					Knowledge.DeserializeBinVersionSafe(br);
+					Knowledge.DeserializeBin(br);
 				}
 			}
 			count = br.ReadInt32();
@@ -1323,7 +1323,7 @@ namespace LogicEngine
 						if (tempHealMethods != null)
 						{
 							br.AddToReadObject(hashID, tempHealMethods);
-							tempHealMethods.DeserializeBinVersionSafe(br);
+							tempHealMethods.DeserializeBin(br);
 						}
 						HealMethods.Add(tempHealMethods);
 					}
@@ -1356,7 +1356,7 @@ namespace LogicEngine
 						if (tempImmuneMethods != null)
 						{
 							br.AddToReadObject(hashID, tempImmuneMethods);
-							tempImmuneMethods.DeserializeBinVersionSafe(br);
+							tempImmuneMethods.DeserializeBin(br);
 						}
 						ImmuneMethods.Add(tempImmuneMethods);
 					}
@@ -1383,7 +1383,7 @@ namespace LogicEngine
 				if (Evolve != null)
 				{
 					br.AddToReadObject(hashID, Evolve);
-					Evolve.DeserializeBinVersionSafe(br);
+					Evolve.DeserializeBin(br);
 				}
 			}
 		}

@@ -331,7 +331,7 @@ public void DeserializeBin(GBufferReader br)
         Point = new List<stCoordinate>();
             for (int i = 0; i < _Count; i++)
             {
-                Point.Add(stCoordinate.DeserializeObjectVersionSafe(br));
+                Point.Add(stCoordinate.DeserializeObject(br));
             }
         }
 }

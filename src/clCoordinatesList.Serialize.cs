@@ -246,7 +246,7 @@ namespace LogicEngine
 						if (newObj != null)
 						{
 							br.AddToReadObject(hashID, newObj);
-							newObj.DeserializeBinVersionSafe(br);
+							newObj.DeserializeBin(br);
 						}
 						Coords.Add(newObj);
 					}

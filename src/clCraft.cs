@@ -574,7 +574,7 @@ namespace LogicEngine
                             // Nested objects are always read in the version-safe layout, even
                             // inside the compact format, so the writer must use
                             // SerializeBinVersionSafe for them as well.
-                            obj1.DeserializeBinVersionSafe(br);
+                            obj1.DeserializeBin(br);
                         }
                         this.AbItems.Add(obj1);
                         
@@ -599,7 +599,7 @@ namespace LogicEngine
                     br.AddToReadObject(classID, this.CraftType);
                     // As with list items, a nested CraftType body is read with the version-safe
                     // reader even when the outer format is compact.
-                    this.CraftType.DeserializeBinVersionSafe(br);
+                    this.CraftType.DeserializeBin(br);
                 }
 
             }

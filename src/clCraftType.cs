@@ -798,7 +798,7 @@ namespace LogicEngine
 						if (clAbilityItem != null)
 						{
 							br.AddToReadObject(num, clAbilityItem);
-							clAbilityItem.DeserializeBinVersionSafe(br);
+							clAbilityItem.DeserializeBin(br);
 						}
 						AbItems.Add(clAbilityItem);
 					}
@@ -833,7 +833,7 @@ namespace LogicEngine
 				if (SkillType != null)
 				{
 					br.AddToReadObject(num, SkillType);
-					SkillType.DeserializeBinVersionSafe(br);
+					SkillType.DeserializeBin(br);
 				}
 			}
 			MaxSkillExp = br.ReadInt32();
@@ -865,7 +865,7 @@ namespace LogicEngine
 				if (QuestType != null)
 				{
 					br.AddToReadObject(num, QuestType);
-					QuestType.DeserializeBinVersionSafe(br);
+					QuestType.DeserializeBin(br);
 				}
 			}
 		}

@@ -424,7 +424,7 @@ namespace LogicEngine
                             if (obj != null)
                             {
                                 br.AddToReadObject(__index, obj);
-                                obj.DeserializeBinVersionSafe(br);
+                                obj.DeserializeBin(br);
                             }
                             Options.Add(obj);
                         }

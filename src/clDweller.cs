@@ -648,7 +648,7 @@ namespace LogicEngine
 							br.AddToReadObject(hash, objAbItems);
 							// Nested objects are read with the version-safe reader even in the
 							// positional format, so their bodies carry keyed field blocks.
-							objAbItems.DeserializeBinVersionSafe(br);
+							objAbItems.DeserializeBin(br);
 						}
 						AbItems.Add(objAbItems);
 					}
@@ -673,7 +673,7 @@ namespace LogicEngine
 				if (Creature != null)
 				{
 					br.AddToReadObject(hash, Creature);
-					Creature.DeserializeBinVersionSafe(br);
+					Creature.DeserializeBin(br);
 				}
 			}
 			
@@ -698,7 +698,7 @@ namespace LogicEngine
 				if (Reputation != null)
 				{
 					br.AddToReadObject(hash, Reputation);
-					Reputation.DeserializeBinVersionSafe(br);
+					Reputation.DeserializeBin(br);
 				}
 			}
 			

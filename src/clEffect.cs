@@ -459,7 +459,7 @@ namespace LogicEngine
 						if (newObj != null)
 						{
 							br.AddToReadObject(ot, newObj);
-							newObj.DeserializeBinVersionSafe(br);
+							newObj.DeserializeBin(br);
 						}
 						this.AbItems.Add(newObj);
 					}
@@ -483,7 +483,7 @@ namespace LogicEngine
 				if (this.Object != null)
 				{
 					br.AddToReadObject(ot, this.Object);
-					this.Object.DeserializeBinVersionSafe(br);
+					this.Object.DeserializeBin(br);
 				}
 			}
 			this.Duration = br.ReadInt32();

@@ -91,7 +91,7 @@ namespace LogicEngine
 								if(obj != null)
 								{
 									br.AddToReadObject(z, obj);
-									obj.DeserializeBinVersionSafe(br);
+									obj.DeserializeBin(br);
 								}
 								AbItems.Add(obj);
 							}
@@ -135,7 +135,7 @@ namespace LogicEngine
 								if(obj != null)
 								{
 									br.AddToReadObject(z, obj);
-									obj.DeserializeBinVersionSafe(br);
+									obj.DeserializeBin(br);
 								}
 								AlchemyEffects.Add(obj);
 							}
@@ -179,7 +179,7 @@ namespace LogicEngine
 								if(obj != null)
 								{
 									br.AddToReadObject(z, obj);
-									obj.DeserializeBinVersionSafe(br);
+									obj.DeserializeBin(br);
 								}
 								SpellEffects.Add(obj);
 							}

@@ -439,7 +439,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
                         // The object is registered before its body is read, so references back to
                         // it from inside the body resolve to this same instance.
                         br.AddToReadObject(type, Val);
-                        Val.DeserializeBinVersionSafe(br);
+                        Val.DeserializeBin(br);
                     }
                     AbItems.Add(Val);
                 }
@@ -467,7 +467,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
                     if (Val != null)
                     {
                         br.AddToReadObject(type, Val);
-                        Val.DeserializeBinVersionSafe(br);
+                        Val.DeserializeBin(br);
                     }
                     Enemies.Add(Val);
                 }

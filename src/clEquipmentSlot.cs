@@ -443,7 +443,7 @@ namespace LogicEngine
 						{
 							// first add objecto to readed
 							br.AddToReadObject(id_type, fld_AbItems);
-							fld_AbItems.DeserializeBinVersionSafe(br);
+							fld_AbItems.DeserializeBin(br);
 						}
 						AbItems.Add(fld_AbItems);
 					}
@@ -475,7 +475,7 @@ namespace LogicEngine
 				{
 					// first add objecto to readed
 					br.AddToReadObject(id_type, Alternative);
-					Alternative.DeserializeBinVersionSafe(br);
+					Alternative.DeserializeBin(br);
 				}
 			}
         }

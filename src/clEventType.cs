@@ -394,7 +394,7 @@ namespace LogicEngine
                                 // Nested items in the plain format are read with the version-safe
                                 // reader, matching how SerializeBin calls each item's own
                                 // SerializeBin.
-                                tmpObj.DeserializeBinVersionSafe(br);
+                                tmpObj.DeserializeBin(br);
                             }
                             AbItems.Add(tmpObj);
                         }

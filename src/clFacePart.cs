@@ -940,7 +940,7 @@ namespace LogicEngine
       int c = 0;
       ID = br.ReadInt64();
       Name = br.ReadString();
-      PreviewImage = stImage.DeserializeObjectVersionSafe(br);
+      PreviewImage = stImage.DeserializeObject(br);
       c = br.ReadInt32();
       if (c == -1)
         Pictures = null;
@@ -949,7 +949,7 @@ namespace LogicEngine
         Pictures = new List<stImage>();
         for(int i=0; i<c; i++)
         {
-          Pictures.Add(stImage.DeserializeObjectVersionSafe(br));
+          Pictures.Add(stImage.DeserializeObject(br));
         }
       }
       o = br.ReadInt32();
@@ -971,7 +971,7 @@ namespace LogicEngine
         if (Group != null)
         {
           br.AddToReadObject(o, Group);
-          Group.DeserializeBinVersionSafe(br);
+          Group.DeserializeBin(br);
         }
       }
       o = br.ReadInt32();
@@ -993,7 +993,7 @@ namespace LogicEngine
         if (Subgroup != null)
         {
           br.AddToReadObject(o, Subgroup);
-          Subgroup.DeserializeBinVersionSafe(br);
+          Subgroup.DeserializeBin(br);
         }
       }
       o = br.ReadInt32();
@@ -1015,7 +1015,7 @@ namespace LogicEngine
         if (Gender != null)
         {
           br.AddToReadObject(o, Gender);
-          Gender.DeserializeBinVersionSafe(br);
+          Gender.DeserializeBin(br);
         }
       }
       // The two int fields are read in the order Possibility, then FemalePossChange, matching the
@@ -1049,7 +1049,7 @@ namespace LogicEngine
             if (Newclass != null)
             {
               br.AddToReadObject(o, Newclass);
-              Newclass.DeserializeBinVersionSafe(br);
+              Newclass.DeserializeBin(br);
             }
             RestrictedParts.Add(Newclass);
           }
@@ -1082,7 +1082,7 @@ namespace LogicEngine
             if (Newclass != null)
             {
               br.AddToReadObject(o, Newclass);
-              Newclass.DeserializeBinVersionSafe(br);
+              Newclass.DeserializeBin(br);
             }
             MinStats.Add(Newclass);
           }
@@ -1115,7 +1115,7 @@ namespace LogicEngine
             if (Newclass != null)
             {
               br.AddToReadObject(o, Newclass);
-              Newclass.DeserializeBinVersionSafe(br);
+              Newclass.DeserializeBin(br);
             }
             MaxStats.Add(Newclass);
           }

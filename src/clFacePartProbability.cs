@@ -385,7 +385,7 @@ namespace LogicEngine
         if (FacePart != null)
         {
           br.AddToReadObject(count, FacePart);
-          FacePart.DeserializeBinVersionSafe(br);
+          FacePart.DeserializeBin(br);
         }
       }
       Probability = br.ReadInt32();

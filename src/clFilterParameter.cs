@@ -331,7 +331,7 @@ namespace LogicEngine
 					// The object is registered before its own fields are read, so a later
 					// reference to the same hash resolves to this instance.
 					br.AddToReadObject(objHash0, this.Object);
-					this.Object.DeserializeBinVersionSafe(br);
+					this.Object.DeserializeBin(br);
 				}
 			}
 

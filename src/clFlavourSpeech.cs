@@ -460,7 +460,7 @@ namespace LogicEngine
 						// Registered before its body is read, so back references inside the body
 						// resolve to this same instance.
 						br.AddToReadObject(ftype, item);
-						item.DeserializeBinVersionSafe(br);
+						item.DeserializeBin(br);
 					}
 					AbItems.Add(item);
 				}
@@ -484,7 +484,7 @@ namespace LogicEngine
 			if (Speech != null) 
 			{
 				br.AddToReadObject(ftype, Speech);
-				Speech.DeserializeBinVersionSafe(br);
+				Speech.DeserializeBin(br);
 			}
 		}
 		ftype = br.ReadInt32();
@@ -504,7 +504,7 @@ namespace LogicEngine
 			if (Speaker != null) 
 			{
 				br.AddToReadObject(ftype, Speaker);
-				Speaker.DeserializeBinVersionSafe(br);
+				Speaker.DeserializeBin(br);
 			}
 		}
 		Priority=br.ReadInt32();

@@ -958,7 +958,7 @@ namespace LogicEngine
                             // Registered before its body is read, so references back to it inside
                             // the body resolve to this instance.
                             br.AddToReadObject(hh, crObj);
-                            crObj.DeserializeBinVersionSafe(br);
+                            crObj.DeserializeBin(br);
                         }
                         this.AbItems.Add(crObj);
                     }
@@ -992,7 +992,7 @@ namespace LogicEngine
                 if (this.Gender != null)
                 {
                     br.AddToReadObject(hh, this.Gender);
-                    this.Gender.DeserializeBinVersionSafe(br);
+                    this.Gender.DeserializeBin(br);
                 }
             }
             hh = br.ReadInt32();
@@ -1010,7 +1010,7 @@ namespace LogicEngine
                 if (this.MinStats != null)
                 {
                     br.AddToReadObject(hh, this.MinStats);
-                    this.MinStats.DeserializeBinVersionSafe(br);
+                    this.MinStats.DeserializeBin(br);
                 }
             }
             hh = br.ReadInt32();
@@ -1028,7 +1028,7 @@ namespace LogicEngine
                 if (this.MaxStats != null)
                 {
                     br.AddToReadObject(hh, this.MaxStats);
-                    this.MaxStats.DeserializeBinVersionSafe(br);
+                    this.MaxStats.DeserializeBin(br);
                 }
             }
             count = br.ReadInt32();
@@ -1053,7 +1053,7 @@ namespace LogicEngine
                         if (crObj != null)
                         {
                             br.AddToReadObject(hh, crObj);
-                            crObj.DeserializeBinVersionSafe(br);
+                            crObj.DeserializeBin(br);
                         }
                         this.Perks.Add(crObj);
                     }
@@ -1081,7 +1081,7 @@ namespace LogicEngine
                         if (crObj != null)
                         {
                             br.AddToReadObject(hh, crObj);
-                            crObj.DeserializeBinVersionSafe(br);
+                            crObj.DeserializeBin(br);
                         }
                         this.Conditions.Add(crObj);
                     }
@@ -1103,7 +1103,7 @@ namespace LogicEngine
                 if (this.MageGender != null)
                 {
                     br.AddToReadObject(hh, this.MageGender);
-                    this.MageGender.DeserializeBinVersionSafe(br);
+                    this.MageGender.DeserializeBin(br);
                 }
             }
             this.NeedOriginGroup = (eOriginGroup)br.ReadInt32();

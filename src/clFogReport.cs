@@ -327,7 +327,7 @@ namespace LogicEngine
                 if (Points != null)
                 {
                     br.AddToReadObject(ID, Points);
-                    Points.DeserializeBinVersionSafe(br);
+                    Points.DeserializeBin(br);
                 }
             }
             

@@ -420,7 +420,7 @@ namespace LogicEngine
 					// Nested objects in this compact stream are read in the version-safe layout,
 					// while their writer calls SerializeBin, so both sides of a nested type have
 					// to agree on that layout.
-					this.Character.DeserializeBinVersionSafe(br);
+					this.Character.DeserializeBin(br);
 				}
 			}
 			hashCode = br.ReadInt32();
@@ -438,7 +438,7 @@ namespace LogicEngine
 				if(this.Food!=null)
 				{
 					br.AddToReadObject(hashCode, this.Food);
-					this.Food.DeserializeBinVersionSafe(br);
+					this.Food.DeserializeBin(br);
 				}
 			}
 

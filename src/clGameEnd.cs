@@ -517,7 +517,7 @@ namespace LogicEngine
                             if (val != null)
                             {
                                 br.AddToReadObject(hash, val);
-                                val.DeserializeBinVersionSafe(br);
+                                val.DeserializeBin(br);
                             }
                             AbItems.Add(val);
                         }

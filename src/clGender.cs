@@ -442,7 +442,7 @@ namespace LogicEngine
                             var _obj = (ClassCreator.Create(br.ReadString()) as clAbilityItem);
                             if (_obj!=null) {
                                 br.AddToReadObject(type, _obj);
-                                _obj.DeserializeBinVersionSafe(br);
+                                _obj.DeserializeBin(br);
                             }
                             AbItems.Add(_obj);
                     }

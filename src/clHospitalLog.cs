@@ -792,7 +792,7 @@ namespace LogicEngine
 				{
 					br.AddToReadObject(classIndex, Patient);
 					// Nested objects are read with the version-safe reader, not DeserializeBin.
-					Patient.DeserializeBinVersionSafe(br);
+					Patient.DeserializeBin(br);
 				}
 			}
 			this.InBad = br.ReadBool();
@@ -812,7 +812,7 @@ namespace LogicEngine
 				if (Illness != null)
 				{
 					br.AddToReadObject(classIndex, Illness);
-					Illness.DeserializeBinVersionSafe(br);
+					Illness.DeserializeBin(br);
 				}
 			}
 			classIndex = br.ReadInt32();
@@ -831,7 +831,7 @@ namespace LogicEngine
 				if (Action != null)
 				{
 					br.AddToReadObject(classIndex, Action);
-					Action.DeserializeBinVersionSafe(br);
+					Action.DeserializeBin(br);
 				}
 			}
 			classIndex = br.ReadInt32();
@@ -850,7 +850,7 @@ namespace LogicEngine
 				if (Doctor != null)
 				{
 					br.AddToReadObject(classIndex, Doctor);
-					Doctor.DeserializeBinVersionSafe(br);
+					Doctor.DeserializeBin(br);
 				}
 			}
 			classIndex = br.ReadInt32();
@@ -869,7 +869,7 @@ namespace LogicEngine
 				if (UsedItem != null)
 				{
 					br.AddToReadObject(classIndex, UsedItem);
-					UsedItem.DeserializeBinVersionSafe(br);
+					UsedItem.DeserializeBin(br);
 				}
 			}
 			classIndex = br.ReadInt32();
@@ -888,7 +888,7 @@ namespace LogicEngine
 				if (NeedItem != null)
 				{
 					br.AddToReadObject(classIndex, NeedItem);
-					NeedItem.DeserializeBinVersionSafe(br);
+					NeedItem.DeserializeBin(br);
 				}
 			}
 		}

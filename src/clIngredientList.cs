@@ -320,7 +320,7 @@ namespace LogicEngine
 						    // Register before reading the body so references back to this object
 						    // inside it resolve to the same instance.
 						    br.AddToReadObject(objHash1, obj1);
-						    obj1.DeserializeBinVersionSafe(br);
+						    obj1.DeserializeBin(br);
                                             }
 						Ingredients.Add(obj1);
 					}

@@ -579,7 +579,7 @@ AbItems = new List<clAbilityItem>();
 			clAbilityItem obj = ClassCreator.Create(br.ReadString()) as clAbilityItem;
 			if(obj != null) {
 				br.AddToReadObject(hashAbItems, obj);
-				obj.DeserializeBinVersionSafe(br);	
+				obj.DeserializeBin(br);	
 			}
 			AbItems.Add(obj);
 		}
@@ -597,7 +597,7 @@ if(hashAbItems == -2) {
 	ItemType = ClassCreator.Create(br.ReadString()) as clItemType;
 	if(ItemType != null) {
 		br.AddToReadObject(hashAbItems, ItemType);
-		ItemType.DeserializeBinVersionSafe(br);	
+		ItemType.DeserializeBin(br);	
 	}
 }
 Quantity = br.ReadInt32();
@@ -613,7 +613,7 @@ if(hashAbItems == -2) {
 	State = ClassCreator.Create(br.ReadString()) as clItemState;
 	if(State != null) {
 		br.AddToReadObject(hashAbItems, State);
-		State.DeserializeBinVersionSafe(br);	
+		State.DeserializeBin(br);	
 	}
 }
 Temp = br.ReadInt32();
@@ -631,7 +631,7 @@ if(hashAbItems == -2) {
 	InUse = ClassCreator.Create(br.ReadString()) as clCharacter;
 	if(InUse != null) {
 		br.AddToReadObject(hashAbItems, InUse);
-		InUse.DeserializeBinVersionSafe(br);	
+		InUse.DeserializeBin(br);	
 	}
 }
 

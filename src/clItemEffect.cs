@@ -426,7 +426,7 @@ namespace LogicEngine
                                 br.AddToReadObject(hashid, __item);
                                 // Nested bodies are read with the version-safe reader even in the
                                 // plain format.
-                                __item.DeserializeBinVersionSafe(br);
+                                __item.DeserializeBin(br);
                             }
                             AbItems.Add(__item);
                         }
@@ -454,7 +454,7 @@ namespace LogicEngine
                     if (Item != null)
                     {
                         br.AddToReadObject(hashid, Item);
-                        Item.DeserializeBinVersionSafe(br);
+                        Item.DeserializeBin(br);
                     }
                 }
             }

@@ -466,7 +466,7 @@ namespace LogicEngine
 							if (t != null)
 							{
 								br.AddToReadObject(ot, t);
-								t.DeserializeBinVersionSafe(br);
+								t.DeserializeBin(br);
 							}
 							ItemGroup.Add(t);
 						}

@@ -381,7 +381,7 @@ using System.IO;
                                 br.AddToReadObject(currObjectHashID, tempObject);
                                 // The body of an ability entry is read with the version-safe
                                 // reader even on this path.
-                                tempObject.DeserializeBinVersionSafe(br);
+                                tempObject.DeserializeBin(br);
                             }
                             AbItems.Add(tempObject);
                         }

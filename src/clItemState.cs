@@ -432,7 +432,7 @@ namespace LogicEngine
                             if (AbItems_item != null)
                             {
                                 br.AddToReadObject(d_id, AbItems_item);
-                                AbItems_item.DeserializeBinVersionSafe(br);
+                                AbItems_item.DeserializeBin(br);
                             }
                             AbItems.Add(AbItems_item);
                         }

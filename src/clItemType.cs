@@ -606,7 +606,7 @@ public long clItemType_ObjectID;
         // its own fields resolve to this instance.
         br.AddToReadObject(v, o);
         // Nested objects are read in the tagged form even inside this positional reader.
-        o.DeserializeBinVersionSafe(br);
+        o.DeserializeBin(br);
         }
         AbItems.Add(o);
         }
@@ -618,7 +618,7 @@ public long clItemType_ObjectID;
         Knowledge = ClassCreator.Create(br.ReadString()) as clKnowledgeType;
         if(Knowledge != null) {
         br.AddToReadObject(hash, Knowledge);
-        Knowledge.DeserializeBinVersionSafe(br);
+        Knowledge.DeserializeBin(br);
         }
         }
         hash = br.ReadInt32();
@@ -627,7 +627,7 @@ public long clItemType_ObjectID;
         Rarity = ClassCreator.Create(br.ReadString()) as clRarity;
         if(Rarity != null) {
         br.AddToReadObject(hash, Rarity);
-        Rarity.DeserializeBinVersionSafe(br);
+        Rarity.DeserializeBin(br);
         }
         }
         vCount=br.ReadInt32();
@@ -641,7 +641,7 @@ public long clItemType_ObjectID;
         clItemGroup o = ClassCreator.Create(br.ReadString()) as clItemGroup;
         if(o != null) {
         br.AddToReadObject(v, o);
-        o.DeserializeBinVersionSafe(br);
+        o.DeserializeBin(br);
         }
         Groups.Add(o);
         }
@@ -653,7 +653,7 @@ public long clItemType_ObjectID;
         Legal = ClassCreator.Create(br.ReadString()) as clItemLegal;
         if(Legal != null) {
         br.AddToReadObject(hash, Legal);
-        Legal.DeserializeBinVersionSafe(br);
+        Legal.DeserializeBin(br);
         }
         }
         vCount=br.ReadInt32();
@@ -667,7 +667,7 @@ public long clItemType_ObjectID;
         clRarity o = ClassCreator.Create(br.ReadString()) as clRarity;
         if(o != null) {
         br.AddToReadObject(v, o);
-        o.DeserializeBinVersionSafe(br);
+        o.DeserializeBin(br);
         }
         IngredientRarity.Add(o);
         }
@@ -679,7 +679,7 @@ public long clItemType_ObjectID;
         Slot = ClassCreator.Create(br.ReadString()) as clEquipmentSlot;
         if(Slot != null) {
         br.AddToReadObject(hash, Slot);
-        Slot.DeserializeBinVersionSafe(br);
+        Slot.DeserializeBin(br);
         }
         }
         vCount=br.ReadInt32();
@@ -693,7 +693,7 @@ public long clItemType_ObjectID;
         clIngredientPropertyType o = ClassCreator.Create(br.ReadString()) as clIngredientPropertyType;
         if(o != null) {
         br.AddToReadObject(v, o);
-        o.DeserializeBinVersionSafe(br);
+        o.DeserializeBin(br);
         }
         StableIngredientProps.Add(o);
         }
@@ -717,7 +717,7 @@ public long clItemType_ObjectID;
         clBiomeType o = ClassCreator.Create(br.ReadString()) as clBiomeType;
         if(o != null) {
         br.AddToReadObject(v, o);
-        o.DeserializeBinVersionSafe(br);
+        o.DeserializeBin(br);
         }
         Biomes.Add(o);
         }
@@ -734,7 +734,7 @@ public long clItemType_ObjectID;
         clLocationType o = ClassCreator.Create(br.ReadString()) as clLocationType;
         if(o != null) {
         br.AddToReadObject(v, o);
-        o.DeserializeBinVersionSafe(br);
+        o.DeserializeBin(br);
         }
         Locations.Add(o);
         }
@@ -753,7 +753,7 @@ public long clItemType_ObjectID;
         clFacePart o = ClassCreator.Create(br.ReadString()) as clFacePart;
         if(o != null) {
         br.AddToReadObject(v, o);
-        o.DeserializeBinVersionSafe(br);
+        o.DeserializeBin(br);
         }
         FaceParts.Add(o);
         }

@@ -234,7 +234,7 @@ namespace LogicEngine
 			if(ItemType != null)
 			{
 				br.AddToReadObject(hash, ItemType);
-				ItemType.DeserializeBinVersionSafe(br);
+				ItemType.DeserializeBin(br);
 			}
 			}}
 			Quantity=br.ReadInt32();
@@ -254,7 +254,7 @@ namespace LogicEngine
 			if(Property != null)
 			{
 				br.AddToReadObject(hash, Property);
-				Property.DeserializeBinVersionSafe(br);
+				Property.DeserializeBin(br);
 			}
 			}}
 					}

@@ -606,7 +606,7 @@ namespace LogicEngine
                         if (item != null)
                         {
                             br.AddToReadObject(hash, item);
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         AbItems.Add(item);
                     }
@@ -628,7 +628,7 @@ namespace LogicEngine
                 if (KnowledgeType != null)
                 {
                     br.AddToReadObject(hash, KnowledgeType);
-                    KnowledgeType.DeserializeBinVersionSafe(br);
+                    KnowledgeType.DeserializeBin(br);
                 }
             }
             // Positional fields: any change in write order in SerializeBin must be matched here.

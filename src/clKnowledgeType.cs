@@ -980,7 +980,7 @@ for (int i = 0; i < count; i++)
             if (bufVal != null)
             {
 br.AddToReadObject(hash, bufVal);
-                bufVal.DeserializeBinVersionSafe(br);
+                bufVal.DeserializeBin(br);
 }
             this.AbItems.Add(bufVal);
         }
@@ -1009,7 +1009,7 @@ else
         if (this.SkillType != null)
         {
 br.AddToReadObject(hash, this.SkillType);
-            this.SkillType.DeserializeBinVersionSafe(br);
+            this.SkillType.DeserializeBin(br);
 }
     }
 this.SkillValue = br.ReadInt32();
@@ -1032,7 +1032,7 @@ else
         if (this.CraftType != null)
         {
 br.AddToReadObject(hash, this.CraftType);
-            this.CraftType.DeserializeBinVersionSafe(br);
+            this.CraftType.DeserializeBin(br);
 }
     }
 count = br.ReadInt32();
@@ -1062,7 +1062,7 @@ for (int i = 0; i < count; i++)
             if (bufVal != null)
             {
 br.AddToReadObject(hash, bufVal);
-                bufVal.DeserializeBinVersionSafe(br);
+                bufVal.DeserializeBin(br);
 }
             this.NeedKnowledge.Add(bufVal);
         }

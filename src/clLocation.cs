@@ -1546,7 +1546,7 @@ namespace LogicEngine
               // The object is registered under its hash before its body is read, so references
               // back to it from inside that body resolve to the same instance.
               br.AddToReadObject(hash, BufAbItems);
-              BufAbItems.DeserializeBinVersionSafe(br);
+              BufAbItems.DeserializeBin(br);
             }
             this.AbItems.Add(BufAbItems);
           }
@@ -1572,7 +1572,7 @@ namespace LogicEngine
         if (LocationType!=null)
         {
           br.AddToReadObject(hash, LocationType);
-          LocationType.DeserializeBinVersionSafe(br);
+          LocationType.DeserializeBin(br);
         }
       }                      
       X = br.ReadInt32();
@@ -1598,7 +1598,7 @@ namespace LogicEngine
         if (Room!=null)
         {
           br.AddToReadObject(hash, Room);
-          Room.DeserializeBinVersionSafe(br);
+          Room.DeserializeBin(br);
         }
       }                
       Radius = br.ReadInt32();
@@ -1622,7 +1622,7 @@ namespace LogicEngine
         if (Resource!=null)
         {
           br.AddToReadObject(hash, Resource);
-          Resource.DeserializeBinVersionSafe(br);
+          Resource.DeserializeBin(br);
         }
       }                      
       // The int is cast without any range check, so an undefined value stays in Visibility as it
@@ -1655,7 +1655,7 @@ namespace LogicEngine
             if (BufInnerLocations!=null)
             {
               br.AddToReadObject(hash, BufInnerLocations);
-              BufInnerLocations.DeserializeBinVersionSafe(br);
+              BufInnerLocations.DeserializeBin(br);
             }
             this.InnerLocations.Add(BufInnerLocations);
           }
@@ -1681,7 +1681,7 @@ namespace LogicEngine
         if (InnerOf!=null)
         {
           br.AddToReadObject(hash, InnerOf);
-          InnerOf.DeserializeBinVersionSafe(br);
+          InnerOf.DeserializeBin(br);
         }
       }                      
       BiomeNum = br.ReadInt32();
@@ -1704,7 +1704,7 @@ namespace LogicEngine
         if (BiomeType!=null)
         {
           br.AddToReadObject(hash, BiomeType);
-          BiomeType.DeserializeBinVersionSafe(br);
+          BiomeType.DeserializeBin(br);
         }
       }                                
       hash = br.ReadInt32();
@@ -1726,7 +1726,7 @@ namespace LogicEngine
         if (Dweller!=null)
         {
           br.AddToReadObject(hash, Dweller);
-          Dweller.DeserializeBinVersionSafe(br);
+          Dweller.DeserializeBin(br);
         }
       }                      
       count = br.ReadInt32();
@@ -1756,7 +1756,7 @@ namespace LogicEngine
             if (BufSatellites!=null)
             {
               br.AddToReadObject(hash, BufSatellites);
-              BufSatellites.DeserializeBinVersionSafe(br);
+              BufSatellites.DeserializeBin(br);
             }
             this.Satellites.Add(BufSatellites);
           }
@@ -1790,7 +1790,7 @@ namespace LogicEngine
             if (BufLoot!=null)
             {
               br.AddToReadObject(hash, BufLoot);
-              BufLoot.DeserializeBinVersionSafe(br);
+              BufLoot.DeserializeBin(br);
             }
             this.Loot.Add(BufLoot);
           }

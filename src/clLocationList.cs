@@ -347,7 +347,7 @@ public class clLocationList:ISerializeBin
 					if (locationLogicEngineNewObj != null)
 					{
 						br.AddToReadObject(hashIndex, locationLogicEngineNewObj);
-						locationLogicEngineNewObj.DeserializeBinVersionSafe(br);
+						locationLogicEngineNewObj.DeserializeBin(br);
 					}
 				this.Location.Add(locationLogicEngineNewObj);
 	               }

@@ -1466,7 +1466,7 @@ namespace LogicEngine
                                 br.AddToReadObject(readHash, tmpObj);
                                 // Nested objects are read with the keyed reader, not the
                                 // positional one used for this object's own fields.
-                                tmpObj.DeserializeBinVersionSafe(br);
+                                tmpObj.DeserializeBin(br);
                             }
                             AbItems.Add(tmpObj);
                         }
@@ -1499,7 +1499,7 @@ namespace LogicEngine
                     if (Group != null)
                     {
                         br.AddToReadObject(readHash, Group);
-                        Group.DeserializeBinVersionSafe(br);
+                        Group.DeserializeBin(br);
                     }
                 }
             }
@@ -1533,7 +1533,7 @@ namespace LogicEngine
                             if (tmpObj != null)
                             {
                                 br.AddToReadObject(readHash, tmpObj);
-                                tmpObj.DeserializeBinVersionSafe(br);
+                                tmpObj.DeserializeBin(br);
                             }
                             Biomes.Add(tmpObj);
                         }
@@ -1578,7 +1578,7 @@ namespace LogicEngine
                     if (BiomeGen != null)
                     {
                         br.AddToReadObject(readHash, BiomeGen);
-                        BiomeGen.DeserializeBinVersionSafe(br);
+                        BiomeGen.DeserializeBin(br);
                     }
                 }
             }
@@ -1616,7 +1616,7 @@ namespace LogicEngine
                             if (tmpObj != null)
                             {
                                 br.AddToReadObject(readHash, tmpObj);
-                                tmpObj.DeserializeBinVersionSafe(br);
+                                tmpObj.DeserializeBin(br);
                             }
                             SatelliteOf.Add(tmpObj);
                         }
@@ -1659,7 +1659,7 @@ namespace LogicEngine
                             if (tmpObj != null)
                             {
                                 br.AddToReadObject(readHash, tmpObj);
-                                tmpObj.DeserializeBinVersionSafe(br);
+                                tmpObj.DeserializeBin(br);
                             }
                             InnerOf.Add(tmpObj);
                         }
@@ -1694,7 +1694,7 @@ namespace LogicEngine
                     if (FinalInnerSite != null)
                     {
                         br.AddToReadObject(readHash, FinalInnerSite);
-                        FinalInnerSite.DeserializeBinVersionSafe(br);
+                        FinalInnerSite.DeserializeBin(br);
                     }
                 }
             }
@@ -1732,7 +1732,7 @@ namespace LogicEngine
                             if (tmpObj != null)
                             {
                                 br.AddToReadObject(readHash, tmpObj);
-                                tmpObj.DeserializeBinVersionSafe(br);
+                                tmpObj.DeserializeBin(br);
                             }
                             QuestTypes.Add(tmpObj);
                         }
@@ -1769,7 +1769,7 @@ namespace LogicEngine
                     if (Event != null)
                     {
                         br.AddToReadObject(readHash, Event);
-                        Event.DeserializeBinVersionSafe(br);
+                        Event.DeserializeBin(br);
                     }
                 }
             }

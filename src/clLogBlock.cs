@@ -553,7 +553,7 @@ namespace LogicEngine{
 						clAbilityItem tempObj = ClassCreator.Create(br.ReadString()) as clAbilityItem;
 						if(tempObj != null) {
 							br.AddToReadObject(objectID, tempObj);
-							tempObj.DeserializeBinVersionSafe(br);							
+							tempObj.DeserializeBin(br);							
 						}
 						AbItems.Add(tempObj);
 					}
@@ -581,7 +581,7 @@ namespace LogicEngine{
 						clLogObject tempObj = ClassCreator.Create(br.ReadString()) as clLogObject;
 						if(tempObj != null) {
 							br.AddToReadObject(objectID, tempObj);
-							tempObj.DeserializeBinVersionSafe(br);							
+							tempObj.DeserializeBin(br);							
 						}
 						ObjList.Add(tempObj);
 					}
@@ -603,7 +603,7 @@ namespace LogicEngine{
 				Character = ClassCreator.Create(br.ReadString()) as clCharacter;
 				if(Character != null) {
 					br.AddToReadObject(objectID, Character);
-					Character.DeserializeBinVersionSafe(br);					
+					Character.DeserializeBin(br);					
 				}
 			}
 		
@@ -622,7 +622,7 @@ namespace LogicEngine{
 				Type = ClassCreator.Create(br.ReadString()) as clLogBlockType;
 				if(Type != null) {
 					br.AddToReadObject(objectID, Type);
-					Type.DeserializeBinVersionSafe(br);					
+					Type.DeserializeBin(br);					
 				}
 			}
 		
@@ -643,7 +643,7 @@ namespace LogicEngine{
 				Room = ClassCreator.Create(br.ReadString()) as clRoomType;
 				if(Room != null) {
 					br.AddToReadObject(objectID, Room);
-					Room.DeserializeBinVersionSafe(br);					
+					Room.DeserializeBin(br);					
 				}
 			}
 		

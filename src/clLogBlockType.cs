@@ -571,7 +571,7 @@ namespace LogicEngine
 						        // the same hash, including ones inside the body itself, resolve to
 						        // this instance.
 						        br.AddToReadObject(lID, lObj);
-						        lObj.DeserializeBinVersionSafe(br);
+						        lObj.DeserializeBin(br);
 						      }
 						      AbItems.Add(lObj);
 						    }
@@ -601,7 +601,7 @@ namespace LogicEngine
 					  if (ReactionType != null)
 					  {
 					    br.AddToReadObject(lID2, ReactionType);
-					    ReactionType.DeserializeBinVersionSafe(br);
+					    ReactionType.DeserializeBin(br);
 					  }
 					}
 					NotStackable = br.ReadBool(); 
@@ -629,7 +629,7 @@ namespace LogicEngine
 					  if (NewEvent != null)
 					  {
 					    br.AddToReadObject(lID3, NewEvent);
-					    NewEvent.DeserializeBinVersionSafe(br);
+					    NewEvent.DeserializeBin(br);
 					  }
 					}
 				}

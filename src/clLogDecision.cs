@@ -709,7 +709,7 @@ namespace LogicEngine
 						if (objAbItems != null)
 						{
 							br.AddToReadObject(objId, objAbItems);
-							objAbItems.DeserializeBinVersionSafe(br);
+							objAbItems.DeserializeBin(br);
 						}
 						AbItems.Add(objAbItems);
 					}
@@ -742,7 +742,7 @@ namespace LogicEngine
 						if (objOptions != null)
 						{
 							br.AddToReadObject(objId, objOptions);
-							objOptions.DeserializeBinVersionSafe(br);
+							objOptions.DeserializeBin(br);
 						}
 						Options.Add(objOptions);
 					}
@@ -767,7 +767,7 @@ namespace LogicEngine
 				if (Decision != null)
 				{
 					br.AddToReadObject(objId, Decision);
-					Decision.DeserializeBinVersionSafe(br);
+					Decision.DeserializeBin(br);
 				}
 			}
 			ln = br.ReadInt32();

@@ -741,7 +741,7 @@ namespace LogicEngine
 				if (this.Obj != null)
 				{
 					br.AddToReadObject(id, this.Obj);
-					this.Obj.DeserializeBinVersionSafe(br);
+					this.Obj.DeserializeBin(br);
 				}
 			}
 			this.Value = br.ReadInt32();
@@ -765,7 +765,7 @@ namespace LogicEngine
 				if (this.Gender != null)
 				{
 					br.AddToReadObject(id, this.Gender);
-					this.Gender.DeserializeBinVersionSafe(br);
+					this.Gender.DeserializeBin(br);
 				}
 			}
 			this.NotStackable = br.ReadBool();
@@ -797,7 +797,7 @@ namespace LogicEngine
 						if (obj_1 != null)
 						{
 							br.AddToReadObject(id, obj_1);
-							obj_1.DeserializeBinVersionSafe(br);
+							obj_1.DeserializeBin(br);
 						}
 						this.AbItems.Add(obj_1);
 					}
@@ -831,7 +831,7 @@ namespace LogicEngine
 						if (obj_1 != null)
 						{
 							br.AddToReadObject(id, obj_1);
-							obj_1.DeserializeBinVersionSafe(br);
+							obj_1.DeserializeBin(br);
 						}
 					}
 					this.Objects[key] = obj_1;

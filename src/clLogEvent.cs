@@ -970,7 +970,7 @@ namespace LogicEngine
               // The instance is registered under its hash before its body is read. Back-references
               // inside the body to this same hash then resolve to this instance.
               br.AddToReadObject( num0, obj);
-              obj.DeserializeBinVersionSafe( br );
+              obj.DeserializeBin( br );
             }
             // The element is added even when creation failed, so the list length still matches the
             // stored count.
@@ -1000,7 +1000,7 @@ namespace LogicEngine
         if( this.Biome != null)
         {
           br.AddToReadObject( num0, this.Biome);
-          this.Biome.DeserializeBinVersionSafe( br );
+          this.Biome.DeserializeBin( br );
         }
       }
       num1 = br.ReadInt32();
@@ -1033,7 +1033,7 @@ namespace LogicEngine
             if( obj != null)
             {
               br.AddToReadObject( num0, obj);
-              obj.DeserializeBinVersionSafe( br );
+              obj.DeserializeBin( br );
             }
             this.BlockList.Add(obj);
           }
@@ -1061,7 +1061,7 @@ namespace LogicEngine
         if( this.Location != null)
         {
           br.AddToReadObject( num0, this.Location);
-          this.Location.DeserializeBinVersionSafe( br );
+          this.Location.DeserializeBin( br );
         }
       }
       num0 = br.ReadInt32();
@@ -1086,12 +1086,12 @@ namespace LogicEngine
         if( this.Object != null)
         {
           br.AddToReadObject( num0, this.Object);
-          this.Object.DeserializeBinVersionSafe( br );
+          this.Object.DeserializeBin( br );
         }
       }
       // Position is read in the version-safe layout here, matching what the writer's
       // Position.SerializeBin is expected to emit.
-      this.Position = stCoordinate.DeserializeObjectVersionSafe(br);
+      this.Position = stCoordinate.DeserializeObject(br);
       num1 = br.ReadInt32();
       if(num1 == -1)
         this.Reactions = null;
@@ -1122,7 +1122,7 @@ namespace LogicEngine
             if( obj != null)
             {
               br.AddToReadObject( num0, obj);
-              obj.DeserializeBinVersionSafe( br );
+              obj.DeserializeBin( br );
             }
             this.Reactions.Add(obj);
           }
@@ -1151,7 +1151,7 @@ namespace LogicEngine
         if( this.Type != null)
         {
           br.AddToReadObject( num0, this.Type);
-          this.Type.DeserializeBinVersionSafe( br );
+          this.Type.DeserializeBin( br );
         }
       }
       num0 = br.ReadInt32();
@@ -1176,7 +1176,7 @@ namespace LogicEngine
         if( this.QuestEvent != null)
         {
           br.AddToReadObject( num0, this.QuestEvent);
-          this.QuestEvent.DeserializeBinVersionSafe( br );
+          this.QuestEvent.DeserializeBin( br );
         }
       }
     }

@@ -342,7 +342,7 @@ namespace LogicEngine
 						if (objAbItems != null)
 						{
 							br.AddToReadObject(objHash, objAbItems);
-							objAbItems.DeserializeBinVersionSafe(br);
+							objAbItems.DeserializeBin(br);
 						}
 						// If the class name does not create a clAbilityItem, null is added and the
 						// item body is not read, so the rest of the stream is read from the wrong

@@ -451,7 +451,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 							if(read_obj!=null)
 							{
 								br.AddToReadObject(hashID, read_obj);
-								read_obj.DeserializeBinVersionSafe(br);
+								read_obj.DeserializeBin(br);
 							}
 							AbItems.Add(read_obj);
 						}

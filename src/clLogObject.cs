@@ -523,7 +523,7 @@ namespace LogicEngine
                     		// The object is registered under its hash before its body is read, so
                     		// references back to it from inside the body resolve to this instance.
                     		br.AddToReadObject(hash, obj);
-                        	obj.DeserializeBinVersionSafe(br);
+                        	obj.DeserializeBin(br);
                         }
                     	this.AbItems.Add(obj);
                 	}
@@ -550,7 +550,7 @@ namespace LogicEngine
                     if (this.Obj != null)
                     {
                         br.AddToReadObject(hash, this.Obj);
-                        this.Obj.DeserializeBinVersionSafe(br);
+                        this.Obj.DeserializeBin(br);
                     }
                 }
             this.Value = br.ReadInt32();
@@ -574,7 +574,7 @@ namespace LogicEngine
                     if (this.Gender != null)
                     {
                         br.AddToReadObject(hash, this.Gender);
-                        this.Gender.DeserializeBinVersionSafe(br);
+                        this.Gender.DeserializeBin(br);
                     }
                 }
             this.NotStackable = br.ReadBool();

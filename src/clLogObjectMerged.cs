@@ -660,7 +660,7 @@ public partial class clLogObjectMerged
 						if (newObj != null)
 						{
 							br.AddToReadObject(type, newObj);
-							newObj.DeserializeBinVersionSafe(br);
+							newObj.DeserializeBin(br);
 						}
 						EventBlocks.Add(newObj);
 					}
@@ -686,7 +686,7 @@ public partial class clLogObjectMerged
 				if (Obj != null)
 				{
 					br.AddToReadObject(type, Obj);
-					Obj.DeserializeBinVersionSafe(br);
+					Obj.DeserializeBin(br);
 				}
 			}
 		}
@@ -711,7 +711,7 @@ public partial class clLogObjectMerged
 				if (Gender != null)
 				{
 					br.AddToReadObject(type, Gender);
-					Gender.DeserializeBinVersionSafe(br);
+					Gender.DeserializeBin(br);
 				}
 			}
 		}
@@ -743,7 +743,7 @@ public partial class clLogObjectMerged
 						if (newObj != null)
 						{
 							br.AddToReadObject(type, newObj);
-							newObj.DeserializeBinVersionSafe(br);
+							newObj.DeserializeBin(br);
 						}
 						AbItems.Add(newObj);
 					}

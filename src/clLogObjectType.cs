@@ -395,7 +395,7 @@ namespace LogicEngine
                             br.AddToReadObject(objectType, o);
                             // Nested items are read with the versioned reader, although this list
                             // was written in the plain layout.
-                            o.DeserializeBinVersionSafe(br);
+                            o.DeserializeBin(br);
                         }
                         AbItems.Add(o);
                     }

@@ -854,7 +854,7 @@ else
                        if (obj != null)
                        {
                            br.AddToReadObject(code, obj);
-                           obj.DeserializeBinVersionSafe(br);
+                           obj.DeserializeBin(br);
                        }
 
                         // If the class name cannot be created, null is added. Its body is not
@@ -889,7 +889,7 @@ else
                   if (Obj != null)
                   {
                       br.AddToReadObject(code, Obj);
-                      Obj.DeserializeBinVersionSafe(br);
+                      Obj.DeserializeBin(br);
                   }
               }
                           Value = br.ReadInt32();
@@ -919,7 +919,7 @@ else
                   if (Gender != null)
                   {
                       br.AddToReadObject(code, Gender);
-                      Gender.DeserializeBinVersionSafe(br);
+                      Gender.DeserializeBin(br);
                   }
               }
                           NotStackable = br.ReadBool();
@@ -958,7 +958,7 @@ else
                        if (obj != null)
                        {
                            br.AddToReadObject(code, obj);
-                           obj.DeserializeBinVersionSafe(br);
+                           obj.DeserializeBin(br);
                        }
 
                         AbItems.Add(obj);

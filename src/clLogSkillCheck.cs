@@ -1060,7 +1060,7 @@ namespace LogicEngine
                             // Registered before its fields are read, so cyclic references resolve
                             // to this same instance.
                             br.AddToReadObject(type, obj);
-                            obj.DeserializeBinVersionSafe(br);
+                            obj.DeserializeBin(br);
                         }
                         AbItems.Add(obj);
                     }
@@ -1088,7 +1088,7 @@ namespace LogicEngine
                 if (SkillType != null)
                 {
                     br.AddToReadObject(type, SkillType);
-                    SkillType.DeserializeBinVersionSafe(br);
+                    SkillType.DeserializeBin(br);
                 }
             }
             //tagDeserialization: SkillCheck
@@ -1113,7 +1113,7 @@ namespace LogicEngine
                 if (SkillCheck != null)
                 {
                     br.AddToReadObject(type, SkillCheck);
-                    SkillCheck.DeserializeBinVersionSafe(br);
+                    SkillCheck.DeserializeBin(br);
                 }
             }
             //tagDeserialization: SkillCheckLevel
@@ -1150,7 +1150,7 @@ namespace LogicEngine
                         if (obj != null)
                         {
                             br.AddToReadObject(type, obj);
-                            obj.DeserializeBinVersionSafe(br);
+                            obj.DeserializeBin(br);
                         }
                         PracticeImpact.Add(obj);
                     }
@@ -1188,7 +1188,7 @@ namespace LogicEngine
                         if (obj != null)
                         {
                             br.AddToReadObject(type, obj);
-                            obj.DeserializeBinVersionSafe(br);
+                            obj.DeserializeBin(br);
                         }
                         EfficiencyImpact.Add(obj);
                     }

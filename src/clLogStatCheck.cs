@@ -535,7 +535,7 @@ namespace LogicEngine {
 					else if( br.ContainReadObject( vtid ) ) AbItems.Add( (clAbilityItem) br.GetReadObject( vtid ) ); 
 					else { 
 						clAbilityItem vobj = ClassCreator.Create( br.ReadString() ) as clAbilityItem; 
-						if ( vobj != null ) { br.AddToReadObject( vtid, vobj ); vobj.DeserializeBinVersionSafe( br ); } AbItems.Add( vobj ); 
+						if ( vobj != null ) { br.AddToReadObject( vtid, vobj ); vobj.DeserializeBin( br ); } AbItems.Add( vobj ); 
 					} 
 				} 
 			}
@@ -551,7 +551,7 @@ namespace LogicEngine {
 				StatType = ClassCreator.Create( br.ReadString() ) as clStatType;
 				if (StatType != null) {
 					br.AddToReadObject( vtid, StatType );
-					StatType.DeserializeBinVersionSafe( br );
+					StatType.DeserializeBin( br );
 				}
 			}
 			vtid = br.ReadInt32();
@@ -566,7 +566,7 @@ namespace LogicEngine {
 				StatCheck = ClassCreator.Create( br.ReadString() ) as clStatCheckType;
 				if (StatCheck != null) {
 					br.AddToReadObject( vtid, StatCheck );
-					StatCheck.DeserializeBinVersionSafe( br );
+					StatCheck.DeserializeBin( br );
 				}
 			}
 			StatLevel = br.ReadInt32();
@@ -585,7 +585,7 @@ namespace LogicEngine {
 					else if( br.ContainReadObject( vtid ) ) StatImpact.Add( (clLogObject) br.GetReadObject( vtid ) ); 
 					else { 
 						clLogObject vobj = ClassCreator.Create( br.ReadString() ) as clLogObject; 
-						if ( vobj != null ) { br.AddToReadObject( vtid, vobj ); vobj.DeserializeBinVersionSafe( br ); } StatImpact.Add( vobj ); 
+						if ( vobj != null ) { br.AddToReadObject( vtid, vobj ); vobj.DeserializeBin( br ); } StatImpact.Add( vobj ); 
 					} 
 				} 
 			}

@@ -350,7 +350,7 @@ for(int i=0;i<size234;i++)
                 br.AddToReadObject(aii234, val__219);
                 // Nested items are always read in the field-tolerant format, even inside the
                 // compact format.
-                val__219.DeserializeBinVersionSafe(br);
+                val__219.DeserializeBin(br);
             }
             AbItems.Add(val__219);
     }

@@ -565,7 +565,7 @@ namespace LogicEngine
             if (clr != null)
             {
               br.AddToReadObject(tag, clr);
-              clr.DeserializeBinVersionSafe(br);
+              clr.DeserializeBin(br);
             }
             Log.Add(clr);
           }

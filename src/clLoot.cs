@@ -861,7 +861,7 @@ bw.Write((int)GoodQuality);
             if (this.Item != null)
             {
                 br.AddToReadObject(hashCode, this.Item);
-                this.Item.DeserializeBinVersionSafe(br);
+                this.Item.DeserializeBin(br);
             }
         }
         hashCode = br.ReadInt32();
@@ -884,7 +884,7 @@ bw.Write((int)GoodQuality);
             if (this.ItemGroup != null)
             {
                 br.AddToReadObject(hashCode, this.ItemGroup);
-                this.ItemGroup.DeserializeBinVersionSafe(br);
+                this.ItemGroup.DeserializeBin(br);
             }
         }
         this.StableDrop = br.ReadBool();
@@ -909,7 +909,7 @@ bw.Write((int)GoodQuality);
             if (this.MaxRarity != null)
             {
                 br.AddToReadObject(hashCode, this.MaxRarity);
-                this.MaxRarity.DeserializeBinVersionSafe(br);
+                this.MaxRarity.DeserializeBin(br);
             }
         }
         this.Possibility = br.ReadInt32();

@@ -429,7 +429,7 @@ namespace LogicEngine
                                 // read, so later or nested references to the same hash resolve to
                                 // this object.
                                 br.AddToReadObject(hash, r_object);
-                                r_object.DeserializeBinVersionSafe(br);
+                                r_object.DeserializeBin(br);
                             }
 
                             this.Loot.Add(r_object);

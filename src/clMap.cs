@@ -851,7 +851,7 @@ namespace LogicEngine
 							Settings = ClassCreator.Create(br.ReadString()) as clMapSettings;
 							if (Settings != null) {
 								br.AddToReadObject(type, Settings);
-								Settings.DeserializeBinVersionSafe(br);
+								Settings.DeserializeBin(br);
 							}
 						}
             type = br.ReadInt32();
@@ -862,7 +862,7 @@ namespace LogicEngine
 							Noise = ClassCreator.Create(br.ReadString()) as clStaticRandom;
 							if (Noise != null) {
 								br.AddToReadObject(type, Noise);
-								Noise.DeserializeBinVersionSafe(br);
+								Noise.DeserializeBin(br);
 							}
 						}
 countSA = br.ReadInt32();
@@ -880,7 +880,7 @@ countSA = br.ReadInt32();
 						clLocation Obj = ClassCreator.Create(br.ReadString()) as clLocation;
 						if (Obj != null) {
 							br.AddToReadObject(type, Obj);
-							Obj.DeserializeBinVersionSafe(br);
+							Obj.DeserializeBin(br);
 						}
 						Biomes.Add(Obj);
 					}
@@ -901,7 +901,7 @@ countSA = br.ReadInt32();
 						clLocation Obj = ClassCreator.Create(br.ReadString()) as clLocation;
 						if (Obj != null) {
 							br.AddToReadObject(type, Obj);
-							Obj.DeserializeBinVersionSafe(br);
+							Obj.DeserializeBin(br);
 						}
 						Locations.Add(Obj);
 					}
@@ -935,7 +935,7 @@ countSA = br.ReadInt32();
 							Rivers = ClassCreator.Create(br.ReadString()) as clBiomePoints;
 							if (Rivers != null) {
 								br.AddToReadObject(type, Rivers);
-								Rivers.DeserializeBinVersionSafe(br);
+								Rivers.DeserializeBin(br);
 							}
 						}
             type = br.ReadInt32();
@@ -946,7 +946,7 @@ countSA = br.ReadInt32();
 							Roads = ClassCreator.Create(br.ReadString()) as clBiomePoints;
 							if (Roads != null) {
 								br.AddToReadObject(type, Roads);
-								Roads.DeserializeBinVersionSafe(br);
+								Roads.DeserializeBin(br);
 							}
 						}
 			countSA = br.ReadInt32();

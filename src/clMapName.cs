@@ -574,7 +574,7 @@ namespace LogicEngine
 				if (this.Biome != null)
 				{ /* [clMapName] */
 					br.AddToReadObject(objectHash, this.Biome);
-					this.Biome.DeserializeBinVersionSafe(br);
+					this.Biome.DeserializeBin(br);
 				} /* [clMapName] */
 			} /* [clMapName] */			// Биом карты
 										// Type Location
@@ -606,7 +606,7 @@ namespace LogicEngine
 				if (this.Location != null)
 				{ /* [clMapName] */
 					br.AddToReadObject(objectHash, this.Location);
-					this.Location.DeserializeBinVersionSafe(br);
+					this.Location.DeserializeBin(br);
 				} /* [clMapName] */
 			} /* [clMapName] */			// Тип локации
 										// Type Placement

@@ -723,7 +723,7 @@ namespace LogicEngine
         if(EventType != null)
         {
           br.AddToReadObject(hash, EventType);
-          EventType.DeserializeBinVersionSafe(br);
+          EventType.DeserializeBin(br);
         }
       }
       Operator = (ModOperator)br.ReadInt32();
@@ -746,7 +746,7 @@ namespace LogicEngine
         if(Owner != null)
         {
           br.AddToReadObject(hash, Owner);
-          Owner.DeserializeBinVersionSafe(br);
+          Owner.DeserializeBin(br);
         }
       }
       // A count equal to Nill means the writer had a null list; any other value is taken as the
@@ -778,7 +778,7 @@ namespace LogicEngine
             if(v != null)
             {
               br.AddToReadObject(hash, v);
-              v.DeserializeBinVersionSafe(br);
+              v.DeserializeBin(br);
             }
             ModFlagList.Add(v);
           }

@@ -351,7 +351,7 @@ namespace LogicEngine
 				if (Condition != null)
 				{
 					br.AddToReadObject(cnt, Condition);
-					Condition.DeserializeBinVersionSafe(br);
+					Condition.DeserializeBin(br);
 				}
 			}
 		}

@@ -1058,7 +1058,7 @@ namespace LogicEngine {
                             if (o != null)
                             {
                                 br.AddToReadObject(_tag, o);
-                                o.DeserializeBinVersionSafe(br);
+                                o.DeserializeBin(br);
                             }
                             Archetypes.Add(o);
                         }
@@ -1094,7 +1094,7 @@ namespace LogicEngine {
                             if (o != null)
                             {
                                 br.AddToReadObject(_tag, o);
-                                o.DeserializeBinVersionSafe(br);
+                                o.DeserializeBin(br);
                             }
                             Antitypes.Add(o);
                         }
@@ -1123,7 +1123,7 @@ namespace LogicEngine {
                     if (SkillCheckType != null)
                     {
                         br.AddToReadObject(_tag, SkillCheckType);
-                        SkillCheckType.DeserializeBinVersionSafe(br);
+                        SkillCheckType.DeserializeBin(br);
                     }
                 }
             }
@@ -1150,7 +1150,7 @@ namespace LogicEngine {
                     if (LogText != null)
                     {
                         br.AddToReadObject(_tag, LogText);
-                        LogText.DeserializeBinVersionSafe(br);
+                        LogText.DeserializeBin(br);
                     }
                 }
             }

@@ -693,7 +693,7 @@ namespace LogicEngine
 							// read. That way, any nested reference back to this tag resolves to
 							// this same instance.
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						AbItems.Add(O);
 					}
@@ -733,7 +733,7 @@ namespace LogicEngine
 					// The object is registered before it is loaded, so a self-reference or cyclic
 					// reference inside Gender's data resolves to this object.
 					br.AddToReadObject(t, Gender);
-					Gender.DeserializeBinVersionSafe(br);
+					Gender.DeserializeBin(br);
 				}
 			}
 			c = br.ReadInt32();
@@ -770,7 +770,7 @@ namespace LogicEngine
 							// because a nested origin may point back to an origin that is still
 							// loading.
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						OriginNeeds.Add(O);
 					}
@@ -805,7 +805,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						OriginRestrict.Add(O);
 					}
@@ -840,7 +840,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						Stats.Add(O);
 					}
@@ -877,7 +877,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						Perks.Add(O);
 					}
@@ -914,7 +914,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						Skills.Add(O);
 					}
@@ -951,7 +951,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						Crafts.Add(O);
 					}
@@ -988,7 +988,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						AllowedLocations.Add(O);
 					}
@@ -1017,7 +1017,7 @@ namespace LogicEngine
 				if (NeedSublocation != null)
 				{
 					br.AddToReadObject(t, NeedSublocation);
-					NeedSublocation.DeserializeBinVersionSafe(br);
+					NeedSublocation.DeserializeBin(br);
 				}
 			}
 			t = br.ReadInt32();
@@ -1041,7 +1041,7 @@ namespace LogicEngine
 				if (NeedBiome != null)
 				{
 					br.AddToReadObject(t, NeedBiome);
-					NeedBiome.DeserializeBinVersionSafe(br);
+					NeedBiome.DeserializeBin(br);
 				}
 			}
 			t = br.ReadInt32();
@@ -1065,7 +1065,7 @@ namespace LogicEngine
 				if (NewLocation != null)
 				{
 					br.AddToReadObject(t, NewLocation);
-					NewLocation.DeserializeBinVersionSafe(br);
+					NewLocation.DeserializeBin(br);
 				}
 			}
 			// The enum comes from a raw Int32. It is followed by two booleans, in the order
@@ -1102,7 +1102,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						FaceParts.Add(O);
 					}
@@ -1177,7 +1177,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						Items.Add(O);
 					}
@@ -1215,7 +1215,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						Conditions.Add(O);
 					}
@@ -1254,7 +1254,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						MinStats.Add(O);
 					}
@@ -1289,7 +1289,7 @@ namespace LogicEngine
 						if (O != null)
 						{
 							br.AddToReadObject(t, O);
-							O.DeserializeBinVersionSafe(br);
+							O.DeserializeBin(br);
 						}
 						MaxStats.Add(O);
 					}

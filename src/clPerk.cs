@@ -521,7 +521,7 @@ namespace LogicEngine {
                                     // read, so references back to it from inside its own body or
                                     // from later fields resolve to this same instance.
                                     br.AddToReadObject(readState, obj);
-                                    obj.DeserializeBinVersionSafe(br);
+                                    obj.DeserializeBin(br);
                                 }
                                 AbItems.Add(obj);
                             }
@@ -559,7 +559,7 @@ namespace LogicEngine {
                         if (PerkType != null)
                         {
                             br.AddToReadObject(readState, PerkType);
-                            PerkType.DeserializeBinVersionSafe(br);
+                            PerkType.DeserializeBin(br);
                         }
                     }
                 }

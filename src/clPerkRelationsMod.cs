@@ -292,7 +292,7 @@ namespace LogicEngine {
 				Perk = ClassCreator.Create(br.ReadString()) as clPerkType;
 				if (Perk != null) {
 					br.AddToReadObject(tip, Perk);
-					Perk.DeserializeBinVersionSafe(br);
+					Perk.DeserializeBin(br);
 				}
 			}
 			Relations = br.ReadInt32();

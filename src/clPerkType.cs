@@ -1544,7 +1544,7 @@ namespace LogicEngine
                         if (tmpObj != null)
                         {
                             br.AddToReadObject(hash, tmpObj);
-                            tmpObj.DeserializeBinVersionSafe(br);
+                            tmpObj.DeserializeBin(br);
                         }
                         AbItems.Add(tmpObj);
                     }
@@ -1584,7 +1584,7 @@ namespace LogicEngine
                         if (tmpObj != null)
                         {
                             br.AddToReadObject(hash, tmpObj);
-                            tmpObj.DeserializeBinVersionSafe(br);
+                            tmpObj.DeserializeBin(br);
                         }
                         MinStats.Add(tmpObj);
                     }
@@ -1620,7 +1620,7 @@ namespace LogicEngine
                         if (tmpObj != null)
                         {
                             br.AddToReadObject(hash, tmpObj);
-                            tmpObj.DeserializeBinVersionSafe(br);
+                            tmpObj.DeserializeBin(br);
                         }
                         MaxStats.Add(tmpObj);
                     }
@@ -1661,7 +1661,7 @@ namespace LogicEngine
                         if (tmpObj != null)
                         {
                             br.AddToReadObject(hash, tmpObj);
-                            tmpObj.DeserializeBinVersionSafe(br);
+                            tmpObj.DeserializeBin(br);
                         }
                         FaceParts.Add(tmpObj);
                     }
@@ -1697,7 +1697,7 @@ namespace LogicEngine
                         if (tmpObj != null)
                         {
                             br.AddToReadObject(hash, tmpObj);
-                            tmpObj.DeserializeBinVersionSafe(br);
+                            tmpObj.DeserializeBin(br);
                         }
                         Relations.Add(tmpObj);
                     }
@@ -1733,7 +1733,7 @@ namespace LogicEngine
                         if (tmpObj != null)
                         {
                             br.AddToReadObject(hash, tmpObj);
-                            tmpObj.DeserializeBinVersionSafe(br);
+                            tmpObj.DeserializeBin(br);
                         }
                         Antiperks.Add(tmpObj);
                     }

@@ -517,7 +517,7 @@ namespace LogicEngine
                         if (instance1 != null)
                         {
                             br.AddToReadObject(hash1, instance1);
-                            instance1.DeserializeBinVersionSafe(br);
+                            instance1.DeserializeBin(br);
                         }
                         AbItems.Add(instance1);
                     }
@@ -546,7 +546,7 @@ namespace LogicEngine
                         if (instance1 != null)
                         {
                             br.AddToReadObject(hash1, instance1);
-                            instance1.DeserializeBinVersionSafe(br);
+                            instance1.DeserializeBin(br);
                         }
                         Objects.Add(instance1);
                     }

@@ -58,7 +58,7 @@ namespace LogicEngine
                             // instance instead of building another. Swapping these two lines would
                             // break shared and circular references.
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.AbItems.Add(readObj);
                     }
@@ -82,7 +82,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.QuestType = readObj;
             }
@@ -101,7 +101,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.State = readObj;
             }
@@ -120,7 +120,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.Location = readObj;
             }
@@ -142,7 +142,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.Goal = readObj;
             }
@@ -173,7 +173,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.Group1.Add(readObj);
                     }
@@ -201,7 +201,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.Group2.Add(readObj);
                     }
@@ -229,7 +229,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.StartGroup.Add(readObj);
                     }
@@ -262,7 +262,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.Items.Add(readObj);
                     }
@@ -290,7 +290,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.StartItems.Add(readObj);
                     }
@@ -298,7 +298,7 @@ namespace LogicEngine
             }
             // Coordinates are read as values through their own version-safe reader. They carry no
             // reference marker and cannot be null.
-            this.CurrentPosition = stCoordinate.DeserializeObjectVersionSafe(br);
+            this.CurrentPosition = stCoordinate.DeserializeObject(br);
             count = br.ReadInt32();
             if (count == -1) this.Path = null;
             else
@@ -309,7 +309,7 @@ namespace LogicEngine
                 this.Path = new stCoordinate[count];
                 for (int i = 0; i < count; i++)
                 {
-                    this.Path[i] = stCoordinate.DeserializeObjectVersionSafe(br);
+                    this.Path[i] = stCoordinate.DeserializeObject(br);
                 }
             }
             count = br.ReadInt32();
@@ -349,7 +349,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.Aggro = readObj;
             }
@@ -368,7 +368,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.Pathfinding = readObj;
             }
@@ -389,7 +389,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.GameLog = readObj;
             }
@@ -408,7 +408,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.QuestReport = readObj;
             }
@@ -421,7 +421,7 @@ namespace LogicEngine
                 this.FogReport = new Dictionary<stCoordinate, int>();
                 for (int i = 0; i < count; i++)
                 {
-                    stCoordinate key = stCoordinate.DeserializeObjectVersionSafe(br);
+                    stCoordinate key = stCoordinate.DeserializeObject(br);
                     int value = br.ReadInt32();
                     this.FogReport[key] = value;
                 }
@@ -450,7 +450,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.Spells.Add(readObj);
                     }
@@ -478,7 +478,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.ItemEffects.Add(readObj);
                     }
@@ -506,7 +506,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.LocationList.Add(readObj);
                     }
@@ -537,7 +537,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.TimeSkip.Add(readObj);
                     }
@@ -558,7 +558,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.CurrentBattle = readObj;
             }
@@ -584,7 +584,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.Knowledge.Add(readObj);
                     }
@@ -612,7 +612,7 @@ namespace LogicEngine
                         if (readObj != null)
                         {
                             br.AddToReadObject(pos, readObj);
-                            readObj.DeserializeBinVersionSafe(br);
+                            readObj.DeserializeBin(br);
                         }
                         this.DiscoveredLocations.Add(readObj);
                     }
@@ -648,7 +648,7 @@ namespace LogicEngine
                         if (value != null)
                         {
                             br.AddToReadObject(pos, value);
-                            value.DeserializeBinVersionSafe(br);
+                            value.DeserializeBin(br);
                         }
                     }
                     this.DangerKnowledge[key] = value;
@@ -664,7 +664,7 @@ namespace LogicEngine
                 for (int i = 0; i < count; i++)
                 {
                     int key = br.ReadInt32();
-                    stLocationList value = stLocationList.DeserializeObjectVersionSafe(br);
+                    stLocationList value = stLocationList.DeserializeObject(br);
                     this.PathLocations[key] = value;
                 }
             }
@@ -696,7 +696,7 @@ namespace LogicEngine
                 if (readObj != null)
                 {
                     br.AddToReadObject(pos, readObj);
-                    readObj.DeserializeBinVersionSafe(br);
+                    readObj.DeserializeBin(br);
                 }
                 this.EffectSystem = readObj;
             }

@@ -406,7 +406,7 @@ if (Parameters != null)
               // Elements are read with the version-safe reader even in the compact format, and the
               // writer must match. An element whose class name cannot be created is added as null,
               // and its body is then not consumed.
-              new_obj.DeserializeBinVersionSafe(br);
+              new_obj.DeserializeBin(br);
             }
             Parameters.Add(new_obj);
           }

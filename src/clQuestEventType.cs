@@ -1289,7 +1289,7 @@ namespace LogicEngine
 						if (readObj != null)
 						{
 							br.AddToReadObject(t, readObj);
-							readObj.DeserializeBinVersionSafe(br);
+							readObj.DeserializeBin(br);
 						}
 						ModFlagList.Add(readObj);
 					}
@@ -1319,7 +1319,7 @@ namespace LogicEngine
 						if (readObj != null)
 						{
 							br.AddToReadObject(t, readObj);
-							readObj.DeserializeBinVersionSafe(br);
+							readObj.DeserializeBin(br);
 						}
 						EventTypes.Add(readObj);
 					}
@@ -1342,7 +1342,7 @@ namespace LogicEngine
 				if (Counter != null)
 				{
 					br.AddToReadObject(t, Counter);
-					Counter.DeserializeBinVersionSafe(br);
+					Counter.DeserializeBin(br);
 				}
 			}
 			Name_TagID = br.ReadInt64();
@@ -1373,7 +1373,7 @@ namespace LogicEngine
 						if (readObj != null)
 						{
 							br.AddToReadObject(t, readObj);
-							readObj.DeserializeBinVersionSafe(br);
+							readObj.DeserializeBin(br);
 						}
 						AbItems.Add(readObj);
 					}
@@ -1396,7 +1396,7 @@ namespace LogicEngine
 				if (LogEventType != null)
 				{
 					br.AddToReadObject(t, LogEventType);
-					LogEventType.DeserializeBinVersionSafe(br);
+					LogEventType.DeserializeBin(br);
 				}
 			}
 			Intro_TagID = br.ReadInt64();
@@ -1426,7 +1426,7 @@ namespace LogicEngine
 						if (readObj != null)
 						{
 							br.AddToReadObject(t, readObj);
-							readObj.DeserializeBinVersionSafe(br);
+							readObj.DeserializeBin(br);
 						}
 						Filters.Add(readObj);
 					}

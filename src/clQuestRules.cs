@@ -406,7 +406,7 @@ namespace LogicEngine
 							clAbilityItem o_obj = ClassCreator.Create( br.ReadString()) as clAbilityItem;
 							if (o_obj != null) {
 								br.AddToReadObject( hash_id, o_obj);
-								o_obj.DeserializeBinVersionSafe( br);
+								o_obj.DeserializeBin( br);
 							}
 							this.AbItems.Add( o_obj);
 						}

@@ -453,7 +453,7 @@ namespace LogicEngine
                         if (obj_of_field != null)
                         {
                             br.AddToReadObject(code_obj, obj_of_field);
-                            obj_of_field.DeserializeBinVersionSafe(br);
+                            obj_of_field.DeserializeBin(br);
                         }
                         AbItems.Add(obj_of_field);
                     }

@@ -1254,7 +1254,7 @@ namespace LogicEngine
 							br.AddToReadObject(lenValue, localAbItems);
 							// Nested bodies are read in the version-safe format, while the plain
 							// writer emits them in the plain format.
-							localAbItems.DeserializeBinVersionSafe(br);
+							localAbItems.DeserializeBin(br);
 						}
 						this.AbItems.Add(localAbItems);
 					}
@@ -1284,7 +1284,7 @@ namespace LogicEngine
 				if (this.Skill != null)
 				{
 					br.AddToReadObject(lenValue, this.Skill);
-					this.Skill.DeserializeBinVersionSafe(br);
+					this.Skill.DeserializeBin(br);
 				}
 			}
 			lenValue = br.ReadInt32();
@@ -1306,7 +1306,7 @@ namespace LogicEngine
 				if (this.Craft != null)
 				{
 					br.AddToReadObject(lenValue, this.Craft);
-					this.Craft.DeserializeBinVersionSafe(br);
+					this.Craft.DeserializeBin(br);
 				}
 			}
 			lenValue = br.ReadInt32();
@@ -1328,7 +1328,7 @@ namespace LogicEngine
 				if (this.RoomType != null)
 				{
 					br.AddToReadObject(lenValue, this.RoomType);
-					this.RoomType.DeserializeBinVersionSafe(br);
+					this.RoomType.DeserializeBin(br);
 				}
 			}
 			lenValue = br.ReadInt32();
@@ -1350,7 +1350,7 @@ namespace LogicEngine
 				if (this.EventType != null)
 				{
 					br.AddToReadObject(lenValue, this.EventType);
-					this.EventType.DeserializeBinVersionSafe(br);
+					this.EventType.DeserializeBin(br);
 				}
 			}
 			lenValue = br.ReadInt32();
@@ -1372,7 +1372,7 @@ namespace LogicEngine
 				if (this.LogIcon != null)
 				{
 					br.AddToReadObject(lenValue, this.LogIcon);
-					this.LogIcon.DeserializeBinVersionSafe(br);
+					this.LogIcon.DeserializeBin(br);
 				}
 			}
 			lenValue = br.ReadInt32();
@@ -1394,7 +1394,7 @@ namespace LogicEngine
 				if (this.SkillCheck != null)
 				{
 					br.AddToReadObject(lenValue, this.SkillCheck);
-					this.SkillCheck.DeserializeBinVersionSafe(br);
+					this.SkillCheck.DeserializeBin(br);
 				}
 			}
 			this.StaminaPerHour = br.ReadInt32();

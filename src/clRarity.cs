@@ -544,7 +544,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
                         else
                         {
                             clAbilityItem tmp = ClassCreator.Create(br.ReadString()) as clAbilityItem;
-                            if (tmp != null) { br.AddToReadObject(hashcode, tmp); tmp.DeserializeBinVersionSafe(br); }
+                            if (tmp != null) { br.AddToReadObject(hashcode, tmp); tmp.DeserializeBin(br); }
                             AbItems.Add(tmp);
                         }
                     }

@@ -526,7 +526,7 @@ public override void DeserializeBin(GBufferReader br)
 				if (refVal != null)
 				{
 				    br.AddToReadObject(objType, refVal);
-				    refVal.DeserializeBinVersionSafe(br);
+				    refVal.DeserializeBin(br);
 				}
 				AbItems.Add(refVal);
 			}
@@ -557,7 +557,7 @@ public override void DeserializeBin(GBufferReader br)
 				if (refVal != null)
 				{
 				    br.AddToReadObject(objType, refVal);
-				    refVal.DeserializeBinVersionSafe(br);
+				    refVal.DeserializeBin(br);
 				}
 				Texts.Add(refVal);
 			}

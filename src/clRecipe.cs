@@ -915,7 +915,7 @@ bw.Write(fieldIndexPos);
 							clAbilityItem cl_obj = ClassCreator.Create(clName) as clAbilityItem;
 							if (cl_obj != null) {
 								br.AddToReadObject(type, cl_obj);
-								cl_obj.DeserializeBinVersionSafe(br);
+								cl_obj.DeserializeBin(br);
 							}
 							this.AbItems.Add(cl_obj);
 						}
@@ -942,7 +942,7 @@ bw.Write(fieldIndexPos);
 						this.Item = ClassCreator.Create(br.ReadString()) as clItemType;
 						if (this.Item != null) {
 							br.AddToReadObject(type, this.Item);
-							this.Item.DeserializeBinVersionSafe(br);
+							this.Item.DeserializeBin(br);
 						}
 					}
 					break;
@@ -963,7 +963,7 @@ bw.Write(fieldIndexPos);
 						this.WrongItem = ClassCreator.Create(br.ReadString()) as clItemType;
 						if (this.WrongItem != null) {
 							br.AddToReadObject(type, this.WrongItem);
-							this.WrongItem.DeserializeBinVersionSafe(br);
+							this.WrongItem.DeserializeBin(br);
 						}
 					}
 					break;
@@ -993,7 +993,7 @@ bw.Write(fieldIndexPos);
 							clItemsNeeded cl_obj = ClassCreator.Create(clName) as clItemsNeeded;
 							if (cl_obj != null) {
 								br.AddToReadObject(type, cl_obj);
-								cl_obj.DeserializeBinVersionSafe(br);
+								cl_obj.DeserializeBin(br);
 							}
 							this.Ingredients.Add(cl_obj);
 						}
@@ -1024,7 +1024,7 @@ bw.Write(fieldIndexPos);
 							clIngredientPropertyType cl_obj = ClassCreator.Create(clName) as clIngredientPropertyType;
 							if (cl_obj != null) {
 								br.AddToReadObject(type, cl_obj);
-								cl_obj.DeserializeBinVersionSafe(br);
+								cl_obj.DeserializeBin(br);
 							}
 							this.IngredientProperties.Add(cl_obj);
 						}

@@ -520,7 +520,7 @@ namespace LogicEngine
 							if (obj != null)
 							{
 								br.AddToReadObject(ind, (object)obj);
-								obj.DeserializeBinVersionSafe(br);
+								obj.DeserializeBin(br);
 							}
 							AbItems.Add(obj);
 						}
@@ -548,7 +548,7 @@ namespace LogicEngine
 					if (this.Character != null)
 					{
 						br.AddToReadObject(ind, (object)this.Character);
-						this.Character.DeserializeBinVersionSafe(br);
+						this.Character.DeserializeBin(br);
 					}
 				}
 			}

@@ -427,7 +427,7 @@ namespace LogicEngine
                         if (item != null)
                         {
                             br.AddToReadObject(hashID, item);
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         AbItems.Add(item);
                     }

@@ -498,7 +498,7 @@ namespace LogicEngine
                                     // reference back to it from inside its own body resolves to
                                     // this instance.
                                     br.AddToReadObject(hashID, clAbilityItemValue);
-                                    clAbilityItemValue.DeserializeBinVersionSafe(br);
+                                    clAbilityItemValue.DeserializeBin(br);
                                 }
                                 this.AbItems.Add(clAbilityItemValue);
                             }
@@ -527,7 +527,7 @@ namespace LogicEngine
                 if (Item != null)
                 {
                     br.AddToReadObject(hashID, Item);
-                    Item.DeserializeBinVersionSafe(br);
+                    Item.DeserializeBin(br);
                 }
             }
             //$endif

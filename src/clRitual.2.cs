@@ -594,7 +594,7 @@ namespace LogicEngine
                                 // references and cycles within that body resolve to this same
                                 // instance.
                                 br.AddToReadObject(id_obj, obj);
-                                obj.DeserializeBinVersionSafe(br);
+                                obj.DeserializeBin(br);
                             }
                             AbItems.Add(obj);
                         }
@@ -623,7 +623,7 @@ namespace LogicEngine
                     if (Spell != null)
                     {
                         br.AddToReadObject(id_obj, Spell);
-                        Spell.DeserializeBinVersionSafe(br);
+                        Spell.DeserializeBin(br);
                     }
                 }
             }
@@ -649,7 +649,7 @@ namespace LogicEngine
                     if (Character != null)
                     {
                         br.AddToReadObject(id_obj, Character);
-                        Character.DeserializeBinVersionSafe(br);
+                        Character.DeserializeBin(br);
                     }
                 }
             }
@@ -675,7 +675,7 @@ namespace LogicEngine
                     if (Location != null)
                     {
                         br.AddToReadObject(id_obj, Location);
-                        Location.DeserializeBinVersionSafe(br);
+                        Location.DeserializeBin(br);
                     }
                 }
             }

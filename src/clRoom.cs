@@ -511,7 +511,7 @@ namespace LogicEngine
 			      br.AddToReadObject(_read_type_, _o_AbItems_);
 			      // Nested objects are read in the version-safe layout, even inside this
 			      // positional format.
-			      _o_AbItems_.DeserializeBinVersionSafe(br);
+			      _o_AbItems_.DeserializeBin(br);
 			    }
 			    AbItems.Add(_o_AbItems_);
 			  }
@@ -542,7 +542,7 @@ namespace LogicEngine
 				if (Type != null)
 				{
 					br.AddToReadObject(_read_type_, Type);
-					Type.DeserializeBinVersionSafe(br);
+					Type.DeserializeBin(br);
 				}
 			}
 			Quantity = br.ReadInt32();

@@ -551,7 +551,7 @@ namespace LogicEngine
               // The object is registered under its hash before its own fields are read, so a later
               // reference to the same hash inside its body resolves to this instance.
               br.AddToReadObject(pointer, obj);
-              obj.DeserializeBinVersionSafe(br);
+              obj.DeserializeBin(br);
             }
             this.AbItems.Add(obj);
           }
@@ -597,7 +597,7 @@ namespace LogicEngine
               // This is registered before reading for the same reason as for AbItems, so repeated
               // hashes return one shared clItemsNeeded instance.
               br.AddToReadObject(pointer, obj);
-              obj.DeserializeBinVersionSafe(br);
+              obj.DeserializeBin(br);
             }
             this.Resources.Add(obj);
           }

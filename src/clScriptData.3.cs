@@ -38,7 +38,7 @@ namespace LogicEngine
                     // reference back to it from inside that body, or from a later field, then
                     // resolves to this same instance instead of creating a copy.
                     br.AddToReadObject(i32, Parent);
-                    Parent.DeserializeBinVersionSafe(br);
+                    Parent.DeserializeBin(br);
                 }
             }
 
@@ -54,7 +54,7 @@ namespace LogicEngine
                 if (Ability != null)
                 {
                     br.AddToReadObject(i32, Ability);
-                    Ability.DeserializeBinVersionSafe(br);
+                    Ability.DeserializeBin(br);
                 }
             }
 
@@ -70,7 +70,7 @@ namespace LogicEngine
                 if (AbilityItem != null)
                 {
                     br.AddToReadObject(i32, AbilityItem);
-                    AbilityItem.DeserializeBinVersionSafe(br);
+                    AbilityItem.DeserializeBin(br);
                 }
             }
 
@@ -86,7 +86,7 @@ namespace LogicEngine
                 if (AbilityMod != null)
                 {
                     br.AddToReadObject(i32, AbilityMod);
-                    AbilityMod.DeserializeBinVersionSafe(br);
+                    AbilityMod.DeserializeBin(br);
                 }
             }
 
@@ -112,7 +112,7 @@ namespace LogicEngine
                         if (item != null)
                         {
                             br.AddToReadObject(i32, item);
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         // The item is added even when creation failed, so the list keeps one entry
                         // per written element, possibly null.
@@ -133,7 +133,7 @@ namespace LogicEngine
                 if (Quest != null)
                 {
                     br.AddToReadObject(i32, Quest);
-                    Quest.DeserializeBinVersionSafe(br);
+                    Quest.DeserializeBin(br);
                 }
             }
 
@@ -149,7 +149,7 @@ namespace LogicEngine
                 if (Item != null)
                 {
                     br.AddToReadObject(i32, Item);
-                    Item.DeserializeBinVersionSafe(br);
+                    Item.DeserializeBin(br);
                 }
             }
 
@@ -165,7 +165,7 @@ namespace LogicEngine
                 if (CharacterMain != null)
                 {
                     br.AddToReadObject(i32, CharacterMain);
-                    CharacterMain.DeserializeBinVersionSafe(br);
+                    CharacterMain.DeserializeBin(br);
                 }
             }
 
@@ -181,7 +181,7 @@ namespace LogicEngine
                 if (CharacterSecond != null)
                 {
                     br.AddToReadObject(i32, CharacterSecond);
-                    CharacterSecond.DeserializeBinVersionSafe(br);
+                    CharacterSecond.DeserializeBin(br);
                 }
             }
 
@@ -197,7 +197,7 @@ namespace LogicEngine
                 if (Spell != null)
                 {
                     br.AddToReadObject(i32, Spell);
-                    Spell.DeserializeBinVersionSafe(br);
+                    Spell.DeserializeBin(br);
                 }
             }
 
@@ -213,7 +213,7 @@ namespace LogicEngine
                 if (SpellData != null)
                 {
                     br.AddToReadObject(i32, SpellData);
-                    SpellData.DeserializeBinVersionSafe(br);
+                    SpellData.DeserializeBin(br);
                 }
             }
 
@@ -229,7 +229,7 @@ namespace LogicEngine
                 if (Object != null)
                 {
                     br.AddToReadObject(i32, Object);
-                    Object.DeserializeBinVersionSafe(br);
+                    Object.DeserializeBin(br);
                 }
             }
 
@@ -245,7 +245,7 @@ namespace LogicEngine
                 if (Target != null)
                 {
                     br.AddToReadObject(i32, Target);
-                    Target.DeserializeBinVersionSafe(br);
+                    Target.DeserializeBin(br);
                 }
             }
 
@@ -268,7 +268,7 @@ namespace LogicEngine
                         if (item != null)
                         {
                             br.AddToReadObject(i32, item);
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         Targets.Add(item);
                     }
@@ -287,7 +287,7 @@ namespace LogicEngine
                 if (Caster != null)
                 {
                     br.AddToReadObject(i32, Caster);
-                    Caster.DeserializeBinVersionSafe(br);
+                    Caster.DeserializeBin(br);
                 }
             }
 
@@ -310,7 +310,7 @@ namespace LogicEngine
                         if (item != null)
                         {
                             br.AddToReadObject(i32, item);
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         Inventory.Add(item);
                     }
@@ -329,7 +329,7 @@ namespace LogicEngine
                 if (Location != null)
                 {
                     br.AddToReadObject(i32, Location);
-                    Location.DeserializeBinVersionSafe(br);
+                    Location.DeserializeBin(br);
                 }
             }
 

@@ -811,7 +811,7 @@ public clSkill()
       if (tempObj != null)
       {
        br.AddToReadObject(hash, tempObj);
-       tempObj.DeserializeBinVersionSafe(br);
+       tempObj.DeserializeBin(br);
       }
       AbItems.Add(tempObj);
      }
@@ -838,7 +838,7 @@ public clSkill()
     if (SkillType != null)
     {
      br.AddToReadObject(hash, SkillType);
-     SkillType.DeserializeBinVersionSafe(br);
+     SkillType.DeserializeBin(br);
     }
    }
   }

@@ -615,7 +615,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 						 // compact format. This matches SerializeBin only if the nested
 						 // SerializeBin writes data in a form that DeserializeBinVersionSafe can
 						 // read.
-						 item.DeserializeBinVersionSafe(br);
+						 item.DeserializeBin(br);
 					}
 					AbItems.Add(item);
 				}
@@ -638,7 +638,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 				if (SkillType != null)
 				{
 					 br.AddToReadObject(source_id, SkillType);
-					 SkillType.DeserializeBinVersionSafe(br);
+					 SkillType.DeserializeBin(br);
 				}
 			}
 			//CraftType
@@ -658,7 +658,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 				if (CraftType != null)
 				{
 					 br.AddToReadObject(source_id, CraftType);
-					 CraftType.DeserializeBinVersionSafe(br);
+					 CraftType.DeserializeBin(br);
 				}
 			}
 			//Text

@@ -574,7 +574,7 @@ namespace LogicEngine
                         //Устанавливаем хэш объекту
                         br.AddToReadObject(objTypeID, newObj);
                         //Десириализуем объект из потока
-                        newObj.DeserializeBinVersionSafe(br);
+                        newObj.DeserializeBin(br);
                     }
                     AbItems.Add(newObj);
                 }
@@ -624,7 +624,7 @@ namespace LogicEngine
                         //Устанавливаем хэш объекту
                         br.AddToReadObject(objTypeID, newObj);
                         //Десириализуем объект из потока
-                        newObj.DeserializeBinVersionSafe(br);
+                        newObj.DeserializeBin(br);
                     }
                     Skills.Add(newObj);
                 }

@@ -681,7 +681,7 @@ namespace LogicEngine
                             // inside the plain format. This matches the writers, which embed
                             // nested bodies with SerializeBin in the plain path. The two sides
                             // must be kept in agreement.
-                            item.DeserializeBinVersionSafe(br);
+                            item.DeserializeBin(br);
                         }
                         AbItems.Add(item);
                     }
@@ -716,7 +716,7 @@ namespace LogicEngine
                 if (MainStat != null)
                 {
                     br.AddToReadObject(objHashCode, MainStat);
-                    MainStat.DeserializeBinVersionSafe(br);
+                    MainStat.DeserializeBin(br);
                 }
             }
 
@@ -741,7 +741,7 @@ namespace LogicEngine
                 if (SecondaryStat != null)
                 {
                     br.AddToReadObject(objHashCode, SecondaryStat);
-                    SecondaryStat.DeserializeBinVersionSafe(br);
+                    SecondaryStat.DeserializeBin(br);
                 }
             }
 

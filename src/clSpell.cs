@@ -1256,7 +1256,7 @@ namespace LogicEngine
 						{
 							br.AddToReadObject(len, readObject);
 							// Nested objects are read with the version-safe reader.
-							readObject.DeserializeBinVersionSafe(br);
+							readObject.DeserializeBin(br);
 						}
 						AbItems.Add(readObject);
 					}
@@ -1281,7 +1281,7 @@ namespace LogicEngine
 					if (Knowledge != null)
 					{
 						br.AddToReadObject(len, Knowledge);
-						Knowledge.DeserializeBinVersionSafe(br);
+						Knowledge.DeserializeBin(br);
 					}
 				}
 			}
@@ -1315,7 +1315,7 @@ namespace LogicEngine
 						if (readObject != null)
 						{
 							br.AddToReadObject(len, readObject);
-							readObject.DeserializeBinVersionSafe(br);
+							readObject.DeserializeBin(br);
 						}
 						Ingredients.Add(readObject);
 					}
@@ -1340,7 +1340,7 @@ namespace LogicEngine
 					if (Item != null)
 					{
 						br.AddToReadObject(len, Item);
-						Item.DeserializeBinVersionSafe(br);
+						Item.DeserializeBin(br);
 					}
 				}
 			}
@@ -1363,7 +1363,7 @@ namespace LogicEngine
 					if (Creature != null)
 					{
 						br.AddToReadObject(len, Creature);
-						Creature.DeserializeBinVersionSafe(br);
+						Creature.DeserializeBin(br);
 					}
 				}
 			}
@@ -1391,7 +1391,7 @@ namespace LogicEngine
 						if (readObject != null)
 						{
 							br.AddToReadObject(len, readObject);
-							readObject.DeserializeBinVersionSafe(br);
+							readObject.DeserializeBin(br);
 						}
 						Events.Add(readObject);
 					}

@@ -617,7 +617,7 @@ else
             if (o != null)
             {
                 br.AddToReadObject( ft, o);
-                o.DeserializeBinVersionSafe(br );
+                o.DeserializeBin(br );
             }
     AbItems.Add( o ); 
 }
@@ -640,7 +640,7 @@ else
     if (Spell != null)
     {
         br.AddToReadObject(ft, Spell);
-        Spell.DeserializeBinVersionSafe(br);
+        Spell.DeserializeBin(br);
     }
 }
 ft = br.ReadInt32();
@@ -660,7 +660,7 @@ else
     if (Caster != null)
     {
         br.AddToReadObject(ft, Caster);
-        Caster.DeserializeBinVersionSafe(br);
+        Caster.DeserializeBin(br);
     }
 }
 ft = br.ReadInt32();
@@ -680,7 +680,7 @@ else
     if (Target != null)
     {
         br.AddToReadObject(ft, Target);
-        Target.DeserializeBinVersionSafe(br);
+        Target.DeserializeBin(br);
     }
 }
 Duration = br.ReadInt32();

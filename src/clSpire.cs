@@ -882,11 +882,11 @@ namespace LogicEngine
                     if (this.Type != null)
                     {
                         br.AddToReadObject(typeID, this.Type);
-                        this.Type.DeserializeBinVersionSafe(br);
+                        this.Type.DeserializeBin(br);
                     }
                 }
             }
-            this.Coord = HexCoord.DeserializeObjectVersionSafe(br);
+            this.Coord = HexCoord.DeserializeObject(br);
             this.Level = br.ReadInt32();
             this.Visibility = (eVisibility)br.ReadInt32();
             this.ID = br.ReadInt64();
@@ -919,7 +919,7 @@ namespace LogicEngine
                             if (obj != null)
                             {
                                 br.AddToReadObject(typeID, obj);
-                                obj.DeserializeBinVersionSafe(br);
+                                obj.DeserializeBin(br);
                             }
                             this.AbItems.Add(obj);
                         }
@@ -968,7 +968,7 @@ namespace LogicEngine
                             if (obj != null)
                             {
                                 br.AddToReadObject(typeID, obj);
-                                obj.DeserializeBinVersionSafe(br);
+                                obj.DeserializeBin(br);
                             }
                             this.Spells.Add(obj);
                         }

@@ -518,7 +518,7 @@ namespace LogicEngine
                         if (value!=null) 
                         {
                             br.AddToReadObject(hash,value);
-                            value.DeserializeBinVersionSafe(br);
+                            value.DeserializeBin(br);
                         }
                         AbItems.Add(value);
                     }
@@ -539,7 +539,7 @@ namespace LogicEngine
                 if (StatType!=null) 
                 {
                     br.AddToReadObject(hash,StatType);
-                    StatType.DeserializeBinVersionSafe(br);
+                    StatType.DeserializeBin(br);
                 }
             }
      	Value=br.ReadInt32();

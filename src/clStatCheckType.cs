@@ -510,7 +510,7 @@ namespace LogicEngine
 					   // New nested objects are read in the version-safe form, but SerializeBin
 					   // writes them with their plain SerializeBin, so plain streams that contain
 					   // non-static nested objects cannot be read back symmetrically.
-					   retobjc.DeserializeBinVersionSafe(br);                          
+					   retobjc.DeserializeBin(br);                          
                       }			  
                     AbItems.Add( retobjc);  
                   }
@@ -534,7 +534,7 @@ namespace LogicEngine
                     if (StatType != null)
                     { 
 					   br.AddToReadObject(_g1, StatType);
-					   StatType.DeserializeBinVersionSafe(br);                          
+					   StatType.DeserializeBin(br);                          
                     }
                   }
 			Text_TagID = br.ReadInt64();

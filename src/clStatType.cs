@@ -446,7 +446,7 @@ namespace LogicEngine
 						if (o != null)
 						{
 							br.AddToReadObject(classId, o);
-							o.DeserializeBinVersionSafe(br);
+							o.DeserializeBin(br);
 						}
 						this.AbItems.Add(o);
 					}

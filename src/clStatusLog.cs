@@ -393,7 +393,7 @@ public void ChangeHealth(BaseObject Object, int Value)
 						br.AddToReadObject(valueHash, tmp);
 						// Entries are always read with the version-safe reader. The entry's class
 						// name string comes before its body.
-						tmp.DeserializeBinVersionSafe(br);
+						tmp.DeserializeBin(br);
 					}
 					Log.Add(tmp);
 				}

@@ -491,7 +491,7 @@ public  class clTask:BaseObject, ISerializeBin
 				// The object is registered before its body is read, so cycles back to it resolve
 				// to this same instance.
 				br.AddToReadObject(len, obj0);
-				obj0.DeserializeBinVersionSafe(br);
+				obj0.DeserializeBin(br);
 			}
 			AbItems.Add(obj0);
 		}
@@ -512,7 +512,7 @@ public  class clTask:BaseObject, ISerializeBin
 		if (Type!=null)
 		{
 			br.AddToReadObject(len, Type);
-			Type.DeserializeBinVersionSafe(br);
+			Type.DeserializeBin(br);
 		}
 	}
 	len = br.ReadInt32();
@@ -530,7 +530,7 @@ public  class clTask:BaseObject, ISerializeBin
 		if (Activity!=null)
 		{
 			br.AddToReadObject(len, Activity);
-			Activity.DeserializeBinVersionSafe(br);
+			Activity.DeserializeBin(br);
 		}
 	}
 	len = br.ReadInt32();
@@ -548,7 +548,7 @@ public  class clTask:BaseObject, ISerializeBin
 		if (Quest!=null)
 		{
 			br.AddToReadObject(len, Quest);
-			Quest.DeserializeBinVersionSafe(br);
+			Quest.DeserializeBin(br);
 		}
 	}
 

@@ -429,7 +429,7 @@ namespace LogicEngine
 				if (Event != null)
 				{
 					br.AddToReadObject(pos, Event);
-					Event.DeserializeBinVersionSafe(br);
+					Event.DeserializeBin(br);
 				}
 			}
 		}

@@ -370,7 +370,7 @@ namespace LogicEngine
 							   Type = (clConditionType)ClassCreator.StaticObjects[objId]; else Type = null;
 						}
 						else if(br.ContainReadObject(tipId)) Type = (clConditionType)br.GetReadObject(tipId);
-						else { Type = ClassCreator.Create(br.ReadString()) as clConditionType; if(Type != null){br.AddToReadObject(tipId, Type);Type.DeserializeBinVersionSafe(br);}}
+						else { Type = ClassCreator.Create(br.ReadString()) as clConditionType; if(Type != null){br.AddToReadObject(tipId, Type);Type.DeserializeBin(br);}}
 
 
 

@@ -424,7 +424,7 @@ namespace LogicEngine
                    if (Wounds_i != null)
                    {
                        br.AddToReadObject(oi, Wounds_i);
-                       Wounds_i.DeserializeBinVersionSafe(br);
+                       Wounds_i.DeserializeBin(br);
                    }
                   this.Wounds.Add(Wounds_i);
                }

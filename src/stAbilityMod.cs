@@ -608,7 +608,7 @@ namespace LogicEngine
           // to the same hash, including one inside its own body, then resolves to this instance
           // and is not read again.
           br.AddToReadObject(itemType, AbilityItem);
-          AbilityItem.DeserializeBinVersionSafe(br);
+          AbilityItem.DeserializeBin(br);
         } // if
       } // else
       // -1 means History was null. Any other count rebuilds the list in full, null slots included,
@@ -639,7 +639,7 @@ namespace LogicEngine
             if (tempobj != null)
             {
               br.AddToReadObject(itemType, tempobj);
-              tempobj.DeserializeBinVersionSafe(br);
+              tempobj.DeserializeBin(br);
             } // if
             // If ClassCreator.Create gives no BaseObject, null is still added, so the list keeps
             // the count that was written.
@@ -665,7 +665,7 @@ namespace LogicEngine
         if (Owner != null)
         {
           br.AddToReadObject(itemType, Owner);
-          Owner.DeserializeBinVersionSafe(br);
+          Owner.DeserializeBin(br);
         } // if
       } // else
       itemType = br.ReadInt32();
@@ -686,7 +686,7 @@ namespace LogicEngine
         if (AbilityData != null)
         {
           br.AddToReadObject(itemType, AbilityData);
-          AbilityData.DeserializeBinVersionSafe(br);
+          AbilityData.DeserializeBin(br);
         } // if
       } // else
     } // DeserializeBin

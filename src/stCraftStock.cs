@@ -338,7 +338,7 @@ namespace LogicEngine {
                     Item = ClassCreator.Create(br.ReadString()) as clItem;
                     if (Item != null) {
                         br.AddToReadObject(hashObj, Item);
-                        Item.DeserializeBinVersionSafe(br);
+                        Item.DeserializeBin(br);
                     }
                 }
             Quantity = br.ReadInt32();

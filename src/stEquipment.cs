@@ -398,7 +398,7 @@ namespace LogicEngine
 					if (Item != null)
 					{
 						br.AddToReadObject(oh, Item);
-						Item.DeserializeBinVersionSafe(br);
+						Item.DeserializeBin(br);
 					}
 				}
 			}
@@ -423,7 +423,7 @@ namespace LogicEngine
 					if (Ability != null)
 					{
 						br.AddToReadObject(oh, Ability);
-						Ability.DeserializeBinVersionSafe(br);
+						Ability.DeserializeBin(br);
 					}
 				}
 			}

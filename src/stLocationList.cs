@@ -341,7 +341,7 @@ namespace LogicEngine
 							br.AddToReadObject(ObjectType, loc);
 							// The list body in this plain binary path is read with the
 							// version-tolerant reader of clLocation.
-							loc.DeserializeBinVersionSafe(br);
+							loc.DeserializeBin(br);
 						}
 						Locations.Add(loc);
 					}

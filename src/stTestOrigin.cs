@@ -299,7 +299,7 @@ namespace LogicEngine
                     // The object is registered before its body is read, so references back to the
                     // same hash inside the body resolve to this instance.
                     br.AddToReadObject(objHash, Object);
-                    Object.DeserializeBinVersionSafe(br);
+                    Object.DeserializeBin(br);
                 }
             }
             Value = br.ReadInt32();

@@ -1,0 +1,107 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using Xunit;
+
+namespace LogicEngine.Tests
+{
+	public class EntityTests
+	{
+		/// <summary>Adds one to the int component in slot 0 of each entity that has one.</summary>
+		class CountSystem : EntitySystem
+		{
+			public override bool CheckEntity(Entity e) => e.Exists(EC.Slot0) && e[EC.Slot0].Data is int;
+
+			protected override void Run(Entity e)
+			{
+				var c = e[EC.Slot0];
+				c.Data = (int)c.Data + 1;
+				e[EC.Slot0] = c;
+			}
+		}
+
+		static IEntityPool ints, strings;
+
+		static EntityContext NewContext()
+		{
+			ECS.Pools = new IEntityPool[] { ints = new EntityPool<int> { PoolID = 0 }, strings = new EntityPool<string> { PoolID = 1 } };
+			var c = new EntityContext();
+			c.SystemList = new EntitySystem[] { new CountSystem { Context = c } };
+			ECS.Contexts = new[] { c };
+			return c;
+		}
+
+		static void Set(Entity e, EC slot, object v) =>
+			e[slot] = new Entity.EntityComponent { Pool = v is int ? ints : strings, TypeName = v is int ? "int" : "string", Data = v };
+
+		static bool WaitFor(Func<bool> done)
+		{
+			var sw = Stopwatch.StartNew();
+			while (!done() && sw.ElapsedMilliseconds < 5000) Thread.Sleep(20);
+			return done();
+		}
+
+		[Fact]
+		public void ContextRunsItsSystemsAndRoundTrips()
+		{
+			var c = NewContext();
+			c.ID = 7;
+			var a = c.NewEntity("a");
+			Set(a, EC.Slot0, 5);
+			Set(a, EC.Slot1, "x");
+			Set(c.NewEntity("b"), EC.Slot1, "y");
+			c.Update();
+			Assert.Equal(6, a[EC.Slot0].Data);
+
+			byte[] data = ECS.Serialize();
+			Set(c.NewEntity("late"), EC.Slot0, 100);
+			a.Free();
+			ECS.Deserialize(data);
+
+			Assert.Equal(7, c.ID);
+			Assert.Equal("x", c["a"][EC.Slot1].Data);
+			Assert.Equal("y", c["b"][EC.Slot1].Data);
+			Assert.Null(c["late"]);
+			c.Update();
+			Assert.Equal(7, c["a"][EC.Slot0].Data);
+			Assert.False(c["b"].Exists(EC.Slot0));
+		}
+
+		[Fact]
+		public void ContextsRunTheirSystemsOnTheTimerUntilStopped()
+		{
+			var c = NewContext();
+			c.TimerInterval = 10;
+			var e = c.NewEntity();
+			Set(e, EC.Slot0, 0);
+			ECS.Start();
+			Assert.True(WaitFor(() => (int)e[EC.Slot0].Data > 1));
+			ECS.Stop();
+		}
+
+		[Fact]
+		public void PoolSlotIsReusedOnlyAfterItsReleaseDelay()
+		{
+			var p = new EntityPool<int>();
+			var first = p.GetFreeItem();
+			p.Free(first.PoolNum);
+			Assert.NotEqual(first.PoolNum, p.GetFreeItem().PoolNum);
+			Assert.True(WaitFor(() => first.Use == EntityConst.PoolFree));
+			Assert.Equal(first.PoolNum, p.GetFreeItem().PoolNum);
+		}
+
+		[Fact]
+		public void FreedEntityIsReusedAndTheContextGrowsWhenFull()
+		{
+			var c = NewContext();
+			var e = c.NewEntity("e");
+			Set(e, EC.Slot0, 1);
+			e.Free();
+			Assert.Null(c["e"]);
+			Assert.Same(e, c.NewEntity("again"));
+			Assert.False(e.Exists(EC.Slot0));
+			for (int i = 1; i < 100; i++) c.NewEntity();
+			Assert.NotSame(c.NewEntity("grown1"), c.NewEntity("grown2"));
+		}
+	}
+}
