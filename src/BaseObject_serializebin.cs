@@ -80,8 +80,8 @@ namespace LogicEngine
                             // The item is marked as saved before its body is written, so a
                             // reference back to it from inside that body writes only the tag.
                             bw.AddToSaveObject(t);
-                            // Nested items use the versioned format, which matches the
-                            // DeserializeBinVersionSafe call on the read side.
+                            // Nested items use the plain format, which matches the
+                            // DeserializeBin call on the read side.
                             AbItems[i].SerializeBin(bw);
                         }
                     }

@@ -493,9 +493,6 @@ bw.Position = checkPos2;
         {
             int liter = 0;
             Visibility = (eVisibility)br.ReadInt32();
-// The non-versioned reader still reads Coord with the version-safe HexCoord reader, while
-// SerializeBin writes it with HexCoord.SerializeBin. Nested Biome and Location bodies are likewise
-// read version-safe. Changing either side alone breaks round trips.
 Coord=HexCoord.DeserializeObject(br);
             #region Biome
 liter = br.ReadInt32();

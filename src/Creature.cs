@@ -651,8 +651,6 @@ namespace LogicEngine
 						if (createField != null)
 						{
 							br.AddToReadObject(readType, createField);
-							// Nested objects are read with the version-safe reader even inside the
-							// plain format, so the nested body follows the tagged-field layout.
 							createField.DeserializeBin(br);
 						}
 						AbItems.Add(createField);

@@ -2142,8 +2142,6 @@ namespace LogicEngine
 								if (item != null)
 								{
 									br.AddToReadObject(hashid, item);
-									// Nested objects are read in version-safe form, even inside
-									// this untagged layout.
 									item.DeserializeBin(br);
 								}
 								AbItems.Add(item);

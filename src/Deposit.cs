@@ -95,8 +95,6 @@ namespace LogicEngine
 			// Координаты
 			ReadField[Utils.GetHash(2530248133536439027L, 3394243165619188936L)] = ReadField[Utils.GetHash("Coord", "HexCoord")] =
 				(br, obj) => {
-					// Coord is read with the version-safe reader in both binary formats, matching
-					// how the rest of this class reads it.
 					obj.Coord = HexCoord.DeserializeObjectVersionSafe(br);
 				};
 			// Уровень залегания
@@ -415,8 +413,6 @@ namespace LogicEngine
 					// The hash is marked before its contents are written, so a cycle back to the
 					// same object writes only the hash.
 					bw.AddToSaveObject(HashID);
-					// Nested objects are written in their own plain binary format, but
-					// DeserializeBin reads them back with the version-safe reader.
 					Type.SerializeBin(bw);
 				}
 			}
@@ -722,8 +718,6 @@ namespace LogicEngine
 				if (Type != null)
 				{
 					br.AddToReadObject(HashID, Type);
-					// The nested object is read with the version-safe reader regardless of how it
-					// was written.
 					Type.DeserializeBin(br);
 				}
 			}

@@ -704,8 +704,7 @@ namespace LogicEngine
 
 		/// <summary>
 		/// Fixed-order binary reader with no field tags. The order must match
-		/// SerializeBin(GBufferWriter) exactly. Nested objects are still read in the
-		/// version-tolerant form.
+		/// SerializeBin(GBufferWriter) exactly.
 		/// </summary>
 		public override void DeserializeBin(GBufferReader br)
 		{

@@ -277,8 +277,6 @@ namespace LogicEngine {
 					else {
 						int hash = s_CoordDatas[i].HashID;
 						bw.Write(hash);
-						// Items are serialized with the non-version-safe SerializeBin, but every
-						// reader decodes nested items with DeserializeBinVersionSafe.
 						if (!bw.ContainSavedObject(hash)) { bw.AddToSaveObject(hash); s_CoordDatas[i].SerializeBin(bw); }
 					}
 				}

@@ -360,9 +360,7 @@ namespace LogicEngine
         }
         /// <summary>
         /// Reads the layout of SerializeBin but does not read the "Location" tag string written
-        /// first, so the caller must already have consumed it. Nested objects are read with
-        /// DeserializeBinVersionSafe, which assumes the nested writer used the matching
-        /// version-safe form.
+        /// first, so the caller must already have consumed it.
         /// </summary>
         public override void DeserializeBin(GBufferReader br)
         {

@@ -339,9 +339,6 @@ namespace LogicEngine
 		        if(Type != null)
 		        {
 		            br.AddToReadObject(typeID, Type);
-		            // The nested type is read in version-safe form even though the compact writer
-		            // produces it with SerializeBin. Both sides must be kept in agreement before
-		            // either is changed.
 		            Type.DeserializeBin(br);
 		        }
 		    }

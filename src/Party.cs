@@ -809,8 +809,6 @@ public void SerializeToBinFile(string fileName)
         int id = 0;
         #pragma warning restore 219 // variable assigned but not used
         
-       // The coordinates are read through the version-safe reader even on this plain path, so
-       // their layout must match whatever HexCoord writes in this stream.
        CurrentCoordinate = HexCoord.DeserializeObject(br);
        
 
@@ -835,8 +833,6 @@ public void SerializeToBinFile(string fileName)
                                 if (s_Inventory != null)
                                     {
                                     br.AddToReadObject(id, s_Inventory);
-                                    // Nested objects are read with their version-safe reader even
-                                    // on the plain binary path.
                                     s_Inventory.DeserializeBin(br);
                                     }
                                 }

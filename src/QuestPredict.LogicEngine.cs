@@ -437,8 +437,8 @@ public class clQuestPredict : BaseObject, ISerializeBin
 					else
 					{
 						// A list entry that was neither null, static nor already read carries its
-						// own version-safe body, because the writer's nested item.SerializeBin
-						// call starts with a class-name string that ClassCreator.Create uses here.
+						// own body, written by the nested item.SerializeBin call, which starts
+						// with a class-name string that ClassCreator.Create uses here.
 						var newObj = ClassCreator.Create(br.ReadString()) as clAbilityItem;
 						if (newObj != null)
 						{

@@ -15,11 +15,7 @@ public static partial class SM
     public static Action OnAfterSerialize;
     public static Action OnBeforeDeserialize;
     public static Action OnAfterDeserialize;
-    /// <summary>
-    /// There is no initializer, so this dictionary is null until it is assigned. Like every field
-    /// here, it starts as null, false or 0.
-    /// </summary>
-    static Dictionary<String, DReadSMField> ReadField;
+    static Dictionary<String, DReadSMField> ReadField = new Dictionary<String, DReadSMField>();
     public static Game Game;
     public static bool bActive;
     public static clList<clCharacter> Characters;

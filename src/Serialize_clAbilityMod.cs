@@ -543,8 +543,6 @@ namespace LogicEngine
           if (AbilityItem != null)
           {
               br.AddToReadObject(idType, AbilityItem);
-              // Nested objects are read as versioned even in this plain reader, which matches what
-              // DeserializeObject callers produce only if the writer did the same.
               AbilityItem.DeserializeBin(br);
           }
      }

@@ -321,10 +321,6 @@ namespace LogicEngine
 												// reference to the same id inside the nested data
 												// resolves to this instance.
 												br.AddToReadObject(tmpID, tmpField);
-												// Nested skills are always read with the
-												// version-safe reader, even in the plain binary
-												// path, whose writer calls Skill.SerializeBin; both
-												// sides must agree on that format.
 												tmpField.DeserializeBin(br);
 											}
 											Skills.Add(tmpField);

@@ -399,8 +399,7 @@ namespace LogicEngine
             // Reads the list written by SerializeBin(GBufferWriter) without its leading class
             // name, so the caller has to consume that string first. Markers per element: -1 is
             // null, -2 is followed by a static object ID, any other value is an object hash that
-            // is either already read or followed by a class name and the object's version-safe
-            // data.
+            // is either already read or followed by a class name and the object's data.
             int fieldType = 0;
             int arraySize = 0;
 

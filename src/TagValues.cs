@@ -10,9 +10,9 @@ public static partial class TagValues {
     public static string CurrLangFile;
     public static string CurrDefFile;
     public static string FileName;
-    public static Dictionary<long, string> Values;
-    public static Dictionary<long, string> DefValues;
-    public static Dictionary<string, long> Tags;
+    public static Dictionary<long, string> Values = new Dictionary<long, string>();
+    public static Dictionary<long, string> DefValues = new Dictionary<long, string>();
+    public static Dictionary<string, long> Tags = new Dictionary<string, long>();
     public static void SetValue(long tagID, string val) {
         // Storing an unchanged value does not mark the file as needing a save.
         if (Values.ContainsKey(tagID) && Values[tagID] == val) return;
@@ -67,7 +67,7 @@ public static partial class TagValues {
     public static void LoadMod(string modFileName) {
         // An add-on keeps its language files in a Languages folder beside it, under the same file
         // name as the current language.
-        string fileName = Path.Combine(Path.GetDirectoryName(modFileName), "Languages", Path.GetFileName(CurrLangFile));
+        string fileName = Path.Combine(Path.GetDirectoryName(modFileName), "Languages") + Path.DirectorySeparatorChar + Path.GetFileName(CurrLangFile);
         if (File.Exists(fileName)) {
             Load(fileName, true);
             }

@@ -786,7 +786,6 @@ namespace LogicEngine
           else if(br.ContainReadObject(ftype)) AbItems.Add((clAbilityItem)br.GetReadObject(ftype));
           else
           {
-            // Nested elements are read with DeserializeBinVersionSafe even in this plain reader.
             clAbilityItem o = ClassCreator.Create(br.ReadString()) as clAbilityItem;
             if (o != null)
             {

@@ -489,8 +489,7 @@ namespace LogicEngine {
 						int objHash = AbItems[i].HashID;
 						bw.Write(objHash);
 						// Objects shared by hash are written once per writer, and later
-						// occurrences write only the hash. Nested objects are written in the
-						// version-safe format, which the reader expects.
+						// occurrences write only the hash.
 						if (!bw.ContainSavedObject(objHash)) {
 							bw.AddToSaveObject(objHash);
 							AbItems[i].SerializeBin(bw);

@@ -85,9 +85,6 @@ public partial class clBiomeType
 							// The hash is marked before recursing so that an item which refers
 							// back to itself is written as a bare hash.
 							bw.AddToSaveObject(obj_hash);
-							// Nested items are written in the compact layout. The reader at
-							// DeserializeBin reads them back with the version-safe reader, so the
-							// two must agree.
 							obj.AbItems[i].SerializeBin(bw);
 						}
 					}

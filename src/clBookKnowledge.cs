@@ -422,8 +422,7 @@ namespace LogicEngine
 		public void DeserializeBin(GBufferReader br)
 		{
 			// Mirrors SerializeBin field for field. The type-name string written at its start is
-			// not read here, so the caller must already have consumed it. The nested object,
-			// however, is read with the version-safe reader.
+			// not read here, so the caller must already have consumed it.
 			int CheckID = 0;
 			CheckID = br.ReadInt32();
 			if (CheckID == -1) Knowledge = null;

@@ -10,7 +10,7 @@ namespace LogicEngine
         /// match the writer's order and types exactly. One misplaced read shifts every later field.
         /// References use an int marker: -1 means null, and -2 means a shared static object looked
         /// up by its saved id. An index already seen in this stream means the same instance is
-        /// reused. Any other index is followed by a type name and that object's version-safe body.
+        /// reused. Any other index is followed by a type name and that object's body.
         /// </summary>
         public override void DeserializeBin(GBufferReader br)
         {

@@ -761,9 +761,6 @@ namespace LogicEngine
                         if (br.ContainReadObject(t1)) AbItems.Add((clAbilityItem)br.GetReadObject(t1));
                         else
                         {
-                            // Nested object bodies are read with DeserializeBinVersionSafe even in
-                            // this compact reader, so the nested body must have been written in
-                            // the version-safe layout for this to line up.
                             clAbilityItem bic_varname = ClassCreator.Create(br.ReadString()) as clAbilityItem;
                             if (bic_varname != null)
                             {

@@ -653,7 +653,7 @@ namespace LogicEngine
     
     /// <summary>
     /// Must mirror SerializeBin field for field and in the same order: the list, then Mode, then
-    /// AddBonus. The nested objects are read with their version-safe readers.
+    /// AddBonus.
     /// </summary>
     public void DeserializeBin(GBufferReader br) {
       #region List clConditionType

@@ -292,9 +292,6 @@ namespace LogicEngine
                 if (!bw.ContainSavedObject(hashcode))
                 {
                     bw.AddToSaveObject(hashcode);
-                    // The nested Condition is written in its plain form here, but both readers
-                    // call DeserializeBinVersionSafe on it, so the two formats have to match for a
-                    // round trip.
                     Condition.SerializeBin(bw);
                 }
             }

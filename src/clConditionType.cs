@@ -491,9 +491,6 @@ namespace LogicEngine
 						if (!bw.ContainSavedObject(AbItems__hash))
 						{
 							bw.AddToSaveObject(AbItems__hash);
-							// Nested objects are written with their own SerializeBin, but the
-							// reader expects the version-safe layout for them, through
-							// DeserializeBinVersionSafe.
 							AbItems[bi].SerializeBin(bw);
 						}
 					}
@@ -1158,8 +1155,7 @@ namespace LogicEngine
 					else
 					{
 						// A new nested object starts with its class-name string, which
-						// ClassCreator turns into an instance. The object is then read in the
-						// version-safe layout, not the plain one. If the name does not map to a
+						// ClassCreator turns into an instance. If the name does not map to a
 						// clAbilityItem, null is added and the nested object's bytes are not
 						// consumed, so the following reads are misaligned.
 						clAbilityItem tempAbItems = ClassCreator.Create(br.ReadString()) as clAbilityItem;

@@ -571,9 +571,6 @@ namespace LogicEngine
                             // The object is registered before its body is read, so a reference
                             // back to it from inside its own data resolves to this same instance.
                             br.AddToReadObject(classID, obj1);
-                            // Nested objects are always read in the version-safe layout, even
-                            // inside the compact format, so the writer must use
-                            // SerializeBinVersionSafe for them as well.
                             obj1.DeserializeBin(br);
                         }
                         this.AbItems.Add(obj1);
@@ -597,8 +594,6 @@ namespace LogicEngine
                 if (this.CraftType != null)
                 {
                     br.AddToReadObject(classID, this.CraftType);
-                    // As with list items, a nested CraftType body is read with the version-safe
-                    // reader even when the outer format is compact.
                     this.CraftType.DeserializeBin(br);
                 }
 

@@ -646,8 +646,6 @@ namespace LogicEngine
 						if (objAbItems != null)
 						{
 							br.AddToReadObject(hash, objAbItems);
-							// Nested objects are read with the version-safe reader even in the
-							// positional format, so their bodies carry keyed field blocks.
 							objAbItems.DeserializeBin(br);
 						}
 						AbItems.Add(objAbItems);

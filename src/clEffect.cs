@@ -254,9 +254,6 @@ namespace LogicEngine
 						if (!bw.ContainSavedObject(ot))
 						{
 							bw.AddToSaveObject(ot);
-							// The nested item is written in the plain format here, but
-							// DeserializeBin reads nested items with DeserializeBinVersionSafe.
-							// The two sides follow different layouts for nested objects.
 							AbItems[i].SerializeBin(bw);
 						}
 					}

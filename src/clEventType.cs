@@ -391,9 +391,8 @@ namespace LogicEngine
                             if (tmpObj != null)
                             {
                                 br.AddToReadObject(len, tmpObj);
-                                // Nested items in the plain format are read with the version-safe
-                                // reader, matching how SerializeBin calls each item's own
-                                // SerializeBin.
+                                // Nested items are read with their plain reader, matching how
+                                // SerializeBin calls each item's own SerializeBin.
                                 tmpObj.DeserializeBin(br);
                             }
                             AbItems.Add(tmpObj);

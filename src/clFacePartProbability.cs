@@ -224,9 +224,6 @@ namespace LogicEngine
         if (!bw.ContainSavedObject(index))
         {
           bw.AddToSaveObject(index);
-          // This writes the part with its own SerializeBin, yet DeserializeBin reads the body back
-          // through DeserializeBinVersionSafe, so a nested part is read with the version-safe
-          // layout.
           FacePart.SerializeBin(bw);
         }
       }

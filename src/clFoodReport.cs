@@ -417,9 +417,6 @@ namespace LogicEngine
 				if(this.Character!=null)
 				{
 					br.AddToReadObject(hashCode, this.Character);
-					// Nested objects in this compact stream are read in the version-safe layout,
-					// while their writer calls SerializeBin, so both sides of a nested type have
-					// to agree on that layout.
 					this.Character.DeserializeBin(br);
 				}
 			}

@@ -791,7 +791,6 @@ namespace LogicEngine
 				if (Patient != null)
 				{
 					br.AddToReadObject(classIndex, Patient);
-					// Nested objects are read with the version-safe reader, not DeserializeBin.
 					Patient.DeserializeBin(br);
 				}
 			}

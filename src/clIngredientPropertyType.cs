@@ -306,8 +306,6 @@ bw.Write(pos); //points to fieldpos
             int id = 0, count = 0;
             ID = br.ReadInt64();
 count = br.ReadInt32();
-// Nested entries are read with DeserializeBinVersionSafe even in this plain format. This matches
-// the Serialize call nested objects make on the write side only if they write version-safe bodies.
 if (count == -1) AbItems = null; else { AbItems = new List<clAbilityItem>(); for (int i = 0; i < count; i++) { id = br.ReadInt32(); if (id == -1) AbItems.Add(null); else if (id == -2) { long vid = br.ReadInt64(); if (vid != 0 && ClassCreator.StaticObjects.ContainsKey(vid)) AbItems.Add((clAbilityItem)ClassCreator.StaticObjects[vid]); else AbItems.Add(null); } else if (br.ContainReadObject(id)) AbItems.Add((clAbilityItem)br.GetReadObject(id)); else { var o = ClassCreator.Create(br.ReadString()) as clAbilityItem; if (o != null) { br.AddToReadObject(id, o); o.DeserializeBin(br); } AbItems.Add(o); } } }
             Name_TagID = br.ReadInt64();
 id = br.ReadInt32();

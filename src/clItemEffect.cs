@@ -424,8 +424,6 @@ namespace LogicEngine
                                 // The object is registered under its hash before its body is read,
                                 // so cyclic or repeated references resolve to this same instance.
                                 br.AddToReadObject(hashid, __item);
-                                // Nested bodies are read with the version-safe reader even in the
-                                // plain format.
                                 __item.DeserializeBin(br);
                             }
                             AbItems.Add(__item);

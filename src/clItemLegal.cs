@@ -379,8 +379,6 @@ using System.IO;
                                 // reference to the same hash, including one nested inside the
                                 // body, resolves to this instance.
                                 br.AddToReadObject(currObjectHashID, tempObject);
-                                // The body of an ability entry is read with the version-safe
-                                // reader even on this path.
                                 tempObject.DeserializeBin(br);
                             }
                             AbItems.Add(tempObject);

@@ -605,7 +605,6 @@ public long clItemType_ObjectID;
         // Registers the object before reading its body so that references back to it from inside
         // its own fields resolve to this instance.
         br.AddToReadObject(v, o);
-        // Nested objects are read in the tagged form even inside this positional reader.
         o.DeserializeBin(br);
         }
         AbItems.Add(o);

@@ -56,9 +56,6 @@ namespace LogicEngine
 				if(!bw.ContainSavedObject(objHash))
 				{
 						bw.AddToSaveObject(objHash);
-				// The non-static body uses the positional writer, but the readers call
-				// DeserializeBinVersionSafe on it, so this stream and its readers use different
-				// nested layouts.
 				ItemType.SerializeBin(bw);
 }}
 			bw.Write((int)Quantity);

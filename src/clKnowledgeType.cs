@@ -547,9 +547,7 @@ public class clKnowledgeType : BaseObject, ISerializeBin {
     }
     /// <summary>
     /// Plain binary layout with no field tags. The reader must consume the fields in exactly this
-    /// order, so any field change breaks files written earlier. Nested objects, however, are
-    /// written with SerializeBin here, while the readers parse nested bodies with
-    /// DeserializeBinVersionSafe.
+    /// order, so any field change breaks files written earlier.
     /// </summary>
     public override void SerializeBin(GBufferWriter bw)
     {

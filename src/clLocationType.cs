@@ -1464,8 +1464,6 @@ namespace LogicEngine
                                 // reference back to it from inside its own data resolves to this
                                 // instance.
                                 br.AddToReadObject(readHash, tmpObj);
-                                // Nested objects are read with the keyed reader, not the
-                                // positional one used for this object's own fields.
                                 tmpObj.DeserializeBin(br);
                             }
                             AbItems.Add(tmpObj);

@@ -520,8 +520,7 @@ namespace LogicEngine{
 		/// <summary>
 		/// Reads the layout written by SerializeBin, but starts after the class name, which the
 		/// caller has already consumed. Every field is always overwritten, so nothing from the
-		/// previous state survives. Nested objects are read with DeserializeBinVersionSafe. This
-		/// mirrors the writer only if those children were written in the version-safe layout.
+		/// previous state survives.
 		/// </summary>
 		public override void DeserializeBin(GBufferReader br){
 			int objectID = 0;

@@ -523,8 +523,7 @@ namespace LogicEngine
 		
 		/// <summary>
 		/// Has to mirror SerializeBin field for field. Nested objects not yet seen are created by
-		/// class name and read with the versioned reader, so they must have been written in that
-		/// format.
+		/// class name.
 		/// </summary>
 		public override void DeserializeBin(GBufferReader br)
 				{

@@ -400,10 +400,6 @@ namespace LogicEngine
 						if (!bw.ContainSavedObject(objId))
 						{
 							bw.AddToSaveObject(objId);
-							// The child is written in the compact format, but the loaders here
-							// read a newly seen child with DeserializeBinVersionSafe. Non-static
-							// children therefore only load back from streams written by
-							// SerializeBinVersionSafe.
 							AbItems[i].SerializeBin(bw);
 						}
 					}

@@ -1089,8 +1089,6 @@ namespace LogicEngine
           this.Object.DeserializeBin( br );
         }
       }
-      // Position is read in the version-safe layout here, matching what the writer's
-      // Position.SerializeBin is expected to emit.
       this.Position = stCoordinate.DeserializeObject(br);
       num1 = br.ReadInt32();
       if(num1 == -1)

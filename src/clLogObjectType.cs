@@ -393,8 +393,6 @@ namespace LogicEngine
                         if (o != null)
                         {
                             br.AddToReadObject(objectType, o);
-                            // Nested items are read with the versioned reader, although this list
-                            // was written in the plain layout.
                             o.DeserializeBin(br);
                         }
                         AbItems.Add(o);

@@ -369,9 +369,6 @@ namespace LogicEngine
             if (!bw.ContainSavedObject(hash_Log))
             {
               bw.AddToSaveObject(hash_Log);
-              // The body is written in the plain binary form, but both readers shown call
-              // DeserializeBinVersionSafe on items, so the two forms must agree for round-trips to
-              // work.
               Log[i].SerializeBin(bw);
             }
           }

@@ -838,8 +838,7 @@ bw.Write((int)GoodQuality);
     /// <param name="br">Буфер чтения.</param>
     public void DeserializeBin(GBufferReader br)
     {
-        // The sequence of reads must mirror SerializeBin exactly. Nested objects are read with the
-        // version-safe reader, matching how the writer nests them.
+        // The sequence of reads must mirror SerializeBin exactly.
         int hashCode;
         hashCode = br.ReadInt32();
         if (hashCode == -1) this.Item = null;

@@ -419,8 +419,7 @@ namespace LogicEngine
                         else
                         {
                             // A loot entry seen for the first time carries its class name, which
-                            // ClassCreator resolves to an instance. The entry body is read with
-                            // DeserializeBinVersionSafe even in this plain binary path. A name
+                            // ClassCreator resolves to an instance. A name
                             // that does not give a clLoot adds a null entry.
                             clLoot r_object = ClassCreator.Create(br.ReadString()) as clLoot;
                             if (r_object != null)

@@ -653,10 +653,6 @@ namespace LogicEngine {
                         if (!bw.ContainSavedObject(hashObj))
                         {
                             bw.AddToSaveObject(hashObj);
-                            // The binary format nests plain SerializeBin here, but DeserializeBin
-                            // reads such nested bodies with DeserializeBinVersionSafe, which is
-                            // the other layout. Keep this in mind before relying on a round trip
-                            // of non-static nested objects in this format.
                             Archetypes[_i].SerializeBin(bw);
                         }
                     }

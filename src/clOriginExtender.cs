@@ -662,7 +662,7 @@ namespace LogicEngine
 					// Each object reference begins with an Int32 tag. -1 means null. -2 means an
 					// Int64 static object ID follows. A tag already seen in this stream reuses the
 					// instance registered under it. Any other tag is followed by a type name
-					// string and the object's own field-tagged data.
+					// string and the object's own data.
 					t = br.ReadInt32();
 					if (t == -1)
 						AbItems.Add((clAbilityItem)null);
@@ -766,7 +766,7 @@ namespace LogicEngine
 						clOrigin O = ClassCreator.Create(br.ReadString()) as clOrigin;
 						if (O != null)
 						{
-							// Registering before DeserializeBinVersionSafe matters most here,
+							// Registering before DeserializeBin matters most here,
 							// because a nested origin may point back to an origin that is still
 							// loading.
 							br.AddToReadObject(t, O);

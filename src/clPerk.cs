@@ -328,7 +328,7 @@ namespace LogicEngine {
 			l = bw.Position;
             bw.Write(l);
             // Nested items are written in their versioned form, matching the versioned reads in
-            // both DeserializeBin and the ReadField entries.
+            // the ReadField entries.
             if (AbItems == null) bw.Write(-1); else
             {
                 bw.Write(AbItems.Count);
@@ -471,7 +471,7 @@ namespace LogicEngine {
         }
         /// <summary>
         /// Reads in the same order SerializeBin writes. Nested objects that are not static are read
-        /// through DeserializeBinVersionSafe after a class-name string. The name picks the concrete
+        /// through DeserializeBin after a class-name string. The name picks the concrete
         /// type through ClassCreator.Create, and a name that does not produce a clAbilityItem or
         /// clPerkType gives null.
         /// </summary>

@@ -831,10 +831,6 @@ namespace LogicEngine
                         if (!bw.ContainSavedObject(hash))
                         {
                             bw.AddToSaveObject(hash);
-                            // Nested objects are written in their own fixed-order binary form
-                            // here. DeserializeBin reads every nested body with
-                            // DeserializeBinVersionSafe, so this path does not read back what it
-                            // writes.
                             AbItems[__i].SerializeBin(bw);
                         }
                     }
@@ -1504,8 +1500,7 @@ namespace LogicEngine
 
         /// <summary>
         /// Reads the fields in the same order that SerializeBin writes them, starting at ID. The
-        /// class name must already have been consumed. Nested bodies are read in the version-safe
-        /// format.
+        /// class name must already have been consumed.
         /// </summary>
         public override void DeserializeBin(GBufferReader br)
         {

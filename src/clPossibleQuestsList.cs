@@ -342,9 +342,7 @@ namespace LogicEngine
 		}
 
 		/// <summary>
-		/// Reads the entry count first. Keys and values are read through the version-safe path,
-		/// while SerializeBin writes nested objects with SerializeBin, so the two formats are not
-		/// symmetrical for nested objects.
+		/// Reads the entry count first.
 		/// </summary>
 		public void DeserializeBin(GBufferReader br)
 		{

@@ -296,7 +296,7 @@ namespace LogicEngine
                     }
                 }
             }
-            // Coordinates are read as values through their own version-safe reader. They carry no
+            // Coordinates are read as values through their own reader. They carry no
             // reference marker and cannot be null.
             this.CurrentPosition = stCoordinate.DeserializeObject(br);
             count = br.ReadInt32();

@@ -403,8 +403,7 @@ if (Parameters != null)
               // The object is registered before its body is read so that nested references back to
               // the same hash resolve to this instance.
               br.AddToReadObject(ctype, new_obj);
-              // Elements are read with the version-safe reader even in the compact format, and the
-              // writer must match. An element whose class name cannot be created is added as null,
+              // An element whose class name cannot be created is added as null,
               // and its body is then not consumed.
               new_obj.DeserializeBin(br);
             }

@@ -227,8 +227,6 @@ namespace LogicEngine
 						if( !bw.ContainSavedObject( hash_id))
 						{
 							bw.AddToSaveObject( hash_id);
-							// Items are written with the plain format, while both readers load
-							// items through DeserializeBinVersionSafe.
 							this.AbItems[i].SerializeBin( bw);
 						}
 					}

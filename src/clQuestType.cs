@@ -690,10 +690,6 @@ namespace LogicEngine
 						if (!bw.ContainSavedObject(hash))
 						{
 							bw.AddToSaveObject(hash);
-							// Nested objects are written in the plain format here. The plain
-							// reader, however, reads nested objects with
-							// DeserializeBinVersionSafe, so the two layouts do not match for
-							// nested bodies.
 							this.AbItems[i].SerializeBin(bw);
 						}
 					}
@@ -1252,8 +1248,6 @@ namespace LogicEngine
 						if (localAbItems != null)
 						{
 							br.AddToReadObject(lenValue, localAbItems);
-							// Nested bodies are read in the version-safe format, while the plain
-							// writer emits them in the plain format.
 							localAbItems.DeserializeBin(br);
 						}
 						this.AbItems.Add(localAbItems);

@@ -512,7 +512,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
 
         /// <summary>
         /// This reads the fields in exactly the order SerializeBin writes them, starting just after
-        /// the class name. A nested item that is not a repeat is read with the version-safe reader.
+        /// the class name.
         /// </summary>
         public override void DeserializeBin(GBufferReader br)
         {            

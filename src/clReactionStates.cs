@@ -520,8 +520,6 @@ public override void DeserializeBin(GBufferReader br)
 			if (br.ContainReadObject(objType)) AbItems.Add((clAbilityItem)br.GetReadObject(objType));
 			else
 			{
-				// Nested elements are read with the version-safe reader even though this is the
-				// compact path, so what is written for a nested object has to match that reader.
 				clAbilityItem refVal = ClassCreator.Create(br.ReadString()) as clAbilityItem;
 				if (refVal != null)
 				{

@@ -401,10 +401,7 @@ namespace LogicEngine
 						if (!bw.ContainSavedObject(obj_hash))
 						{
 							bw.AddToSaveObject(obj_hash);
-							// Nested objects use the version-safe form here. The plain
-							// DeserializeBin also reads nested bodies with
-							// DeserializeBinVersionSafe, so nested objects share this form in both
-							// paths.
+							// Nested objects use the version-safe form here.
 							AbItems[i].SerializeBinVersionSafe(bw);
 						}
 					}

@@ -254,9 +254,6 @@ namespace LogicEngine
                         if (!bw.ContainSavedObject(hash))
                         {
                             bw.AddToSaveObject(hash);
-                            // Nested items are read back with DeserializeBinVersionSafe, so this
-                            // plain write only round-trips if the item's own format matches that
-                            // reader.
                             AbItems[i].SerializeBin(bw);
                         }
                     }

@@ -222,10 +222,6 @@ namespace LogicEngine
                             if (!bw.ContainSavedObject(hash_code_of_object))
                             {
                                 bw.AddToSaveObject(hash_code_of_object);
-                                // Nested objects are written in the plain format here, while
-                                // DeserializeBin reads them back with DeserializeBinVersionSafe;
-                                // both sides must stay in agreement with the element classes'
-                                // writers.
                                 AbItems[index_AbItems].SerializeBin(bw);
                             }
                         }

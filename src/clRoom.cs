@@ -509,8 +509,6 @@ namespace LogicEngine
 			    if (_o_AbItems_ != null)
 			    {
 			      br.AddToReadObject(_read_type_, _o_AbItems_);
-			      // Nested objects are read in the version-safe layout, even inside this
-			      // positional format.
 			      _o_AbItems_.DeserializeBin(br);
 			    }
 			    AbItems.Add(_o_AbItems_);

@@ -331,7 +331,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			// The class name is written as a header, but DeserializeBin does not read it back; it
 			// starts at ID. The caller must already have consumed the name, for example the
-			// ReadString in the field readers before DeserializeBinVersionSafe.
+			// ReadString in the readers before DeserializeBin.
 			bw.Write("clSkillCheckType");
 			bw.Write(ID);		//ID
 			// A count of -1 marks a null list, which is distinct from an empty list whose count is
@@ -611,10 +611,6 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 					if (item != null)
 					{
 						 br.AddToReadObject(source_id, item);
-						 // Nested objects are read with the version-safe format even inside the
-						 // compact format. This matches SerializeBin only if the nested
-						 // SerializeBin writes data in a form that DeserializeBinVersionSafe can
-						 // read.
 						 item.DeserializeBin(br);
 					}
 					AbItems.Add(item);

@@ -677,10 +677,6 @@ namespace LogicEngine
                             // reference back to it within its own body then resolves to this
                             // instance instead of creating a second copy.
                             br.AddToReadObject(objHashCode, item);
-                            // Nested objects are always read with the version-safe reader, even
-                            // inside the plain format. This matches the writers, which embed
-                            // nested bodies with SerializeBin in the plain path. The two sides
-                            // must be kept in agreement.
                             item.DeserializeBin(br);
                         }
                         AbItems.Add(item);

@@ -1255,7 +1255,6 @@ namespace LogicEngine
 						if (readObject != null)
 						{
 							br.AddToReadObject(len, readObject);
-							// Nested objects are read with the version-safe reader.
 							readObject.DeserializeBin(br);
 						}
 						AbItems.Add(readObject);

@@ -361,8 +361,6 @@ if ( AbItems == null ) bw.Write( -1 );
                     if (!bw.ContainSavedObject(vs))
                     {
                         bw.AddToSaveObject(vs);
-            // The nested body is written in compact form here, but DeserializeBin(GBufferReader)
-            // reads it back with DeserializeBinVersionSafe.
             AbItems[i].SerializeBin(bw);
                     }
                 }

@@ -185,9 +185,6 @@ namespace LogicEngine
                     if (!bw.ContainSavedObject(hash))
                     {
                         bw.AddToSaveObject(hash);
-                        // Inline bodies are written in the plain format here, yet DeserializeBin
-                        // reads nested inline objects through DeserializeBinVersionSafe after a
-                        // type-name string.
                         AbItems[i].SerializeBin(bw);
                     }
                 }

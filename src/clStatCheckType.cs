@@ -507,9 +507,6 @@ namespace LogicEngine
                       if (retobjc != null)
                       { 
 					   br.AddToReadObject(_g1, retobjc);
-					   // New nested objects are read in the version-safe form, but SerializeBin
-					   // writes them with their plain SerializeBin, so plain streams that contain
-					   // non-static nested objects cannot be read back symmetrically.
 					   retobjc.DeserializeBin(br);                          
                       }			  
                     AbItems.Add( retobjc);  

@@ -391,8 +391,7 @@ public void ChangeHealth(BaseObject Object, int Value)
 					if (tmp != null)
 					{
 						br.AddToReadObject(valueHash, tmp);
-						// Entries are always read with the version-safe reader. The entry's class
-						// name string comes before its body.
+						// The entry's class name string comes before its body.
 						tmp.DeserializeBin(br);
 					}
 					Log.Add(tmp);

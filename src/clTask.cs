@@ -484,7 +484,7 @@ public  class clTask:BaseObject, ISerializeBin
 		else
 		{
 			// An unknown class name yields null. The entry is still added, so list indexes stay
-			// aligned. Nested bodies are read with the version-safe reader.
+			// aligned.
 			var obj0 = ClassCreator.Create(br.ReadString()) as clAbilityItem;
 			if (obj0!=null)
 			{

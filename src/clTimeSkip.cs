@@ -405,8 +405,7 @@ namespace LogicEngine
 		public void DeserializeBin(GBufferReader br)
 		{
 			// This reads the layout of SerializeBin(GBufferWriter) without the leading class name
-			// string, so the caller must have consumed it already. However, a nested event body is
-			// read with the version-safe reader.
+			// string, so the caller must have consumed it already.
 			int pos = 0;
 			Mode = (eTimeSkip)br.ReadInt32();
 			Time = br.ReadInt32();

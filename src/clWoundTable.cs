@@ -400,8 +400,7 @@ namespace LogicEngine
         int tmp;
 
          tmp = br.ReadInt32();
-         // Reads the layout SerializeBin writes after its type tag; each nested wound body,
-         // though, is read with the version-safe reader.
+         // Reads the layout SerializeBin writes after its type tag.
          if (tmp == -1) this.Wounds = null;
          else
          {

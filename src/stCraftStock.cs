@@ -193,8 +193,6 @@ namespace LogicEngine {
                 // hash, which lets shared and cyclic references round-trip.
                 if (!bw.ContainSavedObject(hashObj)) {
                     bw.AddToSaveObject(hashObj);
-                    // The item body is written with SerializeBin, while DeserializeBin reads it
-                    // with DeserializeBinVersionSafe.
                     Item.SerializeBin(bw);
                 }
             }

@@ -211,9 +211,6 @@ namespace LogicEngine
 				if (!bw.ContainSavedObject(oh))
 				{
 					bw.AddToSaveObject(oh);
-					// The plain writer uses Item.SerializeBin, but DeserializeBin reads the body
-					// with DeserializeBinVersionSafe. The two formats must line up for a round
-					// trip.
 					Item.SerializeBin(bw);
 				}
 			}

@@ -339,8 +339,6 @@ namespace LogicEngine
 						if (loc != null)
 						{
 							br.AddToReadObject(ObjectType, loc);
-							// The list body in this plain binary path is read with the
-							// version-tolerant reader of clLocation.
 							loc.DeserializeBin(br);
 						}
 						Locations.Add(loc);

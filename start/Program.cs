@@ -23,6 +23,11 @@ namespace Start
 		static partial void AddModCommands();
 		static partial void AddNetCommands();
 		static partial void AddEntityCommands();
+		static partial void AddTimeCommands();
+		static partial void AddSaveCommands();
+		static partial void AddTaskCommands();
+		static partial void AddSocialCommands();
+		static partial void AddPartyCommands();
 
 		public static void Main(string[] args)
 		{
@@ -38,6 +43,11 @@ namespace Start
 			AddModCommands();
 			AddNetCommands();
 			AddEntityCommands();
+			AddTimeCommands();
+			AddSaveCommands();
+			AddTaskCommands();
+			AddSocialCommands();
+			AddPartyCommands();
 			Add("help", "", a => { foreach (var c in Commands) Console.WriteLine(c.Key + " " + c.Value.Help); });
 			Console.WriteLine("LogicEngine start program. Type help for the commands, quit to leave.");
 			string line;
@@ -68,7 +78,8 @@ namespace Start
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
+				while (e.InnerException != null) e = e.InnerException;
+				Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message + Utils.GetLineNum(e));
 			}
 		}
 

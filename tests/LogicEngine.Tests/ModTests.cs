@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using LogicEngine;
@@ -9,9 +10,12 @@ using Xunit;
 namespace LogicEngine.Tests
 {
 	/// <summary>Mods, script assemblies and rule-table overlays; each test builds its own in a temp folder.</summary>
-	public class ModTests
+	public class ModTests : IDisposable
 	{
 		static MetadataReference[] refs;
+		readonly List<string> folders = new List<string>();
+
+		public void Dispose() => folders.ForEach(d => Directory.Delete(d, true));
 
 		/// <summary>Compiles C# source against the runtime and the engine into assembly bytes.</summary>
 		static byte[] Compile(string source)
@@ -28,11 +32,12 @@ namespace LogicEngine.Tests
 			}
 		}
 
-		/// <summary>A new temp folder holding the given files.</summary>
-		static string Folder(params (string Name, byte[] Data)[] files)
+		/// <summary>A new temp folder holding the given files, deleted after the test.</summary>
+		string Folder(params (string Name, byte[] Data)[] files)
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "modtest-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
+			folders.Add(dir);
 			foreach (var f in files)
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, f.Name)));
@@ -89,7 +94,6 @@ namespace LogicEngine.Tests
 				GameData.Items.RemoveAll(x => x.Static_ObjectID == 7150001);
 				ClassCreator.StaticObjects.Remove(7150001);
 				ClassCreator.AllStaticObjects.Remove(7150001);
-				Directory.Delete(dir, true);
 			}
 		}
 
