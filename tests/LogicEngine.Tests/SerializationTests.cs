@@ -1,0 +1,94 @@
+using System.IO;
+using LogicEngine;
+using Xunit;
+
+namespace LogicEngine.Tests
+{
+	/// <summary>
+	/// Round trips of a character through each of the engine's serialization forms. The graph nests
+	/// objects two levels deep and holds two shared references: the dress is the first inventory
+	/// item, and that item's ability entry is also the condition's.
+	/// </summary>
+	public class SerializationTests
+	{
+		static clCharacter MakeCharacter()
+		{
+			var ability = new clAbilityItem { Power = 4, Duration = 2 };
+			var sword = new clItem { Quantity = 3, Durability = 17, Identify = 1 };
+			sword.AbItems.Add(ability);
+			var shield = new clItem { Quantity = 5, Durability = 9 };
+			shield.AbItems.Add(new clAbilityItem { Power = 7 });
+			var character = new clCharacter();
+			character.Items.Add(sword);
+			character.Items.Add(shield);
+			character.Dress = sword;
+			var condition = new clCondition { Power = 6, TimeLeft = 12 };
+			condition.AbItems.Add(ability);
+			character.Conditions.Add(condition);
+			return character;
+		}
+
+		static clCharacter RoundTrip(string form, clCharacter c)
+		{
+			byte[] data;
+			switch (form)
+			{
+				case "binary":
+					using (var bw = new GBufferWriter()) { c.SerializeBin(bw); data = bw.ToArray(); }
+					break;
+				case "version-safe":
+					data = c.SerializeBinVersionSafe();
+					break;
+				case "zipped":
+					data = Utils.DecompressData(c.SerializeBinVersionSafeZip());
+					break;
+				case "text":
+					return clCharacter.Deserialize(c.Serialize("clCharacter"), "clCharacter");
+				default:
+					string file = Path.GetTempFileName();
+					try
+					{
+						c.Save(file);
+						var loaded = new clCharacter();
+						loaded.Load(file);
+						return loaded;
+					}
+					finally { File.Delete(file); }
+			}
+			// A binary stream starts with the class name, which the caller reads to pick the class,
+			// and the reader must stop exactly where the writer did.
+			var br = new GBufferReader(data);
+			Assert.Equal("clCharacter", br.ReadString());
+			clCharacter copy = form == "binary" ? clCharacter.DeserializeObject(br) : clCharacter.DeserializeObjectVersionSafe(br);
+			Assert.Equal(data.Length, br.Position);
+			return copy;
+		}
+
+		[Theory]
+		[InlineData("binary")]
+		[InlineData("version-safe")]
+		[InlineData("zipped")]
+		[InlineData("text")]
+		[InlineData("fs-records")]
+		public void RoundTripKeepsValuesAndSharedReferences(string form)
+		{
+			clCharacter original = MakeCharacter();
+			clCharacter copy = RoundTrip(form, original);
+
+			Assert.NotSame(original, copy);
+			Assert.Equal(original.ID, copy.ID);
+			Assert.Equal(2, copy.Items.Count);
+			clItem sword = copy.Items[0];
+			Assert.NotSame(original.Items[0], sword);
+			Assert.Equal((3, 17, 1), (sword.Quantity, sword.Durability, sword.Identify));
+			clItem shield = copy.Items[1];
+			Assert.Equal((5, 9, 7), (shield.Quantity, shield.Durability, Assert.Single(shield.AbItems).Power));
+			Assert.Same(sword, copy.Dress);
+			clAbilityItem ability = Assert.Single(sword.AbItems);
+			Assert.Equal((4, 2), (ability.Power, ability.Duration));
+			clCondition condition = Assert.Single(copy.Conditions);
+			Assert.Equal((6, 12), (condition.Power, condition.TimeLeft));
+			Assert.Same(ability, Assert.Single(condition.AbItems));
+		}
+	}
+}
