@@ -535,15 +535,15 @@ namespace LogicEngine
             ReadField = new Dictionary<string, DReadclGameLogField>();
             DReadclGameLogField reader;
 
-            reader = (br, obj) => obj.ReadListBin(br);
+            reader = (br, obj) => obj.ReadListBin(br, true);
             ReadField[Utils.GetHash(2482408995063878931L, 5893667021903865230L)] = reader;
             ReadField[Utils.GetHash("List", "clList<clLogEvent>")] = reader;
 
-            reader = (br, obj) => obj.ReadBannedBin(br);
+            reader = (br, obj) => obj.ReadBannedBin(br, true);
             ReadField[Utils.GetHash(2526854790336911246L, 5405574217767038718L)] = reader;
             ReadField[Utils.GetHash("Banned", "List<clLogBlockType>")] = reader;
 
-            reader = (br, obj) => obj.ReadCurrentQuestBin(br);
+            reader = (br, obj) => obj.ReadCurrentQuestBin(br, true);
             ReadField[Utils.GetHash(523062171639543663L, 4035837371337677624L)] = reader;
             ReadField[Utils.GetHash("CurrentQuest", "clQuest")] = reader;
         }
@@ -925,12 +925,12 @@ namespace LogicEngine
         /// </summary>
         public void DeserializeBin(GBufferReader br)
         {
-            ReadListBin(br);
-            ReadBannedBin(br);
-            ReadCurrentQuestBin(br);
+            ReadListBin(br, false);
+            ReadBannedBin(br, false);
+            ReadCurrentQuestBin(br, false);
         }
 
-        private void ReadListBin(GBufferReader br)
+        private void ReadListBin(GBufferReader br, bool versionSafe)
         {
             int count = br.ReadInt32();
             if (count == -1)
@@ -963,14 +963,15 @@ namespace LogicEngine
                     if (logEvent != null)
                     {
                         br.AddToReadObject(id, logEvent);
-                        logEvent.DeserializeBinVersionSafe(br);
+                        if (versionSafe) logEvent.DeserializeBinVersionSafe(br);
+                        else logEvent.DeserializeBin(br);
                     }
                     List.Add(logEvent);
                 }
             }
         }
 
-        private void ReadBannedBin(GBufferReader br)
+        private void ReadBannedBin(GBufferReader br, bool versionSafe)
         {
             int count = br.ReadInt32();
             if (count == -1)
@@ -997,14 +998,15 @@ namespace LogicEngine
                     if (blockType != null)
                     {
                         br.AddToReadObject(id, blockType);
-                        blockType.DeserializeBinVersionSafe(br);
+                        if (versionSafe) blockType.DeserializeBinVersionSafe(br);
+                        else blockType.DeserializeBin(br);
                     }
                     Banned.Add(blockType);
                 }
             }
         }
 
-        private void ReadCurrentQuestBin(GBufferReader br)
+        private void ReadCurrentQuestBin(GBufferReader br, bool versionSafe)
         {
             int id = br.ReadInt32();
             if (id == -1) CurrentQuest = null;
@@ -1023,7 +1025,8 @@ namespace LogicEngine
                 if (CurrentQuest != null)
                 {
                     br.AddToReadObject(id, CurrentQuest);
-                    CurrentQuest.DeserializeBinVersionSafe(br);
+                    if (versionSafe) CurrentQuest.DeserializeBinVersionSafe(br);
+                    else CurrentQuest.DeserializeBin(br);
                 }
             }
         }

@@ -498,23 +498,23 @@ namespace LogicEngine
         {
             ReadField = new Dictionary<string, DReadclQuestReportField>();
 
-            DReadclQuestReportField reader = (br, obj) => obj.CurrentQuest = ReadQuest(br);
+            DReadclQuestReportField reader = (br, obj) => obj.CurrentQuest = ReadQuest(br, true);
             ReadField[Utils.GetHash(8044573179538387897L, 4035837371337677624L)] = reader;
             ReadField[Utils.GetHash("CurrentQuest", "clQuest")] = reader;
 
-            reader = (br, obj) => obj.Items = ReadLinkedDictionary(br);
+            reader = (br, obj) => obj.Items = ReadLinkedDictionary(br, true);
             ReadField[Utils.GetHash(5700896373655086435L, 3608968314762365093L)] = reader;
             ReadField[Utils.GetHash("Items", "Dictionary<long,clLogObjectLinked>")] = reader;
 
-            reader = (br, obj) => obj.QuestObjects = ReadLinkedDictionary(br);
+            reader = (br, obj) => obj.QuestObjects = ReadLinkedDictionary(br, true);
             ReadField[Utils.GetHash(1015221079415764904L, 3608968314762365093L)] = reader;
             ReadField[Utils.GetHash("QuestObjects", "Dictionary<long,clLogObjectLinked>")] = reader;
 
-            reader = (br, obj) => obj.Characters = ReadCharacters(br);
+            reader = (br, obj) => obj.Characters = ReadCharacters(br, true);
             ReadField[Utils.GetHash(4185057169320384428L, 3968883797588077904L)] = reader;
             ReadField[Utils.GetHash("Characters", "Dictionary<long,clLogDictionary>")] = reader;
 
-            reader = (br, obj) => obj.EventReport = ReadEvent(br);
+            reader = (br, obj) => obj.EventReport = ReadEvent(br, true);
             ReadField[Utils.GetHash(7644545021836903244L, 5893667021903865230L)] = reader;
             ReadField[Utils.GetHash("EventReport", "clLogEvent")] = reader;
         }
@@ -949,11 +949,11 @@ namespace LogicEngine
         /// </summary>
         public void DeserializeBin(GBufferReader br)
         {
-            CurrentQuest = ReadQuest(br);
-            Items = ReadLinkedDictionary(br);
-            QuestObjects = ReadLinkedDictionary(br);
-            Characters = ReadCharacters(br);
-            EventReport = ReadEvent(br);
+            CurrentQuest = ReadQuest(br, false);
+            Items = ReadLinkedDictionary(br, false);
+            QuestObjects = ReadLinkedDictionary(br, false);
+            Characters = ReadCharacters(br, false);
+            EventReport = ReadEvent(br, false);
         }
 
         /// <summary>
@@ -963,7 +963,7 @@ namespace LogicEngine
         /// instance. If the type name is unknown to ClassCreator, the result is null and no body is
         /// consumed.
         /// </summary>
-        private static clQuest ReadQuest(GBufferReader br)
+        private static clQuest ReadQuest(GBufferReader br, bool versionSafe)
         {
             int mark = br.ReadInt32();
             if (mark == -1) return null;
@@ -978,12 +978,13 @@ namespace LogicEngine
             if (value != null)
             {
                 br.AddToReadObject(mark, value);
-                value.DeserializeBinVersionSafe(br);
+                if (versionSafe) value.DeserializeBinVersionSafe(br);
+                else value.DeserializeBin(br);
             }
             return value;
         }
 
-        private static clLogObjectLinked ReadLinked(GBufferReader br)
+        private static clLogObjectLinked ReadLinked(GBufferReader br, bool versionSafe)
         {
             int mark = br.ReadInt32();
             if (mark == -1) return null;
@@ -998,12 +999,13 @@ namespace LogicEngine
             if (value != null)
             {
                 br.AddToReadObject(mark, value);
-                value.DeserializeBinVersionSafe(br);
+                if (versionSafe) value.DeserializeBinVersionSafe(br);
+                else value.DeserializeBin(br);
             }
             return value;
         }
 
-        private static clLogDictionary ReadLogDictionary(GBufferReader br)
+        private static clLogDictionary ReadLogDictionary(GBufferReader br, bool versionSafe)
         {
             int mark = br.ReadInt32();
             if (mark == -1) return null;
@@ -1018,12 +1020,13 @@ namespace LogicEngine
             if (value != null)
             {
                 br.AddToReadObject(mark, value);
-                value.DeserializeBinVersionSafe(br);
+                if (versionSafe) value.DeserializeBinVersionSafe(br);
+                else value.DeserializeBin(br);
             }
             return value;
         }
 
-        private static clLogEvent ReadEvent(GBufferReader br)
+        private static clLogEvent ReadEvent(GBufferReader br, bool versionSafe)
         {
             int mark = br.ReadInt32();
             if (mark == -1) return null;
@@ -1038,7 +1041,8 @@ namespace LogicEngine
             if (value != null)
             {
                 br.AddToReadObject(mark, value);
-                value.DeserializeBinVersionSafe(br);
+                if (versionSafe) value.DeserializeBinVersionSafe(br);
+                else value.DeserializeBin(br);
             }
             return value;
         }
@@ -1047,7 +1051,7 @@ namespace LogicEngine
         /// A count of -1 means the dictionary was null, and a count of 0 gives an empty dictionary.
         /// A repeated key keeps the last value read.
         /// </summary>
-        private static Dictionary<long, clLogObjectLinked> ReadLinkedDictionary(GBufferReader br)
+        private static Dictionary<long, clLogObjectLinked> ReadLinkedDictionary(GBufferReader br, bool versionSafe)
         {
             int count = br.ReadInt32();
             if (count == -1) return null;
@@ -1055,12 +1059,12 @@ namespace LogicEngine
             for (int i = 0; i < count; i++)
             {
                 long key = br.ReadInt64();
-                dict[key] = ReadLinked(br);
+                dict[key] = ReadLinked(br, versionSafe);
             }
             return dict;
         }
 
-        private static Dictionary<long, clLogDictionary> ReadCharacters(GBufferReader br)
+        private static Dictionary<long, clLogDictionary> ReadCharacters(GBufferReader br, bool versionSafe)
         {
             int count = br.ReadInt32();
             if (count == -1) return null;
@@ -1068,7 +1072,7 @@ namespace LogicEngine
             for (int i = 0; i < count; i++)
             {
                 long key = br.ReadInt64();
-                dict[key] = ReadLogDictionary(br);
+                dict[key] = ReadLogDictionary(br, versionSafe);
             }
             return dict;
         }

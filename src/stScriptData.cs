@@ -81,6 +81,10 @@ public struct stScriptData {
         ReadField[Utils.GetHash(fieldName, fieldType)] = reader;
     }
 
+    private static void AddReadField(string elementKey, string fieldName, string fieldType, DReadstScriptDataRefField reader) {
+        AddReadField(elementKey, fieldName, fieldType, (GBufferReader br, ref stScriptData obj) => reader(br, ref obj, true));
+    }
+
     /// <summary>
     /// Writes only the six value fields, each followed by '#'. References, lists and GameLog are
     /// not included. Example: Value 5, Bonus 0, Percent 10, DangerLevel 2, Flag true,
@@ -954,18 +958,18 @@ public struct stScriptData {
     /// every field after the change.
     /// </summary>
     public void DeserializeBin(GBufferReader br) {
-        ReadAbility(br, ref this);
-        ReadAbilityItem(br, ref this);
-        ReadAbilityMod(br, ref this);
-        ReadHistory(br, ref this);
-        ReadQuest(br, ref this);
-        ReadItemField(br, ref this);
-        ReadCharacterMain(br, ref this);
-        ReadCaster(br, ref this);
-        ReadSpell(br, ref this);
-        ReadSpellData(br, ref this);
-        ReadTarget(br, ref this);
-        ReadInventory(br, ref this);
+        ReadAbility(br, ref this, false);
+        ReadAbilityItem(br, ref this, false);
+        ReadAbilityMod(br, ref this, false);
+        ReadHistory(br, ref this, false);
+        ReadQuest(br, ref this, false);
+        ReadItemField(br, ref this, false);
+        ReadCharacterMain(br, ref this, false);
+        ReadCaster(br, ref this, false);
+        ReadSpell(br, ref this, false);
+        ReadSpellData(br, ref this, false);
+        ReadTarget(br, ref this, false);
+        ReadInventory(br, ref this, false);
         ReadScriptCommands(br, ref this);
         ReadValue(br, ref this);
         ReadBonus(br, ref this);
@@ -2530,10 +2534,10 @@ public struct stScriptData {
 
     /// <summary>
     /// Reads one reference using the encoding written by SerializeBin: -1 for null, -2 with a
-    /// static ID, or a hash. An unknown hash is followed by a class name and a version-safe body. A
-    /// static ID that is not registered gives null.
+    /// static ID, or a hash. An unknown hash is followed by a class name and a body, version-safe
+    /// when versionSafe is set. A static ID that is not registered gives null.
     /// </summary>
-    private static void ReadAbility(GBufferReader br, ref stScriptData obj) {
+    private static void ReadAbility(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.Ability = null;
@@ -2550,12 +2554,13 @@ public struct stScriptData {
                 // Registered before the body is read, so references back to this object inside the
                 // body resolve to it.
                 br.AddToReadObject(readType, obj.Ability);
-                obj.Ability.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.Ability.DeserializeBinVersionSafe(br);
+                else obj.Ability.DeserializeBin(br);
             }
         }
     }
 
-    private static void ReadAbilityItem(GBufferReader br, ref stScriptData obj) {
+    private static void ReadAbilityItem(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.AbilityItem = null;
@@ -2568,12 +2573,13 @@ public struct stScriptData {
             obj.AbilityItem = ClassCreator.Create(br.ReadString()) as clAbilityItem;
             if (obj.AbilityItem != null) {
                 br.AddToReadObject(readType, obj.AbilityItem);
-                obj.AbilityItem.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.AbilityItem.DeserializeBinVersionSafe(br);
+                else obj.AbilityItem.DeserializeBin(br);
             }
         }
     }
 
-    private static void ReadAbilityMod(GBufferReader br, ref stScriptData obj) {
+    private static void ReadAbilityMod(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.AbilityMod = null;
@@ -2586,7 +2592,8 @@ public struct stScriptData {
             obj.AbilityMod = ClassCreator.Create(br.ReadString()) as clAbilityMod;
             if (obj.AbilityMod != null) {
                 br.AddToReadObject(readType, obj.AbilityMod);
-                obj.AbilityMod.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.AbilityMod.DeserializeBinVersionSafe(br);
+                else obj.AbilityMod.DeserializeBin(br);
             }
         }
     }
@@ -2595,7 +2602,7 @@ public struct stScriptData {
     /// A count of -1 means a null list. Each element then uses the same encoding as single
     /// references, and elements that cannot be resolved are added as null so positions are kept.
     /// </summary>
-    private static void ReadHistory(GBufferReader br, ref stScriptData obj) {
+    private static void ReadHistory(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         int countList = 0;
         countList = br.ReadInt32();
@@ -2614,7 +2621,8 @@ public struct stScriptData {
                     BaseObject tempClass = ClassCreator.Create(br.ReadString()) as BaseObject;
                     if (tempClass != null) {
                         br.AddToReadObject(readType, tempClass);
-                        tempClass.DeserializeBinVersionSafe(br);
+                        if (versionSafe) tempClass.DeserializeBinVersionSafe(br);
+                        else tempClass.DeserializeBin(br);
                     }
                     // A class that Create cannot build is added as null. Its body is not read, so
                     // the stream is not advanced past it.
@@ -2624,7 +2632,7 @@ public struct stScriptData {
         }
     }
 
-    private static void ReadQuest(GBufferReader br, ref stScriptData obj) {
+    private static void ReadQuest(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.Quest = null;
@@ -2637,12 +2645,13 @@ public struct stScriptData {
             obj.Quest = ClassCreator.Create(br.ReadString()) as clQuest;
             if (obj.Quest != null) {
                 br.AddToReadObject(readType, obj.Quest);
-                obj.Quest.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.Quest.DeserializeBinVersionSafe(br);
+                else obj.Quest.DeserializeBin(br);
             }
         }
     }
 
-    private static void ReadItemField(GBufferReader br, ref stScriptData obj) {
+    private static void ReadItemField(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.Item = null;
@@ -2655,12 +2664,13 @@ public struct stScriptData {
             obj.Item = ClassCreator.Create(br.ReadString()) as clItem;
             if (obj.Item != null) {
                 br.AddToReadObject(readType, obj.Item);
-                obj.Item.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.Item.DeserializeBinVersionSafe(br);
+                else obj.Item.DeserializeBin(br);
             }
         }
     }
 
-    private static void ReadCharacterMain(GBufferReader br, ref stScriptData obj) {
+    private static void ReadCharacterMain(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.CharacterMain = null;
@@ -2673,12 +2683,13 @@ public struct stScriptData {
             obj.CharacterMain = ClassCreator.Create(br.ReadString()) as clCharacter;
             if (obj.CharacterMain != null) {
                 br.AddToReadObject(readType, obj.CharacterMain);
-                obj.CharacterMain.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.CharacterMain.DeserializeBinVersionSafe(br);
+                else obj.CharacterMain.DeserializeBin(br);
             }
         }
     }
 
-    private static void ReadCaster(GBufferReader br, ref stScriptData obj) {
+    private static void ReadCaster(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.Caster = null;
@@ -2691,12 +2702,13 @@ public struct stScriptData {
             obj.Caster = ClassCreator.Create(br.ReadString()) as BaseObject;
             if (obj.Caster != null) {
                 br.AddToReadObject(readType, obj.Caster);
-                obj.Caster.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.Caster.DeserializeBinVersionSafe(br);
+                else obj.Caster.DeserializeBin(br);
             }
         }
     }
 
-    private static void ReadSpell(GBufferReader br, ref stScriptData obj) {
+    private static void ReadSpell(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.Spell = null;
@@ -2709,12 +2721,13 @@ public struct stScriptData {
             obj.Spell = ClassCreator.Create(br.ReadString()) as clSpell;
             if (obj.Spell != null) {
                 br.AddToReadObject(readType, obj.Spell);
-                obj.Spell.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.Spell.DeserializeBinVersionSafe(br);
+                else obj.Spell.DeserializeBin(br);
             }
         }
     }
 
-    private static void ReadSpellData(GBufferReader br, ref stScriptData obj) {
+    private static void ReadSpellData(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.SpellData = null;
@@ -2727,12 +2740,13 @@ public struct stScriptData {
             obj.SpellData = ClassCreator.Create(br.ReadString()) as clSpellData;
             if (obj.SpellData != null) {
                 br.AddToReadObject(readType, obj.SpellData);
-                obj.SpellData.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.SpellData.DeserializeBinVersionSafe(br);
+                else obj.SpellData.DeserializeBin(br);
             }
         }
     }
 
-    private static void ReadTarget(GBufferReader br, ref stScriptData obj) {
+    private static void ReadTarget(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         readType = br.ReadInt32();
         if (readType == -1) obj.Target = null;
@@ -2745,12 +2759,13 @@ public struct stScriptData {
             obj.Target = ClassCreator.Create(br.ReadString()) as BaseObject;
             if (obj.Target != null) {
                 br.AddToReadObject(readType, obj.Target);
-                obj.Target.DeserializeBinVersionSafe(br);
+                if (versionSafe) obj.Target.DeserializeBinVersionSafe(br);
+                else obj.Target.DeserializeBin(br);
             }
         }
     }
 
-    private static void ReadInventory(GBufferReader br, ref stScriptData obj) {
+    private static void ReadInventory(GBufferReader br, ref stScriptData obj, bool versionSafe) {
         int readType = 0;
         int countList = 0;
         countList = br.ReadInt32();
@@ -2769,7 +2784,8 @@ public struct stScriptData {
                     clItem tempClass = ClassCreator.Create(br.ReadString()) as clItem;
                     if (tempClass != null) {
                         br.AddToReadObject(readType, tempClass);
-                        tempClass.DeserializeBinVersionSafe(br);
+                        if (versionSafe) tempClass.DeserializeBinVersionSafe(br);
+                        else tempClass.DeserializeBin(br);
                     }
                     obj.Inventory.Add(tempClass);
                 }
@@ -2822,6 +2838,7 @@ public struct stScriptData {
     /// struct itself rather than a copy.
     /// </summary>
     private delegate void DReadstScriptDataField(GBufferReader br, ref stScriptData obj);
+    private delegate void DReadstScriptDataRefField(GBufferReader br, ref stScriptData obj, bool versionSafe);
 }
 #endregion
 

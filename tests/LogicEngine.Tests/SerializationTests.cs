@@ -90,5 +90,19 @@ namespace LogicEngine.Tests
 			Assert.Equal((6, 12), (condition.Power, condition.TimeLeft));
 			Assert.Same(ability, Assert.Single(condition.AbItems));
 		}
+
+		[Fact]
+		public void GameLogPlainBinaryRoundTripReadsItsEntries()
+		{
+			var log = new clGameLog();
+			log.List.Add(new clLogEvent { Time = 7 });
+			byte[] data;
+			using (var bw = new GBufferWriter()) { log.SerializeBin(bw); data = bw.ToArray(); }
+			var br = new GBufferReader(data);
+			Assert.Equal("clGameLog", br.ReadString());
+			clGameLog copy = clGameLog.DeserializeObject(br);
+			Assert.Equal(data.Length, br.Position);
+			Assert.Equal(7, Assert.Single(copy.List).Time);
+		}
 	}
 }
