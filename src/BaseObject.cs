@@ -356,8 +356,9 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// Returns the first item whose ability is the same reference as the one given. Items with
-        /// a null ability are logged and skipped.
+        /// Returns the first item whose ability is the same reference as the one given, or, for an
+        /// event, whose ability lists that event in its EventTypes. Items with a null ability are
+        /// logged and skipped.
         /// </summary>
         public clAbilityItem GetAbility(IAbility Ability)
         {
@@ -370,7 +371,7 @@ namespace LogicEngine
                     continue;
                 }
 
-                if (a == Ability) return ai;
+                if (a == Ability || (Ability is clEventType && a.EventTypes.Contains((clEventType)Ability))) return ai;
             }
             return null;
         }
@@ -383,6 +384,10 @@ namespace LogicEngine
         }
 
 
+        /// <summary>
+        /// The text saves name each object by its hash code, so it is the HashID, unique per object.
+        /// </summary>
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Lazily assigns a hash when hashID is 0. Interlocked makes the write atomic, but two
         /// threads can still each take a new hash.

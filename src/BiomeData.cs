@@ -34,6 +34,7 @@ namespace LogicEngine
             Visibility = obj.Visibility;
         }
 
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Identifies the object within one binary stream; drawn lazily for copies.
         /// </summary>

@@ -49,6 +49,7 @@ private delegate void DReadCharacterField(GBufferReader br, Character obj);
 private static Dictionary<string, DReadCharacterField> ReadField = new Dictionary<string, DReadCharacterField>();
 
 private int hashID;
+public override int GetHashCode() { return HashID; }
 /// <summary>
 /// This is assigned in the parameterless constructor. Instances built by the copy constructor start
 /// at 0 and get a hash lazily on first access. Interlocked.Exchange makes the store atomic, but two

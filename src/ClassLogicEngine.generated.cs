@@ -75,6 +75,7 @@ public class clKnowledgeList : ISerializeBin
 
     static Dictionary<string, DReadclKnowledgeListField> ReadField = new Dictionary<string, DReadclKnowledgeListField>();
     int hashID = 0;
+    public override int GetHashCode() { return HashID; }
     /// <summary>
     /// The hash is created lazily. Interlocked.Exchange publishes it atomically, but two threads
     /// that both see 0 can each assign a different value.

@@ -42,6 +42,7 @@ namespace LogicEngine
 		/// <summary>
 		/// Where a life story starts: a location of a type that a Place origin allows, weighted by
 		/// those origins' Possibility, named from the map names of that type (empty if none fits).
+		/// It becomes one of the map's known places, where the call finds new apprentices.
 		/// </summary>
 		private static clLocation GenerateHome()
 		{
@@ -57,6 +58,7 @@ namespace LogicEngine
 				if (mapName.Location == home.LocationType)
 					names.Add(new clRollObj { Object = mapName, Possibility = 10 });
 			if (names.Count > 0) home.Name = (DM.Roll(names, false) as clMapName).Name;
+			SM.Map?.Locations.Add(home);
 			return home;
 		}
 	}

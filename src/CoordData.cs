@@ -183,6 +183,7 @@ namespace LogicEngine
         #endregion Конструкторы и деструкторы
 
         #region Статические Методы
+        public override int GetHashCode() { return HashID; }
         public int HashID
         {
             get

@@ -146,6 +146,7 @@ namespace LogicEngine
         {
             return new Game(this);
         }
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// The ID is assigned lazily if it is still zero. Interlocked.Exchange makes the store
         /// atomic, but two threads may each store their own new hash.

@@ -690,10 +690,7 @@ namespace LogicEngine
 
                 Recipe[23].Ingredients[3].Property = IngredientProperty[4];
 
-                // Recipe[24] produces Items[24], the same item as Recipe[9], so two recipes share
-                // one result. Recipe[25] continues from Items[40], so Items[39] is not the result
-                // of any recipe in this method.
-                Recipe[24].Item = Items[24];
+                Recipe[24].Item = Items[39];
 
                 Recipe[24].Ingredients[0].Property = IngredientProperty[2];
 

@@ -132,6 +132,7 @@ namespace LogicEngine {
 			};
 		}
 
+		public override int GetHashCode() { return HashID; }
 		/// <summary>
 		/// Assigns the hash lazily when the field is still zero. Interlocked.Exchange makes the
 		/// write atomic but does not stop two threads from each storing a different fresh hash.

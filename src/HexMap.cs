@@ -61,7 +61,7 @@ namespace LogicEngine
 					HexCoord coord = new HexCoord(x,y);
 					Coords.Add(coord);
 					_emptyCoords.Add(coord);
-					_coordsData.Add(coord, new CoordData());
+					_coordsData.Add(coord, new CoordData { Coord = coord });
 
 					NoiseCosts.Add(coord, DM.Random(-100, 100));
 					// Note the argument order: y is passed before x.

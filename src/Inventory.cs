@@ -28,6 +28,7 @@ public class Inventory : ISerializeBin
         private static Dictionary<string,DReadInventoryField> ReadField = new Dictionary<string,DReadInventoryField>();
         private delegate void DReadInventoryField(GBufferReader br, Inventory obj);
         private int hashID = 0;
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// A zero hash means none has been assigned yet; the exchange assigns one without locking,
         /// so two threads can each store a hash and the later one wins.

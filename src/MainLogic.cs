@@ -515,6 +515,7 @@ namespace LogicEngine
 			SM.Characters = new clList<clCharacter>();
 			SM.Quests = new clList<clQuest>();
 			SM.Items = new clList<clItem>();
+			SM.Rituals = new clList<clRitual>();
 			SM.Time = CONST.START_HOUR;
 			MapLogic.MapGenerate(MapSettings);
 			SM.MageSchedule = new clTask[CONST.HOURS_IN_DAY];

@@ -373,6 +373,13 @@ namespace LogicEngine {
 
             Map.X = 200;
             Map.Y = 150; //п.с. при чётном количестве клеток у карты есть проблемы для сквозного перехода в сторону востока
+            DM.Randomize(Map.Seed.ToString());
+            SM.Map.Fog = new bool[Map.X][];
+            SM.Map.DistantMap = new int[Map.X][];
+            for (int i = 0; i < Map.X; i++) {
+                SM.Map.Fog[i] = new bool[Map.Y];
+                SM.Map.DistantMap[i] = new int[Map.Y];
+            }
 
             if (Map.Name == "")
                 Map.Name = DM.RandomOut(999999).ToString();
@@ -399,11 +406,8 @@ namespace LogicEngine {
         #endregion
 
         #region Method region
-        /// <summary>
-        /// Add throws on a duplicate key, and these static tables are never cleared. This step can
-        /// therefore run only once per process.
-        /// </summary>
         private static void GenerateResources() {
+            BiomeResorucesRolls.Clear();
             foreach (clBiomeType biomeType in GameData.Biomes) {
                 BiomeResorucesRolls.Add(biomeType, new List<clRollObj>());
             }
@@ -428,6 +432,7 @@ namespace LogicEngine {
         }
 
         private static void GenerateCreatures() {
+            BiomeCreaturesRolls.Clear();
             foreach (clBiomeType biomeType in GameData.Biomes) {
                 BiomeCreaturesRolls.Add(biomeType, new List<clRollObj>());
             }
@@ -449,6 +454,8 @@ namespace LogicEngine {
             }
         }
         private static void GenerateLocations() {
+            EmpireLocations.Clear(); WildlandsLocations.Clear(); DistortedLandsLocations.Clear();
+            EmpireLocationRolls.Clear(); WildlandsLocationRolls.Clear(); DistortedLandsLocationRolls.Clear();
             foreach (clLocationType locationType in GameData.LocationTypes) {
                 if (locationType.EmpireGen > 0) {
                     EmpireLocations.Add(locationType);
@@ -699,6 +706,8 @@ namespace LogicEngine {
         #region Zone generation (LF - Land First)
 
         private static void CreateBiomeRegions() {
+            EmpireBiomes.Clear(); WildlandsBiomes.Clear(); DistortedLandsBiomes.Clear();
+            EmpireBiomeRolls.Clear(); WildlandsBiomeRolls.Clear(); DistortedLandsBiomeRolls.Clear();
             foreach (clBiomeType biomeType in GameData.Biomes) {
                 if (biomeType.EmpireGen > 0) {
                     EmpireBiomes.Add(biomeType);
@@ -771,7 +780,7 @@ namespace LogicEngine {
                     }
                 }
                 if (anotherBiome != null) {
-                    foreach (HexCoord helper in biomeCoords) {
+                    foreach (HexCoord helper in biomeCoords.ToList()) {
                         SM.Game.Map.SetBiome(helper, anotherBiome);
                     }
                 }
@@ -875,7 +884,7 @@ namespace LogicEngine {
         private static void ExpandHexBiome(Biome biome, int radius = 1, bool noise = false, bool onTop = false) {
             List<HexCoord> biomeCoords = GetBiomeCoords(biome);
             List<HexCoord> newHexCoords = new List<HexCoord>();
-            Random r = new Random();
+            Random r = new Random(DM.RandomOut(int.MaxValue));
             foreach (HexCoord coord in biomeCoords) {
 
                 // Only edge cells grow. With noise on, about half of the edge cells are skipped.
@@ -999,6 +1008,16 @@ namespace LogicEngine {
         /// </summary>
         public static List<clResource> MapGetResources(HexCoord coord, bool VisibleOnly, List<clLocation> Discovery) {
             List<clResource> Result = new List<clResource>();
+            // The deposit on the hex itself, then the deposits whose radius covers it (as MapChangeResource
+            // finds them); with VisibleOnly a hidden one counts only when it is in Discovery.
+            CoordData data = SM.Game.Map.GetCoordData(coord);
+            Deposit deposit = data != null ? data.Location as Deposit : null;
+            if (deposit != null && deposit.Resource != null && (!VisibleOnly || deposit.Visibility != eVisibility.Hidden))
+                Result.Add(deposit.Resource);
+            foreach (clLocation LOC in SM.Map.Locations)
+                if (LOC.LocationType == GameData.LocationTypes_Obj.Deposit && LOC.Resource != null && IsInsideCircle(coord.X, coord.Y, LOC.X, LOC.Y, LOC.Radius)
+                    && (!VisibleOnly || LOC.Visibility != eVisibility.Hidden || (Discovery != null && Discovery.Contains(LOC))))
+                    Result.Add(LOC.Resource);
             return Result;
         }
 
@@ -1142,7 +1161,9 @@ namespace LogicEngine {
                     }
                 }
             }
-            for (int i = 0; i < Items; i++) {
+            // Each roll takes its type out of the list, so the loot holds distinct types and ends
+            // early when no type is left.
+            for (int i = 0; i < Items && Rolls.Count > 0; i++) {
                 clItem TempItem = new clItem();
                 TempItem.ItemType = DM.Roll(Rolls, true) as clItemType;
                 TempItem.Quantity = 1;

@@ -16,6 +16,7 @@ namespace LogicEngine
         public long ParameterInt_ObjectID;
         
 		private int hashID = 0;
+		public override int GetHashCode() { return HashID; }
 		public int HashID
 		{
 			get

@@ -24,6 +24,7 @@ public string EditorObjectName {get; set;}
         /// </summary>
         static Dictionary<string, DReadParameterTypeField> ReadField;
         int hashID = 0;
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Lazily assigns a hash when it is still zero. Interlocked.Exchange makes the write
         /// atomic, though two threads can still each draw a new hash.

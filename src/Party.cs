@@ -351,6 +351,7 @@ static Party()
             {
             }
 
+    public override int GetHashCode() { return HashID; }
     public int HashID
             {
             get

@@ -12,12 +12,6 @@ namespace LogicEngine
     /// </summary>
     public static class RitualLogic
     {
-        /// <summary>
-        /// Weighted pool of map locations for Call. It is filled once, on the first call that finds
-        /// it empty, and never rebuilt here, so later changes to location possibilities are not
-        /// picked up.
-        /// </summary>
-        static List<clRollObj> CallLocations = new List<clRollObj>();
         private static Dictionary<string, DReadRitualLogicField> ReadField = new Dictionary<string, DReadRitualLogicField>();
 
         public static Action OnBeforeSerialize;
@@ -40,9 +34,10 @@ namespace LogicEngine
             // and 20 per apprentice with 3 accepted needs at least 160.
             if (SM.CallDeposit < CONST.CALL_MIN_ENERGY + SM.CallsAccepted * CONST.CALL_PER_APPRENTICE)
                 return null;
-            // Locations with zero or negative possibility are left out of the pool. If none
-            // qualify, the pool stays empty and the next call scans the map again.
-            if (CallLocations.Count == 0)
+            // The weighted pool of map locations is the game's SM.CallLocations, filled on the first
+            // call that finds it empty. Locations with zero or negative possibility are left out of
+            // the pool. If none qualify, the pool stays empty and the next call scans the map again.
+            if (SM.CallLocations.Count == 0)
             {
                 foreach (clLocation Location in SM.Map.Locations)
                 {
@@ -52,11 +47,15 @@ namespace LogicEngine
                         clRollObj roll = new clRollObj();
                         roll.Object = Location;
                         roll.Possibility = Possibility;
-                        CallLocations.Add(roll);
+                        SM.CallLocations.Add(roll);
                     }
                 }
             }
-            clLocation result = DM.Roll(CallLocations, false) as clLocation;
+            clLocation result = DM.Roll(SM.CallLocations, false) as clLocation;
+            // With no location on the map to call from, the apprentice gets a home of its own, as
+            // the starting apprentices do.
+            if (result == null)
+                return ClientEvents.GenerateCharacter(Dictionary.Gender_Obj.Any, eVisibility.Any, eOriginGroup.Call);
             // The rolled location serves as both the home and the origin location of the new
             // character.
             clLocation HomeLocation = result;

@@ -43,11 +43,10 @@ namespace LogicEngine
 				{
 					Game = new Game();
 					ReadItem snsr = sr.ReadObject("Game");
-					Game.Deserialize(snsr, isStatic);
-					// The object is registered only after its own Deserialize returns, so a
-					// reference back to it from inside its own data is not found in the table and
-					// gets a second instance.
 					if (Hash != 0) { sr.StringReader.Objects[Hash] = Game; }
+					// The object is registered before its own Deserialize runs, so a reference
+					// back to it from inside its own data resolves to this instance.
+					Game.Deserialize(snsr, isStatic);
 				}
 
 			}
@@ -87,8 +86,8 @@ namespace LogicEngine
 						{
 							Characters[i] = new clCharacter();
 							ReadItem snsr = nsr.ReadObject("Characters[" + i + "]");
-							Characters[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = Characters[i]; }
+							Characters[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -123,8 +122,8 @@ namespace LogicEngine
 						{
 							Dead[i] = new clCharacter();
 							ReadItem snsr = nsr.ReadObject("Dead[" + i + "]");
-							Dead[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = Dead[i]; }
+							Dead[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -150,8 +149,8 @@ namespace LogicEngine
 				{
 					Mage = new clCharacter();
 					ReadItem snsr = sr.ReadObject("Mage");
-					Mage.Deserialize(snsr, isStatic);
 					if (Hash != 0) { sr.StringReader.Objects[Hash] = Mage; }
+					Mage.Deserialize(snsr, isStatic);
 				}
 
 			}
@@ -182,8 +181,8 @@ namespace LogicEngine
 						{
 							Quests[i] = new clQuest();
 							ReadItem snsr = nsr.ReadObject("Quests[" + i + "]");
-							Quests[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = Quests[i]; }
+							Quests[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -218,8 +217,8 @@ namespace LogicEngine
 						{
 							OldQuests[i] = new clQuest();
 							ReadItem snsr = nsr.ReadObject("OldQuests[" + i + "]");
-							OldQuests[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = OldQuests[i]; }
+							OldQuests[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -252,8 +251,8 @@ namespace LogicEngine
 						{
 							Items[i] = new clItem();
 							ReadItem snsr = nsr.ReadObject("Items[" + i + "]");
-							Items[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = Items[i]; }
+							Items[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -286,8 +285,8 @@ namespace LogicEngine
 						{
 							Rituals[i] = new clRitual();
 							ReadItem snsr = nsr.ReadObject("Rituals[" + i + "]");
-							Rituals[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = Rituals[i]; }
+							Rituals[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -315,8 +314,8 @@ namespace LogicEngine
 				{
 					Map = new clMap();
 					ReadItem snsr = sr.ReadObject("Map");
-					Map.Deserialize(snsr, isStatic);
 					if (Hash != 0) { sr.StringReader.Objects[Hash] = Map; }
+					Map.Deserialize(snsr, isStatic);
 				}
 
 			}
@@ -350,8 +349,8 @@ namespace LogicEngine
 						{
 							StudentSchedule[i] = new clTaskType();
 							ReadItem snsr = nsr.ReadObject("StudentSchedule[" + i + "]");
-							StudentSchedule[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = StudentSchedule[i]; }
+							StudentSchedule[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -385,8 +384,8 @@ namespace LogicEngine
 						{
 							MageSchedule[i] = new clTask();
 							ReadItem snsr = nsr.ReadObject("MageSchedule[" + i + "]");
-							MageSchedule[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = MageSchedule[i]; }
+							MageSchedule[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -419,8 +418,8 @@ namespace LogicEngine
 						{
 							QuestSchedule[i] = new clTaskType();
 							ReadItem snsr = nsr.ReadObject("QuestSchedule[" + i + "]");
-							QuestSchedule[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = QuestSchedule[i]; }
+							QuestSchedule[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -453,8 +452,8 @@ namespace LogicEngine
 						{
 							DefaultSchedule[i] = new clTaskType();
 							ReadItem snsr = nsr.ReadObject("DefaultSchedule[" + i + "]");
-							DefaultSchedule[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = DefaultSchedule[i]; }
+							DefaultSchedule[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -487,8 +486,8 @@ namespace LogicEngine
 						{
 							Idlers[i] = new clCharacter();
 							ReadItem snsr = nsr.ReadObject("Idlers[" + i + "]");
-							Idlers[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = Idlers[i]; }
+							Idlers[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -575,8 +574,8 @@ namespace LogicEngine
 						{
 							CallLocations[i] = new clRollObj();
 							ReadItem snsr = nsr.ReadObject("CallLocations[" + i + "]");
-							CallLocations[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = CallLocations[i]; }
+							CallLocations[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -600,8 +599,8 @@ namespace LogicEngine
 				{
 					GameLog = new clGameLog();
 					ReadItem snsr = sr.ReadObject("GameLog");
-					GameLog.Deserialize(snsr, isStatic);
 					if (Hash != 0) { sr.StringReader.Objects[Hash] = GameLog; }
+					GameLog.Deserialize(snsr, isStatic);
 				}
 
 			}
@@ -633,8 +632,8 @@ namespace LogicEngine
 						{
 							HospitalLog[i] = new clHospitalLog();
 							ReadItem snsr = nsr.ReadObject("HospitalLog[" + i + "]");
-							HospitalLog[i].Deserialize(snsr, isStatic);
 							if (Hash != 0) { nsr.StringReader.Objects[Hash] = HospitalLog[i]; }
+							HospitalLog[i].Deserialize(snsr, isStatic);
 						}
 					}
 				}
@@ -673,8 +672,8 @@ namespace LogicEngine
 				{
 					Settings = new clGameSettings();
 					ReadItem snsr = sr.ReadObject("Settings");
-					Settings.Deserialize(snsr, isStatic);
 					if (Hash != 0) { sr.StringReader.Objects[Hash] = Settings; }
+					Settings.Deserialize(snsr, isStatic);
 				}
 
 			}
@@ -695,8 +694,8 @@ namespace LogicEngine
 				{
 					Spire = new clSpire();
 					ReadItem snsr = sr.ReadObject("Spire");
-					Spire.Deserialize(snsr, isStatic);
 					if (Hash != 0) { sr.StringReader.Objects[Hash] = Spire; }
+					Spire.Deserialize(snsr, isStatic);
 				}
 
 			}

@@ -48,10 +48,10 @@ namespace LogicEngine
 					// earlier with the same writer is emitted here as a bare Hash reference.
 					if (!sw.ObjSet.Contains(Game.GetHashCode()))
 					{
-						Game.Serialize(sw,"Game");
-						// The hash is recorded only after the body has been written, so the first
-						// occurrence always carries the full object.
+						// The hash is recorded before the body is written, so a reference back to
+						// this object from inside its own body is written as a bare Hash.
 						sw.ObjSet.Add(Game.GetHashCode());
+						Game.Serialize(sw,"Game");
 					}
 				}
 			}
@@ -82,8 +82,8 @@ namespace LogicEngine
 								// The body's tag reuses the indexed name. A later list holding the
 								// same object writes only its Hash and finds the body under this
 								// earlier tag.
-								Characters[i].Serialize(sw,"Characters[" + i.ToString() + "]");
 								sw.ObjSet.Add(Characters[i].GetHashCode());
+								Characters[i].Serialize(sw,"Characters[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -109,8 +109,8 @@ namespace LogicEngine
 							sw.WriteField("Dead[" + i.ToString() + "].Hash", Dead[i].GetHashCode());
 							if (!sw.ObjSet.Contains(Dead[i].GetHashCode()))
 							{
-								Dead[i].Serialize(sw,"Dead[" + i.ToString() + "]");
 								sw.ObjSet.Add(Dead[i].GetHashCode());
+								Dead[i].Serialize(sw,"Dead[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -128,8 +128,8 @@ namespace LogicEngine
 					sw.WriteField("Mage.Hash",Mage.GetHashCode());
 					if (!sw.ObjSet.Contains(Mage.GetHashCode()))
 					{
-						Mage.Serialize(sw,"Mage");
 						sw.ObjSet.Add(Mage.GetHashCode());
+						Mage.Serialize(sw,"Mage");
 					}
 				}
 			}
@@ -150,8 +150,8 @@ namespace LogicEngine
 							sw.WriteField("Quests[" + i.ToString() + "].Hash", Quests[i].GetHashCode());
 							if (!sw.ObjSet.Contains(Quests[i].GetHashCode()))
 							{
-								Quests[i].Serialize(sw,"Quests[" + i.ToString() + "]");
 								sw.ObjSet.Add(Quests[i].GetHashCode());
+								Quests[i].Serialize(sw,"Quests[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -175,8 +175,8 @@ namespace LogicEngine
 							sw.WriteField("OldQuests[" + i.ToString() + "].Hash", OldQuests[i].GetHashCode());
 							if (!sw.ObjSet.Contains(OldQuests[i].GetHashCode()))
 							{
-								OldQuests[i].Serialize(sw,"OldQuests[" + i.ToString() + "]");
 								sw.ObjSet.Add(OldQuests[i].GetHashCode());
+								OldQuests[i].Serialize(sw,"OldQuests[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -200,8 +200,8 @@ namespace LogicEngine
 							sw.WriteField("Items[" + i.ToString() + "].Hash", Items[i].GetHashCode());
 							if (!sw.ObjSet.Contains(Items[i].GetHashCode()))
 							{
-								Items[i].Serialize(sw,"Items[" + i.ToString() + "]");
 								sw.ObjSet.Add(Items[i].GetHashCode());
+								Items[i].Serialize(sw,"Items[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -225,8 +225,8 @@ namespace LogicEngine
 							sw.WriteField("Rituals[" + i.ToString() + "].Hash", Rituals[i].GetHashCode());
 							if (!sw.ObjSet.Contains(Rituals[i].GetHashCode()))
 							{
-								Rituals[i].Serialize(sw,"Rituals[" + i.ToString() + "]");
 								sw.ObjSet.Add(Rituals[i].GetHashCode());
+								Rituals[i].Serialize(sw,"Rituals[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -245,8 +245,8 @@ namespace LogicEngine
 					sw.WriteField("Map.Hash",Map.GetHashCode());
 					if (!sw.ObjSet.Contains(Map.GetHashCode()))
 					{
-						Map.Serialize(sw,"Map");
 						sw.ObjSet.Add(Map.GetHashCode());
+						Map.Serialize(sw,"Map");
 					}
 				}
 			}
@@ -269,8 +269,8 @@ namespace LogicEngine
 							sw.WriteField("StudentSchedule[" + i.ToString() + "].Hash", StudentSchedule[i].GetHashCode());
 							if (!sw.ObjSet.Contains(StudentSchedule[i].GetHashCode()))
 							{
-								StudentSchedule[i].Serialize(sw,"StudentSchedule[" + i.ToString() + "]");
 								sw.ObjSet.Add(StudentSchedule[i].GetHashCode());
+								StudentSchedule[i].Serialize(sw,"StudentSchedule[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -294,8 +294,8 @@ namespace LogicEngine
 							sw.WriteField("MageSchedule[" + i.ToString() + "].Hash", MageSchedule[i].GetHashCode());
 							if (!sw.ObjSet.Contains(MageSchedule[i].GetHashCode()))
 							{
-								MageSchedule[i].Serialize(sw,"MageSchedule[" + i.ToString() + "]");
 								sw.ObjSet.Add(MageSchedule[i].GetHashCode());
+								MageSchedule[i].Serialize(sw,"MageSchedule[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -319,8 +319,8 @@ namespace LogicEngine
 							sw.WriteField("QuestSchedule[" + i.ToString() + "].Hash", QuestSchedule[i].GetHashCode());
 							if (!sw.ObjSet.Contains(QuestSchedule[i].GetHashCode()))
 							{
-								QuestSchedule[i].Serialize(sw,"QuestSchedule[" + i.ToString() + "]");
 								sw.ObjSet.Add(QuestSchedule[i].GetHashCode());
+								QuestSchedule[i].Serialize(sw,"QuestSchedule[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -344,8 +344,8 @@ namespace LogicEngine
 							sw.WriteField("DefaultSchedule[" + i.ToString() + "].Hash", DefaultSchedule[i].GetHashCode());
 							if (!sw.ObjSet.Contains(DefaultSchedule[i].GetHashCode()))
 							{
-								DefaultSchedule[i].Serialize(sw,"DefaultSchedule[" + i.ToString() + "]");
 								sw.ObjSet.Add(DefaultSchedule[i].GetHashCode());
+								DefaultSchedule[i].Serialize(sw,"DefaultSchedule[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -369,8 +369,8 @@ namespace LogicEngine
 							sw.WriteField("Idlers[" + i.ToString() + "].Hash", Idlers[i].GetHashCode());
 							if (!sw.ObjSet.Contains(Idlers[i].GetHashCode()))
 							{
-								Idlers[i].Serialize(sw,"Idlers[" + i.ToString() + "]");
 								sw.ObjSet.Add(Idlers[i].GetHashCode());
+								Idlers[i].Serialize(sw,"Idlers[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -402,8 +402,8 @@ namespace LogicEngine
 							sw.WriteField("Knowledge[" + counter.ToString() + "].Hash", item.Value.GetHashCode());
 							if (!sw.ObjSet.Contains(item.Value.GetHashCode()))
 							{
-								item.Value.Serialize(sw,"Knowledge[" + counter.ToString() + "]");
 								sw.ObjSet.Add(item.Value.GetHashCode());
+								item.Value.Serialize(sw,"Knowledge[" + counter.ToString() + "]");
 							}
 						}
 					}
@@ -432,8 +432,8 @@ namespace LogicEngine
 							sw.WriteField("DangerKnowledge[" + counter.ToString() + "].Hash", item.Value.GetHashCode());
 							if (!sw.ObjSet.Contains(item.Value.GetHashCode()))
 							{
-								item.Value.Serialize(sw,"DangerKnowledge[" + counter.ToString() + "]");
 								sw.ObjSet.Add(item.Value.GetHashCode());
+								item.Value.Serialize(sw,"DangerKnowledge[" + counter.ToString() + "]");
 							}
 						}
 					}
@@ -460,8 +460,8 @@ namespace LogicEngine
 							sw.WriteField("Ingredients[" + counter.ToString() + "].Hash", item.Value.GetHashCode());
 							if (!sw.ObjSet.Contains(item.Value.GetHashCode()))
 							{
-								item.Value.Serialize(sw,"Ingredients[" + counter.ToString() + "]");
 								sw.ObjSet.Add(item.Value.GetHashCode());
+								item.Value.Serialize(sw,"Ingredients[" + counter.ToString() + "]");
 							}
 						}
 					}
@@ -491,8 +491,8 @@ namespace LogicEngine
 							sw.WriteField("CallLocations[" + i.ToString() + "].Hash", CallLocations[i].GetHashCode());
 							if (!sw.ObjSet.Contains(CallLocations[i].GetHashCode()))
 							{
-								CallLocations[i].Serialize(sw,"CallLocations[" + i.ToString() + "]");
 								sw.ObjSet.Add(CallLocations[i].GetHashCode());
+								CallLocations[i].Serialize(sw,"CallLocations[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -510,8 +510,8 @@ namespace LogicEngine
 					sw.WriteField("GameLog.Hash",GameLog.GetHashCode());
 					if (!sw.ObjSet.Contains(GameLog.GetHashCode()))
 					{
-						GameLog.Serialize(sw,"GameLog");
 						sw.ObjSet.Add(GameLog.GetHashCode());
+						GameLog.Serialize(sw,"GameLog");
 					}
 				}
 			}
@@ -533,8 +533,8 @@ namespace LogicEngine
 							sw.WriteField("HospitalLog[" + i.ToString() + "].Hash", HospitalLog[i].GetHashCode());
 							if (!sw.ObjSet.Contains(HospitalLog[i].GetHashCode()))
 							{
-								HospitalLog[i].Serialize(sw,"HospitalLog[" + i.ToString() + "]");
 								sw.ObjSet.Add(HospitalLog[i].GetHashCode());
+								HospitalLog[i].Serialize(sw,"HospitalLog[" + i.ToString() + "]");
 							}
 						}
 			         }
@@ -560,8 +560,8 @@ namespace LogicEngine
 							sw.WriteField("BookKnowledge[" + counter.ToString() + "].Hash", item.Value.GetHashCode());
 							if (!sw.ObjSet.Contains(item.Value.GetHashCode()))
 							{
-								item.Value.Serialize(sw,"BookKnowledge[" + counter.ToString() + "]");
 								sw.ObjSet.Add(item.Value.GetHashCode());
+								item.Value.Serialize(sw,"BookKnowledge[" + counter.ToString() + "]");
 							}
 						}
 					}
@@ -580,8 +580,8 @@ namespace LogicEngine
 					sw.WriteField("Settings.Hash",Settings.GetHashCode());
 					if (!sw.ObjSet.Contains(Settings.GetHashCode()))
 					{
-						Settings.Serialize(sw,"Settings");
 						sw.ObjSet.Add(Settings.GetHashCode());
+						Settings.Serialize(sw,"Settings");
 					}
 				}
 			}
@@ -596,8 +596,8 @@ namespace LogicEngine
 					sw.WriteField("Spire.Hash",Spire.GetHashCode());
 					if (!sw.ObjSet.Contains(Spire.GetHashCode()))
 					{
-						Spire.Serialize(sw,"Spire");
 						sw.ObjSet.Add(Spire.GetHashCode());
+						Spire.Serialize(sw,"Spire");
 					}
 				}
 			}

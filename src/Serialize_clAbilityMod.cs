@@ -133,6 +133,7 @@ namespace LogicEngine
       ReadField["AbilityData".GetHash("clScriptData")] = ReadField[Utils.GetHash(8554205179669900524L, 108964530546408446L)];
     }
 
+    public override int GetHashCode() { return HashID; }
     /// <summary>
     /// Lazily assigns an id to instances built without the parameterless constructor; Interlocked
     /// keeps the write atomic.

@@ -67,6 +67,7 @@ namespace LogicEngine
 		}
 	#endregion ReadField
 	private int hashID;
+	public override int GetHashCode() { return HashID; }
 	/// <summary>
 	/// A zero HashID is assigned lazily, and Interlocked.Exchange keeps the read of the field
 	/// atomic.

@@ -51,6 +51,7 @@ namespace LogicEngine
 
 		#region Properties
 
+				public override int GetHashCode() { return HashID; }
 				public int HashID
 				{
 					get

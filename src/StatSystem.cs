@@ -14,6 +14,7 @@ namespace LogicEngine
         static Dictionary<string, DReadStatSystemField> ReadField = new Dictionary<string, DReadStatSystemField>();
 
         int hashID;
+        public override int GetHashCode() { return HashID; }
         public int HashID
         {
             get

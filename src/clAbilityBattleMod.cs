@@ -166,6 +166,7 @@ namespace LogicEngine
 			absorbDict[absorbKey] = f;
 		}
 		int hashID = 0;
+		public override int GetHashCode() { return HashID; }
 		public int HashID
 		{
 		    get

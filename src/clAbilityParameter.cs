@@ -23,6 +23,7 @@ namespace LogicEngine {
 
 		#region normal fields
 		public clAbilityParameter PrototypeObject = null;
+		public override int GetHashCode() { return HashID; }
 		public int HashID { 
 			get {
 				// Lazily assigned for instances built without the default constructor.

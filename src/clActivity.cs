@@ -55,6 +55,7 @@ namespace LogicEngine
         }
 
         private int hashID;
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// The constructor assigns the hash, and the copy constructor does not, so the getter
         /// assigns one on first use when it is still zero.

@@ -491,6 +491,10 @@ namespace LogicEngine
                     clAbilityMod m = currentUnit.BattleAction.AbilityMod;
                     m.AbilityData.CollectDataForBattle(currentUnit, m, this);
                     m.MakeAction(m.AbilityData);
+                    // An attack that brings no script of its own strikes through the unit's attack.
+                    if (m.AbilityItem.Ability.Script == null && currentUnit.AttackAbilities.Contains(m))
+                        foreach (clBattleUnit target in currentUnit.BattleAction.Target != null ? new List<clBattleUnit> { currentUnit.BattleAction.Target } : currentUnit.BattleAction.Targets)
+                            currentUnit.MakeAttack(target);
                 }
                 else //nothing to do
                 {

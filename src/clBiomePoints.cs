@@ -98,6 +98,7 @@ namespace LogicEngine
 
         }
 
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Zero means no hash has been assigned. Interlocked.Exchange makes the lazy assignment an
         /// atomic store, but two racing first reads can still each fetch a NewHash.

@@ -53,6 +53,7 @@ namespace LogicEngine
 			};
 		}
 		
+		public override int GetHashCode() { return HashID; }
 		///<summary>Хэш объекта. Для обмена данными по сети, ID не достаточно и требуется HashID</summary>
 		public int HashID
 		{

@@ -83,6 +83,7 @@ namespace LogicEngine
 			ReadField[Utils.GetHash("Progress", "int")] = dRead;
 		}
 		
+		public override int GetHashCode() { return HashID; }
 		public int HashID
 		{
 			get

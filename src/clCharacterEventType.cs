@@ -627,6 +627,7 @@ namespace LogicEngine
    #endregion AutoGenSerializeDeserialize
    #region AutoGenHashClass
    int hashID = 0;
+   public override int GetHashCode() { return HashID; }
    public int HashID {
      get {
        // Lazily assigns a hash when hashID is still 0, for example after the copy constructor.

@@ -216,6 +216,7 @@ namespace LogicEngine {
         }
 
         private int hashID;
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Lazily assigns an ID to objects built by a constructor that skipped it.
         /// Interlocked.Exchange makes the write atomic. Two threads that both see 0 may each write

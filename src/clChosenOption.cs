@@ -37,6 +37,7 @@ namespace LogicEngine
         }
 
 		private int hashID;
+		public override int GetHashCode() { return HashID; }
 		/// <summary>
 		/// Assigned in the constructor; the getter draws a new value if the field is still zero, so
 		/// a zero HashID is never returned. Interlocked.Exchange makes the store atomic, but two

@@ -136,6 +136,7 @@ namespace LogicEngine
     
     private int hashID = 0;
     
+    public override int GetHashCode() { return HashID; }
     public int HashID {
       get {
         if ((hashID == 0))

@@ -33,6 +33,7 @@ namespace LogicEngine
             }
         }
 
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Lazily assigns a hash if the field is still zero; Interlocked.Exchange keeps the write
         /// atomic, although two racing threads can each store a different value and the last one

@@ -25,6 +25,7 @@ public long clCoordinates_ObjectID;
 
 #region @RenderHashIDProperty
     private int hashID = 0;
+    public override int GetHashCode() { return HashID; }
     public int HashID
     {
         get {

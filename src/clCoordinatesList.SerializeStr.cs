@@ -32,6 +32,7 @@ namespace LogicEngine
 		#region Property HashID
 
 		private int hashID = 0;
+		public override int GetHashCode() { return HashID; }
 		public int HashID
 		{
 			get

@@ -21,6 +21,7 @@ namespace LogicEngine
             get { return clDecision_ObjectID; }
         }
         private int hashID;
+        public override int GetHashCode() { return HashID; }
         public int HashID
         {
             get

@@ -73,8 +73,8 @@ namespace LogicEngine
             }
 
             // With a single member the leader acts alone. A Specialist option uses the specialist
-            // with the highest Chance, and the Leader and Group consents make no skill check on
-            // this path.
+            // with the highest Chance, a Leader option the leader's own check; the Group consent
+            // makes no skill check on this path.
             if (disciples.Count == 1)
             {
                 switch (leaderOption.Option.Consent)
@@ -84,6 +84,9 @@ namespace LogicEngine
                         // empty Specialists list throws here.
                         var specialist = leaderOption.Option.Specialists.OrderByDescending(x => x.Chance).ToList();
                         SpecialistAction(specialist[0]);
+                        break;
+                    case eOptionConsent.Leader:
+                        LeaderAction();
                         break;
                 }
 

@@ -42,6 +42,7 @@ namespace LogicEngine
             new Dictionary<String, DReadclEventListField>();
 
         private int hashID = 0;
+        public override int GetHashCode() { return HashID; }
         public int HashID
         {
             get

@@ -63,6 +63,7 @@ namespace LogicEngine
                 Colors = null;
         }
 
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Identifies the object within one binary stream; drawn lazily for copies.
         /// </summary>

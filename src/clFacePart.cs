@@ -272,6 +272,7 @@ namespace LogicEngine
     }
     private delegate void DReadclFacePartField(GBufferReader br, clFacePart obj);
 
+    public override int GetHashCode() { return HashID; }
     /// <summary>
     /// A zero hashID means one has not been assigned yet. The parameterless constructor always
     /// assigns one, but the copy constructor does not, so copies get their hash on first access.

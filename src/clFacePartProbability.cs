@@ -18,6 +18,7 @@ namespace LogicEngine
     private int hashID = 0;
     public string EditorObjectName { get; set; }
     public long clFacePartProbability_ObjectID;
+    public override int GetHashCode() { return HashID; }
     public int HashID
     {
       get

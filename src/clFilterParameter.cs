@@ -9,6 +9,7 @@ namespace LogicEngine
 		public static Action<clFilterParameter> OnObjectCreated;
 
 		private int hashID;
+		public override int GetHashCode() { return HashID; }
 		public int HashID
 		{
 			get

@@ -77,6 +77,7 @@ namespace LogicEngine
         {
         }
         private int hashID = 0;
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Interlocked.Exchange stores a fresh hash when none exists yet. Two threads may both see
         /// zero, and the last exchange wins.

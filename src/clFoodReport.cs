@@ -26,6 +26,7 @@ namespace LogicEngine
 		public Int32 Time = 0;
 	
 		private int hashID = 0;
+		public override int GetHashCode() { return HashID; }
 		public int HashID
 		{
 			get

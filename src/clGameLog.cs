@@ -513,6 +513,7 @@ namespace LogicEngine
             get { return clGameLog_ObjectID; }
         }
 
+        public override int GetHashCode() { return HashID; }
         public int HashID
         {
             get

@@ -5,6 +5,7 @@ namespace LogicEngine
     public partial class clHealthItem : ISerializeBin
     {
         private int hashID;
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Zero marks an unassigned hash, so a zero value is replaced lazily on first read.
         /// </summary>

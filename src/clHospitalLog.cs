@@ -209,6 +209,7 @@ namespace LogicEngine
 				return this.clHospitalLog_ObjectID;
 			}
 		}
+		public override int GetHashCode() { return HashID; }
 		/// <summary>
 		/// Assigned lazily. The Interlocked write keeps a concurrent reader from seeing a
 		/// half-written value. Two threads that both see zero can still each store a different

@@ -777,7 +777,7 @@ if(ItemType != null) {
 		} else pc.IncMax(1);
 	}
 }
-if(Quantity != 0) pc.IncMax(1);
+if(Quantity != 1) pc.IncMax(1);
 if(State != null) {
 	if(State.clItemState_ObjectID != 0) {
 		pc.IncMax(1);
@@ -790,7 +790,7 @@ if(State != null) {
 }
 if(Temp != 0) pc.IncMax(1);
 if(Identify != 0) pc.IncMax(1);
-if(Durability != 0) pc.IncMax(1);
+if(Durability != 1) pc.IncMax(1);
 if(InUse != null) {
 	if(InUse.clCharacter_ObjectID != 0) {
 		pc.IncMax(1);
@@ -872,7 +872,8 @@ if(InUse != null) {
 			}
 			}
 
-			if(Quantity != 0) fs.Write(new FSItem('P') { Name = "Quantity", FieldType = "Int", FieldID = "25827E82E01878CF", Value = Quantity.ToString() } ); 
+			// Quantity and Durability start at 1, so 1 is the value a missing record stands for.
+			if(Quantity != 1) fs.Write(new FSItem('P') { Name = "Quantity", FieldType = "Int", FieldID = "25827E82E01878CF", Value = Quantity.ToString() } ); 
 
 			if(State != null) {
 			if(State.clItemState_ObjectID != 0) {
@@ -888,7 +889,7 @@ if(InUse != null) {
 
 			if(Temp != 0) fs.Write(new FSItem('P') { Name = "Temp", FieldType = "Int", FieldID = "4BC285716BC4EAD8", Value = Temp.ToString() } ); 
 if(Identify != 0) fs.Write(new FSItem('P') { Name = "Identify", FieldType = "Int", FieldID = "0E02859B5986D2D1", Value = Identify.ToString() } ); 
-if(Durability != 0) fs.Write(new FSItem('P') { Name = "Durability", FieldType = "Int", FieldID = "1B42870E15994E08", Value = Durability.ToString() } ); 
+if(Durability != 1) fs.Write(new FSItem('P') { Name = "Durability", FieldType = "Int", FieldID = "1B42870E15994E08", Value = Durability.ToString() } ); 
 
 			if(InUse != null) {
 			if(InUse.clCharacter_ObjectID != 0) {

@@ -6,6 +6,7 @@ namespace LogicEngine
 		/// Zero means no hash yet; HashID fills it lazily, and the constructor sets it right away.
 		/// </summary>
 		int hashID = 0;
+		public override int GetHashCode() { return HashID; }
 		public int HashID
 		{
 			get 

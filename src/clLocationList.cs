@@ -71,6 +71,7 @@ public class clLocationList:ISerializeBin
 	public string EditorObjectName {get; set;}
 	public long Static_ObjectID { get { return clLocationList_ObjectID; }}
 	private int hashID = 0;
+	public override int GetHashCode() { return HashID; }
 	/// <summary>
 	/// Lazily assigns a hash when none is set yet; Interlocked.Exchange keeps the store atomic, but
 	/// two threads arriving together may each draw a NewHash and the last one wins.

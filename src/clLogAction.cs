@@ -24,6 +24,7 @@ namespace LogicEngine
         public string EditorObjectName { get;set; }
         public long Static_ObjectID { get { return clLogAction_ObjectID; } }
         private int hashID;
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Lazily assigns a hash if none is set. Interlocked.Exchange keeps the write atomic,
         /// though two racing threads may each see a different value on their first read.

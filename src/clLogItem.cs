@@ -321,6 +321,7 @@ namespace LogicEngine {
 
         private int hashID = 0;
 
+        public override int GetHashCode() { return HashID; }
         public int HashID {
             get {
                 // Objects built by the copy constructor skip the default constructor and start

@@ -170,6 +170,7 @@ namespace LogicEngine
     /// Локальный хэш Id этого объекта. Каждый объект создается со своим уникальным хэш Id. Используется для более оптимальной работы рекурсивных функций.
     /// </summary>
     private int hashID = 0;
+    public override int GetHashCode() { return HashID; }
     public int HashID
     {
       get

@@ -349,6 +349,7 @@ public long clLoot_ObjectID;
     ///</Summary>
     private int hashID=0;
     
+    public override int GetHashCode() { return HashID; }
     public int HashID {
        get {
             // The ID is assigned lazily and written with Interlocked.Exchange. The constructor

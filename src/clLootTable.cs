@@ -641,6 +641,7 @@ namespace LogicEngine
             }
         }
 
+        public override int GetHashCode() { return HashID; }
         public int HashID
         {
             get

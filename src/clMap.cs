@@ -232,6 +232,7 @@ namespace LogicEngine
         }
 
          
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Assigned lazily while still zero. The parameterless constructor sets it up front, but
         /// the copy constructor does not, so a copy gets its id on first read.

@@ -70,6 +70,7 @@ namespace LogicEngine
 
 		public long Static_ObjectID { get { return clMapName_ObjectID;  } }
 		// -------------- Auto Add
+		public override int GetHashCode() { return HashID; }
 		public int HashID { get { if (hashID == 0) System.Threading.Interlocked.Exchange(ref hashID, ClassCreator.NewHash); return hashID; } }
 		/// <summary>
 		/// Nonzero only for instances registered as static, which is set in Deserialize when

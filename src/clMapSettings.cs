@@ -14,6 +14,7 @@ namespace LogicEngine {
 		}
 	}
 	private int    hashID;
+	public override int GetHashCode() { return HashID; }
 	public int HashID {
 		get {
 			// Zero means "not yet assigned". The copy constructor does not set hashID, so copies

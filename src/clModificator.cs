@@ -26,6 +26,7 @@ namespace LogicEngine
     public int RandomMax = 0;
     public long clModificator_ObjectID;
     private int hashID;
+    public override int GetHashCode() { return HashID; }
     /// <summary>
     /// Lazily assigns an id if the field is still zero. Interlocked.Exchange makes the store
     /// atomic, but two threads can each draw a different NewHash. The constructor normally sets it,

@@ -41,6 +41,7 @@ namespace LogicEngine
 
 		private int hashID;
 
+		public override int GetHashCode() { return HashID; }
 		public int HashID
 		{
 			get 

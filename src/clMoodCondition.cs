@@ -138,6 +138,7 @@ namespace LogicEngine
 		}
 
 		int hashID = 0;
+		public override int GetHashCode() { return HashID; }
 		/// <summary>
 		/// The copy constructor does not assign hashID, so a copy gets its hash lazily here. 0
 		/// means "not assigned yet".

@@ -21,6 +21,7 @@ namespace LogicEngine {
         public List<clAbilityMod> Specialists = new List<clAbilityMod>();
         public clOption PrototypeObject = null;
         private int hashID;
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// HashID is lazily assigned if it is still 0. Interlocked.Exchange makes the write itself
         /// atomic, but two threads that both see 0 may each take a value, and the last one stored

@@ -36,6 +36,7 @@ namespace LogicEngine
         /// </summary>
         public string Name { get { if (OnGetTag_Name == null) return (TagValues.GetValue(Name_TagID)); else return OnGetTag_Name(this, TagValues.GetValue(Name_TagID)); } }
         private int hashID;
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Lazy assignment. Objects built by the copy constructor never set hashID, so they get one
         /// on first access. Interlocked.Exchange makes the write atomic.

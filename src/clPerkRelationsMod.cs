@@ -26,6 +26,7 @@ namespace LogicEngine {
 		
 		private static Dictionary<string, DReadclPerkRelationsModField> ReadField = new Dictionary<string, DReadclPerkRelationsModField>();
 		private int hashID;
+		public override int GetHashCode() { return HashID; }
 		public int HashID {
 			get {
 				// The hash is assigned lazily and atomically. The copy constructor doesn't set

@@ -74,6 +74,7 @@ namespace LogicEngine
 				Quests = null;
 		}
 
+		public override int GetHashCode() { return HashID; }
 		/// <summary>
 		/// The hash is assigned lazily when zero, as after the copy constructor.
 		/// Interlocked.Exchange makes the write atomic, but two threads may still each produce a

@@ -108,11 +108,11 @@ namespace LogicEngine
                         Condition.Power = Patient.CountHPDamage();
                     }
                     // The patient is cured and the quest ends as soon as Power reaches zero or
-                    // less.
+                    // less, unless removing the condition has already ended it.
                     if (Condition.Power <= 0)
                     {
                         Patient.RemoveCondition(Condition, true);
-                        Finish();
+                        CheckHealGoal(Condition);
                     }
                 }
             }
@@ -317,8 +317,9 @@ namespace LogicEngine
                 // The batch never exceeds the quantity still wanted.
                 if (WorkCount > quantity) WorkCount = quantity;
 
-                // Recipe stock taking
-                List<stCraftStock> Stock = recipe.GetStock(Items, WorkCount);
+                // Recipe stock taking: from the quest's own items, else from the spire's store
+                List<clItem> Inventory = recipe.GetMaximum(Items) > 0 ? Items : SM.Items;
+                List<stCraftStock> Stock = recipe.GetStock(Inventory, WorkCount);
                 // With no ingredients, nothing is consumed and no progress is made.
                 if (Stock == null)
                 {
@@ -332,7 +333,7 @@ namespace LogicEngine
                 crafter.AddLogObjects(GameData.LogIcons_Obj.ItemLost);
                 foreach (stCraftStock rIng in Stock)
                 {
-                    ItemLogic.RemoveItem(rIng.Item, rIng.Quantity, Items, crafter);
+                    ItemLogic.RemoveItem(rIng.Item, rIng.Quantity, Inventory, crafter);
                 }
             }
             else
@@ -431,7 +432,7 @@ namespace LogicEngine
             if (reader.Books.ContainsKey(Book.ID)) PointsRead = reader.Books[Book.ID];
             else reader.Books.Add(Book.ID, 0);
             int Points = Book.Exp - PointsRead;
-            int PointsToAdd = 0;
+            int PointsToAdd = CONST.BOOK_EXP;
             int CoefficientsDivider = 1;
             if (Book.Craft != null) CoefficientsDivider *= 2;
             int GivenExperience = PointsToAdd / CoefficientsDivider;
@@ -820,6 +821,12 @@ namespace LogicEngine
                     WorkCount = 0;
                     return false;
                 }
+                // Back at the start of the path the quest is over.
+                if (!MoveForward && MoveIndex == 0)
+                {
+                    Finish();
+                    return false;
+                }
             }
             return true;
         }
@@ -913,6 +920,8 @@ namespace LogicEngine
                     Deposit = Gathering(GatherLocation, Apprentice, GatherSkill, GatherCraft, Event, Resource);
                 }
                 WorkTime--;
+                // The party turns home when the planned work is done or the deposit is empty.
+                if (WorkTime < 1 || Deposit <= 0) MoveForward = false;
             }
         }
         /// <summary>

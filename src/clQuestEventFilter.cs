@@ -73,6 +73,7 @@ namespace LogicEngine
       ReadField[Utils.GetHash(1726072437789444991L, 3455728704620814440L)] = ReadclQuestEventFilterField;
     }
     private delegate void DReadclQuestEventFilterField(GBufferReader br, clQuestEventFilter obj);
+    public override int GetHashCode() { return HashID; }
     /// <summary>
     /// The hash is assigned lazily and set through Interlocked, so it is never 0 after the first
     /// read. It identifies shared objects within a single stream.

@@ -474,6 +474,7 @@ namespace LogicEngine
             get { return clQuestReport_ObjectID; }
         }
 
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// The hash is created on first read for instances built without the default constructor,
         /// such as copies. Interlocked.Exchange makes the write atomic, but two threads racing here

@@ -1182,8 +1182,8 @@ if (sr == null) return;
 					sw.WriteField("Character.Hash", this.Character.GetHashCode());
 					if (!sw.ObjSet.Contains(this.Character.GetHashCode()))
 					{
-						this.Character.Serialize(sw, "Character");
 						sw.ObjSet.Add(this.Character.GetHashCode());
+						this.Character.Serialize(sw, "Character");
 					}
 				}
 			}
@@ -1298,8 +1298,8 @@ if (sr != null)
 				{
 					this.Character = new clCharacter();
 					ReadItem ro = sr.ReadObject("Character");
-					this.Character.Deserialize(ro, isStatic);
 					if (hash != 0) sr.StringReader.Objects[hash] = this.Character;
+					this.Character.Deserialize(ro, isStatic);
 				}
 			}
 			Love = sr.ReadInt32("Love");

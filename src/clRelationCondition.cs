@@ -88,6 +88,7 @@ using System.Collections.Generic;
             get { return clRelationCondition_ObjectID; }
         }
         private int hashID;
+        public override int GetHashCode() { return HashID; }
         public int HashID
         {
             get

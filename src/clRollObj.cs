@@ -24,6 +24,7 @@ namespace LogicEngine
                 OnObjectCreated(this);
         }
 
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Identifies the object within one binary stream; drawn lazily for copies.
         /// </summary>

@@ -27,6 +27,7 @@ namespace LogicEngine
 		}
 		
 		private int hashID = 0;
+		public override int GetHashCode() { return HashID; }
 		public int HashID
 		{
 			get {

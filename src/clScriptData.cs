@@ -95,8 +95,8 @@ public partial class clScriptData : ISerializeBin
         CharacterMain = caster;
         Caster = caster;
         this.Target = target;
+        Spell = spell;
 
-        // The spell argument is not stored. Spell and Item keep whatever values they held before.
         GameLog = gameLog;
     }
 
@@ -294,6 +294,7 @@ public partial class clScriptData : ISerializeBin
     public bool BlockActionFlag = false;
     int hashID = 0;
 
+    public override int GetHashCode() { return HashID; }
     public int HashID
     {
         get

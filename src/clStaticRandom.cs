@@ -27,6 +27,7 @@ namespace LogicEngine
         {
         }
 
+        public override int GetHashCode() { return HashID; }
         /// <summary>
         /// Identifies the object within one binary stream; drawn lazily for copies.
         /// </summary>

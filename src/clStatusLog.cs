@@ -118,6 +118,7 @@ public void ChangeHealth(BaseObject Object, int Value)
 	}
     private delegate void DReadclStatusLogField(GBufferReader br, clStatusLog obj);
    	public clStatusLog PrototypeObject = null;
+	public override int GetHashCode() { return HashID; }
 	public int HashID
 	  {
 	      get

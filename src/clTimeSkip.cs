@@ -29,6 +29,7 @@ namespace LogicEngine
 		/// </summary>
 		private int hashID;
 
+		public override int GetHashCode() { return HashID; }
 		/// <summary>
 		/// Уникальный хэш ID для класса
 		/// </summary>

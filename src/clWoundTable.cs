@@ -77,6 +77,7 @@ namespace LogicEngine
 
       [NonSerialized]
       private int hashID;
+      public override int GetHashCode() { return HashID; }
       public int HashID
       {
          get

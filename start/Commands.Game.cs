@@ -11,16 +11,23 @@ namespace Start
 		{
 			Add("new", "<seed>", a =>
 			{
-				SM.Mage = null;
+				SM.Clear();
 				MainLogic.NewGame(new clMapSettings { Seed = Int(a, 0) }, new clGameSettings());
 				Console.WriteLine("new game: " + SM.Characters.Count + " characters, hour " + SM.Time);
 			});
 			Add("status", "", a =>
 			{
 				Console.WriteLine("hour " + SM.Time + ", mage energy " + SM.Mage.Energy + " of " + SM.Mage.GetMaxEnergy());
-				foreach (var c in SM.Characters)
-					Console.WriteLine("  " + c.Name + ": health " + c.HP + ", hunger " + c.Hunger + (c.Quest != null ? ", on a quest" : ""));
-				Console.WriteLine("items in the spire: " + SM.Items.Count + ", quests: " + SM.Quests.Count);
+				for (int i = 0; i < SM.Characters.Count; i++)
+				{
+					var c = SM.Characters[i];
+					Console.WriteLine("  " + i + " " + c.Name + (c == SM.Mage ? " (mage)" : "") + ": health " + c.HP + ", hunger " + c.Hunger
+						+ ", task " + (c.Activity != null ? c.Activity.Name : "none") + ", " + (c.Quest != null ? "on the quest " + c.Quest : "in the spire"));
+				}
+				Console.WriteLine("items in the spire: " + SM.Items.Count);
+				foreach (var item in SM.Items) Console.WriteLine("  " + item);
+				Console.WriteLine("quests: " + SM.Quests.Count);
+				foreach (var q in SM.Quests) Console.WriteLine("  " + q + ", " + q.State);
 			});
 		}
 	}

@@ -25,7 +25,7 @@ namespace LogicEngine.Tests
 		public static void NewGame(int seed = 1)
 		{
 			Load();
-			SM.Mage = null;
+			SM.Clear();
 			MainLogic.NewGame(new clMapSettings { Seed = seed }, new clGameSettings());
 		}
 	}

@@ -1,0 +1,236 @@
+using System.Linq;
+using LogicEngine;
+using Xunit;
+using static LogicEngine.GameData;
+
+namespace LogicEngine.Tests
+{
+	/// <summary>Quests on the map (offer, prediction, the hourly journey, events, decisions, the return) and battles.</summary>
+	public class QuestTests
+	{
+		static clCharacter[] Party => new[] { SM.Characters[1], SM.Characters[2] };
+		static clCharacter[] Apprentices => SM.Characters.Where(c => c != SM.Mage).ToArray();
+
+		/// <summary>A quest set out as the start program's quest command does it: the path from the spire, the
+		/// target cell, the goal the place offers, the group; then Predict and Start.</summary>
+		static clQuest Send(clQuestType type, HexCoord target, int goalValue, params clCharacter[] group)
+		{
+			var spire = SM.Game.Spire.Coord;
+			var quest = new clQuest();
+			quest.Path = new[] { spire }.Concat(MapLogic.MapGetPath(spire, target)).Select(c => new stCoordinate { X = c.X, Y = c.Y }).ToArray();
+			quest.Create(type);
+			quest.Location = new clLocation { X = target.X, Y = target.Y, LocationType = LocationTypes_Obj.QuestTarget, Level = MapLogic.GetLocationLevel(target.X, target.Y) };
+			quest.CurrentPosition = quest.Path[0];
+			quest.GoalValue = goalValue;
+			var goal = QuestLogic.GetPossibleQuests(target.X, target.Y).Quests[type].Objects.FirstOrDefault();
+			quest.Goal = goal is clItemType item ? MapLogic.MapGetResources(target, true, null).Find(r => r.Item == item) : goal;
+			quest.Group1.AddRange(group);
+			quest.Predict();
+			quest.Start();
+			return quest;
+		}
+
+		/// <summary>The nearest visible deposit that offers its gathering quest and that the party can work.</summary>
+		static Deposit NearDeposit()
+		{
+			var spire = SM.Game.Spire.Coord;
+			return SM.Game.Map.Locations.OfType<Deposit>()
+				.Where(d => d.Visibility != eVisibility.Hidden && d.Coord != spire && MapLogic.MapGetPath(spire, d.Coord).Count > 0)
+				.OrderBy(d => HexCoord.Distance(d.Coord, spire))
+				.First(d =>
+				{
+					var type = QuestLogic.GetQuestType(d.Resource.Item);
+					return type != null && QuestLogic.GetPossibleQuests(d.Coord.X, d.Coord.Y).Quests.ContainsKey(type)
+						&& Party.All(c => c.GetSkillChance(type.Skill, d.Resource.Item.Knowledge.SkillValue) > 0);
+				});
+		}
+
+		static void Hours(clQuest quest, int max)
+		{
+			for (int h = 0; h < max && !SM.OldQuests.Contains(quest); h++) MainLogic.SimulateWorld().Wait();
+		}
+
+		/// <summary>Puts the events any journey may meet on cooldown.</summary>
+		static void HoldEvents(clQuest quest)
+		{
+			foreach (var ai in LocationTypes_Obj.GlobalEvents.AbItems) quest.HappenedEvents[ai.Ability.ID] = 1000;
+		}
+
+		static void Arm(clCharacter c)
+		{
+			ItemLogic.AddItem(Items_Obj.DaggerEnchanted, 1, c.Items, c);
+			c.AddEquipment(c.Items.Last(i => i.ItemType == Items_Obj.DaggerEnchanted));
+		}
+
+		static clBattle Ambush(clQuest quest)
+		{
+			quest.AddLogEvent(LogEventTypes_Obj.Encounter);
+			return SubEvents.GroupBattle(quest, null, null, EnemyGroups_Obj.BanditAmbushGroup, 2);
+		}
+
+		[Fact]
+		public void GatheringQuestTravelsGathersAndBringsItemsHome()
+		{
+			Engine.NewGame();
+			var deposit = NearDeposit();
+			var resource = deposit.Resource.Item;
+			int before = ItemLogic.GetItemQuantity(resource, SM.Items);
+			var quest = Send(QuestLogic.GetQuestType(resource), deposit.Coord, 10, Party);
+			Assert.Same(QuestStates_Obj.Active, quest.State);
+			Assert.Contains(quest, SM.Quests);
+			Assert.All(Party, c => Assert.Same(quest, c.Quest));
+			// the events are tested on their own below; here they are held back so the yield is certain
+			HoldEvents(quest);
+
+			Hours(quest, 96);
+			Assert.Same(QuestStates_Obj.Finished, quest.State);
+			Assert.DoesNotContain(quest, SM.Quests);
+			Assert.Equal(quest.Path[0], quest.CurrentPosition);
+			Assert.Contains(quest.GameLog.List, e => e.Type == LogEventTypes_Obj.Arrived);
+			Assert.True(ItemLogic.GetItemQuantity(resource, SM.Items) > before);
+			Assert.Empty(quest.Items);
+			Assert.NotEmpty(quest.QuestReport.EventReport.BlockList);
+		}
+
+		[Fact]
+		public void BanditAmbushIsFoughtToAResult()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Apprentices);
+			foreach (var c in Apprentices) Arm(c);
+
+			var battle = Ambush(quest);
+			Assert.Equal(eBattleResult.DisciplesWon, battle.Result);
+			Assert.True(battle.currentRound >= 1);
+			Assert.Empty(battle.GetEnemyUnits());
+			Assert.All(Apprentices, c => Assert.NotNull(c.GetCondition(Conditions_Obj.WonBattle)));
+			// each bandit drops the first thing of its loot table
+			Assert.Equal(new[] { Creatures_Obj.RogueFighter.LootTable[0].Item, Creatures_Obj.RogueArcher.LootTable[0].Item }, battle.GetLoot().Select(i => i.ItemType));
+			Assert.Contains(quest.GameLog.GetCurrentLogEvent().BlockList, b => b.Type == LogBlockTypes_Obj.Battle);
+		}
+
+		[Fact]
+		public void UnarmedPartyLosesOrFlees()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			var battle = Ambush(quest);
+			Assert.Contains(battle.Result, new[] { eBattleResult.EnemyWon, eBattleResult.DisciplesEscaped });
+			Assert.Empty(battle.GetFriendUnits());
+			Assert.Empty(battle.GetLoot());
+			Assert.All(Party, c => Assert.NotNull(c.GetCondition(Conditions_Obj.LostBattle)));
+		}
+
+		[Fact]
+		public void PlacesOfferTheirResourcesAndExploration()
+		{
+			Engine.NewGame();
+			var deposit = NearDeposit();
+			int x = deposit.Coord.X, y = deposit.Coord.Y;
+			var offer = QuestLogic.GetPossibleQuests(x, y).Quests;
+			Assert.Contains(deposit.Resource.Item, offer[QuestLogic.GetQuestType(deposit.Resource.Item)].Objects);
+			Assert.Same(deposit.Resource, MapLogic.MapGetResources(deposit.Coord, true, null).Single());
+			Assert.True(offer.ContainsKey(QuestTypes_Obj.Exploration));
+
+			// a hidden deposit is not offered; with the country around seen there is nothing to explore
+			deposit.Visibility = eVisibility.Hidden;
+			foreach (var column in SM.Map.Fog) for (int i = 0; i < column.Length; i++) column[i] = true;
+			Assert.Empty(QuestLogic.GetPossibleQuests(x, y).Quests);
+			Assert.Same(deposit.Resource, MapLogic.MapGetResources(deposit.Coord, false, null).Single());
+		}
+
+		[Fact]
+		public void PredictionCountsTheWayAndTheWork()
+		{
+			Engine.NewGame();
+			var deposit = NearDeposit();
+			var type = QuestLogic.GetQuestType(deposit.Resource.Item);
+			var small = Send(type, deposit.Coord, 5, Party);
+			var big = Send(type, deposit.Coord, 50, Party);
+			Assert.True(small.TravelTime > 0);
+			Assert.Equal(small.TravelTime, big.TravelTime);
+			Assert.True(big.WorkTime > small.WorkTime);
+			Assert.True(small.WorkTime > 0);
+
+			var explore = Send(QuestTypes_Obj.Exploration, deposit.Coord, 0, Party);
+			Assert.True(explore.WorkTime > 0);
+			explore.Group1.Add(SM.Characters[3]);
+			int three = explore.WorkTime;
+			explore.Predict();
+			Assert.True(explore.WorkTime <= three);
+		}
+
+		[Fact]
+		public void EventsComeFromThePlacesOnTheWayAndCoolDown()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			var travel = Events_Obj.TravelEvent;
+			var global = LocationTypes_Obj.GlobalEvents.AbItems.Select(a => a.Ability.ID).ToList();
+
+			// every event on cooldown: nothing happens
+			HoldEvents(quest);
+			int events = quest.GameLog.List.Count;
+			var current = quest.GameLog.GetCurrentLogEvent();
+			Assert.Equal(eEventResult.Ok, quest.CheckEvent(travel));
+			Assert.Equal(events, quest.GameLog.List.Count);
+			Assert.Same(current, quest.GameLog.GetCurrentLogEvent());
+
+			// the one free event is the one that comes (unless the hour is skipped), and it goes on cooldown
+			quest.HappenedEvents.Remove(global[0]);
+			for (int i = 0; i < 20 && !quest.HappenedEvents.ContainsKey(global[0]); i++) quest.CheckEvent(travel);
+			Assert.Equal(global.Count, quest.HappenedEvents.Count);
+			Assert.Contains(quest.GameLog.List.Append(quest.GameLog.GetCurrentLogEvent()), e => e?.QuestEvent == LocationTypes_Obj.GlobalEvents.AbItems[0].Ability);
+		}
+
+		[Fact]
+		public void DecisionsFollowTheOptionsAndTheirChecks()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			quest.AddLogEvent(LogEventTypes_Obj.RandomEvent);
+
+			// among equal options a default one is taken
+			clOption Option(bool isDefault = false, int level = 0, int risk = 0) => new clOption { LogText = LogTexts[0], Default = isDefault,
+				SkillCheckType = level > 0 ? SkillChecks_Obj.Pathfinding : null, SkillLevel = level, DangerRisk = risk };
+			var choice = new clDecision(Option(), Option(true), Option());
+			Assert.Equal(1, DecisionLogic.MakeDecision(choice, quest, null));
+			Assert.Contains(quest.GameLog.GetCurrentLogEvent().BlockList, b => b.Type == LogBlockTypes_Obj.Decision);
+
+			// the leader makes the option's skill check: one beyond any skill fails, and an option nobody
+			// dares (its risk above every chance) is never taken
+			var check = new clDecision(Option(level: 100), Option(level: 100, risk: 101));
+			Assert.Equal(0, DecisionLogic.MakeDecision(check, quest, null));
+			Assert.False(DecisionLogic.GetResult());
+			Assert.False(DecisionLogic.GetSpecialistResult(out var specialist));
+			Assert.Same(quest.GetLeader(), specialist);
+
+			// a lone member makes the check alone
+			var alone = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, SM.Characters[3]);
+			alone.AddLogEvent(LogEventTypes_Obj.RandomEvent);
+			Assert.Equal(0, DecisionLogic.MakeDecision(check, alone, null));
+			Assert.False(DecisionLogic.GetSpecialistResult(out specialist));
+			Assert.Same(SM.Characters[3], specialist);
+		}
+
+		[Fact]
+		public void ExplorationWidensTheSightAndComesHomeWithKnowledge()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			HoldEvents(quest);
+			var found = Knowledge.First(k => !SM.Knowledge.ContainsKey(k.ID));
+			quest.AddKnowledge(found, 10);
+
+			Hours(quest, 96);
+			Assert.Contains(quest, SM.OldQuests);
+			Assert.False(quest.MoveForward);
+			// it turned home once the sight, widened by the progress and the biome's bonus, reached the radius
+			int radius = CONST.SCOUTING_RADIUS + quest.Progress / CONST.EXPLORATION_NEED;
+			Assert.True(radius + radius * MapLogic.MapGetBiome(quest.Location.X, quest.Location.Y).Type.ScoutingBonus / 100 >= CONST.EXPLORE_RADIUS);
+			Assert.NotEmpty(quest.FogReport);
+			Assert.All(quest.FogReport.Keys, c => Assert.True(SM.Map.Fog[c.X][c.Y]));
+			Assert.True(SM.Knowledge.ContainsKey(found.ID));
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using LogicEngine;
+using Xunit;
+
+namespace LogicEngine.Tests
+{
+	/// <summary>
+	/// Whole-game saves: a new game run for some hours, saved in one of SM's forms, the state reset
+	/// and the save loaded back, as the start program's save and load commands do.
+	/// </summary>
+	public class SaveTests
+	{
+		static string Dir => Path.Combine(Path.GetTempPath(), "le-save-tests") + Path.DirectorySeparatorChar;
+
+		/// <summary>What the status command shows, and the rule objects the game points at.</summary>
+		static string State() =>
+			"hour " + SM.Time + " energy " + SM.Mage.Energy + "\n" +
+			string.Join("\n", SM.Characters.Select(c => c.Name + " hp " + c.HP + " hunger " + c.Hunger + " task " + c.Activity?.ID + " at " + c.HomeLocation?.ID + (c.Quest != null ? " on quest" : ""))) + "\n" +
+			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count;
+
+		/// <summary>Loaded characters and items point at the rule tables' own objects, not at copies.</summary>
+		static void AssertRuleObjectsShared()
+		{
+			Assert.Contains(SM.Mage, SM.Characters);
+			foreach (var c in SM.Characters)
+			{
+				if (c.Activity != null) Assert.Contains(c.Activity, GameData.Tasks);
+				Assert.Contains(c.Gender, Dictionary.Gender);
+				Assert.All(c.Origin, o => Assert.Contains(o, GameData.Origins));
+				Assert.All(c.Skills, k => Assert.Contains(k.SkillType, GameData.Skills));
+				// Characters refer to each other through their relations: the same loaded instances.
+				Assert.All(c.Relations, r => Assert.Contains(r.Character, SM.Characters));
+			}
+			Assert.NotEmpty(SM.Items);
+			Assert.All(SM.Items, i => Assert.Contains(i.ItemType, GameData.Items));
+		}
+
+		/// <summary>New game, some hours, save, reset, load: the same state on the same rule objects.</summary>
+		static void RoundTrip(Action<string> save, Action<string> load)
+		{
+			// NewGame keeps the game log of an earlier game, whose entries point at that game's
+			// characters: start from an empty state.
+			SM.Clear();
+			Engine.NewGame(1);
+			for (int i = 0; i < 30; i++) MainLogic.SimulateWorld();
+			string before = State();
+			Directory.CreateDirectory(Dir);
+			save(Dir);
+			SM.Clear();
+			load(Dir);
+			InitializationLogic.Init();
+			Assert.Equal(before, State());
+			AssertRuleObjectsShared();
+		}
+
+		[Fact]
+		public void SmDatLoadsBackTheSameGame()
+		{
+			RoundTrip(dir => File.WriteAllText(dir + "SM.dat", SM.Serialize()), dir => ProxyDSP.LoadDynamic(dir));
+		}
+
+		// The other whole-state forms that read and write through their own code: the tagged
+		// records, the plain binary and the version-safe binary.
+		[Theory]
+		[InlineData("fs")]
+		[InlineData("bin")]
+		[InlineData("safe")]
+		public void OtherFormsLoadBackTheSameGame(string form)
+		{
+			if (form == "fs") RoundTrip(dir => SM.Save(dir + "save.fs"), dir => SM.Load(dir + "save.fs"));
+			if (form == "bin") RoundTrip(dir => SM.SerializeToBinFile(dir + "save.bin"), dir => SM.DeserializeFromBinFile(dir + "save.bin"));
+			if (form == "safe") RoundTrip(dir => SM.SerializeToBinFileVersionSafe(dir + "save.safe"), dir => SM.DeserializeFromBinFileVersionSafe(dir + "save.safe"));
+		}
+	}
+}

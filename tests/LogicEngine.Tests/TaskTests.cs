@@ -1,0 +1,157 @@
+using System.Linq;
+using LogicEngine;
+using Xunit;
+
+namespace LogicEngine.Tests
+{
+	/// <summary>Task quests in the spire: craft, read, research, teach and heal, run hour by hour as the start program runs them.</summary>
+	public class TaskTests
+	{
+		static clRecipe BandageRecipe => GameData.Recipe[0];
+		static clItemType Flax => GameData.Items_Obj.Flax;
+		static clItemType Bandage => GameData.Items_Obj.Bandage;
+
+		/// <summary>A task quest as the start program makes it: type, goal, groups, start.</summary>
+		static clQuest Task(clQuestType type, BaseObject goal, clCharacter worker, clCharacter other = null, int goalValue = 1)
+		{
+			var q = new clQuest();
+			q.Create(type);
+			q.Goal = goal;
+			q.GoalValue = goalValue;
+			Assert.True(q.IsMemberAllowed(1, worker, true));
+			q.Group1.Add(worker);
+			if (other != null) q.Group2.Add(other);
+			q.Start();
+			return q;
+		}
+
+		static void RunUntilFinished(clQuest q)
+		{
+			for (int i = 0; i < 72 && SM.Quests.Contains(q); i++) MainLogic.SimulateWorld().Wait();
+			Assert.Single(SM.OldQuests, q);
+		}
+
+		/// <summary>A skill's theory, levels first, then the experience toward the next level.</summary>
+		static int Theory(clCharacter c, clSkillType s) => c.GetSkill(s).Theory * 10000 + c.GetSkill(s).TheoryExp;
+
+		/// <summary>A crafter whose skill check on the recipe can't fail.</summary>
+		static clCharacter Crafter()
+		{
+			var c = SM.Characters[1];
+			c.GetSkill(BandageRecipe.Item.Knowledge.SkillType).Practice = 10;
+			return c;
+		}
+
+		[Fact]
+		public void CraftTurnsIngredientsIntoTheProduct()
+		{
+			Engine.NewGame();
+			int bandages = ItemLogic.GetItemQuantity(Bandage, SM.Items);
+			ItemLogic.AddItem(Flax, 3, SM.Items);
+			RunUntilFinished(Task(GameData.QuestTypes_Obj.Craft, BandageRecipe, Crafter()));
+			Assert.Equal(1, ItemLogic.GetItemQuantity(Flax, SM.Items));
+			Assert.Equal(bandages + 1, ItemLogic.GetItemQuantity(Bandage, SM.Items));
+		}
+
+		[Fact]
+		public void ReadingTrainsTheSkillAndTeachesTheBooksKnowledge()
+		{
+			Engine.NewGame();
+			var book = GameData.Books[10];
+			var knowledge = book.KnowledgeList[0];
+			SM.Knowledge.Remove(knowledge.ID);
+			ItemLogic.AddItem(book, 1, SM.Items);
+			var reader = SM.Characters[1];
+			int theory = Theory(reader, book.Skill);
+			RunUntilFinished(Task(GameData.QuestTypes_Obj.ReadBook, ItemLogic.FindItem(book, SM.Items), reader));
+			Assert.Equal(book.Exp, reader.Books[book.ID]);
+			Assert.True(Theory(reader, book.Skill) > theory);
+			Assert.NotNull(MainLogic.GetKnowledge(knowledge));
+		}
+
+		[Fact]
+		public void ResearchLearnsTheKnowledge()
+		{
+			Engine.NewGame();
+			var knowledge = GameData.Knowledge[125];
+			SM.Knowledge.Remove(knowledge.ID);
+			RunUntilFinished(Task(GameData.QuestTypes_Obj.Research, knowledge, SM.Characters[1]));
+			Assert.Equal(1, MainLogic.GetKnowledge(knowledge).Level);
+		}
+
+		[Fact]
+		public void TeachingRaisesThePupilsTheory()
+		{
+			Engine.NewGame();
+			var skill = GameData.Skills[7];
+			SM.Characters[2].GetSkill(skill).Theory = 3;
+			var pupil = SM.Characters[1];
+			pupil.GetSkill(skill).Theory = 0;
+			int theory = Theory(pupil, skill);
+			RunUntilFinished(Task(GameData.QuestTypes_Obj.Teach, skill, SM.Characters[2], pupil));
+			Assert.True(Theory(pupil, skill) > theory);
+		}
+
+		[Fact]
+		public void HealingMendsTheWound()
+		{
+			Engine.NewGame();
+			var patient = SM.Characters[3];
+			patient.ChangeHealth(-5 * CONST.HP_MULT);
+			var wound = QuestLogic.GetHealingGoal(patient);
+			Assert.Equal(5, wound.Power);
+			RunUntilFinished(Task(GameData.QuestTypes_Obj.Heal, wound, SM.Characters[1], patient));
+			Assert.Null(patient.GetCondition(GameData.Conditions_Obj.HealthLack));
+			Assert.Equal(patient.GetMaxHealthPoints(), patient.GetHealthPoints());
+		}
+
+		[Fact]
+		public void RecipeTakesWholeCopiesOfItsIngredients()
+		{
+			Engine.NewGame();
+			var store = new clList<clItem>();
+			ItemLogic.AddItem(Flax, 5, store);
+			// two flax a bandage: five make two, a batch of three takes four
+			Assert.Equal(2, BandageRecipe.GetMaximum(store));
+			Assert.Equal(4, BandageRecipe.GetStock(store, 3).Single().Quantity);
+			Assert.Null(BandageRecipe.GetStock(new clList<clItem>(), 1));
+
+			// without ingredients in the spire the craft is no work for anyone
+			SM.Items.RemoveAll(i => i.ItemType == Flax);
+			var crafter = Crafter();
+			var q = Task(GameData.QuestTypes_Obj.Craft, BandageRecipe, crafter);
+			Assert.False(q.IsAvailable(crafter));
+
+			// the quest's own ingredients are used before the spire's, the product goes to the spire
+			ItemLogic.AddItem(Flax, 2, q.Items);
+			ItemLogic.AddItem(Flax, 2, SM.Items);
+			int bandages = ItemLogic.GetItemQuantity(Bandage, SM.Items);
+			Assert.True(q.IsAvailable(crafter));
+			q.Assign(crafter);
+			q.Perform();
+			Assert.Equal(0, ItemLogic.GetItemQuantity(Flax, q.Items));
+			Assert.Equal(2, ItemLogic.GetItemQuantity(Flax, SM.Items));
+			Assert.Equal(bandages + 1, ItemLogic.GetItemQuantity(Bandage, SM.Items));
+			Assert.Single(SM.OldQuests, q);
+		}
+
+		[Fact]
+		public void AnHourOfHealingAddsTheHealSkillAndEndsTheQuestOnce()
+		{
+			Engine.NewGame();
+			var patient = SM.Characters[3];
+			var healer = SM.Characters[1];
+			patient.ChangeHealth(-5 * CONST.HP_MULT);
+			var q = Task(GameData.QuestTypes_Obj.Heal, QuestLogic.GetHealingGoal(patient), healer, patient);
+			var wound = (clCondition)q.Goal;
+			int health = patient.GetHealthPoints();
+			q.Assign(healer);
+			q.Perform();
+			Assert.Equal(health + CONST.SKILL_HEAL, patient.GetHealthPoints());
+			Assert.Equal(5 - CONST.SKILL_HEAL, wound.Power);
+			for (int i = 0; i < 5 && SM.Quests.Contains(q); i++) q.Perform();
+			Assert.Equal(0, wound.Power);
+			Assert.Single(SM.OldQuests, q);
+		}
+	}
+}
