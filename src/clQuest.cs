@@ -97,6 +97,7 @@ namespace LogicEngine
                             ItemLogic.UseItem(Medicine, Healer, Patient, SM.Items, this);
                             HealPoints += MedicinePower;
                         }
+                        QuestLogic.AddHospitalLog(new clHospitalLog { Time = SM.Time, Patient = Patient, Doctor = Healer, Illness = Condition, UsedItem = Medicine?.ItemType });
                     }
                     Condition.Power -= HealPoints;
                     Condition.TreatmentPoints += HealPoints;

@@ -103,6 +103,7 @@ namespace LogicEngine.Tests
 			RunUntilFinished(Task(GameData.QuestTypes_Obj.Heal, wound, SM.Characters[1], patient));
 			Assert.Null(patient.GetCondition(GameData.Conditions_Obj.HealthLack));
 			Assert.Equal(patient.GetMaxHealthPoints(), patient.GetHealthPoints());
+			Assert.Contains(SM.HospitalLog, h => h.Patient == patient && h.Illness == wound && h.Doctor == SM.Characters[1]);
 		}
 
 		[Fact]
