@@ -725,6 +725,7 @@ namespace LogicEngine {
 		/// Fields equal to zero are left out, so a loader keeps its current value for them.
 		/// </summary>
 		public void Save(FileStringSaver fs, string objName, string objID, string objHash, string key = "") {
+			OnBeforeSerialize();
 			if (objID != "") fs.Write(new FSItem('O') { Name = objName, FieldType = "Class", ClassID = "771AC418A406B5DF", FieldID = objID, KeyValue = key, Hash = objHash });
 			else fs.Write(new FSItem('O') { Name = objName, KeyValue = key, Hash = objHash });
 			if (SizeX != 0) fs.Write(new FSItem('P') { Name = "SizeX", FieldType = "Int", FieldID = "631AC41D6E06B867", Value = SizeX.ToString() });
@@ -812,7 +813,7 @@ namespace LogicEngine {
 		public void Load(FileStringLoader sr) {
 			while (!sr.EndFile) {
 				FSItem item = sr.Read();
-				if (item.Mode == 'E') return;
+				if (item.Mode == 'E') { OnAfterDeserialize(); return; }
 				switch (item.FieldID) {
 					case "631AC41D6E06B867":
 						if (item.FieldType == "Int") SizeX = item.AsInt();

@@ -16,7 +16,7 @@ namespace LogicEngine.Tests
 
 		/// <summary>What the status command shows, and the rule objects the game points at.</summary>
 		static string State() =>
-			"hour " + SM.Time + " energy " + SM.Mage.Energy + "\n" +
+			"hour " + SM.Time + " energy " + SM.Mage.Energy + " map " + SM.Game.Map.Coords.Count + " cells " + SM.Game.Map.Biomes.Count + " biomes\n" +
 			string.Join("\n", SM.Characters.Select(c => c.Name + " hp " + c.HP + " hunger " + c.Hunger + " task " + c.Activity?.ID + " at " + c.HomeLocation?.ID + (c.Quest != null ? " on quest" : ""))) + "\n" +
 			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count;
 
