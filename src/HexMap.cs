@@ -837,8 +837,8 @@ namespace LogicEngine
 			s_BiomeDatas = _biomesData.Values.ToList();
 		}
 		/// <summary>
-		/// Runtime state comes only from the lists. Locations and Biomes gain a null entry if any
-		/// cell lacks one.
+		/// Runtime state comes only from the lists; the caches MapInit builds at generation are
+		/// rebuilt from them.
 		/// </summary>
 		void OnAfterDeserialize()
 		{
@@ -846,11 +846,12 @@ namespace LogicEngine
 			_biomesData = s_BiomeDatas.ToDictionary(data => data.Biome, data => data);
 
 			Coords = new HashSet<HexCoord>(s_CoordDatas.Select(data => data.Coord));
-			Locations = new HashSet<Location>(s_CoordDatas.Select(data => data.Location));
-			Biomes = new HashSet<Biome>(s_CoordDatas.Select(data => data.Biome));
+			Locations = new HashSet<Location>(s_CoordDatas.Where(data => data.Location != null).Select(data => data.Location));
+			Biomes = new HashSet<Biome>(s_CoordDatas.Where(data => data.Biome != null).Select(data => data.Biome));
 
 			_coordsData = s_CoordDatas.ToDictionary(data => data.Coord, data => data);
 			_biomesData = s_BiomeDatas.ToDictionary(data => data.Biome, data => data);
+			MapInit();
 		}
 
 		private delegate void DReadHexMapField(GBufferReader br, HexMap obj);

@@ -775,5 +775,52 @@ else
   obj.ConditionSystem.DeserializeBinVersionSafe(br);
  }
 } }  } };
+
+        static clCharacter()
+        {
+            // Every reader is registered a second time under the numeric-key hash that the
+            // version-safe writer emits first, so a field resolves by either key.
+            ReadField[Utils.GetHash(3567536618255688389, 8)] = ReadField[Utils.GetHash("ID", "long")];
+            ReadField[Utils.GetHash(1682656075673432178, 4276729068579514985)] = ReadField[Utils.GetHash("AbItems", "List<clAbilityItem>")];
+            ReadField[Utils.GetHash(678427406629043903, 1099703687131755458)] = ReadField[Utils.GetHash("Activity", "clTaskType")];
+            ReadField[Utils.GetHash(7045808239381163951, 1)] = ReadField[Utils.GetHash("Books", "Dictionary<long,int>")];
+            ReadField[Utils.GetHash(3272497523339692473, 1)] = ReadField[Utils.GetHash("ChatInterval", "int")];
+            ReadField[Utils.GetHash(7373381316106712071, 7584899272888242565)] = ReadField[Utils.GetHash("Comments", "List<clFlavourText>")];
+            ReadField[Utils.GetHash(4071944743000791335, 7836954027538511610)] = ReadField[Utils.GetHash("Conditions", "clList<clCondition>")];
+            ReadField[Utils.GetHash(1856234348186203165, 2901069460867486357)] = ReadField[Utils.GetHash("Crafts", "Dictionary<long,clCraft>")];
+            ReadField[Utils.GetHash(6290491737513605201, 6521831278073530071)] = ReadField[Utils.GetHash("Dress", "clItem")];
+            ReadField[Utils.GetHash(1225737268976710511, 1)] = ReadField[Utils.GetHash("Energy", "int")];
+            ReadField[Utils.GetHash(1345772540668222020, 6521831278073530071)] = ReadField[Utils.GetHash("Equipment", "Dictionary<long,clItem>")];
+            ReadField[Utils.GetHash(361178198359265723, 415221420086872726)] = ReadField[Utils.GetHash("Face", "clFace")];
+            ReadField[Utils.GetHash(7062285804110812120, 8179155949651958877)] = ReadField[Utils.GetHash("Gender", "clGender")];
+            ReadField[Utils.GetHash(7092192426982680903, 3)] = ReadField[Utils.GetHash("HasRoom", "bool")];
+            ReadField[Utils.GetHash(9134329279516281667, 4594699500450514322)] = ReadField[Utils.GetHash("HealingStatus", "eHealingStatus")];
+            ReadField[Utils.GetHash(2574129284239379113, 2577112674588864881)] = ReadField[Utils.GetHash("HealthHistory", "clList<clHealthItem>")];
+            ReadField[Utils.GetHash(7981221282233987821, 7837106093226151476)] = ReadField[Utils.GetHash("History", "List<clCharacterHistory>")];
+            ReadField[Utils.GetHash(4810686314660590120, 8233199136616433080)] = ReadField[Utils.GetHash("HomeLocation", "clLocation")];
+            ReadField[Utils.GetHash(7332577690620188183, 1)] = ReadField[Utils.GetHash("HP", "int")];
+            ReadField[Utils.GetHash(1513968493092149184, 1)] = ReadField[Utils.GetHash("Hunger", "int")];
+            ReadField[Utils.GetHash(3147211006523017943, 8047126345563571323)] = ReadField[Utils.GetHash("ItemEffects", "List<clItemEffect>")];
+            ReadField[Utils.GetHash(6936162445814919258, 6521831278073530071)] = ReadField[Utils.GetHash("Items", "List<clItem>")];
+            ReadField[Utils.GetHash(9186739950358585150, 1946404583668486749)] = ReadField[Utils.GetHash("KnownSpells", "List<clSpell>")];
+            ReadField[Utils.GetHash(3729738663183262961, 1)] = ReadField[Utils.GetHash("MaxEnergy", "int")];
+            ReadField[Utils.GetHash(5098680772154634880, 4)] = ReadField[Utils.GetHash("Name", "string")];
+            ReadField[Utils.GetHash(6269616675357825327, 4)] = ReadField[Utils.GetHash("NickName", "string")];
+            ReadField[Utils.GetHash(7890980805316515317, 4792503388979565018)] = ReadField[Utils.GetHash("Origin", "List<clOrigin>")];
+            ReadField[Utils.GetHash(2990996977795206016, 1567859494417527449)] = ReadField[Utils.GetHash("Perks", "List<clPerk>")];
+            ReadField[Utils.GetHash(5145998563213541642, 4035837371337677624)] = ReadField[Utils.GetHash("Quest", "clQuest")];
+            ReadField[Utils.GetHash(6918252553719990565, 2108408150379155659)] = ReadField[Utils.GetHash("Relations", "List<clRelation>")];
+            ReadField[Utils.GetHash(3225249036151414520, 7926941340155524280)] = ReadField[Utils.GetHash("Skills", "List<clSkill>")];
+            ReadField[Utils.GetHash(4281598970956717904, 1)] = ReadField[Utils.GetHash("SleepTime", "int")];
+            ReadField[Utils.GetHash(6019205517288012562, 1)] = ReadField[Utils.GetHash("SleepWish", "int")];
+            ReadField[Utils.GetHash(5406663047952983045, 3098980154970595590)] = ReadField[Utils.GetHash("Spells", "List<clSpellData>")];
+            ReadField[Utils.GetHash(3225336351180040182, 1)] = ReadField[Utils.GetHash("Stamina", "int")];
+            ReadField[Utils.GetHash(7872963851711086498, 8503402085071805518)] = ReadField[Utils.GetHash("Stats", "List<clStat>")];
+            ReadField[Utils.GetHash(6073298990844438132, 1462000206148459075)] = ReadField[Utils.GetHash("StatusLog", "clStatusLog")];
+            ReadField[Utils.GetHash(3693793607224166754, 8233199136616433080)] = ReadField[Utils.GetHash("TravelLocation", "clLocation")];
+            ReadField[Utils.GetHash(1784067054668097498, 8197170348905776678)] = ReadField[Utils.GetHash("TrueName", "clCharacterName")];
+            ReadField[Utils.GetHash(4432686355243964478, 3352071365427119079)] = ReadField[Utils.GetHash("EffectSystem", "clEffectSystem")];
+            ReadField[Utils.GetHash(7387400914246609669, 4937439828927029637)] = ReadField[Utils.GetHash("ConditionSystem", "clConditionSystem")];
+        }
     }
 }

@@ -18,9 +18,9 @@ namespace Start
 				var spire = SM.Game.Spire.Coord;
 				Console.WriteLine("map " + map.SizeX + "x" + map.SizeY + ", " + map.Coords.Count + " cells, " + map.Biomes.Count + " biomes, " + map.Locations.Count + " locations");
 				Console.WriteLine("spire at " + spire.q + " " + spire.r + " in " + Named(map.GetBiomeByCoord(spire)?.Type));
-				foreach (var g in map.Biomes.GroupBy(b => b.Type).OrderByDescending(g => g.Count()))
+				foreach (var g in map.Biomes.GroupBy(b => b.Type).OrderByDescending(g => g.Count()).ThenBy(g => Named(g.Key)))
 					Console.WriteLine("  biome " + Named(g.Key) + ": " + g.Count() + ", " + g.Sum(b => map.GetBiomeCoords(b).Count) + " cells");
-				foreach (var g in map.Locations.GroupBy(l => l.Type).OrderByDescending(g => g.Count()))
+				foreach (var g in map.Locations.GroupBy(l => l.Type).OrderByDescending(g => g.Count()).ThenBy(g => Named(g.Key)))
 					Console.WriteLine("  location " + Named(g.Key) + ": " + g.Count());
 			});
 			Add("cell", "<q> <r>", a =>

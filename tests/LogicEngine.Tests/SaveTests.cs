@@ -16,7 +16,7 @@ namespace LogicEngine.Tests
 
 		/// <summary>What the status command shows, and the rule objects the game points at.</summary>
 		static string State() =>
-			"hour " + SM.Time + " energy " + SM.Mage.Energy + " map " + SM.Game.Map.Coords.Count + " cells " + SM.Game.Map.Biomes.Count + " biomes\n" +
+			"hour " + SM.Time + " energy " + SM.Mage.Energy + " map " + SM.Game.Map.Coords.Count + " cells " + SM.Game.Map.Biomes.Count + " biomes " + SM.Game.Map.Biomes.Sum(b => SM.Game.Map.GetBiomeCoords(b).Count) + " biome cells\n" +
 			string.Join("\n", SM.Characters.Select(c => c.Name + " hp " + c.HP + " hunger " + c.Hunger + " task " + c.Activity?.ID + " at " + c.HomeLocation?.ID + (c.Quest != null ? " on quest" : ""))) + "\n" +
 			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count;
 
@@ -71,7 +71,14 @@ namespace LogicEngine.Tests
 		{
 			if (form == "fs") RoundTrip(dir => SM.Save(dir + "save.fs"), dir => SM.Load(dir + "save.fs"));
 			if (form == "bin") RoundTrip(dir => SM.SerializeToBinFile(dir + "save.bin"), dir => SM.DeserializeFromBinFile(dir + "save.bin"));
-			if (form == "safe") RoundTrip(dir => SM.SerializeToBinFileVersionSafe(dir + "save.safe"), dir => SM.DeserializeFromBinFileVersionSafe(dir + "save.safe"));
+			if (form != "safe") return;
+			// Every field the version-safe writer writes is found by its first key: nothing is logged.
+			var errors = new StringWriter();
+			var stderr = Console.Error;
+			Console.SetError(errors);
+			try { RoundTrip(dir => SM.SerializeToBinFileVersionSafe(dir + "save.safe"), dir => SM.DeserializeFromBinFileVersionSafe(dir + "save.safe")); }
+			finally { Console.SetError(stderr); }
+			Assert.DoesNotContain("not found", errors.ToString());
 		}
 	}
 }
