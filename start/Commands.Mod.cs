@@ -11,6 +11,21 @@ namespace Start
 		// folder as typed -> the started mod
 		static readonly Dictionary<string, IMod> Mods = new Dictionary<string, IMod>();
 
+		/// <summary>Makes an engine call and returns the errors it reported: the engine's Error sink writes each to standard error
+		/// as an "Error: " line. Its other lines go on to standard error.</summary>
+		static List<string> EngineErrors(Action call)
+		{
+			var stderr = Console.Error;
+			var sink = new StringWriter();
+			Console.SetError(sink);
+			try { call(); }
+			finally { Console.SetError(stderr); }
+			var errors = new List<string>();
+			foreach (var line in sink.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries))
+				if (line.StartsWith("Error: ")) errors.Add(line.Substring(7)); else stderr.WriteLine(line);
+			return errors;
+		}
+
 		static partial void AddModCommands()
 		{
 			Add("mod", "<folder>", a =>
@@ -30,14 +45,14 @@ namespace Start
 			Add("scripts", "<file>", a =>
 			{
 				if (!File.Exists(a[0])) { Console.WriteLine("no such file: " + a[0]); return; }
-				ProxyDSP.LoadScripts(a[0]);
-				Console.WriteLine("scripts loaded: " + a[0]);
+				var errors = EngineErrors(() => ProxyDSP.LoadScripts(a[0]));
+				Console.WriteLine(errors.Count == 0 ? "scripts loaded: " + a[0] : "scripts not loaded: " + string.Join("; ", errors));
 			});
 			Add("overlay", "<file>", a =>
 			{
 				if (!File.Exists(a[0])) { Console.WriteLine("no such file: " + a[0]); return; }
-				GameData.LoadMod(a[0]);
-				Console.WriteLine("overlay applied: " + a[0]);
+				var errors = EngineErrors(() => GameData.LoadMod(a[0]));
+				Console.WriteLine(errors.Count == 0 ? "overlay applied: " + a[0] : "overlay error: " + string.Join("; ", errors));
 			});
 		}
 	}

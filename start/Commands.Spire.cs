@@ -1,6 +1,7 @@
 // Spire commands: rooms (list, cost, building rules, build and remove), energy income, casting a
-// spell, and a ritual's energy balance.
+// spell, a ritual's energy balance, and taking in the character the Call brought.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using LogicEngine;
 
@@ -8,6 +9,9 @@ namespace Start
 {
 	public static partial class Program
 	{
+		// the last character the Call ritual brought, until it is taken in
+		static clCharacter arrival;
+
 		static void ShowRoom(clRoomType room) => Console.WriteLine("  " + room.EditorObjectName + ": level " + (SM.Game.Spire.Rooms.TryGetValue(room.ID, out int level) ? level : 0)
 			+ ", power " + SM.Game.Spire.GetRoomPower(room) + ", cost " + SM.Game.Spire.GetRoomCost(room));
 
@@ -54,8 +58,14 @@ namespace Start
 				var spell = TableEntry(GameData.Spells, a[1]);
 				var data = new clScriptData();
 				data.CollectDataForCast(caster, a.Length > 2 ? SM.Characters[Int(a, 2)] : null, spell, caster);
+				// the spell's own check, for each of its ability items: no effect of it, nor one as strong, may still last
+				foreach (var ab in spell.AbItems)
+				{
+					data.CollectDataForAbility(new clAbilityMod(ab, new List<BaseObject> { spell }));
+					if (!spell.Check(data)) { Console.WriteLine(caster.Name + " can't cast " + spell.EditorObjectName + " now: its effect, or one as strong, still lasts"); return; }
+				}
 				spell.Action(data);
-				Console.WriteLine(caster.Name + ": energy " + caster.Energy + ", health " + caster.HP);
+				Console.WriteLine(caster.Name + ": energy " + caster.Energy + ", health " + caster.GetHealthPoints() + " of " + caster.GetMaxHealthPoints());
 				foreach (var e in caster.EffectSystem.SpellEffects)
 					Console.WriteLine("  effect: " + string.Join(", ", e.AbItems) + ", " + e.Duration + " hours");
 			});
@@ -64,6 +74,13 @@ namespace Start
 				var spell = TableEntry(GameData.Spells, a[0]);
 				if (!RitualLogic.SetRitualEnergy(spell, Int(a, 1))) { Console.WriteLine("no ritual of " + spell.EditorObjectName); return; }
 				Console.WriteLine("ritual " + spell.EditorObjectName + ": " + RitualLogic.GetRitualEnergy(spell) + ", energy income " + MainLogic.GetSpireEnergyIncome());
+			});
+			Add("accept", "(the last character arrived becomes an apprentice)", a =>
+			{
+				if (arrival == null) { Console.WriteLine("no arrival to take in"); return; }
+				MainLogic.AddNewDisciple(arrival);
+				Console.WriteLine(Who(arrival) + " joins the spire" + (arrival.HasRoom ? "" : " with no free room") + ", mage energy " + SM.Mage.Energy + " of " + SM.Mage.GetMaxEnergy());
+				arrival = null;
 			});
 		}
 	}

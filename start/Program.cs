@@ -58,6 +58,8 @@ namespace Start
 				if (parts[0] == "quit" || parts[0] == "exit") break;
 				Run(parts[0], parts.Skip(1).ToArray());
 			}
+			// the TCP client's reconnect thread would keep the program running
+			if (tcpClient != null) tcpClient.Close();
 		}
 
 		/// <summary>Runs one command; a wrong command or argument gets a one-line message.</summary>
@@ -88,7 +90,7 @@ namespace Start
 		/// <summary>Prints each LogicEvents notification as it comes.</summary>
 		static void Subscribe()
 		{
-			LogicEvents.CharacterArrived += c => Console.WriteLine("event: character arrived: " + c.Name);
+			LogicEvents.CharacterArrived += c => { arrival = c; Console.WriteLine("event: character arrived: " + c.Name + " (accept takes them in)"); };
 			LogicEvents.QuestStarted += q => Console.WriteLine("event: quest started");
 			LogicEvents.QuestComplete += q => Console.WriteLine("event: quest complete");
 			LogicEvents.QuestReport += q => Console.WriteLine("event: quest report");

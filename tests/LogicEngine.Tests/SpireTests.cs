@@ -103,5 +103,20 @@ namespace LogicEngine.Tests
 			Assert.Equal(0, mage.Energy);
 			Assert.True(mage.HP < hp);
 		}
+
+		[Fact]
+		public async System.Threading.Tasks.Task CheckRefusesASpellWhileItsEffectLasts()
+		{
+			Engine.NewGame();
+			var shield = GameData.Spells_Obj.MagicShield;
+			var data = new clScriptData();
+			data.CollectDataForCast(SM.Mage, null, shield, SM.Mage);
+			data.CollectDataForAbility(new clAbilityMod(shield.AbItems[0], new System.Collections.Generic.List<BaseObject> { shield }));
+			Assert.True(shield.Check(data));
+			shield.Action(data);
+			Assert.False(shield.Check(data));
+			for (int i = 0; i < shield.AbItems[0].Duration; i++) await MainLogic.SimulateWorld();
+			Assert.True(shield.Check(data));
+		}
 	}
 }

@@ -93,6 +93,21 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public async System.Threading.Tasks.Task TheMageWorksATaskOnlyTheHoursGivenForItADay()
+		{
+			Engine.NewGame();
+			var skill = GameData.Skills[7];
+			SM.Mage.GetSkill(skill).Theory = 5;
+			SM.Characters[1].GetSkill(skill).Theory = 0;
+			var q = Task(GameData.QuestTypes_Obj.Teach, skill, SM.Mage, SM.Characters[1]);
+			for (int i = 0; i < 2; i++) await MainLogic.SimulateWorld();
+			Assert.Equal(0, q.MageTimeUsed);
+			q.MageTime = 2;
+			for (int i = 0; i < 6; i++) await MainLogic.SimulateWorld();
+			Assert.Equal(2, q.MageTimeUsed);
+		}
+
+		[Fact]
 		public void HealingMendsTheWound()
 		{
 			Engine.NewGame();
