@@ -713,8 +713,7 @@ else pc.IncMax();
             byte[] data = null;
             using (FileStringSaver fs = new FileStringSaver(prg))
             {
-                // The text format keys objects by GetHashCode cast to uint, not by HashID. Two
-                // distinct objects with equal hash codes would be merged into one on load.
+                // The text format keys objects by GetHashCode cast to uint, which is the HashID.
                 this.Save(fs, "CoordData", "5F1AC468F106C215", ((uint)GetHashCode()).ToString());
                 data = fs.ToArray();
             }

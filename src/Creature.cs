@@ -905,8 +905,7 @@ namespace LogicEngine
 			byte[] data = null;
 			using (FileStringSaver fs = new FileStringSaver(prg))
 			{
-				// The text format identifies objects by their uint GetHashCode; two distinct
-				// objects with equal hash codes would collapse into one on save and on load.
+				// The text format identifies objects by their uint GetHashCode, which is the HashID.
 				Save(fs, "Creature", "331D38BD0806C306", ((uint)GetHashCode()).ToString());
 				data = fs.ToArray();
 			}

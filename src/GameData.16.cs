@@ -36,7 +36,7 @@ public static void DeserializeBin(GBufferReader br)
     else
     {
         // The new list is assigned to the property before it is filled. Any code run by
-        // DeserializeBinVersionSafe that reads StatParameters sees only the entries added so far.
+        // DeserializeBin that reads StatParameters sees only the entries added so far.
         StatParameters = new List<ParameterType>();
         // The loop reads exactly count records. The list length always equals count, whatever the
         // records contain.
@@ -72,7 +72,7 @@ public static void DeserializeBin(GBufferReader br)
                 // InvalidCastException.
                 var sv = ClassCreator.Create(br.ReadString()) as ParameterType;
                 // When sv is null, the id is not added to the reader's table and
-                // DeserializeBinVersionSafe is not called. A null entry is still added so the list
+                // DeserializeBin is not called. A null entry is still added so the list
                 // length matches count.
                 if(sv != null)
                 {
@@ -662,7 +662,7 @@ public static void DeserializeBin(GBufferReader br)
         StartStats = (StatSystem)br.GetReadObject(objId);
     else
     {
-        // StartStats is assigned before its data is read. While DeserializeBinVersionSafe runs,
+        // StartStats is assigned before its data is read. While DeserializeBin runs,
         // GameData.StartStats points to an object that is not yet filled.
         StartStats = ClassCreator.Create(br.ReadString()) as StatSystem;
         if(StartStats != null)

@@ -57,8 +57,8 @@ namespace LogicEngine
                                                               // cycles back to this object resolve to the same
                                                               // instance.
                                                               br.AddToReadObject(id, obj.AbilityItem);
-                                                              // Nested objects are always read in the versioned
-                                                              // format, whichever format the outer object uses.
+                                                              // Nested objects are read in the versioned format,
+                                                              // as SerializeBinVersionSafe writes them.
                                                               obj.AbilityItem.DeserializeBinVersionSafe(br);
                                                           }
                                                      }

@@ -700,9 +700,8 @@ namespace LogicEngine
                             fs.Write(new FSItem('P') { Name = "Parameters["+i1+"]", StaticID = Parameters[i1].ParameterInt_ObjectID.ToString() });
                         else
                         {
-                            // The set holds the GetHashCode values of objects already written, so
-                            // a repeated object is saved only as a hash reference; objects with
-                            // the same hash code are treated as one.
+                            // The set holds the GetHashCode values (the HashIDs) of objects already
+                            // written, so a repeated object is saved only as a hash reference.
                             if (!fs.ObjSet.Contains(Parameters[i1].GetHashCode()))
                             {
                                 fs.ObjSet.Add(Parameters[i1].GetHashCode());

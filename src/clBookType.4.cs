@@ -162,8 +162,7 @@ namespace LogicEngine
                     // Objects without an ObjectID are followed only the first time their hash code
                     // is seen in ObjSet. A repeat counts as one unit instead of recursing again,
                     // which stops shared objects from being counted twice and stops loops in
-                    // cyclic references. Distinct objects with equal hash codes are also treated
-                    // as one.
+                    // cyclic references.
                     if (!pc.ObjSet.Contains(Knowledge.GetHashCode()))
                     {
                         pc.ObjSet.Add(Knowledge.GetHashCode());

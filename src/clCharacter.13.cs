@@ -53,7 +53,7 @@ public partial class clCharacter : BaseObject
         // to this same object is therefore written again rather than referenced.
         this.AbItems [i ].Serialize (sw,"AbItems["+ i+"]" );
         // From here on, any other field holding an object with the same hash code gets only the
-        // Hash field. Two different objects that share a hash code lose the second body.
+        // Hash field.
         sw.ObjSet.Add (this.AbItems [i ].GetHashCode() );
        }
       }

@@ -40,8 +40,7 @@ public override void CalcMaxSize(ProgressCalc pc)
 					{
 					// pc.ObjSet stops an object reached along several paths, or through a cycle,
 					// from being counted twice or recursing without end. It is keyed on
-					// GetHashCode, so two distinct objects with the same hash count only once, the
-					// second as a single step.
+					// GetHashCode, which is the object's HashID.
 					if (!pc.ObjSet.Contains(AbItems[i_AbItems].GetHashCode()))
 						{
 						pc.ObjSet.Add(AbItems[i_AbItems].GetHashCode());

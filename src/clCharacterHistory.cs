@@ -992,8 +992,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            // Objects are tracked by GetHashCode. Two distinct objects with equal
-                            // hash codes would be counted as one.
+                            // Objects are tracked by GetHashCode, which is their HashID.
                             if(!pc.ObjSet.Contains(AbItems[i].GetHashCode()))
                             {         
                                 pc.ObjSet.Add(AbItems[i].GetHashCode());     

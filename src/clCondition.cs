@@ -1160,8 +1160,7 @@ namespace LogicEngine
                         {
                             // The first reference to an object writes its body; later references
                             // write only its hash, which Load resolves through sr.Objects.
-                            // GetHashCode is the identity key, so two objects with the same hash
-                            // code are treated as one.
+                            // GetHashCode, the HashID, is the identity key.
                             if (!fs.ObjSet.Contains(AbItems[i].GetHashCode()))
                             {
                                 fs.ObjSet.Add(AbItems[i].GetHashCode());

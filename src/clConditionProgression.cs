@@ -730,7 +730,7 @@ namespace LogicEngine
                 }
                 else
                 {
-                    // ObjSet holds the managed GetHashCode values, not HashID. The first
+                    // ObjSet holds the GetHashCode values, which are the HashIDs. The first
                     // occurrence writes the nested object in full; later ones write only a 'P'
                     // reference with Hash.
                     if (!fs.ObjSet.Contains(Condition.GetHashCode()))

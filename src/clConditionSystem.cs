@@ -1144,8 +1144,8 @@ namespace LogicEngine
     					}
 					   	else
 						{
-							// The dedupe uses GetHashCode, so two distinct objects with equal hash
-							// codes are counted, and saved, only once.
+							// The dedupe uses GetHashCode, the HashID, so a shared object is counted,
+							// and saved, only once.
 							if (!pc.ObjSet.Contains(AbItems[i].GetHashCode()))
 							{
 								pc.ObjSet.Add(AbItems[i].GetHashCode());

@@ -385,8 +385,8 @@ namespace LogicEngine
 
         /// <summary>
         /// Expects the stream to be positioned after the class name, because the name is never read
-        /// here. Nested options are read with the version-safe reader, which matches how
-        /// SerializeBin writes them only when their own SerializeBin uses the same layout.
+        /// here. Nested options are read with their own DeserializeBin, the form in which
+        /// SerializeBin writes them.
         /// </summary>
         [ScriptingAvaliable]
         public void DeserializeBin(GBufferReader br)
@@ -580,8 +580,8 @@ namespace LogicEngine
                             pc.IncMax();
                             continue;
                         }
-                        // Duplicate detection uses GetHashCode, so two distinct options with the
-                        // same hash code are counted as one.
+                        // Duplicate detection uses GetHashCode, the option's HashID, so a shared
+                        // option is counted in full only once.
                         if (!pc.ObjSet.Contains(Options[i].GetHashCode()))
                         {
                             pc.ObjSet.Add(Options[i].GetHashCode());

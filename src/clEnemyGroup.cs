@@ -716,8 +716,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
                     {
                         // The first occurrence of an object in this save writes its body. Later
                         // occurrences write only its hash, so Load can link them to the same
-                        // instance. Objects are identified by GetHashCode, which means distinct
-                        // objects with equal hash codes are saved only once.
+                        // instance. Objects are identified by GetHashCode, which is their HashID.
                         if (!fs.ObjSet.Contains(AbItems[i0].GetHashCode()))
                         {
                             fs.ObjSet.Add(AbItems[i0].GetHashCode());

@@ -95,10 +95,9 @@ namespace LogicEngine
                                 // inside this item, resolves to this instance instead of creating
                                 // a copy.
                                 br.AddToReadObject(hash, val);
-                                // Items are always read with the version-safe reader, even inside
-                                // the plain DeserializeBin path. This works only because both
-                                // writers emit the item with the matching item serializer for each
-                                // format.
+                                // Items are read with the version-safe reader here, as
+                                // SerializeBinVersionSafe writes them; the plain DeserializeBin
+                                // reads them with their own DeserializeBin.
                                 val.DeserializeBinVersionSafe(br);
                             }
                             obj.AbItems.Add(val);

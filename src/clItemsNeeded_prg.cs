@@ -16,7 +16,7 @@ namespace LogicEngine
 					pc.IncMax(1);
 				} else
 				{
-				    // Uses GetHashCode rather than HashID, as Save does, so repeated sub-objects
+				    // Uses GetHashCode, which is the HashID, as Save does, so repeated sub-objects
 				    // are counted once, in the same way Save writes them once.
 				    if(!pc.ObjSet.Contains(ItemType.GetHashCode()))
 				    {

@@ -1211,7 +1211,7 @@ this.NotResearchable = br.ReadBool();
                     }
                     else
                     {
-                        // The skip set uses GetHashCode, not HashID. This keeps it consistent with
+                        // The skip set uses GetHashCode, the HashID. This keeps it consistent with
                         // Save, which dedupes the same way.
                         if (!pc.ObjSet.Contains(AbItems[i].GetHashCode()))
                         {

@@ -1060,8 +1060,7 @@ namespace LogicEngine{
 						} else {
 							// Deduplication uses GetHashCode. The first time a hash code is seen
 							// the full object is written. After that only a 'P' item with the hash
-							// is written, and Load resolves it through sr.Objects. Two different
-							// objects with equal hash codes would collapse into one on load.
+							// is written, and Load resolves it through sr.Objects.
 							if(!fs.ObjSet.Contains(AbItems[i].GetHashCode())){
 								fs.ObjSet.Add(AbItems[i].GetHashCode());
 								AbItems[i].Save(fs, "AbItems[" + i + "]", "", ((uint)AbItems[i].GetHashCode()).ToString());

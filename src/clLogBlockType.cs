@@ -940,8 +940,8 @@ namespace LogicEngine
 										}
 									else
 										{
-											// ObjSet is keyed by GetHashCode, so two distinct
-											// objects with equal hash codes are counted only once.
+											// ObjSet is keyed by GetHashCode, the HashID, so a
+											// shared object is counted only once.
 											if (!pc.ObjSet.Contains(AbItems[i].GetHashCode()))
 												{
 													pc.ObjSet.Add(AbItems[i].GetHashCode());

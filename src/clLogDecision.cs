@@ -1078,8 +1078,7 @@ namespace LogicEngine
 						else
 						{
 							// The first occurrence writes the full object. Later ones write only
-							// its hash so the loader can look it up in sr.Objects. Two distinct
-							// objects with equal GetHashCode would collapse into one.
+							// its hash so the loader can look it up in sr.Objects.
 							if (!fs.ObjSet.Contains(AbItems[i].GetHashCode()))
 							{
 								fs.ObjSet.Add(AbItems[i].GetHashCode());

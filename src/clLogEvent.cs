@@ -1885,8 +1885,7 @@ namespace LogicEngine
             {
               // The first occurrence of a non-static object writes its full body. Later ones write
               // only the hash, unsigned-cast so it parses back with uint.TryParse. Objects are
-              // told apart by GetHashCode, so two distinct objects with equal hash codes would be
-              // merged into one.
+              // told apart by GetHashCode, which is their HashID.
               if( !fs.ObjSet.Contains(AbItems[i0].GetHashCode() ) )
               {
                 fs.ObjSet.Add(AbItems[i0].GetHashCode());

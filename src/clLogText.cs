@@ -348,8 +348,7 @@ for(int i=0;i<size234;i++)
             if (val__219 != null)
             {
                 br.AddToReadObject(aii234, val__219);
-                // Nested items are always read in the field-tolerant format, even inside the
-                // compact format.
+                // Nested items are read in the compact format too, as SerializeBin writes them.
                 val__219.DeserializeBin(br);
             }
             AbItems.Add(val__219);

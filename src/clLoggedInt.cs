@@ -823,8 +823,8 @@ namespace LogicEngine
                 }
                 else
                 {
-                  // A shared item is written in full once and referenced by hash afterwards. Items
-                  // with equal hash codes are treated as the same object.
+                  // A shared item is written in full once and referenced by hash afterwards. The
+                  // hash is the item's HashID.
                   if (!fs.ObjSet.Contains(Log[j].GetHashCode()))
                   {
                     fs.ObjSet.Add(Log[j].GetHashCode());

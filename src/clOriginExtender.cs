@@ -150,8 +150,7 @@ namespace LogicEngine
 							// ObjSet is keyed by GetHashCode, so an object already visited is
 							// counted once instead of being walked again. This also ends recursion
 							// when origins refer to each other through OriginNeeds or
-							// OriginRestrict. Two different objects with the same hash code count
-							// as one visit.
+							// OriginRestrict.
 							if (!pc.ObjSet.Contains(AbItems[i].GetHashCode()))
 							{
 								pc.ObjSet.Add(AbItems[i].GetHashCode());

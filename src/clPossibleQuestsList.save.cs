@@ -33,8 +33,7 @@ namespace LogicEngine
 							}
 							else
 							{
-								// Uses GetHashCode to avoid counting an object twice. Two distinct
-								// objects with equal hashes are counted once.
+								// Uses GetHashCode, the HashID, to avoid counting an object twice.
 								if (!pc.ObjSet.Contains(kvp1.Value.GetHashCode()))
 								{
 									pc.ObjSet.Add(kvp1.Value.GetHashCode());

@@ -36,8 +36,8 @@ public partial class clQuest : BaseObject, ISerializeBin, ILoggable
           if(AbItems[i].clAbilityItem_ObjectID != 0)
             sw.WriteField("AbItems["+i.ToString ()+"].ObjectID", AbItems[i].clAbilityItem_ObjectID);
           else{
-            // The hash stands in for identity here, so two distinct objects with equal hash codes
-            // share one entry in ObjSet and only the first is written in full.
+            // The hash is the HashID and stands for identity here, so a shared object has one
+            // entry in ObjSet and only its first occurrence is written in full.
             sw.WriteField("AbItems["+i.ToString ()+"].Hash", AbItems[i].GetHashCode ());
             if(!sw.ObjSet.Contains(AbItems[i].GetHashCode ())){
               AbItems[i].Serialize(sw, "AbItems["+i.ToString ()+"]");

@@ -112,9 +112,7 @@ namespace LogicEngine
                             else
                             {
                                 // The back-reference holds only the unsigned hash, so loading
-                                // depends on the earlier full record for the same hash. Two
-                                // distinct objects with equal hash codes would be merged here: the
-                                // second is written as a reference to the first.
+                                // depends on the earlier full record for the same hash.
                                 fsi = new FSItem('P')
                                 {
                                     Name = "AbItems[" + i + "]",

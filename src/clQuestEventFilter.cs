@@ -616,8 +616,8 @@ if (Parameters != null)
             }
             else
             {
-              // Shared elements are keyed by GetHashCode here, not by HashID as in the binary
-              // formats.
+              // Shared elements are keyed by GetHashCode here, which is the HashID that the
+              // binary formats key them by.
               if (!fs.ObjSet.Contains(Parameters[i0].GetHashCode()))
               {
                 fs.ObjSet.Add(Parameters[i0].GetHashCode());

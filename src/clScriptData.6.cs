@@ -826,8 +826,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // An unregistered object is identified only by GetHashCode, so two
-                        // distinct objects with equal hash codes would share one embedded copy.
+                        // An unregistered object is identified by GetHashCode, which is its HashID.
                         sw.WriteField("Parent.Hash", Parent.GetHashCode());
                         if (!sw.ObjSet.Contains(Parent.GetHashCode()))
                         {

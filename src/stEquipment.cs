@@ -559,8 +559,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					// Objects are deduplicated by GetHashCode. Two distinct objects with equal
-					// hash codes would be counted, and saved, only once.
+					// Objects are deduplicated by GetHashCode, which is their HashID.
 					if (!pc.ObjSet.Contains(Item.GetHashCode()))
 					{
 						pc.ObjSet.Add(Item.GetHashCode());

@@ -77,6 +77,11 @@ namespace LogicEngine.Tests
 			ECS.Start();
 			Assert.True(WaitFor(() => (int)e[EC.Slot0].Data > 1));
 			ECS.Stop();
+			// a tick already under way may still finish; after it the count stays put
+			Thread.Sleep(100);
+			int stopped = (int)e[EC.Slot0].Data;
+			Thread.Sleep(200);
+			Assert.Equal(stopped, e[EC.Slot0].Data);
 		}
 
 		[Fact]

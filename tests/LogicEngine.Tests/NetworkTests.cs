@@ -243,7 +243,7 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
-		public void TcpSendsFlagsDefaultsUnansweredRequestsAndIdlesWithoutPings()
+		public void TcpSendsFlagsDefaultsUnansweredRequestsAndNoPingInAnIdleSecond()
 		{
 			Register();
 			var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -265,7 +265,7 @@ namespace LogicEngine.Tests
 				Assert.InRange(sw.ElapsedMilliseconds, 250, 1500);
 				Assert.Equal("silent", Frame(peer).Item2);
 
-				// an idle connection sends its first ping after 10 seconds and stays open
+				// an idle second sends no ping and leaves the connection open
 				Assert.Throws<SocketException>(() => peer.Receive(new byte[64]));
 
 				// a request cut off by the peer's drop gets its default answer at once

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace LogicEngine.Tests
 {
-	/// <summary>Knowledge (J10), talks and reactions (J11) and the end of the game (J12).</summary>
+	/// <summary>Knowledge (J10), talks and reactions (J11); the end of the game (J12) is tested in TimeTests, through the hourly loop.</summary>
 	public class SocialTests
 	{
 		// Stingtail, a level-3 creature knowledge that a new game never knows; StingtailPoison needs it
@@ -78,23 +78,6 @@ namespace LogicEngine.Tests
 			Assert.NotEmpty(reaction.Texts);
 			ReactionLogic.CheckReactions(people, reaction, null);
 			Assert.All(people, c => Assert.Equal(reaction.Texts, c.Comments));
-		}
-
-		[Fact]
-		public void EndGame_MageDeathFinishesTheGame_ApprenticeDeathDoesNot()
-		{
-			Engine.NewGame();
-			clGameEnd finale = null;
-			dEndGame seen = f => finale = f;
-			LogicEvents.GameFinished += seen;
-			try
-			{
-				SM.Characters.First(c => c != SM.Mage).Death();
-				Assert.Null(finale);
-				SM.Mage.Death();
-				Assert.Same(GameData.GameEnds_Obj.MageDeath, finale);
-			}
-			finally { LogicEvents.GameFinished -= seen; }
 		}
 	}
 }
