@@ -894,7 +894,7 @@ if (fsi.Mode != 'E' || (fsi.Mode == 'E' && fsi.FieldID != "071D71FFC6059B7A"))
 }
                         break;
 case "5B1D72084D059E56":
-if (fsi.FieldType == "Class" && fsi.ClassID == "531D3F3F7008D841")
+if (fsi.FieldType == "Class" && (fsi.ClassID == "531D3F3F7008D841" || fsi.ClassID == "171D7151B4057EFF" || fsi.ClassID == "271D713BFF057C2D"))
 {
     if (fsi.Mode != 'E')
     {
@@ -917,7 +917,7 @@ if (fsi.FieldType == "Class" && fsi.ClassID == "531D3F3F7008D841")
         }
         else
         {
-          liter = new Location();
+          liter = fsi.ClassID == "171D7151B4057EFF" ? new Deposit() : fsi.ClassID == "271D713BFF057C2D" ? new Dwelling() : new Location();
          
           if (item_index != 0) sr.Objects[item_index] = liter;
           liter.Load(sr);
@@ -1241,8 +1241,9 @@ this.Location = (Location)sr.StringReader.Objects[liter];
 }
 else
 {
-this.Location = new Location();
 ReadItem element = sr.ReadObject("Location");
+long class_id = element == null ? 0 : element.ReadInt64("ClassID");
+this.Location = class_id == 1665612032923500287L ? new Deposit() : class_id == 2818533444299357229L ? new Dwelling() : new Location();
 this.Location.Deserialize(element, isStatic);
 if (liter != 0) sr.StringReader.Objects[liter] = this.Location;
 }

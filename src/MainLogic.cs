@@ -158,12 +158,13 @@ namespace LogicEngine
 			callOverSize = 0;
 			// The deposit cap grows with each accepted call: CALL_MIN_ENERGY + CallsAccepted *
 			// CALL_PER_APPRENTICE. For example, with a cap of 100 and a deposit of 130,
-			// callOverSize is 30, CallToday = callBalance - 30, and 30 goes back into dayEnergy.
+			// callOverSize is 30, CallToday = callBalance - 30, and 30 leaves the deposit for dayEnergy.
 			if (SM.CallDeposit > CONST.CALL_MIN_ENERGY + SM.CallsAccepted * CONST.CALL_PER_APPRENTICE)
 			{
 				callOverSize = SM.CallDeposit - CONST.CALL_MIN_ENERGY - SM.CallsAccepted * CONST.CALL_PER_APPRENTICE;
 			}
 			SM.CallToday = callBalance - callOverSize;
+			SM.CallDeposit -= callOverSize;
 			dayEnergy += callOverSize;
 			SM.Mage.ChangeEnergy(dayEnergy, false, Rooms_Obj.MagicEnergyStorage);
 			foreach (clQuest item in SM.Quests) item.MageTimeUsed = 0;

@@ -500,14 +500,31 @@ namespace LogicEngine
 			{
 				count = nsr.ReadInt32("Count");
 
-				// Only the capacity is taken from Count. The loop reads no entries, so Knowledge
-				// comes back empty whatever was saved.
+				// Each entry is its key with a static ObjectID, a Hash seen before or the object itself.
 				Knowledge = new Dictionary<long, clKnowledge>(count);
-				int i = 0;
-				while (i < count)
+				for (int i = 0; i < count; i++)
 				{
-					i++;
-				}				
+					clKnowledge value = null;
+					if (nsr.Exists("Knowledge[" + i + "].ObjectID"))
+					{
+						ObjectID = nsr.ReadInt64("Knowledge[" + i + "].ObjectID");
+						if (ObjectID != 0 && ClassCreator.StaticObjects.ContainsKey(ObjectID))
+							value = (clKnowledge)ClassCreator.StaticObjects[ObjectID];
+					}
+					else if (nsr.Exists("Knowledge[" + i + "]") || nsr.Exists("Knowledge[" + i + "].Hash"))
+					{
+						Hash = nsr.ReadInt32("Knowledge[" + i + "].Hash");
+						if (Hash != 0 && nsr.StringReader.Exists(Hash))
+							value = (clKnowledge)(nsr.StringReader.Objects[Hash]);
+						else
+						{
+							value = new clKnowledge();
+							if (Hash != 0) { nsr.StringReader.Objects[Hash] = value; }
+							value.Deserialize(nsr.ReadObject("Knowledge[" + i + "]"), isStatic);
+						}
+					}
+					Knowledge[nsr.ReadInt64("Knowledge[" + i + "].Key")] = value;
+				}
 			}
 			#endregion
 
@@ -517,12 +534,29 @@ namespace LogicEngine
 			{
 				count = nsr.ReadInt32("Count");
 
-				// DangerKnowledge likewise comes back as an empty dictionary sized by Count.
 				DangerKnowledge = new Dictionary<long, clEventList>(count);
-				int i = 0;
-				while (i < count)
+				for (int i = 0; i < count; i++)
 				{
-					i++;
+					clEventList value = null;
+					if (nsr.Exists("DangerKnowledge[" + i + "].ObjectID"))
+					{
+						ObjectID = nsr.ReadInt64("DangerKnowledge[" + i + "].ObjectID");
+						if (ObjectID != 0 && ClassCreator.StaticObjects.ContainsKey(ObjectID))
+							value = (clEventList)ClassCreator.StaticObjects[ObjectID];
+					}
+					else if (nsr.Exists("DangerKnowledge[" + i + "]") || nsr.Exists("DangerKnowledge[" + i + "].Hash"))
+					{
+						Hash = nsr.ReadInt32("DangerKnowledge[" + i + "].Hash");
+						if (Hash != 0 && nsr.StringReader.Exists(Hash))
+							value = (clEventList)(nsr.StringReader.Objects[Hash]);
+						else
+						{
+							value = new clEventList();
+							if (Hash != 0) { nsr.StringReader.Objects[Hash] = value; }
+							value.Deserialize(nsr.ReadObject("DangerKnowledge[" + i + "]"), isStatic);
+						}
+					}
+					DangerKnowledge[nsr.ReadInt64("DangerKnowledge[" + i + "].Key")] = value;
 				}
 			}
 			#endregion
@@ -532,12 +566,29 @@ namespace LogicEngine
 			{
 				count = nsr.ReadInt32("Count");
 
-				// Ingredients likewise comes back as an empty dictionary sized by Count.
 				Ingredients = new Dictionary<long, clIngredientList>(count);
-				int i = 0;
-				while (i < count)
+				for (int i = 0; i < count; i++)
 				{
-					i++;
+					clIngredientList value = null;
+					if (nsr.Exists("Ingredients[" + i + "].ObjectID"))
+					{
+						ObjectID = nsr.ReadInt64("Ingredients[" + i + "].ObjectID");
+						if (ObjectID != 0 && ClassCreator.StaticObjects.ContainsKey(ObjectID))
+							value = (clIngredientList)ClassCreator.StaticObjects[ObjectID];
+					}
+					else if (nsr.Exists("Ingredients[" + i + "]") || nsr.Exists("Ingredients[" + i + "].Hash"))
+					{
+						Hash = nsr.ReadInt32("Ingredients[" + i + "].Hash");
+						if (Hash != 0 && nsr.StringReader.Exists(Hash))
+							value = (clIngredientList)(nsr.StringReader.Objects[Hash]);
+						else
+						{
+							value = new clIngredientList();
+							if (Hash != 0) { nsr.StringReader.Objects[Hash] = value; }
+							value.Deserialize(nsr.ReadObject("Ingredients[" + i + "]"), isStatic);
+						}
+					}
+					Ingredients[nsr.ReadInt64("Ingredients[" + i + "].Key")] = value;
 				}
 			}
 			#endregion
@@ -645,12 +696,29 @@ namespace LogicEngine
 			{
 				count = nsr.ReadInt32("Count");
 
-				// BookKnowledge likewise comes back as an empty dictionary sized by Count.
 				BookKnowledge = new Dictionary<long, clKnowledgeList>(count);
-				int i = 0;
-				while (i < count)
+				for (int i = 0; i < count; i++)
 				{
-					i++;
+					clKnowledgeList value = null;
+					if (nsr.Exists("BookKnowledge[" + i + "].ObjectID"))
+					{
+						ObjectID = nsr.ReadInt64("BookKnowledge[" + i + "].ObjectID");
+						if (ObjectID != 0 && ClassCreator.StaticObjects.ContainsKey(ObjectID))
+							value = (clKnowledgeList)ClassCreator.StaticObjects[ObjectID];
+					}
+					else if (nsr.Exists("BookKnowledge[" + i + "]") || nsr.Exists("BookKnowledge[" + i + "].Hash"))
+					{
+						Hash = nsr.ReadInt32("BookKnowledge[" + i + "].Hash");
+						if (Hash != 0 && nsr.StringReader.Exists(Hash))
+							value = (clKnowledgeList)(nsr.StringReader.Objects[Hash]);
+						else
+						{
+							value = new clKnowledgeList();
+							if (Hash != 0) { nsr.StringReader.Objects[Hash] = value; }
+							value.Deserialize(nsr.ReadObject("BookKnowledge[" + i + "]"), isStatic);
+						}
+					}
+					BookKnowledge[nsr.ReadInt64("BookKnowledge[" + i + "].Key")] = value;
 				}
 			}
 			#endregion

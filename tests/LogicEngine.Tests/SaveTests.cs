@@ -18,7 +18,10 @@ namespace LogicEngine.Tests
 		static string State() =>
 			"hour " + SM.Time + " energy " + SM.Mage.Energy + " map " + SM.Game.Map.Coords.Count + " cells " + SM.Game.Map.Biomes.Count + " biomes " + SM.Game.Map.Biomes.Sum(b => SM.Game.Map.GetBiomeCoords(b).Count) + " biome cells\n" +
 			string.Join("\n", SM.Characters.Select(c => c.Name + " hp " + c.HP + " hunger " + c.Hunger + " task " + c.Activity?.ID + " at " + c.HomeLocation?.ID + (c.Quest != null ? " on quest" : ""))) + "\n" +
-			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count;
+			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count +
+			"\nknowledge " + string.Join(",", SM.Knowledge.Select(k => k.Key + " level " + k.Value?.Level)) +
+			"\nlocations " + string.Join(",", SM.Game.Map.Coords.OrderBy(c => c.q).ThenBy(c => c.r).Select(c => SM.Game.Map.GetCoordData(c).Location).Where(l => l != null).Select(l => l.Type?.ID
+				+ (l is Deposit d ? " " + d.Resource?.Item?.ID + "x" + d.Resource?.Deposit : "") + (l is Dwelling w ? " " + w.Creature?.ID + "x" + w.Population : "")));
 
 		/// <summary>Loaded characters and items point at the rule tables' own objects, not at copies.</summary>
 		static void AssertRuleObjectsShared()

@@ -112,14 +112,17 @@ namespace LogicEngine.Tests
 			Assert.Equal(call, SM.CallDeposit);
 			Assert.Equal(call, SM.CallToday);
 			Assert.Equal(Math.Clamp(energy + balance, 0, SM.Mage.GetMaxEnergy()), SM.Mage.Energy);
-			// a deposit over the cap flows back to the mage as energy
-			SM.Time += CONST.HOURS_IN_DAY - 1;
+			// a deposit over the cap flows back to the mage as energy and leaves the deposit, each dawn
 			SM.CallDeposit = cap;
-			energy = SM.Mage.Energy;
-			Hours(1);
-			Assert.Equal(cap, SM.CallDeposit - call);
-			Assert.Equal(0, SM.CallToday);
-			Assert.Equal(Math.Clamp(energy + balance + call, 0, SM.Mage.GetMaxEnergy()), SM.Mage.Energy);
+			for (int day = 0; day < 2; day++)
+			{
+				SM.Time += CONST.HOURS_IN_DAY - 1;
+				energy = SM.Mage.Energy;
+				Hours(1);
+				Assert.Equal(cap, SM.CallDeposit);
+				Assert.Equal(0, SM.CallToday);
+				Assert.Equal(Math.Clamp(energy + balance + call, 0, SM.Mage.GetMaxEnergy()), SM.Mage.Energy);
+			}
 		}
 
 		[Fact]
