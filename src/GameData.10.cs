@@ -62,9 +62,9 @@ namespace LogicEngine
                 // Items[152].
                 Items[133].IngredientRarity[0] = Dictionary.Rarity[1];
 
-                // StableIngredientProps[0] is absent for Items[135], [137] and [151]. Items[144]
-                // is the only item that fills slot 1, so its array needs room for at least two
-                // entries.
+                // StableIngredientProps[0] is absent for Items[137] and [151]. Items[144] and
+                // Items[153] are the only items that fill slot 1, so their arrays need room for at
+                // least two entries.
                 Items[133].StableIngredientProps[0] = IngredientProperty[8];
 
 
@@ -108,6 +108,7 @@ namespace LogicEngine
                 Items[135].Legal = ItemLegal[0];
                 Items[135].IngredientRarity[0] = Dictionary.Rarity[2];
                 Items[135].IngredientRarity[1] = Dictionary.Rarity[2];
+                Items[135].StableIngredientProps[0] = IngredientProperty[22];
 
 
 
@@ -433,6 +434,7 @@ namespace LogicEngine
 
 
                 Items[153].StableIngredientProps[0] = IngredientProperty[4];
+                Items[153].StableIngredientProps[1] = IngredientProperty[24];
 
                 Items[153].Biomes[0] = Biomes[3];
 

@@ -996,7 +996,7 @@ namespace LogicEngine
                 Items[2].Legal = ItemLegal[0];
                 Items[2].IngredientRarity[0] = Dictionary.Rarity[1];
                 Items[2].IngredientRarity[1] = Dictionary.Rarity[2];
-                // StableIngredientProps is filled only for some items (2, 6, 8, 11, 12, 14),
+                // StableIngredientProps is filled only for some items (2, 4, 6, 8, 11, 12, 14),
                 // always in slot 0. For the others nothing is written here.
                 Items[2].StableIngredientProps[0] = IngredientProperty[12];
                 Items[3].Knowledge = Knowledge[110];
@@ -1012,6 +1012,7 @@ namespace LogicEngine
                 Items[4].IngredientRarity[0] = Dictionary.Rarity[1];
                 Items[4].IngredientRarity[1] = Dictionary.Rarity[1];
                 Items[4].IngredientRarity[2] = Dictionary.Rarity[2];
+                Items[4].StableIngredientProps[0] = IngredientProperty[11];
                 Items[5].Knowledge = Knowledge[112];
                 Items[5].Rarity = Dictionary.Rarity[2];
                 Items[5].Groups[0] = ItemGroups[35];

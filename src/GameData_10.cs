@@ -1002,7 +1002,7 @@ namespace LogicEngine
 				Items[111].Biomes[1] = Biomes[1];
 
 				// This dish has no StableIngredientProps entry, so that array keeps its earlier
-				// contents. The same holds for Items 115, 116, 118, 119, 121, 124, 125 and 128.
+				// contents. The same holds for Items 116, 118, 119, 121, 125 and 128.
 				Items[112].Knowledge = Knowledge[71];
 				Items[112].Rarity = Dictionary.Rarity[1];
 				Items[112].Groups[0] = ItemGroups[30];
@@ -1040,6 +1040,7 @@ namespace LogicEngine
 				Items[115].Legal = ItemLegal[0];
 				Items[115].IngredientRarity[0] = Dictionary.Rarity[1];
 				Items[115].IngredientRarity[1] = Dictionary.Rarity[1];
+				Items[115].StableIngredientProps[0] = IngredientProperty[19];
 				Items[115].Biomes[0] = Biomes[4];
 				Items[115].Biomes[1] = Biomes[1];
 
@@ -1142,6 +1143,7 @@ namespace LogicEngine
 				Items[124].IngredientRarity[0] = Dictionary.Rarity[1];
 				Items[124].IngredientRarity[1] = Dictionary.Rarity[2];
 				Items[124].IngredientRarity[2] = Dictionary.Rarity[2];
+				Items[124].StableIngredientProps[0] = IngredientProperty[23];
 				Items[124].Biomes[0] = Biomes[3];
 
 				Items[125].Knowledge = Knowledge[82];

@@ -199,12 +199,11 @@ namespace LogicEngine
 							// Needed origins are grouped by Time. For every time stage that
 							// appears among OriginNeeds, at least one origin of that stage must
 							// already be owned. So needs within one stage act as OR, and needs
-							// across stages act as AND. A slot the tables leave empty needs nothing.
+							// across stages act as AND.
 							var timesOriginNeedAvailable = new List<eOriginTime>();
 							var timesOriginNeed = new List<eOriginTime>();
 							foreach (clOrigin originNeed in origin.OriginNeeds)
 							{
-								if (originNeed == null) continue;
 								if (!timesOriginNeedAvailable.Contains(originNeed.Time))
 									timesOriginNeedAvailable.Add(originNeed.Time);
 								if (Origin.Contains(originNeed))

@@ -21,7 +21,7 @@ namespace Start
 				for (int i = 0; i < SM.Characters.Count; i++)
 				{
 					var c = SM.Characters[i];
-					Console.WriteLine("  " + i + " " + c.Name + (c == SM.Mage ? " (mage)" : "") + ": health " + c.HP + ", hunger " + c.Hunger
+					Console.WriteLine("  " + i + " " + c.Name + (c == SM.Mage ? " (mage)" : "") + ", " + c.Gender + ": health " + c.HP + ", hunger " + c.Hunger
 						+ ", task " + (c.Activity != null ? c.Activity.Name : "none") + ", " + (c.Quest != null ? "on the quest " + c.Quest : "in the spire"));
 				}
 				Console.WriteLine("items in the spire: " + SM.Items.Count);

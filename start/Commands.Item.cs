@@ -19,7 +19,7 @@ namespace Start
 		static void ShowItems(List<clItem> items)
 		{
 			for (int i = 0; i < items.Count; i++)
-				Console.WriteLine("  " + i + ": " + items[i] + (items[i].InUse != null ? " (equipped by " + items[i].InUse.Name + ")" : ""));
+				Console.WriteLine("  " + i + ": " + items[i] + (items[i].ItemType.Rarity != null ? ", " + items[i].ItemType.Rarity.Name : "") + (items[i].InUse != null ? " (equipped by " + items[i].InUse.Name + ")" : ""));
 		}
 
 		static partial void AddItemCommands()

@@ -26,7 +26,8 @@ namespace LogicEngine.Tests
 
 			ItemLogic.UseItem(ItemLogic.FindItem(Ration, mage.Items), mage, null, mage.Items);
 			Assert.Equal(carried + 1, ItemLogic.GetItemQuantity(Ration, mage.Items));
-			Assert.Contains(mage.EffectSystem.AlchemyEffects, e => e.Object == Ration);
+			// a ration's abilities are instant: they act on use and leave no lasting effect
+			Assert.DoesNotContain(mage.EffectSystem.AlchemyEffects, e => e.Object == Ration);
 
 			ItemLogic.AddItem(Dagger, 1, SM.Items);
 			var dagger = SM.Items.Last();

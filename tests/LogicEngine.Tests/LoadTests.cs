@@ -26,6 +26,9 @@ namespace LogicEngine.Tests
 			var danger = GameData.QuestDanger[1];
 			Assert.Equal("Safe", GameData.QuestDanger[0].Name);
 			Assert.Equal("Unsafe", danger.Name);
+			// the rarity and gender tags that Dictionary.InitValues sets
+			Assert.Equal("Very rare", Dictionary.Rarity_Obj.VeryRare.Name);
+			Assert.Equal("Female", Dictionary.Gender_Obj.Female.Name);
 			// the entry's OnGetTag_Name hook gives an empty name for a tag with no text
 			long tag = danger.Name_TagID;
 			danger.Name_TagID = 1;

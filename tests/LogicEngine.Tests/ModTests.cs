@@ -98,6 +98,32 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void EatingARationRunsTheHungerScriptThatAScriptAssemblySets()
+		{
+			Engine.NewGame();
+			var ration = GameData.Items_Obj.RationSimple;
+			int power = ration.GetAbility(GameData.Abilities_Obj.HungerChange).Power;
+			Assert.True(power > 0);
+			SM.Items.RemoveAll(i => i.ItemType.Groups.Contains(GameData.ItemGroups_Obj.Food));
+			ItemLogic.AddItem(ration, 2, SM.Items);
+			var c = SM.Characters[1];
+			c.Hunger = 10;
+			// without a script the ration is eaten but restores nothing
+			Assert.Equal(1, c.Eat());
+			Assert.Equal(10, c.Hunger);
+
+			string dir = Folder(("Scripts.dll", Compile("public class Scripts { public void InitScripts() { GameData.Abilities_Obj.HungerChange.Script = d => d.CharacterMain.ChangeHunger(d.AbilityItem.Power); } }")));
+			try
+			{
+				ProxyDSP.LoadScripts(Path.Combine(dir, "Scripts.dll"));
+				Assert.Equal(1, c.Eat());
+				Assert.Equal(10 + power, c.Hunger);
+				Assert.Equal(0, ItemLogic.GetItemQuantity(ration, SM.Items));
+			}
+			finally { GameData.Abilities_Obj.HungerChange.Script = null; }
+		}
+
+		[Fact]
 		public void LoadMod_FindsNoModWithoutAModFileOrIModType()
 		{
 			byte[] notMod = Compile("public class Plain { public void Start() { } }");

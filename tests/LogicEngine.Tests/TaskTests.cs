@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using LogicEngine;
 using Xunit;
@@ -35,22 +36,39 @@ namespace LogicEngine.Tests
 		static int Theory(clCharacter c, clSkillType s) => c.GetSkill(s).Theory * 10000 + c.GetSkill(s).TheoryExp;
 
 		/// <summary>A crafter whose skill check on the recipe can't fail.</summary>
-		static clCharacter Crafter()
+		static clCharacter Crafter(clRecipe recipe)
 		{
 			var c = SM.Characters[1];
-			c.GetSkill(BandageRecipe.Item.Knowledge.SkillType).Practice = 10;
+			c.GetSkill(recipe.Item.Knowledge.SkillType).Practice = 10;
 			return c;
+		}
+
+		/// <summary>A store holding one copy's ingredients of the recipe.</summary>
+		static void AddIngredients(clRecipe recipe, List<clItem> store)
+		{
+			foreach (var i in recipe.Ingredients) ItemLogic.AddItem(i.ItemType, i.Quantity, store);
 		}
 
 		[Fact]
 		public void CraftTurnsIngredientsIntoTheProduct()
 		{
 			Engine.NewGame();
-			int bandages = ItemLogic.GetItemQuantity(Bandage, SM.Items);
-			ItemLogic.AddItem(Flax, 3, SM.Items);
-			RunUntilFinished(Task(GameData.QuestTypes_Obj.Craft, BandageRecipe, Crafter()));
-			Assert.Equal(1, ItemLogic.GetItemQuantity(Flax, SM.Items));
-			Assert.Equal(bandages + 1, ItemLogic.GetItemQuantity(Bandage, SM.Items));
+			// every recipe finds one copy's ingredients in a store that holds them
+			foreach (var r in GameData.Recipe)
+			{
+				var store = new clList<clItem>();
+				AddIngredients(r, store);
+				Assert.True(QuestLogic.GetCraftingStock(r, store, 1, out _) != null, r.ToString());
+			}
+
+			// charmed leather gauntlets: flax, wool, hide and an opal
+			var recipe = GameData.Recipe[8];
+			var stock = recipe.Ingredients.ToDictionary(i => i.ItemType, i => ItemLogic.GetItemQuantity(i.ItemType, SM.Items));
+			int made = ItemLogic.GetItemQuantity(recipe.Item, SM.Items);
+			AddIngredients(recipe, SM.Items);
+			RunUntilFinished(Task(GameData.QuestTypes_Obj.Craft, recipe, Crafter(recipe)));
+			Assert.All(stock, s => Assert.Equal(s.Value, ItemLogic.GetItemQuantity(s.Key, SM.Items)));
+			Assert.Equal(made + 1, ItemLogic.GetItemQuantity(recipe.Item, SM.Items));
 		}
 
 		[Fact]
@@ -119,7 +137,7 @@ namespace LogicEngine.Tests
 
 			// without ingredients in the spire the craft is no work for anyone
 			SM.Items.RemoveAll(i => i.ItemType == Flax);
-			var crafter = Crafter();
+			var crafter = Crafter(BandageRecipe);
 			var q = Task(GameData.QuestTypes_Obj.Craft, BandageRecipe, crafter);
 			Assert.False(q.IsAvailable(crafter));
 
