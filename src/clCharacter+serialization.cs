@@ -259,6 +259,26 @@ namespace LogicEngine
                     Crafts = new Dictionary<long, clCraft>(ArrSize);
                     for (int idx = 0; idx < ArrSize; idx++)
                     {
+                        clCraft value = null;
+                        if (objsr.Exists("Crafts[" + idx + "].ObjectID"))
+                        {
+                            skey = objsr.ReadInt64("Crafts[" + idx + "].ObjectID");
+                            if (skey != 0 && ClassCreator.StaticObjects.ContainsKey(skey))
+                                value = (clCraft)ClassCreator.StaticObjects[skey];
+                        }
+                        else if (objsr.Exists("Crafts[" + idx + "]") || objsr.Exists("Crafts[" + idx + "].Hash"))
+                        {
+                            hkey = objsr.ReadInt32("Crafts[" + idx + "].Hash");
+                            if (hkey != 0 && objsr.StringReader.Exists(hkey))
+                                value = (clCraft)objsr.StringReader.Objects[hkey];
+                            else
+                            {
+                                value = new clCraft();
+                                if (hkey != 0) objsr.StringReader.Objects[hkey] = value;
+                                value.Deserialize(objsr.ReadObject("Crafts[" + idx + "]"), isStatic);
+                            }
+                        }
+                        Crafts[objsr.ReadInt64("Crafts[" + idx + "].Key")] = value;
                     }
                 }
                 // Dress can be a registered static item, an item shared by hash with Items or
@@ -300,6 +320,26 @@ namespace LogicEngine
                     Equipment = new Dictionary<long, clItem>(ArrSize);
                     for (int idx = 0; idx < ArrSize; idx++)
                     {
+                        clItem value = null;
+                        if (objsr.Exists("Equipment[" + idx + "].ObjectID"))
+                        {
+                            skey = objsr.ReadInt64("Equipment[" + idx + "].ObjectID");
+                            if (skey != 0 && ClassCreator.StaticObjects.ContainsKey(skey))
+                                value = (clItem)ClassCreator.StaticObjects[skey];
+                        }
+                        else if (objsr.Exists("Equipment[" + idx + "]") || objsr.Exists("Equipment[" + idx + "].Hash"))
+                        {
+                            hkey = objsr.ReadInt32("Equipment[" + idx + "].Hash");
+                            if (hkey != 0 && objsr.StringReader.Exists(hkey))
+                                value = (clItem)objsr.StringReader.Objects[hkey];
+                            else
+                            {
+                                value = new clItem();
+                                if (hkey != 0) objsr.StringReader.Objects[hkey] = value;
+                                value.Deserialize(objsr.ReadObject("Equipment[" + idx + "]"), isStatic);
+                            }
+                        }
+                        Equipment[objsr.ReadInt64("Equipment[" + idx + "].Key")] = value;
                     }
                 }
                 if (sr.Exists("Face.ObjectID"))

@@ -1965,11 +1965,31 @@ namespace LogicEngine
 				if (obj_5 != null)
 				{
 					int cnt_5 = obj_5.ReadInt32("Count");
-					// The dictionary is sized from Count, but the loop below reads no entries, so
-					// Objects comes back empty from this format.
+					// Each entry is its key with a static ObjectID, a Hash seen before or the object itself.
 					this.Objects = new Dictionary<long, clLogObjectLinked>(cnt_5);
 					for (int i_5 = 0 ; i_5 < cnt_5; i_5++)
-						{}
+					{
+						clLogObjectLinked value = null;
+						if (obj_5.Exists("Objects["+i_5+"].ObjectID"))
+						{
+							newObjID = obj_5.ReadInt64("Objects["+i_5+"].ObjectID");
+							if (newObjID != 0 && ClassCreator.StaticObjects.ContainsKey(newObjID))
+								value = (clLogObjectLinked)ClassCreator.StaticObjects[newObjID];
+						}
+						else if (obj_5.Exists("Objects["+i_5+"]") || obj_5.Exists("Objects["+i_5+"].Hash"))
+						{
+							hash = obj_5.ReadInt32("Objects["+i_5+"].Hash");
+							if (hash != 0 && obj_5.StringReader.Exists(hash))
+								value = (clLogObjectLinked)obj_5.StringReader.Objects[hash];
+							else
+							{
+								value = new clLogObjectLinked();
+								if (hash != 0) obj_5.StringReader.Objects[hash] = value;
+								value.Deserialize(obj_5.ReadObject("Objects["+i_5+"]"), isStatic);
+							}
+						}
+						this.Objects[obj_5.ReadInt64("Objects["+i_5+"].Key")] = value;
+					}
 				}
 
 			}

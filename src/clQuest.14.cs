@@ -764,8 +764,8 @@ namespace LogicEngine
                         }
                     }
                 }
-                // DangerKnowledge becomes an empty dictionary sized to Count when the object is
-                // present, and stays null when it is absent.
+                // DangerKnowledge stays null when absent. When present, each entry is its key with a
+                // static ObjectID, a Hash seen before or the event list itself.
                 sr2 = sr.ReadObject("DangerKnowledge");
                 if ((sr2) != null)
                 {
@@ -774,6 +774,26 @@ namespace LogicEngine
                     
                     for (int i = 0; i < len; i++)
                     {
+                        clEventList value = null;
+                        if (sr2.Exists("DangerKnowledge["+i+"].ObjectID"))
+                        {
+                            id = sr2.ReadInt64("DangerKnowledge["+i+"].ObjectID");
+                            if (id != 0 && ClassCreator.StaticObjects.ContainsKey(id))
+                                value = (clEventList)ClassCreator.StaticObjects[id];
+                        }
+                        else if (sr2.Exists("DangerKnowledge["+i+"]") || sr2.Exists("DangerKnowledge["+i+"].Hash"))
+                        {
+                            System.Int32 obj_hash = sr2.ReadInt32("DangerKnowledge["+i+"].Hash");
+                            if (obj_hash!=0 && sr2.StringReader.Exists(obj_hash))
+                                value = (clEventList)sr2.StringReader.Objects[obj_hash];
+                            else
+                            {
+                                value = new clEventList();
+                                if(obj_hash!=0) sr2.StringReader.Objects[obj_hash] = value;
+                                value.Deserialize(sr2.ReadObject("DangerKnowledge["+i+"]"),isStatic);
+                            }
+                        }
+                        this.DangerKnowledge[sr2.ReadInt64("DangerKnowledge["+i+"].Key")] = value;
                     }
                 }
                 // PathLocations stays null when absent. When present, each value is built from its

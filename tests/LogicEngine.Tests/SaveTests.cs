@@ -17,7 +17,8 @@ namespace LogicEngine.Tests
 		/// <summary>What the status command shows, and the rule objects the game points at.</summary>
 		static string State() =>
 			"hour " + SM.Time + " energy " + SM.Mage.Energy + " map " + SM.Game.Map.Coords.Count + " cells " + SM.Game.Map.Biomes.Count + " biomes " + SM.Game.Map.Biomes.Sum(b => SM.Game.Map.GetBiomeCoords(b).Count) + " biome cells\n" +
-			string.Join("\n", SM.Characters.Select(c => c.Name + " hp " + c.HP + " hunger " + c.Hunger + " task " + c.Activity?.ID + " at " + c.HomeLocation?.ID + (c.Quest != null ? " on quest" : ""))) + "\n" +
+			string.Join("\n", SM.Characters.Select(c => c.Name + " hp " + c.HP + " hunger " + c.Hunger + " task " + c.Activity?.ID + " at " + c.HomeLocation?.ID + (c.Quest != null ? " on quest" : "")
+				+ " wears " + string.Join(",", c.Equipment.Select(e => e.Key + ":" + e.Value?.ItemType?.ID)) + " crafts " + string.Join(",", c.Crafts.Select(k => k.Key + ":" + k.Value?.Exp + (k.Value?.Learned == true ? " learned" : ""))))) + "\n" +
 			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count +
 			"\nknowledge " + string.Join(",", SM.Knowledge.Select(k => k.Key + " level " + k.Value?.Level)) +
 			"\nlocations " + string.Join(",", SM.Game.Map.Coords.OrderBy(c => c.q).ThenBy(c => c.r).Select(c => SM.Game.Map.GetCoordData(c).Location).Where(l => l != null).Select(l => l.Type?.ID
@@ -35,6 +36,8 @@ namespace LogicEngine.Tests
 				Assert.All(c.Skills, k => Assert.Contains(k.SkillType, GameData.Skills));
 				// Characters refer to each other through their relations: the same loaded instances.
 				Assert.All(c.Relations, r => Assert.Contains(r.Character, SM.Characters));
+				// An equipped item is the same instance as the one in the spire's or the character's items.
+				Assert.All(c.Equipment.Values, i => Assert.Contains(i, SM.Items.Concat(c.Items)));
 			}
 			Assert.NotEmpty(SM.Items);
 			Assert.All(SM.Items, i => Assert.Contains(i.ItemType, GameData.Items));
@@ -48,6 +51,9 @@ namespace LogicEngine.Tests
 			SM.Clear();
 			Engine.NewGame(1);
 			for (int i = 0; i < 30; i++) MainLogic.SimulateWorld();
+			// A new game has no equipment and no crafts: an apprentice wears the spire's boots and learns some cooking.
+			SM.Characters[1].AddEquipment(SM.Items.First(i => i.ItemType.Slot != null));
+			SM.Characters[1].AddCraftExp(GameData.Crafts_Obj.Cooking, 10, 0);
 			string before = State();
 			Directory.CreateDirectory(Dir);
 			save(Dir);
