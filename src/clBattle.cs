@@ -256,9 +256,6 @@ namespace LogicEngine
                 }
             }
             FinishBattle();
-            // ResultText is added last, after Consequences has written its blocks, so the result
-            // line closes the log.
-            BattleLog.AddLogBlock(ResultText);          
         }
 
         //выбор юнита
@@ -605,16 +602,19 @@ namespace LogicEngine
                     blocks.Remove(targetBlocks[i]);
                 }
 
-                // Splits the leftover battle health back into stat points and HP. For example,
-                // with HP_MULT 10 and HEALTH_CAP 100, 23 health gives a residue of 230: 2 whole
-                // points and HP 30. A Health stat of 5 then takes a penalty of 3.
+                // Splits the leftover battle health back into stat points and HP as
+                // GetHealthPoints counts them: (points - 1) * HEALTH_CAP + HP, HP in 1..HEALTH_CAP
+                // while health is left. For example, with HP_MULT 10 and HEALTH_CAP 100, 23 health
+                // gives a residue of 230: 3 points and HP 30, and a residue of 200 gives 2 points
+                // and HP 100. A Health stat of 5 then takes a penalty of 2 or 3.
                 int residue = u.Health * CONST.HP_MULT;
-                int healthPenalty = c.GetStatValue(GameData.Stats_Obj.Health) - residue / CONST.HEALTH_CAP;
+                int points = (residue + CONST.HEALTH_CAP - 1) / CONST.HEALTH_CAP;
+                int healthPenalty = c.GetStatValue(GameData.Stats_Obj.Health) - points;
                 if (healthPenalty > 0)
                 {
                     c.AddCondition(GameData.Conditions_Obj.HealthDamage, -healthPenalty);
                 }
-                c.HP = residue % CONST.HEALTH_CAP;
+                c.HP = (residue - 1) % CONST.HEALTH_CAP + 1;
             }
             List<clLogBlock> blocksToRemove = new List<clLogBlock>();
             List<clLogObject> lost = new List<clLogObject>();
@@ -742,7 +742,6 @@ namespace LogicEngine
         public void FinishBattle()
         {
             Consequences();
-            BattleLog.EndEvent();
             List<clBattleUnit> friends = GetFriendUnits();
             List<clBattleUnit> enemies = GetEnemyUnits();
 
@@ -788,6 +787,9 @@ namespace LogicEngine
             }
             else
                 Result = eBattleResult.None;
+            // The result line closes the log, after the blocks of Consequences; then the event ends.
+            BattleLog.AddLogBlock(ResultText);
+            BattleLog.EndEvent();
         }
 
         /// <summary>

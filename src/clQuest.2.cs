@@ -414,6 +414,9 @@ namespace LogicEngine
     {
       State = GameData.QuestStates_Obj.Finished;
       EndTime = SM.Time;
+      // log: Quest successful, before the event ends and the report is made from the log
+      if (!Fake)
+        AddLogBlock(GameData.LogIcons_Obj.Completed, WholeGroup);
       GameLog.EndEvent();
       if (!Fake)
       {
@@ -430,10 +433,8 @@ namespace LogicEngine
       foreach (stCoordinate C in FogReport.Keys)
         SM.Map.Fog[C.X][C.Y] = true;
       
-      // log: Quest successful
       if (!Fake)
       {
-        AddLogBlock(GameData.LogIcons_Obj.Completed, WholeGroup);
         foreach (clCharacter C in WholeGroup)
           if (!C.IsInTower())
             C.UpdateKnowledge();

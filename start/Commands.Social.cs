@@ -1,5 +1,6 @@
 // Knowledge, talks between characters, reactions and the end of the game.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using LogicEngine;
 
@@ -58,7 +59,16 @@ namespace Start
 			{
 				var anomaly = GameData.QuestEvents_Obj.ManyHandedAnomaly;
 				if (a[0] == "death") SM.Mage.Death();
-				else if (a[0] == "event") { var q = QuestArg(a[1]); Console.WriteLine("event result: " + anomaly.StartEvent(q, q.Location)); }
+				else if (a[0] == "event")
+				{
+					var q = QuestArg(a[1]);
+					Func<List<clBattle>> fights = () => q.GameLog.List.Append(q.GameLog.GetCurrentLogEvent()).Where(e => e != null).SelectMany(e => e.BlockList).SelectMany(b => b.ObjList).Select(o => o.Obj).OfType<clBattle>().ToList();
+					var before = fights();
+					Console.WriteLine("event result: " + anomaly.StartEvent(q, q.Location));
+					// the golem fight, when the group failed its check
+					var fight = fights().Except(before).LastOrDefault();
+					if (fight != null) { ShowEvents(fight.BattleLog.List); Console.WriteLine("golem fight: " + fight.Result + ", " + (fight.currentRound + 1) + " rounds"); }
+				}
 				else throw new ArgumentException(a[0]);
 			});
 			LogicEvents.GameFinished += f => Console.WriteLine("  ending: " + f.Title + " (" + GameData.GameEnds.IndexOf(f) + ")");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using LogicEngine;
 using Xunit;
@@ -119,6 +120,61 @@ namespace LogicEngine.Tests
 			Assert.Empty(battle.GetFriendUnits());
 			Assert.Empty(battle.GetLoot());
 			Assert.All(Party, c => Assert.NotNull(c.GetCondition(Conditions_Obj.LostBattle)));
+		}
+
+		[Fact]
+		public void BattleWithoutBlowsLeavesHealthAsItWasAndClosesOnItsResult()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			var before = Party.Select(c => (c.GetStatValue(Stats_Obj.Health), c.HP, c.GetHealthPoints())).ToList();
+			quest.AddLogEvent(LogEventTypes_Obj.Encounter);
+			var battle = SubEvents.GroupBattle(quest, null, new List<CreatureType>());
+			Assert.Equal(eBattleResult.EnemyEscaped, battle.Result);
+			Assert.Equal(before, Party.Select(c => (c.GetStatValue(Stats_Obj.Health), c.HP, c.GetHealthPoints())));
+			// the result line is the last block of the battle's event, which is ended
+			Assert.Null(battle.BattleLog.GetCurrentLogEvent());
+			Assert.Same(LogTexts_Obj.BattleVictory, battle.BattleLog.List.Last().BlockList.Last().ObjList.Single().Obj);
+		}
+
+		[Fact]
+		public void AnomalysGolemStandsAgainstAnUnarmedGroupAndTheGameGoesOn()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			var decision = QuestDecisions_Obj.ManyHandedAnomaly;
+			clGameEnd end = null;
+			dEndGame finished = f => end = f;
+			LogicEvents.GameFinished += finished;
+			// a check nobody passes: the group meets the golem
+			QuestDecisions_Obj.ManyHandedAnomaly = new clDecision(new clOption { LogText = LogTexts[0], SkillCheckType = SkillChecks_Obj.Pathfinding, SkillLevel = 100 });
+			try
+			{
+				Assert.Equal(eEventResult.QuestFailed, QuestEvents_Obj.ManyHandedAnomaly.StartEvent(quest, quest.Location));
+				Assert.Null(end);
+			}
+			finally
+			{
+				QuestDecisions_Obj.ManyHandedAnomaly = decision;
+				LogicEvents.GameFinished -= finished;
+			}
+			var fight = quest.GameLog.List.Append(quest.GameLog.GetCurrentLogEvent()).Where(e => e != null)
+				.SelectMany(e => e.BlockList).SelectMany(b => b.ObjList).Select(o => o.Obj).OfType<clBattle>().Single();
+			Assert.Contains(fight.Result, new[] { eBattleResult.EnemyWon, eBattleResult.DisciplesEscaped });
+			Assert.Equal(Creatures_Obj.Golem.Health, fight.GetEnemyUnits().Single().Health);
+		}
+
+		[Fact]
+		public void FinishedQuestLogsItsCompletionBeforeTheReport()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			// as on the way home, the quest finishes in the event of its arrival
+			quest.AddLogEvent(LogEventTypes_Obj.Arrived);
+			quest.Finish();
+			Assert.Null(quest.GameLog.GetCurrentLogEvent());
+			var completed = quest.GameLog.List.Last().BlockList.Single(b => b.ObjList.Any(o => o.Obj == LogIcons_Obj.Completed));
+			Assert.Equal(Party, completed.ObjList.Select(o => o.Obj).OfType<clCharacter>());
 		}
 
 		[Fact]
