@@ -49,6 +49,8 @@ namespace LogicEngine.Tests
 					c.Origin.Select(o => o.Time).ToArray());
 				Assert.Contains(c.Origin, o => o.TalentRevealed);
 				Assert.True(c.MaxEnergy > 0 && c.Face.FaceParts.Count > 0);
+				// the name is not one the names table gives to the other gender
+				Assert.DoesNotContain(GameData.CharacterNames, n => n.Name == c.Name && n.Gender != c.Gender && n.Gender != Dictionary.Gender_Obj.Any);
 			}
 			Assert.All(SM.Characters.Skip(1), c => Assert.Equal(GameData.Origins_Obj.RunawayWithMentor, c.Origin.Last()));
 			Assert.Equal(CONST.STARTING_APPRENTICES, map.PlayerParties.Single().Members.Count);
