@@ -55,7 +55,7 @@ namespace Start
 				var items = InvArg(a[1]);
 				var item = items[Int(a, 2)];
 				if (item.ItemType.Durability > 0) { Console.WriteLine(item.ItemType + " is worn, not used up: equip it"); return; }
-				ItemLogic.UseItem(item, user, a.Length > 3 ? SM.Characters[Int(a, 3)] : null, items);
+				InSpireEvent(() => ItemLogic.UseItem(item, user, a.Length > 3 ? SM.Characters[Int(a, 3)] : null, items));
 				ShowItems(items);
 				foreach (var e in user.EffectSystem.AlchemyEffects)
 					Console.WriteLine("  effect: " + string.Join(", ", e.AbItems) + ", " + e.Duration + " hours");

@@ -64,7 +64,7 @@ namespace Start
 					data.CollectDataForAbility(new clAbilityMod(ab, new List<BaseObject> { spell }));
 					if (!spell.Check(data)) { Console.WriteLine(caster.Name + " can't cast " + spell.EditorObjectName + " now: its effect, or one as strong, still lasts"); return; }
 				}
-				spell.Action(data);
+				InSpireEvent(() => spell.Action(data));
 				Console.WriteLine(caster.Name + ": energy " + caster.Energy + ", health " + caster.GetHealthPoints() + " of " + caster.GetMaxHealthPoints());
 				foreach (var e in caster.EffectSystem.SpellEffects)
 					Console.WriteLine("  effect: " + string.Join(", ", e.AbItems) + ", " + e.Duration + " hours");

@@ -65,7 +65,8 @@ namespace Start
 			Add("hurt", "<character> <health points>", a =>
 			{
 				var c = CharArg(a, 0);
-				c.ChangeHealth(-Int(a, 1) * CONST.HP_MULT, true);
+				int points = Int(a, 1);
+				InSpireEvent(() => c.ChangeHealth(-points * CONST.HP_MULT, true));
 				Console.WriteLine(Who(c) + ": health " + c.GetHealthPoints() + " of " + c.GetMaxHealthPoints());
 			});
 			Add("tasks", "", a =>

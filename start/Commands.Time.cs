@@ -36,6 +36,14 @@ namespace Start
 			Add("log", "", a => PrintLog(true));
 		}
 
+		/// <summary>Runs a client action between hours inside a tower log event, as SimulateWorld runs its hour, and prints what it logged.</summary>
+		static void InSpireEvent(Action action)
+		{
+			SM.GameLog.AddLogEvent(GameData.LogEventTypes_Obj.Spire);
+			try { action(); }
+			finally { SM.GameLog.EndEvent(); PrintLog(false); }
+		}
+
 		/// <summary>Prints the game log, one line a block: all of it, or the events after the last one printed.</summary>
 		static void PrintLog(bool all)
 		{
