@@ -27,6 +27,9 @@ namespace LogicEngine.Tests
 			Engine.NewGame();
 			var skill = Stingtail.SkillType;
 			int before = MainLogic.GetKnowledgeScrutiny(skill, 3);
+			// a new game knows all of a skill's level-0 knowledge and not all of its level 3
+			Assert.Equal(100, MainLogic.GetKnowledgeScrutiny(skill, 0));
+			Assert.True(before < 100);
 			// a discovery (level 0) again earns bonus progress until it counts as learnt
 			MainLogic.AddKnowledge(Stingtail, 0);
 			var known = MainLogic.GetKnowledge(Stingtail);

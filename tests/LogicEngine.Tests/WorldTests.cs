@@ -53,6 +53,8 @@ namespace LogicEngine.Tests
 				Assert.DoesNotContain(GameData.CharacterNames, n => n.Name == c.Name && n.Gender != c.Gender && n.Gender != Dictionary.Gender_Obj.Any);
 			}
 			Assert.All(SM.Characters.Skip(1), c => Assert.Equal(GameData.Origins_Obj.RunawayWithMentor, c.Origin.Last()));
+			// the tower's own spells (call, bond) are known from the start, the harder ones not
+			Assert.All(SM.Characters.Skip(1), c => Assert.InRange(c.KnownSpells.Count, 2, GameData.Spells.Count - 1));
 			Assert.Equal(CONST.STARTING_APPRENTICES, map.PlayerParties.Single().Members.Count);
 
 			// the call ritual and a bond for each apprentice; the starting stock; the day's schedules
