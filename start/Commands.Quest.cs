@@ -78,8 +78,10 @@ namespace Start
 			Add("quest?", "<quest>", a =>
 			{
 				var q = QuestArg(a[0]);
+				q.GetCapacity(out float space, out float loaded);
 				Console.WriteLine(q + ": " + q.State.EditorObjectName + ", at " + q.CurrentPosition.X + "," + q.CurrentPosition.Y
-					+ (q.MoveForward ? ", going out" : ", coming back") + ", progress " + q.Progress + ", items " + string.Join(", ", q.Items.Select(i => i.ItemType + " x" + i.Quantity)));
+					+ (q.MoveForward ? ", going out" : ", coming back") + ", progress " + q.Progress + ", items " + string.Join(", ", q.Items.Select(i => i.ItemType + " x" + i.Quantity))
+					+ ", load " + loaded + " of " + space);
 				Console.WriteLine("prediction: success " + q.SuccessPredict + ", danger " + q.DangerPredict + ", travel " + q.TravelTime + " hours, work " + q.WorkTime + " hours");
 				foreach (var c in q.WholeGroup) Console.WriteLine("  " + c.Name + ": health " + c.GetHealthPoints() + " of " + c.GetMaxHealthPoints());
 			});

@@ -64,8 +64,11 @@ namespace Start
 					data.CollectDataForAbility(new clAbilityMod(ab, new List<BaseObject> { spell }));
 					if (!spell.Check(data)) { Console.WriteLine(caster.Name + " can't cast " + spell.EditorObjectName + " now: its effect, or one as strong, still lasts"); return; }
 				}
+				Console.WriteLine(spell.EditorObjectName + ", energy cost " + spell.EnergyCost + ": " + (caster.GetSpellSafety(spell) ? "safe" : "unsafe") + " for " + caster.Name);
 				spell.Action(data);
-				Console.WriteLine(caster.Name + ": energy " + caster.Energy + ", health " + caster.GetHealthPoints() + " of " + caster.GetMaxHealthPoints());
+				var concentration = caster.GetSkill(GameData.Skills_Obj.Concentration);
+				Console.WriteLine(caster.Name + ": energy " + caster.Energy + ", health " + caster.GetHealthPoints() + " of " + caster.GetMaxHealthPoints()
+					+ ", Concentration practice " + concentration.Practice + " (exp " + concentration.PracticeExp + ")");
 				foreach (var e in caster.EffectSystem.SpellEffects)
 					Console.WriteLine("  effect: " + string.Join(", ", e.AbItems) + ", " + e.Duration + " hours");
 			});

@@ -21,7 +21,7 @@ namespace Start
 			if (q.WholeGroup.Contains(SM.Mage)) q.MageTime = mageHours;
 			q.Start();
 			Console.WriteLine(type.EditorObjectName + " of " + goal + " by " + Who(worker) + (other != null ? " with " + Who(other) : "")
-				+ ": quest " + SM.Quests.IndexOf(q) + ", success " + q.SuccessPredict + "%, work time " + q.WorkTime + (q.WholeGroup.Contains(SM.Mage) ? ", the mage's hours a day " + q.MageTime : ""));
+				+ ": quest " + SM.Quests.IndexOf(q) + ", success " + q.SuccessPredict + "%, work time " + q.WorkTime + ", energy " + q.GetEnergyCost() + " a work hour" + (q.WholeGroup.Contains(SM.Mage) ? ", the mage's hours a day " + q.MageTime : ""));
 		}
 
 		/// <summary>The mage's hours a day for a task: the optional argument i, else every hour of the day.</summary>

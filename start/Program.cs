@@ -96,7 +96,7 @@ namespace Start
 			LogicEvents.QuestReport += q => Console.WriteLine("event: quest report");
 			LogicEvents.GameFinished += f => Console.WriteLine("event: game finished");
 			LogicEvents.NoFood += c => Console.WriteLine("event: no food for " + c.Name);
-			LogicEvents.CastSpell += (c, s, t) => Console.WriteLine("event: spell cast");
+			LogicEvents.CastSpell += (c, s, t) => Console.WriteLine("event: spell cast: " + c.Name + ", " + s.EditorObjectName);
 			LogicEvents.MageCurseHealthDamage += v => Console.WriteLine("event: curse damage " + v);
 		}
 	}

@@ -108,6 +108,8 @@ namespace LogicEngine.Tests
 			ItemLogic.AddItem(ration, 2, SM.Items);
 			var c = SM.Characters[1];
 			c.Hunger = 10;
+			// no spell to relieve the hunger: the rations are what is eaten
+			c.KnownSpells.Clear();
 			// without a script the ration is eaten but restores nothing
 			Assert.Equal(1, c.Eat());
 			Assert.Equal(10, c.Hunger);

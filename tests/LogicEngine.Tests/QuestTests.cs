@@ -63,6 +63,12 @@ namespace LogicEngine.Tests
 			c.AddEquipment(c.Items.Last(i => i.ItemType == Items_Obj.DaggerEnchanted));
 		}
 
+		/// <summary>No weapon and no spell: the party's attack spells are safe to cast in a battle.</summary>
+		static void Unarm()
+		{
+			foreach (var c in Party) c.KnownSpells.Clear();
+		}
+
 		static clBattle Ambush(clQuest quest)
 		{
 			quest.AddLogEvent(LogEventTypes_Obj.Encounter);
@@ -115,6 +121,7 @@ namespace LogicEngine.Tests
 		{
 			Engine.NewGame();
 			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			Unarm();
 			var battle = Ambush(quest);
 			Assert.Contains(battle.Result, new[] { eBattleResult.EnemyWon, eBattleResult.DisciplesEscaped });
 			Assert.Empty(battle.GetFriendUnits());
@@ -142,6 +149,7 @@ namespace LogicEngine.Tests
 		{
 			Engine.NewGame();
 			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			Unarm();
 			var decision = QuestDecisions_Obj.ManyHandedAnomaly;
 			clGameEnd end = null;
 			dEndGame finished = f => end = f;

@@ -89,12 +89,23 @@ namespace LogicEngine.Tests
 			var shield = GameData.Spells_Obj.MagicShield;
 			mage.Energy = mage.GetMaxEnergy();
 			int energy = mage.Energy;
+			// a cast that leaves most of the energy is safe
+			Assert.True(mage.GetSpellSafety(shield));
+			var concentration = mage.GetSkill(GameData.Skills_Obj.Concentration);
+			int practice = concentration.Practice, exp = concentration.PracticeExp;
 			var data = new clScriptData();
 			data.CollectDataForCast(mage, null, shield, mage);
 			shield.Action(data);
 			Assert.Equal(energy - shield.EnergyCost, mage.Energy);
 			var effect = mage.EffectSystem.SpellEffects.Single(e => e.Object == shield);
 			Assert.Equal(shield.AbItems[0].Duration, effect.Duration);
+			// every cast trains Concentration
+			Assert.True(concentration.Practice > practice || concentration.PracticeExp > exp);
+
+			// one that drains the energy is not, but for a battle's higher danger level
+			mage.Energy = shield.EnergyCost;
+			Assert.False(mage.GetSpellSafety(shield));
+			Assert.True(mage.GetSpellSafety(shield, 3));
 
 			// a cast beyond the energy left leaves none and costs health
 			mage.Energy = shield.EnergyCost - 1;

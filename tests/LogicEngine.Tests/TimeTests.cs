@@ -50,12 +50,17 @@ namespace LogicEngine.Tests
 			var health = SM.Characters.ToDictionary(c => c, c => c.GetHealthPoints());
 			int energy = SM.Mage.Energy, time = SM.Time, max = SM.Mage.GetMaxEnergy();
 			int balance = SM.Game.Spire.GetEnergyIncome() + SM.Rituals.Sum(r => r.EnergyBalance);
-			Hours(48);
+			// a hungry character with no food left casts a spell that relieves hunger when it is safe
+			int cast = 0;
+			dSpell casting = (caster, spell, target) => { if (caster == SM.Mage) cast += spell.EnergyCost; };
+			LogicEvents.CastSpell += casting;
+			try { Hours(48); }
+			finally { LogicEvents.CastSpell -= casting; }
 			Assert.Equal(time + 48, SM.Time);
 			Assert.All(SM.Characters, c => Assert.True(c.Hunger < hunger[c]));
 			Assert.Contains(SM.Characters, c => c.GetHealthPoints() < health[c]);
-			// two dawns, each settling the day's energy
-			Assert.Equal(Math.Clamp(Math.Clamp(energy + balance, 0, max) + balance, 0, max), SM.Mage.Energy);
+			// two dawns, each settling the day's energy, less the energy of the mage's spells
+			Assert.Equal(Math.Clamp(Math.Clamp(energy + balance, 0, max) + balance, 0, max) - cast, SM.Mage.Energy);
 			// the tower's log of these hours tells of every character
 			var blocks = SM.GameLog.List.Where(e => e.Time > time).SelectMany(e => e.BlockList).ToList();
 			Assert.All(SM.Characters, c => Assert.Contains(blocks, b => b.Character == c));
