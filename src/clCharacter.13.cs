@@ -448,8 +448,8 @@ public partial class clCharacter : BaseObject
    sw.WriteField ("Quest.Hash",this.Quest.GetHashCode() );
    if (!sw.ObjSet.Contains (this.Quest.GetHashCode() ))
    {
-    this.Quest.Serialize (sw,"Quest" );
     sw.ObjSet.Add (this.Quest.GetHashCode() );
+    this.Quest.Serialize (sw,"Quest" );
    }
   }
   }

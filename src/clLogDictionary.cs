@@ -1082,9 +1082,9 @@ namespace LogicEngine
 				fs.Write(new FSItem('O') { Name = objName, KeyValue = key, Hash = objHash });
 			if (Obj != null)
 			{
-				if (Obj.BaseObject_ObjectID != 0)
+				if (Obj.Static_ObjectID != 0)
 				{
-					fs.Write(new FSItem('P') { Name = "Obj", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "3A01FD93C803B76A", StaticID = Obj.BaseObject_ObjectID.ToString() });
+					fs.Write(new FSItem('P') { Name = "Obj", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "3A01FD93C803B76A", StaticID = Obj.Static_ObjectID.ToString() });
 				}
 				else 
 				if (!fs.ObjSet.Contains(Obj.GetHashCode()))
@@ -1721,9 +1721,9 @@ namespace LogicEngine
 
 			if (Obj != null)
 			{
-				if (Obj.BaseObject_ObjectID != 0)
+				if (Obj.Static_ObjectID != 0)
 				{
-					sw.WriteField("Obj.ObjectID", Obj.BaseObject_ObjectID);
+					sw.WriteField("Obj.ObjectID", Obj.Static_ObjectID);
 				}
 				else
 				{
@@ -1965,7 +1965,8 @@ namespace LogicEngine
 				if (obj_5 != null)
 				{
 					int cnt_5 = obj_5.ReadInt32("Count");
-					// Each entry is its key with a static ObjectID, a Hash seen before or the object itself.
+					// Each entry is its key with a static ObjectID, a Hash seen before or the object itself,
+					// made as the class it was written from.
 					this.Objects = new Dictionary<long, clLogObjectLinked>(cnt_5);
 					for (int i_5 = 0 ; i_5 < cnt_5; i_5++)
 					{
@@ -1983,7 +1984,7 @@ namespace LogicEngine
 								value = (clLogObjectLinked)obj_5.StringReader.Objects[hash];
 							else
 							{
-								value = new clLogObjectLinked();
+								value = clLogObjectLinked.CreateSaved(obj_5.ReadObject("Objects["+i_5+"]"));
 								if (hash != 0) obj_5.StringReader.Objects[hash] = value;
 								value.Deserialize(obj_5.ReadObject("Objects["+i_5+"]"), isStatic);
 							}

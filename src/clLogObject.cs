@@ -1120,7 +1120,7 @@ namespace LogicEngine
             }
             if (Obj != null)
             {
-                if (Obj.BaseObject_ObjectID != 0)
+                if (Obj.Static_ObjectID != 0)
                 {
                     fs.Write(item = new FSItem('P')
                     {
@@ -1128,7 +1128,7 @@ namespace LogicEngine
                         ClassID = "2D8241F64EB42F67",
                         FieldType = "Class",
                         FieldID = "3A01FD93C803B76A",
-                        StaticID = Obj.BaseObject_ObjectID.ToString(),
+                        StaticID = Obj.Static_ObjectID.ToString(),
                     });
                 }
                 else
@@ -1780,9 +1780,9 @@ namespace LogicEngine
             }
             if (Obj != null)
             {
-                if (Obj.BaseObject_ObjectID != 0)
+                if (Obj.Static_ObjectID != 0)
                 {
-                    sw.WriteField("Obj.ObjectID", Obj.BaseObject_ObjectID);
+                    sw.WriteField("Obj.ObjectID", Obj.Static_ObjectID);
                 }
                 else
                 {

@@ -1131,9 +1131,9 @@ public partial class clLogObjectLinked
 		}
 		if (Obj != null)
 		{
-			if (Obj.BaseObject_ObjectID != 0)
+			if (Obj.Static_ObjectID != 0)
 			{
-				fs.Write(new FSItem('P') { Name = "Obj", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "3A01FD93C803B76A", StaticID = Obj.BaseObject_ObjectID.ToString() });
+				fs.Write(new FSItem('P') { Name = "Obj", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "3A01FD93C803B76A", StaticID = Obj.Static_ObjectID.ToString() });
 			}
 			else
 			{
@@ -1825,9 +1825,9 @@ public partial class clLogObjectLinked
 		}
 		if (Obj != null)
 		{
-			if (Obj.BaseObject_ObjectID != 0)
+			if (Obj.Static_ObjectID != 0)
 			{
-				sw.WriteField("Obj.ObjectID", Obj.BaseObject_ObjectID);
+				sw.WriteField("Obj.ObjectID", Obj.Static_ObjectID);
 			}
 			else
 			{
@@ -1920,6 +1920,15 @@ public partial class clLogObjectLinked
 			
 		}
 		return null;
+	}
+	/// <summary>
+	/// The class a text entry was written from, by its ClassID: clLogObjectMerged, clLogSkill
+	/// (which writes 0) or clLogObjectLinked.
+	/// </summary>
+	public static clLogObjectLinked CreateSaved(ReadItem sr)
+	{
+		long classTag = sr == null ? 3608968314762365093L : sr.ReadInt64("ClassID");
+		return classTag == 3417277552036020662L ? new clLogObjectMerged() : classTag == 0 ? new clLogSkill() : new clLogObjectLinked();
 	}
 	/// <summary>
 	/// Both lists are reset to empty before reading, so a list missing from the data comes back

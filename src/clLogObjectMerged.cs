@@ -1249,9 +1249,9 @@ public partial class clLogObjectMerged
 		}
 		if (Obj != null)
 		{
-			if (Obj.BaseObject_ObjectID != 0)
+			if (Obj.Static_ObjectID != 0)
 			{
-				fs.Write(new FSItem('P') { Name = "Obj", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "3A01FD93C803B76A", StaticID = Obj.BaseObject_ObjectID.ToString() });
+				fs.Write(new FSItem('P') { Name = "Obj", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "3A01FD93C803B76A", StaticID = Obj.Static_ObjectID.ToString() });
 			}
 			else
 			{
@@ -2009,9 +2009,9 @@ public partial class clLogObjectMerged
 		}
 		if (Obj != null)
 		{
-			if (Obj.BaseObject_ObjectID != 0)
+			if (Obj.Static_ObjectID != 0)
 			{
-				sw.WriteField("Obj.ObjectID", Obj.BaseObject_ObjectID);
+				sw.WriteField("Obj.ObjectID", Obj.Static_ObjectID);
 			}
 			else
 			{

@@ -1651,7 +1651,7 @@ Count = br.ReadInt32();
                if (Obj != null)
                {
                    //save class     
-                if (Obj.BaseObject_ObjectID != 0)
+                if (Obj.Static_ObjectID != 0)
                 {
                       fi = new FSItem('P')
                           {
@@ -1659,7 +1659,7 @@ Count = br.ReadInt32();
                               ClassID = "2D8241F64EB42F67",
                               FieldType = "Class",
                               FieldID = "3A01FD93C803B76A",
-                              StaticID = Obj.BaseObject_ObjectID.ToString()
+                              StaticID = Obj.Static_ObjectID.ToString()
                           };
                           fs.Write(fi);
                 }
@@ -3015,9 +3015,9 @@ obEl = sr.ReadObject("EventBlocks");
               if (Obj != null)
               {
                    //save class     
-                 if (Obj.BaseObject_ObjectID != 0)
+                 if (Obj.Static_ObjectID != 0)
                  {
-                    sw.WriteField("Obj.ObjectID", Obj.BaseObject_ObjectID);
+                    sw.WriteField("Obj.ObjectID", Obj.Static_ObjectID);
                  }
                  else
                  {

@@ -1957,19 +1957,37 @@ namespace LogicEngine
             }
 
             list = sr.ReadObject("Items");
-            if (list != null)
-            {
-                Items = new Dictionary<long, clLogObjectLinked>(list.ReadInt32("Count"));
-            }
+            if (list != null) Items = DeserializeLinkedDictionary(list, "Items", isStatic);
             list = sr.ReadObject("QuestObjects");
-            if (list != null)
-            {
-                QuestObjects = new Dictionary<long, clLogObjectLinked>(list.ReadInt32("Count"));
-            }
+            if (list != null) QuestObjects = DeserializeLinkedDictionary(list, "QuestObjects", isStatic);
             list = sr.ReadObject("Characters");
             if (list != null)
             {
-                Characters = new Dictionary<long, clLogDictionary>(list.ReadInt32("Count"));
+                int count = list.ReadInt32("Count");
+                Characters = new Dictionary<long, clLogDictionary>(count);
+                // Each entry is its key with a static ObjectID, a Hash seen before or the log dictionary itself.
+                for (int i = 0; i < count; i++)
+                {
+                    string name = "Characters[" + i + "]";
+                    clLogDictionary value = null;
+                    if (list.Exists(name + ".ObjectID"))
+                    {
+                        staticID = list.ReadInt64(name + ".ObjectID");
+                        if (staticID != 0 && ClassCreator.StaticObjects.ContainsKey(staticID)) value = (clLogDictionary)ClassCreator.StaticObjects[staticID];
+                    }
+                    else if (list.Exists(name) || list.Exists(name + ".Hash"))
+                    {
+                        hash = list.ReadInt32(name + ".Hash");
+                        if (hash != 0 && list.StringReader.Exists(hash)) value = (clLogDictionary)list.StringReader.Objects[hash];
+                        else
+                        {
+                            value = new clLogDictionary();
+                            if (hash != 0) list.StringReader.Objects[hash] = value;
+                            value.Deserialize(list.ReadObject(name), isStatic);
+                        }
+                    }
+                    Characters[list.ReadInt64(name + ".Key")] = value;
+                }
             }
 
             if (sr.Exists("EventReport.ObjectID"))
@@ -1991,6 +2009,40 @@ namespace LogicEngine
                     if (hash != 0) sr.StringReader.Objects[hash] = EventReport;
                 }
             }
+        }
+
+        /// <summary>
+        /// Reads what SerializeLinkedDictionary writes: each entry is its key with a static ObjectID,
+        /// a Hash seen before or the log object itself, made as the class its ClassID names.
+        /// </summary>
+        private static Dictionary<long, clLogObjectLinked> DeserializeLinkedDictionary(ReadItem list, string name, bool isStatic)
+        {
+            int count = list.ReadInt32("Count");
+            Dictionary<long, clLogObjectLinked> dict = new Dictionary<long, clLogObjectLinked>(count);
+            for (int i = 0; i < count; i++)
+            {
+                string itemName = name + "[" + i + "]";
+                clLogObjectLinked value = null;
+                if (list.Exists(itemName + ".ObjectID"))
+                {
+                    long staticID = list.ReadInt64(itemName + ".ObjectID");
+                    if (staticID != 0 && ClassCreator.StaticObjects.ContainsKey(staticID)) value = (clLogObjectLinked)ClassCreator.StaticObjects[staticID];
+                }
+                else if (list.Exists(itemName) || list.Exists(itemName + ".Hash"))
+                {
+                    int hash = list.ReadInt32(itemName + ".Hash");
+                    if (hash != 0 && list.StringReader.Exists(hash)) value = (clLogObjectLinked)list.StringReader.Objects[hash];
+                    else
+                    {
+                        ReadItem element = list.ReadObject(itemName);
+                        value = clLogObjectLinked.CreateSaved(element);
+                        if (hash != 0) list.StringReader.Objects[hash] = value;
+                        value.Deserialize(element, isStatic);
+                    }
+                }
+                dict[list.ReadInt64(itemName + ".Key")] = value;
+            }
+            return dict;
         }
         #endregion
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using LogicEngine;
 
 namespace Start
@@ -56,6 +57,9 @@ namespace Start
 		static void Loaded()
 		{
 			InitializationLogic.Init();
+			// the quest numbers name the loaded game's quests on the map, the finished ones first
+			Started.Clear();
+			Started.AddRange(SM.OldQuests.Concat(SM.Quests).Where(q => !q.QuestType.TaskFlag));
 			Console.WriteLine("loaded: " + SM.Characters.Count + " characters, hour " + SM.Time);
 		}
 	}

@@ -22,7 +22,25 @@ namespace LogicEngine.Tests
 			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count +
 			"\nknowledge " + string.Join(",", SM.Knowledge.Select(k => k.Key + " level " + k.Value?.Level)) +
 			"\nlocations " + string.Join(",", SM.Game.Map.Coords.OrderBy(c => c.q).ThenBy(c => c.r).Select(c => SM.Game.Map.GetCoordData(c).Location).Where(l => l != null).Select(l => l.Type?.ID
-				+ (l is Deposit d ? " " + d.Resource?.Item?.ID + "x" + d.Resource?.Deposit : "") + (l is Dwelling w ? " " + w.Creature?.ID + "x" + w.Population : "")));
+				+ (l is Deposit d ? " " + d.Resource?.Item?.ID + "x" + d.Resource?.Deposit : "") + (l is Dwelling w ? " " + w.Creature?.ID + "x" + w.Population : ""))) +
+			"\nreports " + string.Join("; ", SM.OldQuests.Concat(SM.Quests).Select(q => q.QuestReport).Select(r => "items " + string.Join(",", r.Items.Select(i => i.Key + ":" + Logged(i.Value)))
+				+ " characters " + string.Join(",", r.Characters.Select(c => c.Key + ":" + string.Join("/", c.Value.Objects.Values.Select(Logged)))))) +
+			"\nlog " + string.Join(",", SM.GameLog.List.SelectMany(e => e.BlockList).SelectMany(b => b.ObjList).Select(o => o.Obj?.GetType().Name).Distinct());
+
+		/// <summary>A report's or the game log's entry: the rule object it points at and the change.</summary>
+		static string Logged(clLogObject o) => o?.Obj?.GetType().Name + " " + o?.Obj?.ID + "x" + o?.Value;
+
+		/// <summary>A research task as the start program sets it: the worker learns the knowledge anew.</summary>
+		static clQuest Research(clKnowledgeType knowledge, clCharacter worker)
+		{
+			SM.Knowledge.Remove(knowledge.ID);
+			var q = new clQuest();
+			q.Create(GameData.QuestTypes_Obj.Research);
+			q.Goal = knowledge;
+			q.Group1.Add(worker);
+			q.Start();
+			return q;
+		}
 
 		/// <summary>Loaded characters and items point at the rule tables' own objects, not at copies.</summary>
 		static void AssertRuleObjectsShared()
@@ -54,6 +72,13 @@ namespace LogicEngine.Tests
 			// A new game has no equipment and no crafts: an apprentice wears the spire's boots and learns some cooking.
 			SM.Characters[1].AddEquipment(SM.Items.First(i => i.ItemType.Slot != null));
 			SM.Characters[1].AddCraftExp(GameData.Crafts_Obj.Cooking, 10, 0);
+			// A finished research whose report holds the researcher's enchanted dagger, and one just started,
+			// whose report holds its researcher's skills, conditions and perks.
+			ItemLogic.AddItem(GameData.Items_Obj.DaggerEnchanted, 1, SM.Characters[1].Items, SM.Characters[1]);
+			var research = Research(GameData.Knowledge[125], SM.Characters[1]);
+			for (int i = 0; i < 72 && SM.Quests.Contains(research); i++) MainLogic.SimulateWorld().Wait();
+			Assert.Contains(research, SM.OldQuests);
+			Research(GameData.Knowledge[126], SM.Characters[2]);
 			string before = State();
 			Directory.CreateDirectory(Dir);
 			save(Dir);
@@ -68,6 +93,9 @@ namespace LogicEngine.Tests
 		public void SmDatLoadsBackTheSameGame()
 		{
 			RoundTrip(dir => File.WriteAllText(dir + "SM.dat", SM.Serialize()), dir => ProxyDSP.LoadDynamic(dir));
+			// The report's entries come back as the classes they were written from (its ClassID names them),
+			// as the quest's Finish takes them.
+			Assert.All(SM.Quests.SelectMany(q => q.QuestReport.Characters.Values).SelectMany(d => d.Objects.Values), o => Assert.True(o is clLogSkill || o is clLogObjectMerged));
 		}
 
 		// The other whole-state forms that read and write through their own code: the tagged
