@@ -1242,9 +1242,8 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// Reads items until this object's end item. Field IDs that are not recognised are skipped
-        /// by the switch without a default branch, and fields that are absent keep their current
-        /// values.
+        /// Reads items until this object's end item. Field IDs that are not recognised are skipped,
+        /// a nested object whole, and fields that are absent keep their current values.
         /// </summary>
         public override void Load(FileStringLoader sr)
         {
@@ -1483,6 +1482,17 @@ namespace LogicEngine
                                     item1 = sr.Read();
                                 }
                             }
+                        }
+                        break;
+                    default:
+                        // A nested object of a derived class's record (the EventBlocks of a clLogObjectLinked
+                        // read back as the clLogObject its list holds) is skipped whole, so its end item does
+                        // not end this object.
+                        for (int depth = item.Mode == 'O' ? 1 : 0; depth > 0 && !sr.EndFile; )
+                        {
+                            FSItem inner = sr.Read();
+                            if (inner.Mode == 'O') depth++;
+                            else if (inner.Mode == 'E') depth--;
                         }
                         break;
                 }
