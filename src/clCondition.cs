@@ -2111,10 +2111,12 @@ namespace LogicEngine
                 else
                 {
                     sw.WriteField("ParentCond.Hash", ParentCond.GetHashCode());                                
+                    // A symptom's parent lists the symptom among its ChildCond, so the entry is
+                    // added before the body: the link back then writes the hash alone.
                     if (!sw.ObjSet.Contains(ParentCond.GetHashCode()))
                     {
-                        ParentCond.Serialize(sw, "ParentCond");
                         sw.ObjSet.Add(ParentCond.GetHashCode());
+                        ParentCond.Serialize(sw, "ParentCond");
                     }
                 }
             }
@@ -2136,8 +2138,8 @@ namespace LogicEngine
                             sw.WriteField("ChildCond[" + i + "].Hash", ChildCond[i].GetHashCode());
                             if (!sw.ObjSet.Contains(ChildCond[i].GetHashCode()))
                             {
-                                ChildCond[i].Serialize(sw, "ChildCond[" + i + "]");
                                 sw.ObjSet.Add(ChildCond[i].GetHashCode());
+                                ChildCond[i].Serialize(sw, "ChildCond[" + i + "]");
                             }
                         }
                     }

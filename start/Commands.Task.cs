@@ -85,7 +85,7 @@ namespace Start
 				case clItem book:
 					var b = book.ItemType.Book;
 					var c = q.Group1[0];
-					return "read " + (c.Books.TryGetValue(b.ID, out int read) ? read : 0) + " of " + b.Exp + ", " + SkillState(c, b.Skill)
+					return "read " + (c.Books.TryGetValue(b.ID, out int read) ? read : 0) + " of " + b.Exp + (b.Skill != null ? ", " + SkillState(c, b.Skill) : ", fiction")
 						+ string.Concat(b.KnowledgeList.Select(k => ", " + Know(k)));
 				case clKnowledgeType k: return Know(k);
 				case clSkillType s: return string.Join("; ", q.StartGroup.Select(p => Who(p) + " " + SkillState(p, s)));

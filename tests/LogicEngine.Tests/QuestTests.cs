@@ -120,6 +120,8 @@ namespace LogicEngine.Tests
 			Assert.Empty(battle.GetFriendUnits());
 			Assert.Empty(battle.GetLoot());
 			Assert.All(Party, c => Assert.NotNull(c.GetCondition(Conditions_Obj.LostBattle)));
+			// the blows leave wounds
+			Assert.Contains(Party, c => c.Conditions.Any(x => x.ConditionType.ConditionGroup == ConditionGroups_Obj.Wound));
 		}
 
 		[Fact]

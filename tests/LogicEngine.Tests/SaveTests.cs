@@ -18,7 +18,7 @@ namespace LogicEngine.Tests
 		static string State() =>
 			"hour " + SM.Time + " energy " + SM.Mage.Energy + " map " + SM.Game.Map.Coords.Count + " cells " + SM.Game.Map.Biomes.Count + " biomes " + SM.Game.Map.Biomes.Sum(b => SM.Game.Map.GetBiomeCoords(b).Count) + " biome cells\n" +
 			string.Join("\n", SM.Characters.Select(c => c.Name + " hp " + c.HP + " hunger " + c.Hunger + " task " + c.Activity?.ID + " at " + c.HomeLocation?.ID + (c.Quest != null ? " on quest" : "")
-				+ " wears " + string.Join(",", c.Equipment.Select(e => e.Key + ":" + e.Value?.ItemType?.ID)) + " crafts " + string.Join(",", c.Crafts.Select(k => k.Key + ":" + k.Value?.Exp + (k.Value?.Learned == true ? " learned" : ""))))) + "\n" +
+				+ " wears " + string.Join(",", c.Equipment.Select(e => e.Key + ":" + e.Value?.ItemType?.ID)) + " conditions " + string.Join(",", c.Conditions.Select(x => x.ConditionType?.ID + ":" + x.Power)) + " crafts " + string.Join(",", c.Crafts.Select(k => k.Key + ":" + k.Value?.Exp + (k.Value?.Learned == true ? " learned" : ""))))) + "\n" +
 			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count +
 			"\nknowledge " + string.Join(",", SM.Knowledge.Select(k => k.Key + " level " + k.Value?.Level)) +
 			"\nlocations " + string.Join(",", SM.Game.Map.Coords.OrderBy(c => c.q).ThenBy(c => c.r).Select(c => SM.Game.Map.GetCoordData(c).Location).Where(l => l != null).Select(l => l.Type?.ID
@@ -54,6 +54,8 @@ namespace LogicEngine.Tests
 			// A new game has no equipment and no crafts: an apprentice wears the spire's boots and learns some cooking.
 			SM.Characters[1].AddEquipment(SM.Items.First(i => i.ItemType.Slot != null));
 			SM.Characters[1].AddCraftExp(GameData.Crafts_Obj.Cooking, 10, 0);
+			// and another has a wound, whose pain links back to it
+			SM.Characters[2].AddCondition(GameData.Conditions_Obj.LightInjuryArm);
 			string before = State();
 			Directory.CreateDirectory(Dir);
 			save(Dir);

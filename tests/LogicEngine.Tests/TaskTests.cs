@@ -81,10 +81,17 @@ namespace LogicEngine.Tests
 			ItemLogic.AddItem(book, 1, SM.Items);
 			var reader = SM.Characters[1];
 			int theory = Theory(reader, book.Skill);
+			// a book of a higher level asks for more theory than the reader has
+			Assert.Equal(-2, QuestLogic.GetBookInsight(reader, GameData.Books[2]));
 			RunUntilFinished(Task(GameData.QuestTypes_Obj.ReadBook, ItemLogic.FindItem(book, SM.Items), reader));
 			Assert.Equal(book.Exp, reader.Books[book.ID]);
 			Assert.True(Theory(reader, book.Skill) > theory);
 			Assert.NotNull(MainLogic.GetKnowledge(knowledge));
+			// fiction trains no skill and cheers the reader up
+			var novel = GameData.Books[360];
+			ItemLogic.AddItem(novel, 1, SM.Items);
+			RunUntilFinished(Task(GameData.QuestTypes_Obj.ReadBook, ItemLogic.FindItem(novel, SM.Items), SM.Characters[2]));
+			Assert.NotNull(SM.Characters[2].GetCondition(GameData.Conditions_Obj.GoodBook));
 		}
 
 		[Fact]
@@ -149,6 +156,11 @@ namespace LogicEngine.Tests
 			Assert.Equal(2, BandageRecipe.GetMaximum(store));
 			Assert.Equal(4, BandageRecipe.GetStock(store, 3).Single().Quantity);
 			Assert.Null(BandageRecipe.GetStock(new clList<clItem>(), 1));
+			// a ration takes its meat and one more raw food, the cheapest that fits: the roots, not more meat
+			var food = new clList<clItem>();
+			ItemLogic.AddItem(GameData.Items_Obj.Meat, 2, food);
+			ItemLogic.AddItem(GameData.Items_Obj.Roots, 1, food);
+			Assert.Same(GameData.Items_Obj.Roots, QuestLogic.GetCraftingStock(GameData.Recipe[40], food, 1, out _).Last().Item.ItemType);
 
 			// without ingredients in the spire the craft is no work for anyone
 			SM.Items.RemoveAll(i => i.ItemType == Flax);

@@ -59,6 +59,8 @@ namespace LogicEngine.Tests
 			// the tower's log of these hours tells of every character
 			var blocks = SM.GameLog.List.Where(e => e.Time > time).SelectMany(e => e.BlockList).ToList();
 			Assert.All(SM.Characters, c => Assert.Contains(blocks, b => b.Character == c));
+			// with no mood scripts the mood stays at 0, which is the normal mood
+			Assert.All(SM.Characters, c => Assert.Same(Conditions_Obj.NormalMood, c.CheckMoodCondition()));
 		}
 
 		[Fact]
@@ -74,6 +76,10 @@ namespace LogicEngine.Tests
 			Assert.Equal(500 + Regeneration(fed), fed.HP);
 			Assert.Equal(CONST.STARVING - CONST.HUNGER_FOR_HOUR, starving.Hunger);
 			Assert.Equal(500 + Regeneration(starving) + Conditions_Obj.Starving.AbItems[2].Power, starving.HP);
+			// a condition's stat change goes by its power: sleepiness dulls the mind
+			int intellect = fed.GetStatValue(Stats_Obj.Intellect);
+			fed.AddCondition(Conditions_Obj.Sleepy);
+			Assert.True(fed.GetStatValue(Stats_Obj.Intellect) < intellect);
 		}
 
 		[Fact]
