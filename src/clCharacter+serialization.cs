@@ -692,8 +692,8 @@ namespace LogicEngine
                         Quest = new clQuest();
 
                         ReadItem sritem = sr.ReadObject("Quest");
-                        Quest.Deserialize(sritem, isStatic);
                         if (hkey != 0) sr.StringReader.Objects[hkey] = Quest;
+                        Quest.Deserialize(sritem, isStatic);
                     }
                 }
                 objsr = sr.ReadObject("Relations");

@@ -49,8 +49,8 @@ public partial class clCharacter : BaseObject
        sw.WriteField ("AbItems["+ i+"].Hash",this.AbItems [i ].GetHashCode() );
        if (!sw.ObjSet.Contains (this.AbItems [i ].GetHashCode() ))
        {
-        // The body is written before its hash is added to ObjSet. A linked object that leads back
-        // to this same object is therefore written again rather than referenced.
+        // The body is written before its hash is added to ObjSet. Quest, whose group leads back to
+        // this character, adds the hash first instead.
         this.AbItems [i ].Serialize (sw,"AbItems["+ i+"]" );
         // From here on, any other field holding an object with the same hash code gets only the
         // Hash field.
@@ -448,8 +448,8 @@ public partial class clCharacter : BaseObject
    sw.WriteField ("Quest.Hash",this.Quest.GetHashCode() );
    if (!sw.ObjSet.Contains (this.Quest.GetHashCode() ))
    {
-    this.Quest.Serialize (sw,"Quest" );
     sw.ObjSet.Add (this.Quest.GetHashCode() );
+    this.Quest.Serialize (sw,"Quest" );
    }
   }
   }

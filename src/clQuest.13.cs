@@ -41,8 +41,8 @@ public partial class clQuest : BaseObject, ISerializeBin, ILoggable
             sw.WriteField("AbItems["+i.ToString ()+"].Hash", AbItems[i].GetHashCode ());
             if(!sw.ObjSet.Contains(AbItems[i].GetHashCode ())){
               AbItems[i].Serialize(sw, "AbItems["+i.ToString ()+"]");
-              // The hash is added after the nested Serialize call, so a cycle back to this object
-              // during that call is not yet in ObjSet and would be written again.
+              // The hash is added after the nested Serialize call. The groups, whose characters
+              // lead back to this quest, add it first instead.
               sw.ObjSet.Add(AbItems[i].GetHashCode ());
             }
           }
@@ -111,8 +111,8 @@ public partial class clQuest : BaseObject, ISerializeBin, ILoggable
           else{
             sw.WriteField("Group1["+i.ToString ()+"].Hash", Group1[i].GetHashCode ());
             if(!sw.ObjSet.Contains(Group1[i].GetHashCode ())){
-              Group1[i].Serialize(sw, "Group1["+i.ToString ()+"]");
               sw.ObjSet.Add(Group1[i].GetHashCode ());
+              Group1[i].Serialize(sw, "Group1["+i.ToString ()+"]");
             }
           }
         }
@@ -128,8 +128,8 @@ public partial class clQuest : BaseObject, ISerializeBin, ILoggable
           else{
             sw.WriteField("Group2["+i.ToString ()+"].Hash", Group2[i].GetHashCode ());
             if(!sw.ObjSet.Contains(Group2[i].GetHashCode ())){
-              Group2[i].Serialize(sw, "Group2["+i.ToString ()+"]");
               sw.ObjSet.Add(Group2[i].GetHashCode ());
+              Group2[i].Serialize(sw, "Group2["+i.ToString ()+"]");
             }
           }
         }
@@ -145,8 +145,8 @@ public partial class clQuest : BaseObject, ISerializeBin, ILoggable
           else{
             sw.WriteField("StartGroup["+i.ToString ()+"].Hash", StartGroup[i].GetHashCode ());
             if(!sw.ObjSet.Contains(StartGroup[i].GetHashCode ())){
-              StartGroup[i].Serialize(sw, "StartGroup["+i.ToString ()+"]");
               sw.ObjSet.Add(StartGroup[i].GetHashCode ());
+              StartGroup[i].Serialize(sw, "StartGroup["+i.ToString ()+"]");
             }
           }
         }

@@ -243,8 +243,8 @@ namespace LogicEngine
                             else
                             {
                                 this.Group1[i] = new clCharacter();
-                                ((clCharacter)this.Group1[i]).Deserialize(sr2.ReadObject("Group1["+i+"]"),isStatic);
                                     if(obj_hash!=0) sr2.StringReader.Objects[obj_hash] = this.Group1[i];
+                                ((clCharacter)this.Group1[i]).Deserialize(sr2.ReadObject("Group1["+i+"]"),isStatic);
                             }
                         }
                     }
@@ -274,8 +274,8 @@ namespace LogicEngine
                             else
                             {
                                 this.Group2[i] = new clCharacter();
-                                ((clCharacter)this.Group2[i]).Deserialize(sr2.ReadObject("Group2["+i+"]"),isStatic);
                                     if(obj_hash!=0) sr2.StringReader.Objects[obj_hash] = this.Group2[i];
+                                ((clCharacter)this.Group2[i]).Deserialize(sr2.ReadObject("Group2["+i+"]"),isStatic);
                             }
                         }
                     }
@@ -305,8 +305,8 @@ namespace LogicEngine
                             else
                             {
                                 this.StartGroup[i] = new clCharacter();
-                                ((clCharacter)this.StartGroup[i]).Deserialize(sr2.ReadObject("StartGroup["+i+"]"),isStatic);
                                     if(obj_hash!=0) sr2.StringReader.Objects[obj_hash] = this.StartGroup[i];
+                                ((clCharacter)this.StartGroup[i]).Deserialize(sr2.ReadObject("StartGroup["+i+"]"),isStatic);
                             }
                         }
                     }

@@ -7,9 +7,10 @@ namespace LogicEngine
     public partial class clQuest : BaseObject, ISerializeBin, ILoggable
     {
         /// <summary>
-        /// Builds the table of field readers once per type. Each key is the hash of a field's name
-        /// together with its declared type name. Changing either the name or the type gives a new
-        /// key, so stored data saved under the old pair no longer matches this reader. The order of
+        /// Builds the table of field readers once per type. Each reader is keyed by the numeric hash
+        /// that the version-safe writer emits first and by the hash of the field's name together with
+        /// its declared type name. Changing either the name or the type gives a new name key, so
+        /// stored data saved under the old pair no longer matches this reader. The order of
         /// registration has no effect on reading; the stream decides the order.
         /// </summary>
         static clQuest()
@@ -17,11 +18,11 @@ namespace LogicEngine
             ReadField = new Dictionary<string, DReadclQuestField>();
             // Plain value fields are read straight from the stream with no null marker. The writer
             // must emit exactly one Int64 here, or every later field will be misaligned.
-            ReadField[Utils.GetHash("ID", "long")] = (br, obj) => { obj.ID = br.ReadInt64(); };
+            ReadField[Utils.GetHash("ID", "long")] = ReadField[Utils.GetHash(3567536618255688389L, 8L)] = (br, obj) => { obj.ID = br.ReadInt64(); };
             // A list of references. It starts with an Int32 count, where -1 means the list itself
             // is null and 0 means an empty list. Each element then starts with its own Int32
             // marker.
-            ReadField[Utils.GetHash("AbItems", "List<clAbilityItem>")] = (br, obj) =>
+            ReadField[Utils.GetHash("AbItems", "List<clAbilityItem>")] = ReadField[Utils.GetHash(1682656075673432178L, 4276729068579514985L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -76,7 +77,7 @@ namespace LogicEngine
             // A single reference uses the same marker scheme as a list element: -1 null, -2 static
             // key, a known id, or a new object. A marker of 0 or above that has already been read
             // returns the shared instance.
-            ReadField[Utils.GetHash("QuestType", "clQuestType")] = (br, obj) =>
+            ReadField[Utils.GetHash("QuestType", "clQuestType")] = ReadField[Utils.GetHash(3261218235455595511L, 451068957113019428L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();
@@ -105,7 +106,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("State", "clQuestState")] = (br, obj) =>
+            ReadField[Utils.GetHash("State", "clQuestState")] = ReadField[Utils.GetHash(865443372908484142L, 5621244578508788156L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();
@@ -131,7 +132,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("Location", "clLocation")] = (br, obj) =>
+            ReadField[Utils.GetHash("Location", "clLocation")] = ReadField[Utils.GetHash(6972191244270582091L, 8233199136616433080L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();
@@ -159,7 +160,7 @@ namespace LogicEngine
             };
             // Goal is declared as BaseObject, so any registered or created object deriving from
             // BaseObject is accepted here.
-            ReadField[Utils.GetHash("Goal", "BaseObject")] = (br, obj) =>
+            ReadField[Utils.GetHash("Goal", "BaseObject")] = ReadField[Utils.GetHash(5278830886707077218L, 3279256004817334119L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();
@@ -185,13 +186,13 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("GoalValue", "int")] = (br, obj) => { obj.GoalValue = br.ReadInt32(); };
-            ReadField[Utils.GetHash("Priority", "int")] = (br, obj) => { obj.Priority = br.ReadInt32(); };
-            ReadField[Utils.GetHash("Permanent", "bool")] = (br, obj) => { obj.Permanent = br.ReadBool(); };
+            ReadField[Utils.GetHash("GoalValue", "int")] = ReadField[Utils.GetHash(3909985364465465533L, 1L)] = (br, obj) => { obj.GoalValue = br.ReadInt32(); };
+            ReadField[Utils.GetHash("Priority", "int")] = ReadField[Utils.GetHash(7470698740006018412L, 1L)] = (br, obj) => { obj.Priority = br.ReadInt32(); };
+            ReadField[Utils.GetHash("Permanent", "bool")] = ReadField[Utils.GetHash(9186770550742277667L, 3L)] = (br, obj) => { obj.Permanent = br.ReadBool(); };
             // Group1, Group2 and StartGroup read independently. A character saved in more than one
             // of them is stored once and comes back as the same instance in each list, through the
             // read-object table.
-            ReadField[Utils.GetHash("Group1", "List<clCharacter>")] = (br, obj) =>
+            ReadField[Utils.GetHash("Group1", "List<clCharacter>")] = ReadField[Utils.GetHash(1838080770907238060L, 8503402090408999174L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -228,7 +229,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("Group2", "List<clCharacter>")] = (br, obj) =>
+            ReadField[Utils.GetHash("Group2", "List<clCharacter>")] = ReadField[Utils.GetHash(7584886396746891946L, 8503402090408999174L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -265,7 +266,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("StartGroup", "List<clCharacter>")] = (br, obj) =>
+            ReadField[Utils.GetHash("StartGroup", "List<clCharacter>")] = ReadField[Utils.GetHash(7404907302144473420L, 8503402090408999174L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -304,12 +305,12 @@ namespace LogicEngine
             };
             // The counts are stored values of their own. They are not derived from the group lists
             // read above.
-            ReadField[Utils.GetHash("Group1Count", "int")] = (br, obj) => { obj.Group1Count = br.ReadInt32(); };
-            ReadField[Utils.GetHash("Group2Count", "int")] = (br, obj) => { obj.Group2Count = br.ReadInt32(); };
-            ReadField[Utils.GetHash("Group1First", "bool")] = (br, obj) => { obj.Group1First = br.ReadBool(); };
+            ReadField[Utils.GetHash("Group1Count", "int")] = ReadField[Utils.GetHash(1171760527624028941L, 1L)] = (br, obj) => { obj.Group1Count = br.ReadInt32(); };
+            ReadField[Utils.GetHash("Group2Count", "int")] = ReadField[Utils.GetHash(6864310456681526932L, 1L)] = (br, obj) => { obj.Group2Count = br.ReadInt32(); };
+            ReadField[Utils.GetHash("Group1First", "bool")] = ReadField[Utils.GetHash(5783446546438794031L, 3L)] = (br, obj) => { obj.Group1First = br.ReadBool(); };
             // Items is rebuilt as a clList<clItem>, not a List. The null and -2 rules are the same
             // as in the other list readers.
-            ReadField[Utils.GetHash("Items", "clList<clItem>")] = (br, obj) =>
+            ReadField[Utils.GetHash("Items", "clList<clItem>")] = ReadField[Utils.GetHash(3423444606185781678L, 6521831278073530071L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -346,7 +347,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("StartItems", "List<clItemsNeeded>")] = (br, obj) =>
+            ReadField[Utils.GetHash("StartItems", "List<clItemsNeeded>")] = ReadField[Utils.GetHash(5582745789382173406L, 649378339763180937L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -385,14 +386,14 @@ namespace LogicEngine
             };
             // A coordinate is read inline through its own version-safe reader. It has no null
             // marker or reference id, so two equal coordinates are never shared.
-            ReadField[Utils.GetHash("CurrentPosition", "stCoordinate")] = (br, obj) =>
+            ReadField[Utils.GetHash("CurrentPosition", "stCoordinate")] = ReadField[Utils.GetHash(3387526220390464308L, 4396325922255119262L)] = (br, obj) =>
             {
                 obj.CurrentPosition = stCoordinate.DeserializeObjectVersionSafe(br);
             };
             // Path uses the same -1 null convention as the lists, but it is an array sized from
             // the count. A count below -1 makes the array allocation throw OverflowException. A
             // count of 0 gives an empty array.
-            ReadField[Utils.GetHash("Path", "stCoordinate[]")] = (br, obj) =>
+            ReadField[Utils.GetHash("Path", "stCoordinate[]")] = ReadField[Utils.GetHash(325078473538314854L, 4396325922255119262L)] = (br, obj) =>
             {
                 int cnt = br.ReadInt32();
                 if (cnt == -1) obj.Path = null;
@@ -409,7 +410,7 @@ namespace LogicEngine
             // meaning null. Assigning through the indexer means a duplicated key keeps the last
             // value instead of throwing. For example, pairs (5,1) and (5,3) leave CharProgress[5]
             // equal to 3.
-            ReadField[Utils.GetHash("CharProgress", "Dictionary<long,int>")] = (br, obj) =>
+            ReadField[Utils.GetHash("CharProgress", "Dictionary<long,int>")] = ReadField[Utils.GetHash(6160357186334889313L, 1L)] = (br, obj) =>
             {
                 int cnt = br.ReadInt32();
                 if (cnt == -1) obj.CharProgress = null;
@@ -424,16 +425,16 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("Progress", "int")] = (br, obj) => { obj.Progress = br.ReadInt32(); };
-            ReadField[Utils.GetHash("WorkCount", "int")] = (br, obj) => { obj.WorkCount = br.ReadInt32(); };
-            ReadField[Utils.GetHash("MoveForward", "bool")] = (br, obj) => { obj.MoveForward = br.ReadBool(); };
-            ReadField[Utils.GetHash("TravelTime", "int")] = (br, obj) => { obj.TravelTime = br.ReadInt32(); };
-            ReadField[Utils.GetHash("WorkTime", "int")] = (br, obj) => { obj.WorkTime = br.ReadInt32(); };
-            ReadField[Utils.GetHash("StartTime", "int")] = (br, obj) => { obj.StartTime = br.ReadInt32(); };
-            ReadField[Utils.GetHash("EndTime", "int")] = (br, obj) => { obj.EndTime = br.ReadInt32(); };
+            ReadField[Utils.GetHash("Progress", "int")] = ReadField[Utils.GetHash(7909181978955404209L, 1L)] = (br, obj) => { obj.Progress = br.ReadInt32(); };
+            ReadField[Utils.GetHash("WorkCount", "int")] = ReadField[Utils.GetHash(6702217280436531597L, 1L)] = (br, obj) => { obj.WorkCount = br.ReadInt32(); };
+            ReadField[Utils.GetHash("MoveForward", "bool")] = ReadField[Utils.GetHash(3315468895558460346L, 3L)] = (br, obj) => { obj.MoveForward = br.ReadBool(); };
+            ReadField[Utils.GetHash("TravelTime", "int")] = ReadField[Utils.GetHash(5891416328450490383L, 1L)] = (br, obj) => { obj.TravelTime = br.ReadInt32(); };
+            ReadField[Utils.GetHash("WorkTime", "int")] = ReadField[Utils.GetHash(2450667085929708732L, 1L)] = (br, obj) => { obj.WorkTime = br.ReadInt32(); };
+            ReadField[Utils.GetHash("StartTime", "int")] = ReadField[Utils.GetHash(6990294637869289646L, 1L)] = (br, obj) => { obj.StartTime = br.ReadInt32(); };
+            ReadField[Utils.GetHash("EndTime", "int")] = ReadField[Utils.GetHash(5963049705662607169L, 1L)] = (br, obj) => { obj.EndTime = br.ReadInt32(); };
             // Aggro and Pathfinding are both clQuestRules. If both carry the same id, they resolve
             // to one shared instance.
-            ReadField[Utils.GetHash("Aggro", "clQuestRules")] = (br, obj) =>
+            ReadField[Utils.GetHash("Aggro", "clQuestRules")] = ReadField[Utils.GetHash(3153228542478935556L, 2180451022579499996L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();
@@ -459,7 +460,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("Pathfinding", "clQuestRules")] = (br, obj) =>
+            ReadField[Utils.GetHash("Pathfinding", "clQuestRules")] = ReadField[Utils.GetHash(2937055845900750014L, 2180451022579499996L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();
@@ -485,9 +486,9 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("DangerPredict", "int")] = (br, obj) => { obj.DangerPredict = br.ReadInt32(); };
-            ReadField[Utils.GetHash("SuccessPredict", "int")] = (br, obj) => { obj.SuccessPredict = br.ReadInt32(); };
-            ReadField[Utils.GetHash("GameLog", "clGameLog")] = (br, obj) =>
+            ReadField[Utils.GetHash("DangerPredict", "int")] = ReadField[Utils.GetHash(6630007539706960958L, 1L)] = (br, obj) => { obj.DangerPredict = br.ReadInt32(); };
+            ReadField[Utils.GetHash("SuccessPredict", "int")] = ReadField[Utils.GetHash(7224482690694530891L, 1L)] = (br, obj) => { obj.SuccessPredict = br.ReadInt32(); };
+            ReadField[Utils.GetHash("GameLog", "clGameLog")] = ReadField[Utils.GetHash(6589714428617729652L, 3995618245532209357L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();
@@ -513,7 +514,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("QuestReport", "clQuestReport")] = (br, obj) =>
+            ReadField[Utils.GetHash("QuestReport", "clQuestReport")] = ReadField[Utils.GetHash(4833567239242840361L, 9157022789562594626L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();
@@ -541,7 +542,7 @@ namespace LogicEngine
             };
             // Coordinate keys are matched by stCoordinate equality. Two saved entries that compare
             // equal collapse into one, and the later value wins.
-            ReadField[Utils.GetHash("FogReport", "Dictionary<stCoordinate,int>")] = (br, obj) =>
+            ReadField[Utils.GetHash("FogReport", "Dictionary<stCoordinate,int>")] = ReadField[Utils.GetHash(2847175587403211597L, 1L)] = (br, obj) =>
             {
                 int cnt = br.ReadInt32();
                 if (cnt == -1) obj.FogReport = null;
@@ -556,9 +557,9 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("SuccessProbability", "int")] = (br, obj) => { obj.SuccessProbability = br.ReadInt32(); };
-            ReadField[Utils.GetHash("GainBonus", "int")] = (br, obj) => { obj.GainBonus = br.ReadInt32(); };
-            ReadField[Utils.GetHash("Spells", "List<clSpellData>")] = (br, obj) =>
+            ReadField[Utils.GetHash("SuccessProbability", "int")] = ReadField[Utils.GetHash(6107761831372385982L, 1L)] = (br, obj) => { obj.SuccessProbability = br.ReadInt32(); };
+            ReadField[Utils.GetHash("GainBonus", "int")] = ReadField[Utils.GetHash(4810725138863249579L, 1L)] = (br, obj) => { obj.GainBonus = br.ReadInt32(); };
+            ReadField[Utils.GetHash("Spells", "List<clSpellData>")] = ReadField[Utils.GetHash(6271355468050590223L, 3098980154970595590L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -595,7 +596,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("ItemEffects", "List<clItemEffect>")] = (br, obj) =>
+            ReadField[Utils.GetHash("ItemEffects", "List<clItemEffect>")] = ReadField[Utils.GetHash(1725717453910727602L, 8047126345563571323L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -632,7 +633,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("LocationList", "List<clLocation>")] = (br, obj) =>
+            ReadField[Utils.GetHash("LocationList", "List<clLocation>")] = ReadField[Utils.GetHash(4832058488014486110L, 8233199136616433080L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -669,10 +670,10 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("MageTime", "int")] = (br, obj) => { obj.MageTime = br.ReadInt32(); };
-            ReadField[Utils.GetHash("MageTimeUsed", "int")] = (br, obj) => { obj.MageTimeUsed = br.ReadInt32(); };
-            ReadField[Utils.GetHash("Footwalk", "int")] = (br, obj) => { obj.Footwalk = br.ReadInt32(); };
-            ReadField[Utils.GetHash("TimeSkip", "List<clTimeSkip>")] = (br, obj) =>
+            ReadField[Utils.GetHash("MageTime", "int")] = ReadField[Utils.GetHash(8571162713227844925L, 1L)] = (br, obj) => { obj.MageTime = br.ReadInt32(); };
+            ReadField[Utils.GetHash("MageTimeUsed", "int")] = ReadField[Utils.GetHash(1149230673937358458L, 1L)] = (br, obj) => { obj.MageTimeUsed = br.ReadInt32(); };
+            ReadField[Utils.GetHash("Footwalk", "int")] = ReadField[Utils.GetHash(3330615766457621076L, 1L)] = (br, obj) => { obj.Footwalk = br.ReadInt32(); };
+            ReadField[Utils.GetHash("TimeSkip", "List<clTimeSkip>")] = ReadField[Utils.GetHash(7203997391211964152L, 5762844289424199554L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -709,7 +710,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("CurrentBattle", "clBattle")] = (br, obj) =>
+            ReadField[Utils.GetHash("CurrentBattle", "clBattle")] = ReadField[Utils.GetHash(1373227163863907866L, 1033467082257533666L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();
@@ -735,7 +736,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("Knowledge", "List<clKnowledgeType>")] = (br, obj) =>
+            ReadField[Utils.GetHash("Knowledge", "List<clKnowledgeType>")] = ReadField[Utils.GetHash(6275743750619082759L, 5206769749451363097L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -772,7 +773,7 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("DiscoveredLocations", "List<clLocation>")] = (br, obj) =>
+            ReadField[Utils.GetHash("DiscoveredLocations", "List<clLocation>")] = ReadField[Utils.GetHash(6789069135080218990L, 8233199136616433080L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = 0;
@@ -812,7 +813,7 @@ namespace LogicEngine
             // Each entry stores its Int64 dictionary key first and then a reference marker for the
             // value. The value follows the same -1, -2, known-id or new-object rules as the other
             // references.
-            ReadField[Utils.GetHash("DangerKnowledge", "Dictionary<long,clEventList>")] = (br, obj) =>
+            ReadField[Utils.GetHash("DangerKnowledge", "Dictionary<long,clEventList>")] = ReadField[Utils.GetHash(5424364344715044726L, 2012485518755485157L)] = (br, obj) =>
             {
                 int id = 0;
                 int cnt = br.ReadInt32();
@@ -857,7 +858,7 @@ namespace LogicEngine
             };
             // Values are read inline through stLocationList's own reader, with no reference
             // marker. Keys are Int32 here, unlike the Int64 keys of the other dictionaries.
-            ReadField[Utils.GetHash("PathLocations", "Dictionary<int,stLocationList>")] = (br, obj) =>
+            ReadField[Utils.GetHash("PathLocations", "Dictionary<int,stLocationList>")] = ReadField[Utils.GetHash(4847530371849709508L, 1676370931754929339L)] = (br, obj) =>
             {
                 int cnt = br.ReadInt32();
                 if (cnt == -1) obj.PathLocations = null;
@@ -874,7 +875,7 @@ namespace LogicEngine
             };
             // Same layout as CharProgress: the count, then Int64 key and Int32 value pairs, and
             // duplicates overwrite.
-            ReadField[Utils.GetHash("HappenedEvents", "Dictionary<long,int>")] = (br, obj) =>
+            ReadField[Utils.GetHash("HappenedEvents", "Dictionary<long,int>")] = ReadField[Utils.GetHash(3695052511578015891L, 1L)] = (br, obj) =>
             {
                 int cnt = br.ReadInt32();
                 if (cnt == -1) obj.HappenedEvents = null;
@@ -889,10 +890,10 @@ namespace LogicEngine
                     }
                 }
             };
-            ReadField[Utils.GetHash("Fake", "bool")] = (br, obj) => { obj.Fake = br.ReadBool(); };
+            ReadField[Utils.GetHash("Fake", "bool")] = ReadField[Utils.GetHash(6292451857256852638L, 3L)] = (br, obj) => { obj.Fake = br.ReadBool(); };
             // The last reader registered. New fields can be added anywhere in the table, because
             // lookup is by hashed name and type, not by position.
-            ReadField[Utils.GetHash("EffectSystem", "clEffectSystem")] = (br, obj) =>
+            ReadField[Utils.GetHash("EffectSystem", "clEffectSystem")] = ReadField[Utils.GetHash(4000344488530259859L, 3352071365427119079L)] = (br, obj) =>
             {
                 int id = 0;
                 id = br.ReadInt32();

@@ -14,7 +14,7 @@ namespace LogicEngine.Tests
 
 		/// <summary>A quest set out as the start program's quest command does it: the path from the spire, the
 		/// target cell, the goal the place offers, the group; then Predict and Start.</summary>
-		static clQuest Send(clQuestType type, HexCoord target, int goalValue, params clCharacter[] group)
+		internal static clQuest Send(clQuestType type, HexCoord target, int goalValue, params clCharacter[] group)
 		{
 			var spire = SM.Game.Spire.Coord;
 			var quest = new clQuest();
@@ -32,7 +32,7 @@ namespace LogicEngine.Tests
 		}
 
 		/// <summary>The nearest visible deposit that offers its gathering quest and that the party can work.</summary>
-		static Deposit NearDeposit()
+		internal static Deposit NearDeposit()
 		{
 			var spire = SM.Game.Spire.Coord;
 			return SM.Game.Map.Locations.OfType<Deposit>()

@@ -20,6 +20,7 @@ namespace LogicEngine.Tests
 			string.Join("\n", SM.Characters.Select(c => c.Name + " hp " + c.HP + " hunger " + c.Hunger + " task " + c.Activity?.ID + " at " + c.HomeLocation?.ID + (c.Quest != null ? " on quest" : "")
 				+ " wears " + string.Join(",", c.Equipment.Select(e => e.Key + ":" + e.Value?.ItemType?.ID)) + " crafts " + string.Join(",", c.Crafts.Select(k => k.Key + ":" + k.Value?.Exp + (k.Value?.Learned == true ? " learned" : ""))))) + "\n" +
 			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count +
+			string.Concat(SM.Quests.Select(q => " " + q.State?.ID + " at " + q.CurrentPosition.X + "," + q.CurrentPosition.Y + " group " + string.Join(",", q.Group1.Select(c => c.Name)))) +
 			"\nknowledge " + string.Join(",", SM.Knowledge.Select(k => k.Key + " level " + k.Value?.Level)) +
 			"\nlocations " + string.Join(",", SM.Game.Map.Coords.OrderBy(c => c.q).ThenBy(c => c.r).Select(c => SM.Game.Map.GetCoordData(c).Location).Where(l => l != null).Select(l => l.Type?.ID
 				+ (l is Deposit d ? " " + d.Resource?.Item?.ID + "x" + d.Resource?.Deposit : "") + (l is Dwelling w ? " " + w.Creature?.ID + "x" + w.Population : "")));
@@ -38,6 +39,8 @@ namespace LogicEngine.Tests
 				Assert.All(c.Relations, r => Assert.Contains(r.Character, SM.Characters));
 				// An equipped item is the same instance as the one in the spire's or the character's items.
 				Assert.All(c.Equipment.Values, i => Assert.Contains(i, SM.Items.Concat(c.Items)));
+				// A character on a quest and the quest's group point at each other: one quest, the loaded characters.
+				if (c.Quest != null) Assert.Contains(c, SM.Quests.Single(q => q == c.Quest).Group1);
 			}
 			Assert.NotEmpty(SM.Items);
 			Assert.All(SM.Items, i => Assert.Contains(i.ItemType, GameData.Items));
@@ -51,6 +54,9 @@ namespace LogicEngine.Tests
 			SM.Clear();
 			Engine.NewGame(1);
 			for (int i = 0; i < 30; i++) MainLogic.SimulateWorld();
+			// Two apprentices are out exploring a few hours.
+			QuestTests.Send(GameData.QuestTypes_Obj.Exploration, QuestTests.NearDeposit().Coord, 0, SM.Characters[1], SM.Characters[2]);
+			for (int i = 0; i < 3; i++) MainLogic.SimulateWorld();
 			// A new game has no equipment and no crafts: an apprentice wears the spire's boots and learns some cooking.
 			SM.Characters[1].AddEquipment(SM.Items.First(i => i.ItemType.Slot != null));
 			SM.Characters[1].AddCraftExp(GameData.Crafts_Obj.Cooking, 10, 0);
