@@ -7,9 +7,10 @@ namespace LogicEngine
     public partial class clQuest : BaseObject, ISerializeBin, ILoggable
     {
         /// <summary>
-        /// Builds the table of field readers once per type. Each key is the hash of a field's name
-        /// together with its declared type name. Changing either the name or the type gives a new
-        /// key, so stored data saved under the old pair no longer matches this reader. The order of
+        /// Builds the table of field readers once per type. Each reader is keyed by the numeric hash
+        /// that the version-safe writer emits first and by the hash of the field's name together with
+        /// its declared type name. Changing either the name or the type gives a new name key, so
+        /// stored data saved under the old pair no longer matches this reader. The order of
         /// registration has no effect on reading; the stream decides the order.
         /// </summary>
         static clQuest()
