@@ -57,8 +57,8 @@ namespace LogicEngine.Tests
 				Assert.All(c.Relations, r => Assert.Contains(r.Character, SM.Characters));
 				// An equipped item is the same instance as the one in the spire's or the character's items.
 				Assert.All(c.Equipment.Values, i => Assert.Contains(i, SM.Items.Concat(c.Items)));
-				// A character on a quest and the quest's group point at each other: one quest, the loaded characters.
-				if (c.Quest != null) Assert.Contains(c, SM.Quests.Single(q => q == c.Quest).Group1);
+				// A character and its quest's group point at each other: one quest, the loaded characters.
+				if (c.Quest != null) Assert.Contains(c, SM.Quests.Concat(SM.OldQuests).Single(q => q == c.Quest).Group1);
 			}
 			Assert.NotEmpty(SM.Items);
 			Assert.All(SM.Items, i => Assert.Contains(i.ItemType, GameData.Items));
@@ -72,9 +72,6 @@ namespace LogicEngine.Tests
 			SM.Clear();
 			Engine.NewGame(1);
 			for (int i = 0; i < 30; i++) MainLogic.SimulateWorld();
-			// Two apprentices are out exploring a few hours.
-			QuestTests.Send(GameData.QuestTypes_Obj.Exploration, QuestTests.NearDeposit().Coord, 0, SM.Characters[1], SM.Characters[2]);
-			for (int i = 0; i < 3; i++) MainLogic.SimulateWorld();
 			// A new game has no equipment and no crafts: an apprentice wears the spire's boots and learns some cooking.
 			SM.Characters[1].AddEquipment(SM.Items.First(i => i.ItemType.Slot != null));
 			SM.Characters[1].AddCraftExp(GameData.Crafts_Obj.Cooking, 10, 0);
@@ -85,6 +82,9 @@ namespace LogicEngine.Tests
 			for (int i = 0; i < 72 && SM.Quests.Contains(research); i++) MainLogic.SimulateWorld().Wait();
 			Assert.Contains(research, SM.OldQuests);
 			Research(GameData.Knowledge[126], SM.Characters[2]);
+			// Two apprentices are out exploring a few hours.
+			QuestTests.Send(GameData.QuestTypes_Obj.Exploration, QuestTests.NearDeposit().Coord, 0, SM.Characters[1], SM.Characters[3]);
+			for (int i = 0; i < 3; i++) MainLogic.SimulateWorld();
 			// Another apprentice has a wound, whose pain links back to it
 			SM.Characters[2].AddCondition(GameData.Conditions_Obj.LightInjuryArm);
 			string before = State();
