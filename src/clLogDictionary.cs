@@ -1442,7 +1442,7 @@ namespace LogicEngine
 										else
 										if (obj_17.Mode != 'P')
 										{
-											obj_18 = new clLogObjectLinked();
+											obj_18 = clLogObjectLinked.CreateSaved(obj_17);
 											if (newHash_18 != 0) sr.Objects[newHash_18] = obj_18;
 											obj_18.Load(sr);
 										}

@@ -1931,6 +1931,14 @@ public partial class clLogObjectLinked
 		return classTag == 3417277552036020662L ? new clLogObjectMerged() : classTag == 0 ? new clLogSkill() : new clLogObjectLinked();
 	}
 	/// <summary>
+	/// The class a record entry was written from, by the ClassID on its 'O' item: clLogObjectMerged,
+	/// clLogSkill or, with none, clLogObjectLinked.
+	/// </summary>
+	public static clLogObjectLinked CreateSaved(FSItem item)
+	{
+		return item.ClassID == "2F6C9BD3FC0601B6" ? new clLogObjectMerged() : item.ClassID == "1E143F2E5E046351" ? new clLogSkill() : new clLogObjectLinked();
+	}
+	/// <summary>
 	/// Both lists are reset to empty before reading, so a list missing from the data comes back
 	/// empty rather than null. Obj and Gender become null unless the data supplies them.
 	/// </summary>

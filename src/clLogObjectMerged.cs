@@ -1214,7 +1214,7 @@ public partial class clLogObjectMerged
 	public override void Save(FileStringSaver fs, string objName, string objID, string objHash, string key = "")
 	{
 		if (objID != "") fs.Write(new FSItem('O') { Name = objName, FieldType = "Class", ClassID = "2F6C9BD3FC0601B6", FieldID = objID, KeyValue = key, Hash = objHash });
-		else fs.Write(new FSItem('O') { Name = objName, KeyValue = key, Hash = objHash });
+		else fs.Write(new FSItem('O') { Name = objName, ClassID = "2F6C9BD3FC0601B6", KeyValue = key, Hash = objHash });
 		if (EventBlocks != null)
 		{
 			fs.Write(new FSItem('O') { Name = "EventBlocks", FieldID = "2F15A229570D0DBF", ListType = "List", FieldType = "Class", ClassID = "51CB96FA1E03A465", Hash = ((uint)EventBlocks.GetHashCode()).ToString() });

@@ -1545,7 +1545,7 @@ Count = br.ReadInt32();
 
         
         /// <summary>
-        /// An empty objID writes a header with no class information; list elements are written this
+        /// An empty objID writes a header with the ClassID alone; list elements are written this
         /// way. A nonempty objID writes a full class header.
         /// </summary>
         public override void Save(FileStringSaver fs, string objName, string objID, string objHash, string key="")
@@ -1568,6 +1568,7 @@ Count = br.ReadInt32();
               {
                   fi = new FSItem('O') { 
                   Name = objName,
+                  ClassID = "1E143F2E5E046351",
                   KeyValue = key,
                   Hash = objHash,
                   };

@@ -1577,7 +1577,7 @@ namespace LogicEngine
                 }
                 else if (item.Mode != 'P')
                 {
-                    value = new clLogObjectLinked();
+                    value = clLogObjectLinked.CreateSaved(item);
                     if (hash != 0) sr.Objects[hash] = value;
                     value.Load(sr);
                 }

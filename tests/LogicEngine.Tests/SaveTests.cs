@@ -95,15 +95,15 @@ namespace LogicEngine.Tests
 			InitializationLogic.Init();
 			Assert.Equal(before, State());
 			AssertRuleObjectsShared();
+			// The reports' entries come back as the classes they were written from (their ClassID names them),
+			// as the quest's skill checks and Finish take them.
+			Assert.All(SM.Quests.SelectMany(q => q.QuestReport.Characters.Values).SelectMany(d => d.Objects.Values), o => Assert.True(o is clLogSkill || o is clLogObjectMerged));
 		}
 
 		[Fact]
 		public void SmDatLoadsBackTheSameGame()
 		{
 			RoundTrip(dir => File.WriteAllText(dir + "SM.dat", SM.Serialize()), dir => ProxyDSP.LoadDynamic(dir));
-			// The report's entries come back as the classes they were written from (its ClassID names them),
-			// as the quest's Finish takes them.
-			Assert.All(SM.Quests.SelectMany(q => q.QuestReport.Characters.Values).SelectMany(d => d.Objects.Values), o => Assert.True(o is clLogSkill || o is clLogObjectMerged));
 		}
 
 		// The other whole-state forms that read and write through their own code: the tagged
