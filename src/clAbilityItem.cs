@@ -1067,9 +1067,9 @@ public class clAbilityItem: BaseObject, ISerializeBin
 		// Save field: Obj
 		if (Obj != null)
 		{
-			if (Obj.BaseObject_ObjectID != 0)
+			if (Obj.Static_ObjectID != 0)
 			{
-				fs.Write(new FSItem('P') { Name = "Obj", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "0F54735214080A00", StaticID = Obj.BaseObject_ObjectID.ToString() });
+				fs.Write(new FSItem('P') { Name = "Obj", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "0F54735214080A00", StaticID = Obj.Static_ObjectID.ToString() });
 			}
 			else
 			{
@@ -1745,9 +1745,9 @@ public class clAbilityItem: BaseObject, ISerializeBin
 		// Save field: Obj
 		if (Obj != null)
 		{
-			if (Obj.BaseObject_ObjectID != 0)
+			if (Obj.Static_ObjectID != 0)
 			{
-				sw.WriteField("Obj" + ".ObjectID", Obj.BaseObject_ObjectID);
+				sw.WriteField("Obj" + ".ObjectID", Obj.Static_ObjectID);
 			}
 			else
 			{

@@ -1060,8 +1060,8 @@ namespace LogicEngine {
 					fs.Write(new FSItem('E') { Name = "AbItems", FieldID = "1759FEC925AAF072" });
 				}
 				if (Unit != null) {
-					if (Unit.BaseObject_ObjectID != 0) {
-						fs.Write(new FSItem('P') { Name = "Unit", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "565A0676C9045C5D", StaticID = Unit.BaseObject_ObjectID.ToString() });
+					if (Unit.Static_ObjectID != 0) {
+						fs.Write(new FSItem('P') { Name = "Unit", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "565A0676C9045C5D", StaticID = Unit.Static_ObjectID.ToString() });
 					}
 					else {
 						if (!fs.ObjSet.Contains(Unit.GetHashCode())) {
@@ -1523,8 +1523,8 @@ namespace LogicEngine {
 				sw.WriteEndObject("AbItems"); // ClassListEnd
 			}
 			if (Unit != null) { // ClassField
-				if (Unit.BaseObject_ObjectID != 0) {
-					sw.WriteField("Unit.ObjectID", Unit.BaseObject_ObjectID);
+				if (Unit.Static_ObjectID != 0) {
+					sw.WriteField("Unit.ObjectID", Unit.Static_ObjectID);
 				}
 				else {
 					sw.WriteField("Unit.Hash", Unit.GetHashCode());

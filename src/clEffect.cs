@@ -704,8 +704,8 @@ namespace LogicEngine
 			}
 			if (Object != null)
 			{
-				if (Object.BaseObject_ObjectID != 0)
-					fs.Write(new FSItem('P') { Name = "Object", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "1C8410EA3E099E9E", StaticID = Object.BaseObject_ObjectID.ToString() });
+				if (Object.Static_ObjectID != 0)
+					fs.Write(new FSItem('P') { Name = "Object", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "1C8410EA3E099E9E", StaticID = Object.Static_ObjectID.ToString() });
 				else
 				{
 					if (!fs.ObjSet.Contains(Object.GetHashCode()))
@@ -1090,8 +1090,8 @@ namespace LogicEngine
 			}
 			if (Object != null)
 			{
-				if (Object.BaseObject_ObjectID != 0)
-					sw.WriteField("Object.ObjectID", Object.BaseObject_ObjectID); else
+				if (Object.Static_ObjectID != 0)
+					sw.WriteField("Object.ObjectID", Object.Static_ObjectID); else
 				{
 					sw.WriteField("Object.Hash", Object.GetHashCode());
 				if (!sw.ObjSet.Contains(Object.GetHashCode()))

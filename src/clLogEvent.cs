@@ -1962,10 +1962,10 @@ namespace LogicEngine
       }
       if(this.Location != null)
       {
-        if (this.Location.BaseObject_ObjectID != 0)
+        if (this.Location.Static_ObjectID != 0)
         {
           fs.Write(new FSItem('P') { Name = "Location", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "31CA83388903A877"
-            , StaticID = this.Location.BaseObject_ObjectID.ToString() });
+            , StaticID = this.Location.Static_ObjectID.ToString() });
         }
         else
         {
@@ -1983,10 +1983,10 @@ namespace LogicEngine
       }
       if(this.Object != null)
       {
-        if (this.Object.BaseObject_ObjectID != 0)
+        if (this.Object.Static_ObjectID != 0)
         {
           fs.Write(new FSItem('P') { Name = "Object", ClassID = "2D8241F64EB42F67", FieldType = "Class", FieldID = "3BCBB3244E03B73C"
-            , StaticID = this.Object.BaseObject_ObjectID.ToString() });
+            , StaticID = this.Object.Static_ObjectID.ToString() });
         }
         else
         {
@@ -3106,9 +3106,9 @@ namespace LogicEngine
       }
       if(Location != null)
       {
-        if(Location.BaseObject_ObjectID != 0)
+        if(Location.Static_ObjectID != 0)
         {
-          sw.WriteField("Location.ObjectID", Location.BaseObject_ObjectID);
+          sw.WriteField("Location.ObjectID", Location.Static_ObjectID);
         }
         else
         {
@@ -3122,9 +3122,9 @@ namespace LogicEngine
       }
       if(Object != null)
       {
-        if(Object.BaseObject_ObjectID != 0)
+        if(Object.Static_ObjectID != 0)
         {
-          sw.WriteField("Object.ObjectID", Object.BaseObject_ObjectID);
+          sw.WriteField("Object.ObjectID", Object.Static_ObjectID);
         }
         else
         {

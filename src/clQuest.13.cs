@@ -85,10 +85,8 @@ public partial class clQuest : BaseObject, ISerializeBin, ILoggable
       }
     }
     if (Goal != null) {
-      // Goal is keyed by the base ObjectID, unlike the other references, which use their own
-      // class-specific ID.
-      if(Goal.BaseObject_ObjectID != 0)
-        sw.WriteField("Goal.ObjectID", Goal.BaseObject_ObjectID);
+      if(Goal.Static_ObjectID != 0)
+        sw.WriteField("Goal.ObjectID", Goal.Static_ObjectID);
       else {
         sw.WriteField("Goal.Hash", Goal.GetHashCode ());
         if(!sw.ObjSet.Contains(Goal.GetHashCode ())){

@@ -120,11 +120,9 @@ namespace LogicEngine
                     else pc.IncMax(1); // link to already serialized object
                 }
             }
-            // Goal is checked through BaseObject_ObjectID rather than a type-specific ID, which
-            // means it is handled at its base type.
             if(this.Goal != null)
             {
-                if(this.Goal.BaseObject_ObjectID != 0)
+                if(this.Goal.Static_ObjectID != 0)
                 {
                     pc.IncMax(1);
                 }

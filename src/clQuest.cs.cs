@@ -256,11 +256,9 @@ namespace LogicEngine
                 }
             }
 
-            // Goal is recognised by BaseObject_ObjectID rather than a class-specific id field,
-            // unlike the other references here.
             if (this.Goal != null)
             {
-                if (this.Goal.BaseObject_ObjectID != 0)
+                if (this.Goal.Static_ObjectID != 0)
                 {
                     fsi = new FSItem('P')
                     {
@@ -268,7 +266,7 @@ namespace LogicEngine
                         ClassID = "2D8241F64EB42F67",
                         FieldType = "Class",
                         FieldID = "49422CB917892062",
-                        StaticID = this.Goal.BaseObject_ObjectID.ToString()
+                        StaticID = this.Goal.Static_ObjectID.ToString()
                     };
                     fs.Write(fsi); // Goal
                 }

@@ -20,12 +20,13 @@ namespace LogicEngine.Tests
 			string.Join("\n", SM.Characters.Select(c => c.Name + " hp " + c.HP + " hunger " + c.Hunger + " task " + c.Activity?.ID + " at " + c.HomeLocation?.ID + (c.Quest != null ? " on quest" : "")
 				+ " wears " + string.Join(",", c.Equipment.Select(e => e.Key + ":" + e.Value?.ItemType?.ID)) + " conditions " + string.Join(",", c.Conditions.Select(x => x.ConditionType?.ID + ":" + x.Power)) + " crafts " + string.Join(",", c.Crafts.Select(k => k.Key + ":" + k.Value?.Exp + (k.Value?.Learned == true ? " learned" : ""))))) + "\n" +
 			string.Join(",", SM.Items.Select(i => i.ItemType?.ID + " " + i.Durability + "x" + i.Quantity)) + "\nquests " + SM.Quests.Count +
-			string.Concat(SM.Quests.Select(q => " " + q.State?.ID + " at " + q.CurrentPosition.X + "," + q.CurrentPosition.Y + " group " + string.Join(",", q.Group1.Select(c => c.Name)))) +
+			string.Concat(SM.Quests.Select(q => " " + q.State?.ID + " at " + q.CurrentPosition.X + "," + q.CurrentPosition.Y + " group " + string.Join(",", q.Group1.Select(c => c.Name)) + " goal " + q.Goal?.GetType().Name + " " + q.Goal?.ID)) +
 			"\nknowledge " + string.Join(",", SM.Knowledge.Select(k => k.Key + " level " + k.Value?.Level)) +
 			"\nlocations " + string.Join(",", SM.Game.Map.Coords.OrderBy(c => c.q).ThenBy(c => c.r).Select(c => SM.Game.Map.GetCoordData(c).Location).Where(l => l != null).Select(l => l.Type?.ID
 				+ (l is Deposit d ? " " + d.Resource?.Item?.ID + "x" + d.Resource?.Deposit : "") + (l is Dwelling w ? " " + w.Creature?.ID + "x" + w.Population : ""))) +
 			"\nreports " + string.Join("; ", SM.OldQuests.Concat(SM.Quests).Select(q => q.QuestReport).Select(r => "items " + string.Join(",", r.Items.Select(i => i.Key + ":" + Logged(i.Value)))
 				+ " characters " + string.Join(",", r.Characters.Select(c => c.Key + ":" + string.Join("/", c.Value.Objects.Values.Select(Logged)))))) +
+			"\neffects " + string.Join(",", SM.Characters.SelectMany(c => c.EffectSystem.SpellEffects).Select(e => e.Object?.GetType().Name + " " + e.Object?.ID + " " + e.AbItems[0].Obj?.GetType().Name + " " + e.AbItems[0].Obj?.ID)) +
 			"\nlog " + string.Join(",", SM.GameLog.List.SelectMany(e => e.BlockList).SelectMany(b => b.ObjList).Select(o => o.Obj?.GetType().Name).Distinct());
 
 		/// <summary>A report's or the game log's entry: the rule object it points at and the change.</summary>
@@ -75,18 +76,22 @@ namespace LogicEngine.Tests
 			// A new game has no equipment and no crafts: an apprentice wears the spire's boots and learns some cooking.
 			SM.Characters[1].AddEquipment(SM.Items.First(i => i.ItemType.Slot != null));
 			SM.Characters[1].AddCraftExp(GameData.Crafts_Obj.Cooking, 10, 0);
-			// A finished research whose report holds the researcher's enchanted dagger, and one just started,
+			// A finished research whose report holds the researcher's enchanted dagger, and a longer one still running at save time,
 			// whose report holds its researcher's skills, conditions and perks.
 			ItemLogic.AddItem(GameData.Items_Obj.DaggerEnchanted, 1, SM.Characters[1].Items, SM.Characters[1]);
 			var research = Research(GameData.Knowledge[125], SM.Characters[1]);
 			for (int i = 0; i < 72 && SM.Quests.Contains(research); i++) MainLogic.SimulateWorld().Wait();
 			Assert.Contains(research, SM.OldQuests);
-			Research(GameData.Knowledge[126], SM.Characters[2]);
+			Research(GameData.Knowledge[128], SM.Characters[2]);
 			// Two apprentices are out exploring a few hours.
 			QuestTests.Send(GameData.QuestTypes_Obj.Exploration, QuestTests.NearDeposit().Coord, 0, SM.Characters[1], SM.Characters[3]);
 			for (int i = 0; i < 3; i++) MainLogic.SimulateWorld();
 			// Another apprentice has a wound, whose pain links back to it
 			SM.Characters[2].AddCondition(GameData.Conditions_Obj.LightInjuryArm);
+			// The mage's spell lasts: its effects point at the spell and at the skill checks of its abilities.
+			var cast = new clScriptData();
+			cast.CollectDataForCast(SM.Mage, null, GameData.Spells[12], SM.Mage);
+			GameData.Spells[12].Action(cast);
 			string before = State();
 			Directory.CreateDirectory(Dir);
 			save(Dir);
@@ -104,6 +109,10 @@ namespace LogicEngine.Tests
 			// The report's entries come back as the classes they were written from (its ClassID names them),
 			// as the quest's Finish takes them.
 			Assert.All(SM.Quests.SelectMany(q => q.QuestReport.Characters.Values).SelectMany(d => d.Objects.Values), o => Assert.True(o is clLogSkill || o is clLogObjectMerged));
+			// The research running at save time goes on toward its loaded goal and finishes.
+			var running = SM.Quests.Single(q => q.QuestType == GameData.QuestTypes_Obj.Research);
+			for (int i = 0; i < 72 && SM.Quests.Contains(running); i++) MainLogic.SimulateWorld().Wait();
+			Assert.Contains(running, SM.OldQuests);
 		}
 
 		// The other whole-state forms that read and write through their own code: the tagged
