@@ -1352,7 +1352,7 @@ namespace LogicEngine
                     case "3A01FD93C803B76A": // Obj
                         {
                             FSItem item1 = item;
-                            if ((item.FieldType == "Class" && item.ClassID == "2D8241F64EB42F67"))
+                            if ((item.FieldType == "Class" && (item.ClassID == "2D8241F64EB42F67" || item.ClassID == "0E579CD5F5050AE2")))
                             {
                                 if (item1.Mode == 'E' && item1.FieldID == "3A01FD93C803B76A") break;
                                 long objectID = 0;
@@ -1372,9 +1372,9 @@ namespace LogicEngine
                                     {
                                         if (item1.Mode != 'P')
                                         {
-                                            // A new BaseObject is always created for an inline
-                                            // body, whatever concrete type was saved.
-                                            obj = new BaseObject();
+                                            // An inline battle (a quest's log entry) is read as
+                                            // the clBattle its ClassID names, else a BaseObject.
+                                            obj = item1.ClassID == "0E579CD5F5050AE2" ? new clBattle() : new BaseObject();
                                             if (hash != 0)
                                                 sr.Objects[hash] = obj;
                                             obj.Load(sr);

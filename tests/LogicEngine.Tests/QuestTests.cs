@@ -69,7 +69,7 @@ namespace LogicEngine.Tests
 			foreach (var c in Party) c.KnownSpells.Clear();
 		}
 
-		static clBattle Ambush(clQuest quest)
+		internal static clBattle Ambush(clQuest quest)
 		{
 			quest.AddLogEvent(LogEventTypes_Obj.Encounter);
 			return SubEvents.GroupBattle(quest, null, null, EnemyGroups_Obj.BanditAmbushGroup, 2);

@@ -83,8 +83,8 @@ namespace LogicEngine.Tests
 			for (int i = 0; i < 72 && SM.Quests.Contains(research); i++) MainLogic.SimulateWorld().Wait();
 			Assert.Contains(research, SM.OldQuests);
 			Research(GameData.Knowledge[128], SM.Characters[2]);
-			// Two apprentices are out exploring a few hours.
-			QuestTests.Send(GameData.QuestTypes_Obj.Exploration, QuestTests.NearDeposit().Coord, 0, SM.Characters[1], SM.Characters[3]);
+			// Two apprentices are out exploring a few hours, after a fight with bandits that their quest's log holds.
+			QuestTests.Ambush(QuestTests.Send(GameData.QuestTypes_Obj.Exploration, QuestTests.NearDeposit().Coord, 0, SM.Characters[1], SM.Characters[3]));
 			for (int i = 0; i < 3; i++) MainLogic.SimulateWorld();
 			// Another apprentice has a wound, whose pain links back to it
 			SM.Characters[2].AddCondition(GameData.Conditions_Obj.LightInjuryArm);
