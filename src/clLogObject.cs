@@ -1943,10 +1943,10 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // A new BaseObject is always created here, whatever concrete type was
-                        // serialized.
-                        Obj = new BaseObject();
+                        // An inline battle (a quest's log entry) is read as the clBattle its
+                        // ClassID names, else a BaseObject.
                         ReadItem objReadItem = sr.ReadObject("Obj");
+                        Obj = objReadItem != null && objReadItem.ReadInt64("ClassID") == 1033467082257533666L ? new clBattle() : new BaseObject();
                         Obj.Deserialize(objReadItem, isStatic);
                         if (hashCode != 0) sr.StringReader.Objects[hashCode] = Obj;
                     }
