@@ -18,6 +18,19 @@ namespace LogicEngine
         }
         public override string EditorObjectName { get; set; }
         public BaseObject Obj = null;
+        /// <summary>
+        /// The class of an Obj written inline, by the ClassID its own writer saves (text form: a
+        /// number, record form: a hex string); null for any other ClassID.
+        /// </summary>
+        static Func<BaseObject> InlineClass(object classID) => classID switch
+        {
+            1033467082257533666L or "0E579CD5F5050AE2" => () => new clBattle(),
+            0L or "71CBB82C8508BE98" => () => new clLogText(),
+            4871667130443389834L or "439BA371A6065B8A" => () => new clLogSkillCheck(),
+            6914520469589371622L or "5FF54FBB7E0AAAE6" => () => new clLogStatCheck(),
+            5645148237959795006L or "4E579869C404113E" => () => new clBattleUnit(),
+            _ => null
+        };
         public int Value = 0;
         public long LogID = 0;
         public clGender Gender = null;
@@ -1352,7 +1365,7 @@ namespace LogicEngine
                     case "3A01FD93C803B76A": // Obj
                         {
                             FSItem item1 = item;
-                            if ((item.FieldType == "Class" && (item.ClassID == "2D8241F64EB42F67" || item.ClassID == "0E579CD5F5050AE2")))
+                            if ((item.FieldType == "Class" && (item.ClassID == "2D8241F64EB42F67" || InlineClass(item.ClassID) != null)))
                             {
                                 if (item1.Mode == 'E' && item1.FieldID == "3A01FD93C803B76A") break;
                                 long objectID = 0;
@@ -1372,9 +1385,9 @@ namespace LogicEngine
                                     {
                                         if (item1.Mode != 'P')
                                         {
-                                            // An inline battle (a quest's log entry) is read as
-                                            // the clBattle its ClassID names, else a BaseObject.
-                                            obj = item1.ClassID == "0E579CD5F5050AE2" ? new clBattle() : new BaseObject();
+                                            // An inline game object (a log entry's battle, text,
+                                            // check, unit) is read as the class its ClassID names.
+                                            obj = InlineClass(item1.ClassID)?.Invoke() ?? new BaseObject();
                                             if (hash != 0)
                                                 sr.Objects[hash] = obj;
                                             obj.Load(sr);
@@ -1943,10 +1956,10 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // An inline battle (a quest's log entry) is read as the clBattle its
-                        // ClassID names, else a BaseObject.
+                        // An inline game object (a log entry's battle, text, check, unit) is
+                        // read as the class its ClassID names.
                         ReadItem objReadItem = sr.ReadObject("Obj");
-                        Obj = objReadItem != null && objReadItem.ReadInt64("ClassID") == 1033467082257533666L ? new clBattle() : new BaseObject();
+                        Obj = InlineClass(objReadItem?.ReadInt64("ClassID"))?.Invoke() ?? new BaseObject();
                         Obj.Deserialize(objReadItem, isStatic);
                         if (hashCode != 0) sr.StringReader.Objects[hashCode] = Obj;
                     }

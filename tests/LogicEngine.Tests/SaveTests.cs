@@ -27,7 +27,7 @@ namespace LogicEngine.Tests
 			"\nreports " + string.Join("; ", SM.OldQuests.Concat(SM.Quests).Select(q => q.QuestReport).Select(r => "items " + string.Join(",", r.Items.Select(i => i.Key + ":" + Logged(i.Value)))
 				+ " characters " + string.Join(",", r.Characters.Select(c => c.Key + ":" + string.Join("/", c.Value.Objects.Values.Select(Logged)))))) +
 			"\neffects " + string.Join(",", SM.Characters.SelectMany(c => c.EffectSystem.SpellEffects).Select(e => e.Object?.GetType().Name + " " + e.Object?.ID + " " + e.AbItems[0].Obj?.GetType().Name + " " + e.AbItems[0].Obj?.ID)) +
-			"\nbattles " + SM.Quests.Concat(SM.OldQuests).SelectMany(q => q.GameLog.List).SelectMany(e => e.BlockList).SelectMany(b => b.ObjList).Count(o => o.Obj is clBattle) +
+			"\nquest logs " + string.Join(",", SM.Quests.Concat(SM.OldQuests).SelectMany(q => q.GameLog.List).SelectMany(e => e.BlockList).SelectMany(b => b.ObjList).Select(o => o.Obj?.GetType().Name).Distinct()) +
 			"\nlog " + string.Join(",", SM.GameLog.List.SelectMany(e => e.BlockList).SelectMany(b => b.ObjList).Select(o => o.Obj?.GetType().Name).Distinct());
 
 		/// <summary>A report's or the game log's entry: the rule object it points at and the change.</summary>
