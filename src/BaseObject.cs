@@ -170,6 +170,7 @@ namespace LogicEngine
             // throws here.
             foreach (clAbilityItem ai in this.AbItems)
             {
+                if (ai == null) continue;
                 clAbility a = ai.Ability;
                 if (a == null)
                 {
@@ -364,6 +365,7 @@ namespace LogicEngine
         {
             foreach (clAbilityItem ai in this.AbItems)
             {
+                if (ai == null) continue;
                 clAbility a = ai.Ability;
                 if (a == null)
                 {
