@@ -758,10 +758,10 @@ if (item.ListType=="List" && item.FieldType=="Class" && item.ClassID=="3B59FE6DC
                   sw.WriteField("AbItems" + "[" + i + "]" + ".Hash", AbItems[i].GetHashCode());
                        if (!sw.ObjSet.Contains(AbItems[i].GetHashCode()))
                           {// если еще не записан
-                           AbItems[i].Serialize(sw, "AbItems" + "[" + i +"]");
-                           // The hash is added after the body is written, so a reference back to
-                           // this item from inside its own body would write it a second time.
+                           // The hash is added before the body is written, so a reference back to
+                           // this item from inside its own body writes only the hash.
                            sw.ObjSet.Add(AbItems[i].GetHashCode());
+                           AbItems[i].Serialize(sw, "AbItems" + "[" + i +"]");
                           }
                   }
                 }
