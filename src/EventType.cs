@@ -97,8 +97,9 @@ namespace LogicEngine
         /// <summary> Скопировать из переданного объекта в свой </summary>
 		public void CopyFrom(EventType obj)
 		{ 
-			// Copies Logic and the levels, but not Name_TagID, unlike the copy constructor.
+			// Copies the name tag, Logic and the levels, like the copy constructor.
 			if (obj == null) return ;
+			Name_TagID = obj.Name_TagID;
 			Logic = obj.Logic;
 			MinLevel = obj.MinLevel;
 			MaxLevel = obj.MaxLevel;
@@ -150,7 +151,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray().CompressData();
+                return bw.ToArray();
             }
         }
 
@@ -160,7 +161,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return bw.ToArray().CompressData();
 			}
 		}
     
@@ -282,6 +283,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
 
@@ -293,6 +295,7 @@ namespace LogicEngine
 			byte[] newData = data.DecompressData();
 			using (GBufferReader br = new GBufferReader(newData))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -311,6 +314,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
