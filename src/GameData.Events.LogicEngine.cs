@@ -826,7 +826,7 @@ namespace LogicEngine
                     }
                 }
                 // Если группа не смогла заметить существ, группа атакована
-                Attacked(Quest, Location);
+                return Attacked(Quest, Location);
             }
             else
             {
