@@ -127,7 +127,9 @@ namespace LogicEngine
 					else
 						coordCost = _coordsData[neighbor].Biome.Type.MoveCost;
 
-					current_cost = cost_so_far[current];
+					// A height-map search keeps the parent's cost and weighs only the next cell's
+					// height, so a river path across the map stays within the loop limit.
+					current_cost = cost_so_far[current] + (useHeighmap ? 0 : coordCost);
 					if (!cost_so_far.ContainsKey(neighbor) || current_cost < cost_so_far[neighbor])
 					{
 						if (cost_so_far.ContainsKey(neighbor))
@@ -136,15 +138,14 @@ namespace LogicEngine
 							came_from.Remove(neighbor);
 						}
 						
-						// Stores the parent's cost for the neighbour, not the parent's cost plus
-						// the step cost, so the comparison above only ever sees inherited costs.
+						// Stores the parent's cost plus the step cost, if any, for the neighbour.
 						cost_so_far.Add(neighbor, current_cost);
 						came_from.Add(neighbor, current);
 						prev_cost = current_cost;
 
 						// The small cross-product term, scaled by 0.001, breaks ties between
 						// equal-cost cells so the queue order stays stable.
-						current_cost = prev_cost + HexHeuristicDistance(ref neighbor, ref goalHex, useVisibility) + coordCost + Math.Abs(current.q * goalHex.q - goalHex.r * current.r) * 0.001f;
+						current_cost = prev_cost + HexHeuristicDistance(ref neighbor, ref goalHex, useVisibility) + (useHeighmap ? coordCost : 0) + Math.Abs(current.q * goalHex.q - goalHex.r * current.r) * 0.001f;
 						if (current_cost > baseCost)
 						{
 							continue;
@@ -505,6 +506,9 @@ namespace LogicEngine
 			// set biome explored
 			foreach (var biome in neighbourBiomes)
 			{
+				if (biome == null)
+					continue;
+
 				SetBiomeVisibility(biome, eVisibility.Explored);
 
 				// reveal neighbour biome border
@@ -512,8 +516,8 @@ namespace LogicEngine
 				foreach (var borderBiome in borderingBiomes)
 				{
 					// Biomes explored earlier in the loop keep their state. Null neighbours from
-					// the map edge pass this test.
-					if (borderBiome?.Visibility != eVisibility.Explored)
+					// the map edge are skipped.
+					if (borderBiome != null && borderBiome.Visibility != eVisibility.Explored)
 					{
 						SetBiomeVisibility(borderBiome, eVisibility.PartiallyExplored);
 					}
