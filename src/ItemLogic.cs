@@ -227,7 +227,16 @@ namespace LogicEngine
             int Result = 0;
 
             if (takeItems == true)
+            {
+                // A dry run on copies comes first, so real units are taken only when every
+                // craft asked for can be completed.
+                int Possible = GetIngredients(recipe, inventory, quantity, false);
+                if (Possible == 0)
+                    return 0;
+                if (quantity == 0)
+                    return GetIngredients(recipe, inventory, Possible, true) > 0 ? Possible : 0;
                 InventoryTmp = inventory;
+            }
             else
             {
                 InventoryTmp = new List<clItem>();
