@@ -250,6 +250,9 @@ namespace LogicEngine
 								if (healers.Contains(patient)) healers.Remove(patient);
 								continue;
 							}
+							else if (c.Quest.Group2[0] == c && c.Quest.Group1[0].Quest == c.Quest
+								&& travelers.IndexOf(c.Quest.Group1[0]) >= 0
+								&& travelers.IndexOf(c.Quest.Group1[0]) < travelers.IndexOf(c)) continue;
 						}
 						if (c.Quest.QuestType == QuestTypes_Obj.Teach)
 						{
@@ -325,11 +328,19 @@ namespace LogicEngine
 			if (GameTimer == null)
 			{
 				GameTimer = new Timer();
-				GameTimer.Elapsed += delegate (object a, ElapsedEventArgs b)
+				GameTimer.Elapsed += async delegate (object a, ElapsedEventArgs b)
 				{
-					// The returned Task is not awaited, so exceptions from SimulateWorld are not
-					// observed here.
-					SimulateWorld();					
+					// Exceptions from SimulateWorld are caught here and the busy flag is released,
+					// so later ticks keep simulating.
+					try
+					{
+						await SimulateWorld();
+					}
+					catch (Exception e)
+					{
+						bSimulatingFree = true;
+						Error.AddError("SimulateWorld: " + e.Message, string.Empty);
+					}
 				};
 			}
 			GameTimer.Stop();
