@@ -132,10 +132,15 @@ public Inventory Inventory { get => s_Inventory; set => s_Inventory = value; }
             SpendMovePoints(MapLogic.GetMoveCost(target));
             CurrentCoordinate = target;
 
-            if (c_MoveTo != null)
-                await c_MoveTo();
-
-            isMoving = false;
+            try
+                {
+                if (c_MoveTo != null)
+                    await c_MoveTo();
+                }
+            finally
+                {
+                isMoving = false;
+                }
             }
         
         public void FormParty()
@@ -459,8 +464,7 @@ MovePointsLeft = obj.MovePointsLeft;
         
 
         /// <summary>
-        /// This calls Clear on s_Inventory and Base without null checks, so a party with either one
-        /// null will throw here.
+        /// This calls Clear on s_Inventory and Base only when they are not null.
         /// </summary>
         public void Clear()
         {
@@ -473,11 +477,11 @@ CurrentCoordinate.Clear();
 
             TargetCoordinate.Clear();
 
-            s_Inventory.Clear();
+            if (s_Inventory != null) s_Inventory.Clear();
 
             MovePointsLeft = 0;
 
-            Base.Clear();
+            if (Base != null) Base.Clear();
 
             
         }
@@ -492,12 +496,12 @@ CurrentCoordinate.Clear();
         
 public void SerializeToBinFile(string fileName)
             {
-           File.WriteAllBytes(fileName,SerializeBin());
+           File.WriteAllBytes(fileName,SerializeBinZip());
             }
 
         public void SerializeToBinFileZip(string fileName)
             {
-            File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
+            File.WriteAllBytes(fileName, SerializeBin());
             }
 
         /// <summary>
@@ -787,6 +791,7 @@ public void SerializeToBinFile(string fileName)
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+        br.ReadString();
         DeserializeBin(br);    
         }
     }
@@ -796,6 +801,7 @@ public void SerializeToBinFile(string fileName)
         byte[] data_unzip = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(data_unzip))
             {
+            br.ReadString();
             DeserializeBin(br);
             }
         }
@@ -951,6 +957,7 @@ private void DeserializeFieldVersionSafe(GBufferReader br)
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+        br.ReadString();
         DeserializeBinVersionSafe(br);    
         }
     }
@@ -960,6 +967,7 @@ private void DeserializeFieldVersionSafe(GBufferReader br)
         byte[] data_unzip = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(data_unzip))
             {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
             }
         }
@@ -968,6 +976,7 @@ private void DeserializeFieldVersionSafe(GBufferReader br)
         {
         using (GBufferReader br = new GBufferReader(data))
             {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1363,14 +1372,14 @@ pc.MaxValue++;
         if (sr.Exists("CurrentCoordinate")) 
             {
             
-                        CurrentCoordinate.LoadMod(sr);
+                        CurrentCoordinate.LoadMod(sr.ReadObject("CurrentCoordinate"));
                     
         }
 
         if (sr.Exists("TargetCoordinate")) 
             {
             
-                        TargetCoordinate.LoadMod(sr);
+                        TargetCoordinate.LoadMod(sr.ReadObject("TargetCoordinate"));
                     
         }
 
@@ -1391,8 +1400,8 @@ pc.MaxValue++;
                 else
                     {
                     // This patches the existing inventory in place, so it needs s_Inventory to be
-                    // non-null. It passes the parent record sr, not nObj.
-                    s_Inventory.LoadMod(sr);
+                    // non-null. It passes the nested record nObj.
+                    s_Inventory.LoadMod(nObj);
                     }
                 
 
@@ -1422,7 +1431,7 @@ pc.MaxValue++;
                     } 
                 else
                     {
-                    Base.LoadMod(sr);
+                    Base.LoadMod(nObj);
                     }
                 
 
