@@ -49,13 +49,15 @@ namespace LogicEngine
             foreach (clCharacter person in people)
             {
                 // Once result has the craft, only the Practice comparison below can replace it,
-                // and this also applies when the newcomer lacks the craft.
+                // and only when the newcomer has the craft too.
                 if ((result == null) || 
                     ((!result.HasCraft(craft)) && (person.HasCraft(craft))))
                 {
                     result = person;
                     continue;
                 }
+                if ((result.HasCraft(craft)) && (!person.HasCraft(craft)))
+                    continue;
                 if (result.GetSkill(skillType).Practice < person.GetSkill(skillType).Practice)
                     result = person;
             }
@@ -138,14 +140,14 @@ namespace LogicEngine
             public List<clItem> Candidates;
         }
 
-        private static int GetSlotPotential(stRecipeSlot slot)
+        private static int GetSlotPotential(stRecipeSlot slot, List<stCraftStock> stock)
         {
             int result = 0;
 
             foreach (clItem item in slot.Candidates)
-                result += item.Quantity;
+                result += GetFreeItems(item, stock);
             foreach (clItem item in slot.Used)
-                result += item.Quantity;
+                result += GetFreeItems(item, stock);
 
             return result;
         }
@@ -154,7 +156,7 @@ namespace LogicEngine
         /// The bottleneck across slots if every candidate of itenType were kept only in slot
         /// slotIndex. Passing null counts all candidates. Returns -1 when there are no slots.
         /// </summary>
-        private static int GetPorential(List<stRecipeSlot> slots, clItemType itenType, int slotIndex)
+        private static int GetPorential(List<stRecipeSlot> slots, clItemType itenType, int slotIndex, List<stCraftStock> stock)
         {
             int result = -1;
 
@@ -163,10 +165,10 @@ namespace LogicEngine
                 int cur = 0;
 
                 foreach (clItem item in slots[i].Used)
-                    cur += item.Quantity;
+                    cur += GetFreeItems(item, stock);
                 foreach (clItem item in slots[i].Candidates)
                     if ((itenType != item.ItemType) || (i == slotIndex))
-                        cur += item.Quantity;
+                        cur += GetFreeItems(item, stock);
 
                 if ((result < 0) || (cur < result))
                     result = cur;
@@ -215,10 +217,11 @@ namespace LogicEngine
                 foreach (clItem item in inventory)
                     if (item.ItemType == ing.ItemType)
                     {
-                        if (item.Quantity < reserveNeed)
+                        int freeQnt = GetFreeItems(item, result);
+                        if (freeQnt < reserveNeed)
                         {
-                            result.Add(new stCraftStock() { Item = item, Quantity = item.Quantity });
-                            reserveNeed -= item.Quantity;
+                            result.Add(new stCraftStock() { Item = item, Quantity = freeQnt });
+                            reserveNeed -= freeQnt;
                         }
                         else
                         {
@@ -241,7 +244,7 @@ namespace LogicEngine
                 // settles which slot keeps it.
                 foreach (clItem item in inventory)
                     foreach (stRecipeSlot slot in slots)
-                        if (item.CheckIngredient(slot.Property))
+                        if ((item.CheckIngredient(slot.Property)) && (GetFreeItems(item, result) > 0))
                             slot.Candidates.Add(item);
 
                 // Each pass gives one item type to exactly one slot and removes that type from
@@ -251,7 +254,7 @@ namespace LogicEngine
                 {
                     // The bottleneck is the smallest total (used plus candidates) over all slots.
                     // If it is 0, some slot has nothing at all and the recipe cannot be made.
-                    int needPot = GetPorential(slots, null, 0);
+                    int needPot = GetPorential(slots, null, 0, result);
                     if (needPot == 0)
                     {
                         maxQuantity = 0;
@@ -269,12 +272,12 @@ namespace LogicEngine
                             // Potential if this item type went to slot1: the bottleneck after
                             // removing the type from every other slot. The choice that keeps the
                             // bottleneck highest wins.
-                            int curPrt = GetPorential(slots, item1.ItemType, slot1);
+                            int curPrt = GetPorential(slots, item1.ItemType, slot1, result);
                             if (prt == curPrt)
                             {
                                 // On a tie for the same item type, the slot with the smaller total
                                 // gets it, because the richer slot can more easily spare it.
-                                if ((prtItem == item1.ItemType) && (GetSlotPotential(slots[slot1]) < GetSlotPotential(slots[slotIndex])))
+                                if ((prtItem == item1.ItemType) && (GetSlotPotential(slots[slot1], result) < GetSlotPotential(slots[slotIndex], result)))
                                     slotIndex = slot1;
                             }
                             if ((prt < 0) || (curPrt > prt))
@@ -327,7 +330,7 @@ namespace LogicEngine
 
                 // After assignment each slot holds only its own types, so the smallest slot total
                 // is the number of crafts the property slots allow.
-                int needQuantity2 = GetPorential(slots, null, 0);
+                int needQuantity2 = GetPorential(slots, null, 0, result);
 
                 // maxQuantity becomes the smaller of the item-type limit and the slot limit.
                 if ((maxQuantity < 0) || (needQuantity2 < maxQuantity))
@@ -369,12 +372,13 @@ namespace LogicEngine
                                 return null;
                             }
 
-                            // A stack smaller than what is still needed is taken whole. Otherwise
-                            // only the remainder is taken and the slot is done.
-                            if (bestItem.Quantity < reserveNeed2)
+                            // A stack with fewer free units than still needed gives all of them.
+                            // Otherwise only the remainder is taken and the slot is done.
+                            int freeQnt = GetFreeItems(bestItem, result);
+                            if (freeQnt < reserveNeed2)
 							{
-                                result.Add(new stCraftStock() { Item = bestItem, Quantity = bestItem.Quantity, SlotIndex = slot1 });
-                                reserveNeed2 -= bestItem.Quantity;
+                                result.Add(new stCraftStock() { Item = bestItem, Quantity = freeQnt, SlotIndex = slot1 });
+                                reserveNeed2 -= freeQnt;
                             }
                             else
                             {

@@ -53,12 +53,13 @@ namespace LogicEngine.Tests
 		public void CraftTurnsIngredientsIntoTheProduct()
 		{
 			Engine.NewGame();
-			// every recipe finds one copy's ingredients in a store that holds them
+			// every recipe finds one copy's ingredients in a store that holds them; a recipe with
+			// ingredient properties needs a unit for them besides, not the same units again
 			foreach (var r in GameData.Recipe)
 			{
 				var store = new clList<clItem>();
 				AddIngredients(r, store);
-				Assert.True(QuestLogic.GetCraftingStock(r, store, 1, out _) != null, r.ToString());
+				Assert.True((QuestLogic.GetCraftingStock(r, store, 1, out _) != null) == (r.IngredientProperties.Count == 0), r.ToString());
 			}
 
 			// charmed leather gauntlets: flax, wool, hide and an opal
