@@ -160,7 +160,7 @@ namespace LogicEngine
 
 				public void SerializeToBinFileZip(string fileName)
 				{
-					// SerializeBin already compresses, so this file holds doubly compressed data.
+					// SerializeBin returns uncompressed bytes, so they are compressed here.
 					File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 				}
 
@@ -170,10 +170,8 @@ namespace LogicEngine
 				{
 					SerializeBin(bw);
 
-					// This method compresses while SerializeBinZip does not, the reverse of what
-					// the names suggest. DeserializeBin expects uncompressed bytes, so a round
-					// trip has to pair methods by behaviour.
-					return Utils.CompressData(bw.ToArray());
+					// Uncompressed bytes, as DeserializeBin expects; SerializeBinZip compresses.
+					return bw.ToArray();
 				}
 			}
 
@@ -183,7 +181,7 @@ namespace LogicEngine
 				{
 					SerializeBin(bw);
 
-					return bw.ToArray();
+					return Utils.CompressData(bw.ToArray());
 				}
 			}
 
@@ -262,6 +260,7 @@ namespace LogicEngine
 			{
 				using (var br = new GBufferReader(data, 0))
 				{
+					br.ReadString();
 					DeserializeBin(br);
 				}
 			}
@@ -272,6 +271,7 @@ namespace LogicEngine
 
 				using (var br = new GBufferReader(buf, 0))
 				{
+					br.ReadString();
 					DeserializeBin(br);
 				}
 			}
@@ -368,7 +368,7 @@ namespace LogicEngine
 			public void SerializeBinVersionSafe(GBufferWriter bw)
 			{
                 bw.Write("SkillSystem");
-                bw.Write(1); //version
+                bw.Write(1); //field count
 							{ //"Skills"
 								// Field key written twice, numeric-pair hash then name/type hash;
 								// the static constructor registers the same reader under both, so
@@ -443,9 +443,8 @@ namespace LogicEngine
 				try
 				{
 					int tmpCount = br.ReadInt32();
-					// The field count is read here, but SerializeBinVersionSafe writes the class
-					// name and a version number before its field, so this reader expects a stream
-					// whose field count comes first.
+					// The field count is read here; SerializeBinVersionSafe writes it after the
+					// class name, which the caller must already have consumed.
 					for (int i = 0; i < tmpCount; i++)
 					{
 						DeserializeFieldVersionSafe(br);
@@ -506,6 +505,7 @@ namespace LogicEngine
 			{
 				using (var br = new GBufferReader(data, 0))
 				{
+					br.ReadString();
 					DeserializeBinVersionSafe(br);
 				}
 			}
@@ -516,6 +516,7 @@ namespace LogicEngine
 
 				using (var br = new GBufferReader(buf, 0))
 				{
+					br.ReadString();
 					DeserializeBinVersionSafe(br);
 				}
 			}
