@@ -103,12 +103,12 @@ namespace LogicEngine
 		/// <returns></returns>
 		public static bool RandomSkillCheck(List<clCharacter> People, clSkillType SkillType, int Value, out clCharacter Character, bool bGetFails, bool bWriteLog, IAbility Abilities)
 		{
-			if (People == null) 
+			if (People == null || People.Count == 0) 
 			{
 				Character = null;
 				return false;
 			}
-			// Only a null group is handled; an empty list still reaches the random pick. The
+			// A null or empty group gives no character. The
 			// result is true when the check outcome differs from bGetFails.
 			int Count = DM.RandomOut(People.Count);
 			Character = People[Count];
@@ -216,7 +216,7 @@ namespace LogicEngine
 		/// <returns></returns>
 		public static bool RandomStatCheck(List<clCharacter> People, clStatType StatType, int Value, out clCharacter Character, bool bGetFails, bool bWriteLog, IAbility Abilities)
 		{
-			if (People == null)
+			if (People == null || People.Count == 0)
 			{
 				Character = null;
 				return false;
