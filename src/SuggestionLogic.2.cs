@@ -68,9 +68,9 @@ namespace LogicEngine
 
         public static void SerializeBin(GBufferWriter bw)
         {
-            // Only the Before hook fires here. OnAfterSerialize fires from SerializeBinVersionSafe
-            // and Serialize.
+            // Both the Before and After hooks fire here, as they do in SerializeBinVersionSafe.
             if (OnBeforeSerialize != null) OnBeforeSerialize();
+            if (OnAfterSerialize != null) OnAfterSerialize();
         }
 
 
@@ -93,6 +93,7 @@ namespace LogicEngine
 
         public static void SerializeBinVersionSafe(GBufferWriter bw)
         {
+            if (OnBeforeSerialize != null) OnBeforeSerialize();
             // The field count comes first, matching DeserializeBinVersionSafe. It is zero because
             // there are no fields to write.
             bw.Write((Int32)(0));
