@@ -185,10 +185,10 @@ namespace LogicEngine
             // HUNGER_FOR_WORK / 2 drops an odd remainder.
             int enrgyNeeds = Quest.EstimatedTime * ( CONST.HUNGER_FOR_HOUR + CONST.HUNGER_FOR_WORK / 2 );
             int power = GameData.Items_Obj.RationSimple.GetAbility(GameData.Abilities_Obj.HungerChange).Power;
-            // Rations needed per member, times the group size. The division truncates before the
-            // multiply, so with needs 100, power 30 and 4 members the result is 3*4=12, not 13. A
+            // Energy needed by the whole group, divided by the ration power and rounded up, so
+            // with needs 100, power 30 and 4 members the result is 14. A
             // HungerChange power of zero throws DivideByZeroException.
-            int q = enrgyNeeds / power * Quest.WholeGroup.Count;
+            int q = (enrgyNeeds * Quest.WholeGroup.Count + power - 1) / power;
             return new clItemsNeeded() { Quantity = q , ItemType = GameData.Items_Obj.RationSimple };
         }
 
@@ -225,7 +225,7 @@ namespace LogicEngine
             {
                 int power = GameData.Items_Obj.RationSimple.GetAbility(GameData.Abilities_Obj.HungerChange).Power;
                 int q = (enrgyNeeds - energy) / power;
-                // Rounds up, unlike GiveFoodSuggestion: a 70 shortfall at power 30 asks for 3
+                // Rounds up, as GiveFoodSuggestion does: a 70 shortfall at power 30 asks for 3
                 // rations.
                 if ((enrgyNeeds - energy) % power > 0) q++;
                 clItemsNeeded cin = new clItemsNeeded();
