@@ -70,6 +70,7 @@ namespace LogicEngine
       bw.Write(CharacterName);
       bw.Write(AnimalName);
       bw.Write(PlayerName);
+      if (OnAfterSerialize != null) OnAfterSerialize();
     }
 
     public static void SerializeToBinFileVersionSafe(string fileName) {
@@ -85,6 +86,7 @@ namespace LogicEngine
     }
 
     public static void SerializeBinVersionSafe(GBufferWriter bw) {
+      if (OnBeforeSerialize != null) OnBeforeSerialize();
       #region Compile level constants
             // Field count read back by DeserializeBinVersionSafe, which loops exactly this many
             // times. It must equal the number of field blocks written below, or the reader
