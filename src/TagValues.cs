@@ -74,15 +74,15 @@ public static partial class TagValues {
         }
 
     public static void Load(string fName, bool isMod = false) {
-        FileName = fName;
+        if (!isMod) FileName = fName;
         if (File.Exists(fName)) {
             if (!isMod) {
                 // An add-on file adds to and overrides the loaded texts; only a main load starts
                 // from an empty table.
                 Values.Clear();
                 }
-            // CurrLangFile and FileName point at the last file loaded, add-on files included, so
-            // Save writes there unless given another path.
+            // CurrLangFile points at the last file loaded, add-on files included; FileName keeps
+            // the main file, so Save writes there unless given another path.
             CurrLangFile = fName;
             using (GStringReader rd = new GStringReader(File.ReadAllText(fName))) {
                 if (rd.RootObject != null && rd.RootObject.FieldList != null && rd.RootObject.FieldList.Count > 0) {
