@@ -270,7 +270,8 @@ namespace LogicEngine
             {
                 try
                 {
-                    workSocket.ReceiveAsync(readPool.New());
+                    TPEventArg readArg = readPool.New();
+                    if (!workSocket.ReceiveAsync(readArg)) onRead(workSocket, readArg);
                 }
                 catch (Exception e)
                 {
@@ -311,10 +312,10 @@ namespace LogicEngine
 
                         Buffer.BlockCopy(e.Buffer, 0, readData, tail, e.BytesTransferred);
                     }
-                    // Only a buffer that starts with a ping is treated this way. The ping frame is
+                    // Pings at the start of the buffer are stripped first. The ping frame is
                     // 16 + 8 = 24 bytes, so for example 30 buffered bytes leave 6 for the next
                     // read.
-                    if (TcpProtocol.GetComID(readData) == pingID)
+                    while (readData.Length > 0 && TcpProtocol.GetComID(readData) == pingID)
 	                {
 		                Interlocked.Exchange(ref lastReadPingTick, sw.ElapsedTicks);
 
@@ -326,7 +327,6 @@ namespace LogicEngine
                         }
                         else readData = new byte[0];
                     }
-                    else
                     {
                         byte[] data;
                         int comNum;
@@ -426,7 +426,7 @@ namespace LogicEngine
             {
                 if (e.SocketError != SocketError.Success)
                 {
-                    if (Connected) Close();
+                    if (Connected) closeWorkSocket();
                 }
             }
             catch (Exception e2)
