@@ -63,14 +63,12 @@ namespace LogicEngine {
 		/// <summary>
 		/// This returns true only when comSeq is strictly greater than lastSeq. An equal value
 		/// returns false, so a repeated datagram is not executed twice. A negative comSeq after a
-		/// positive lastSeq first rebases lastSeq.
+		/// positive lastSeq is compared by its wrapped distance from lastSeq.
 		/// </summary>
 		private static bool checkSequence(int lastSeq, int comSeq)
 		{
 			if (lastSeq > 0 && comSeq < 0) {
-				int p1 = int.MaxValue - lastSeq;
-				int p2 = Math.Abs(int.MinValue - comSeq);
-				lastSeq = comSeq + p1 + p2;
+				return unchecked(comSeq - lastSeq) > 0;
 			}
 			return (comSeq > lastSeq);
 		}
