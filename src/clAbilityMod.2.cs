@@ -407,8 +407,8 @@ namespace LogicEngine
             }
             else
             {
-           // The parent item is passed, not ri. This throws if the field is currently null.
-           AbilityItem.LoadMod(sr);
+           // The nested record is applied to the current object, if there is one.
+           if (AbilityItem != null) AbilityItem.LoadMod(ri);
             }
           }
         }
@@ -425,7 +425,7 @@ namespace LogicEngine
             }
             else
             {
-           Owner.LoadMod(sr);
+           if (Owner != null) Owner.LoadMod(ri);
             }
           }
         }
@@ -442,7 +442,7 @@ namespace LogicEngine
             }
             else
             {
-           AbilityData.LoadMod(sr);
+           AbilityData.LoadMod(ri);
             }
           }
         }
