@@ -261,6 +261,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -269,6 +270,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);
             using (var br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -286,6 +288,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -305,8 +308,11 @@ namespace LogicEngine
             bool res = true;
             try
             {
-            //Read fields count
-            int fieldCount = br.ReadInt32(); 
+            //Read class version
+            br.ReadInt32();
+
+            //SerializeBinVersionSafe writes a single field record
+            int fieldCount = 1; 
 
             //Read fields...
             for (int i = 0; i < fieldCount; i++)
@@ -368,6 +374,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -376,6 +383,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);
             using (var br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -383,6 +391,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
