@@ -705,12 +705,14 @@ namespace LogicEngine {
 		}
 		public override void DeserializeBin(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
 		public override void DeserializeBinZip(byte[] data) {
 			byte[] decompdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(decompdata)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1355,7 +1357,7 @@ namespace LogicEngine {
  						if (objectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(objectID)) Unit = (BaseObject)ClassCreator.AllStaticObjects[objectID];
  					}
 					else {
-						Unit.LoadMod(sr);
+						Unit.LoadMod(sr2);
 					}
 				}
 			}
