@@ -122,7 +122,7 @@ public partial class clBiomeType : BaseObject, ISerializeBin
 	/// Deep copy with a fresh ID. Static items stay shared, other items are cloned, and null
 	/// entries keep their positions.
 	/// </summary>
-	public clBiomeType(clBiomeType obj)
+	public clBiomeType(clBiomeType obj) : this()
 	{
 		if (obj == null) return;
 		
@@ -171,6 +171,8 @@ public partial class clBiomeType : BaseObject, ISerializeBin
 		HideLevel = obj.HideLevel;
 		
 		Unique = obj.Unique;
+		
+		Image = obj.Image;
 		
 		if (obj.PredictableEvents != null)
 		{
