@@ -115,8 +115,8 @@ namespace LogicEngine
 
         public override void GetFieldList(System.Collections.Generic.List<object> list, bool goInDeep = false)
         {
-            // goInDeep is not passed to the base here, so the base call uses its own default.
-            base.GetFieldList(list);
+            // goInDeep is passed on to the base call.
+            base.GetFieldList(list, goInDeep);
         }
 
         public override void GetAbilityFieldList(System.Collections.Generic.List<object> list, bool goInDeep = false)
