@@ -30,10 +30,9 @@ namespace LogicEngine
         /// </summary>
         public int ReconvertExp(clSkillType Skill, int Quantity)
         {
-            // Integer division: any bonus under 100 makes GetSkillExpBonus(Skill) / 100 zero, so
-            // the divisor is 1 and Quantity comes back unchanged. With a bonus of 150 the divisor
-            // is 2, so 300 gives 150.
-            return Quantity / (1 + GetSkillExpBonus(Skill) / 100);
+            // Reverses the bonus added in ConvertExp. With a bonus of 20, 120 gives 100. With a
+            // bonus of 150, 300 gives 120.
+            return Quantity * 100 / (100 + GetSkillExpBonus(Skill));
         }
         #endregion
 
@@ -1100,7 +1099,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            ability.Priority -= (item.Power - StaminaSign) * 2; // negative
+                            ability.Priority += (item.Power - StaminaSign) * 2; // negative
                         }
                     }
 
