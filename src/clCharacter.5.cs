@@ -441,7 +441,7 @@ namespace LogicEngine
                 }
                 else
                 {
-                    this.Activity = obj.Activity;
+                    this.Activity = new clTaskType(obj.Activity);
                 }
             }
             else
@@ -1075,27 +1075,27 @@ if (TrueName != null)
             System.IO.File.WriteAllBytes(fileName, LogicEngine.Utils.CompressData(this.SerializeBin()));
         }
         /// <summary>
-        /// Serializes into a GBufferWriter and returns the bytes after Utils.CompressData has run
-        /// on them. The buffer is disposed when the method returns.
+        /// Serializes into a GBufferWriter and returns the buffer contents without passing them
+        /// through CompressData. The buffer is disposed when the method returns.
         /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter buffer = new GBufferWriter())
             {
                 SerializeBin(buffer);
-                return Utils.CompressData(buffer.ToArray());
+                return buffer.ToArray();
             }
         }
         /// <summary>
-        /// Serializes into a GBufferWriter and returns the buffer contents without passing them
-        /// through CompressData.
+        /// Serializes into a GBufferWriter and returns the bytes after Utils.CompressData has run
+        /// on them.
         /// </summary>
         public override byte[] SerializeBinZip()
         {
             using (GBufferWriter buffer = new GBufferWriter())
             {
                 SerializeBin(buffer);
-                return buffer.ToArray();
+                return Utils.CompressData(buffer.ToArray());
             }
         }
 	}
