@@ -455,8 +455,8 @@ namespace LogicEngine
 				ItemLogic.AddItems(list, Items);
 
 				// A face-part probability of -1 forces the part, unless its group already has a
-				// part. Any other value is added to that part's roll weight. This indexes
-				// faceParts by group, so it throws if Generate did not fill that group.
+				// part. Any other value is added to that part's roll weight. Groups that
+				// Generate did not fill in faceParts are skipped.
 				foreach (clFacePartProbability testFacePart in Ori.FaceParts)
 				{
 					if (testFacePart.Probability == -1)
@@ -473,6 +473,7 @@ namespace LogicEngine
 					}
 					else
 					{
+						if (faceParts.ContainsKey(testFacePart.FacePart.Group))
 						foreach(var facePart in faceParts[testFacePart.FacePart.Group])
 							if (facePart.Object == testFacePart.FacePart)
 							{
@@ -962,6 +963,7 @@ namespace LogicEngine
 					}
 					else
 					{
+						if (faceParts.ContainsKey(testFacePart.FacePart.Group))
 						foreach (var facePart in faceParts[testFacePart.FacePart.Group])
 							if (facePart.Object == testFacePart.FacePart)
 							{
