@@ -144,9 +144,8 @@ namespace LogicEngine
                     else
                     {
                         // With no ValueID the existing Activity object is modded in place, so the
-                        // reference itself is kept. It is handed the whole character record sr,
-                        // not the Activity sub-object.
-                        Activity.LoadMod(sr);
+                        // reference itself is kept. It is handed the Activity sub-object.
+                        Activity.LoadMod(refitem);
                     }
                 }
             }
@@ -257,7 +256,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Dress.LoadMod(sr);
+                        Dress.LoadMod(refitem);
                     }
                 }
             }
@@ -283,7 +282,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Face.LoadMod(sr);
+                        Face.LoadMod(refitem);
                     }
                 }
             }
@@ -302,7 +301,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Gender.LoadMod(sr);
+                        Gender.LoadMod(refitem);
                     }
                 }
             }
@@ -431,9 +430,9 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // The in-place branch passes sr, the whole character record, to the
+                        // The in-place branch passes the HomeLocation sub-object to the
                         // location's LoadMod.
-                        HomeLocation.LoadMod(sr);
+                        HomeLocation.LoadMod(refitem);
                     }
                 }
             }
@@ -701,7 +700,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Quest.LoadMod(sr);
+                        Quest.LoadMod(refitem);
                     }
                 }
             }
@@ -911,7 +910,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        StatusLog.LoadMod(sr);
+                        StatusLog.LoadMod(refitem);
                     }
                 }
             }
@@ -929,7 +928,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        TravelLocation.LoadMod(sr);
+                        TravelLocation.LoadMod(refitem);
                     }
                 }
             }
@@ -950,7 +949,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        TrueName.LoadMod(sr);
+                        TrueName.LoadMod(refitem);
                     }
                 }
             }
@@ -970,7 +969,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        EffectSystem.LoadMod(sr);
+                        EffectSystem.LoadMod(refitem);
                     }
                 }
             }
@@ -988,7 +987,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        ConditionSystem.LoadMod(sr);
+                        ConditionSystem.LoadMod(refitem);
                     }
                 }
             }
