@@ -381,14 +381,14 @@ namespace LogicEngine
     #region SerializeBin return byte[]
     
     /// <summary>
-    /// This one returns compressed bytes, while SerializeBinZip returns uncompressed bytes. Pair
+    /// This one returns uncompressed bytes, and SerializeBinZip returns compressed bytes. Pair
     /// each with the matching reader.
     /// </summary>
     public byte[] SerializeBin() {
       using (GBufferWriter bw = new GBufferWriter())
       {
         this.SerializeBin(bw);
-        return Utils.CompressData(bw.ToArray());
+        return bw.ToArray();
       }
     }
     #endregion
@@ -398,7 +398,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         this.SerializeBin(bw);
-        return bw.ToArray();
+        return Utils.CompressData(bw.ToArray());
       }
     }
     #endregion
@@ -411,8 +411,8 @@ namespace LogicEngine
     /// objects are written once.
     /// </summary>
     public void SerializeBin(GBufferWriter bw) {
-      // DeserializeBin does not read this name back. A caller reading through DeserializeBin has
-      // to consume it before calling.
+      // DeserializeBin(GBufferReader) does not read this name back. A caller reading through it
+      // has to consume it before calling.
       bw.Write("clConditionEvolve");
       #region List clConditionType
       if ((Progression == null)) {
@@ -636,6 +636,7 @@ namespace LogicEngine
     public void DeserializeBin(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -646,6 +647,7 @@ namespace LogicEngine
       byte[] decompdata = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(decompdata, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
