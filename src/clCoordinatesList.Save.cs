@@ -280,11 +280,11 @@ namespace LogicEngine
 					if (objID != 0)
 					{
 						clCoordinates tempObj = null;
-						// Coords is walked directly, so a null element or a null list will throw
-						// here.
+						// Coords is walked directly, so a null list will throw here. Null elements
+						// are skipped.
 						foreach (clCoordinates obj in Coords)
 						{
-							if (obj.Static_ObjectID == objID)
+							if (obj != null && obj.Static_ObjectID == objID)
 							{
 								tempObj = obj;
 								break;
@@ -367,7 +367,7 @@ namespace LogicEngine
 						clCoordinates tempObj = null;
 						foreach (clCoordinates obj in Coords)
 						{
-							if (obj.Static_ObjectID == objID)
+							if (obj != null && obj.Static_ObjectID == objID)
 							{
 								tempObj = obj;
 								break;
