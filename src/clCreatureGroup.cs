@@ -49,6 +49,8 @@ namespace LogicEngine
           if (obj == null) return;
           ID = obj.ID;
           AbItems = obj.AbItems;
+          Name_TagID = obj.Name_TagID;
+          Description_TagID = obj.Description_TagID;
           MainGroup = obj.MainGroup;
         }
         //=================================================================
@@ -1124,7 +1126,7 @@ namespace LogicEngine
             }
             else
             {
-              MainGroup.LoadMod(sr);
+              MainGroup.LoadMod(item);
             }
           }
         }
