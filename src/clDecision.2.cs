@@ -831,10 +831,10 @@ namespace LogicEngine
                     {
                         //looking for static object by id
                         clOption obj = null;
-                        // A null entry in Options throws here when its Static_ObjectID is read.
+                        // Null entries in Options are skipped when looking up the static id.
                         foreach (clOption item_obj in this.Options)
                         {
-                            if (item_obj.Static_ObjectID == objID_)
+                            if (item_obj != null && item_obj.Static_ObjectID == objID_)
                             {
                                 obj = item_obj;
                                 break;
@@ -922,7 +922,7 @@ namespace LogicEngine
                         clOption obj = null;
                         foreach (clOption item_obj in this.Options)
                         {
-                            if (item_obj.Static_ObjectID == objID_)
+                            if (item_obj != null && item_obj.Static_ObjectID == objID_)
                             {
                                 obj = item_obj;
                                 break;
