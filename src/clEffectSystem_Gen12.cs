@@ -31,7 +31,7 @@ namespace LogicEngine
 				// does not read a name, so the bytes returned here are not in the layout that
 				// overload reads first.
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
