@@ -512,11 +512,11 @@ namespace LogicEngine
 					{
 						//Объект присутствел в списке
 						clAbilityItem tmpAbilityItem = null;
-						// Matching is by static id. This throws if AbItems is null or holds a null
-						// element.
+						// Matching is by static id. Null elements are skipped. This throws if
+						// AbItems is null.
 						foreach(var addict in AbItems)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpAbilityItem = addict;
 								break;
