@@ -91,7 +91,7 @@ namespace LogicEngine
         {
             if (obj == null) return;
 
-            this.Events = obj.Events;
+            this.Events = obj.Events == null ? null : new List<IAbility>(obj.Events);
         }
 
         // Copy Constructor
@@ -312,7 +312,7 @@ namespace LogicEngine
             {
                 Error.AddError("DeserializeBinVersionSafe: HashID clEventList." + stringName + " not found. Try load by hashName...", "");
                 if (ReadField.ContainsKey(stringName))
-                    ReadField[hashName](br, this);
+                    ReadField[stringName](br, this);
                 else
                 {
                     Error.AddError("DeserializeBinVersionSafe: HashName clEventList." + stringName + " not found. Goto next field.", "");
@@ -345,6 +345,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString(); // Class Name...
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -354,6 +355,7 @@ namespace LogicEngine
             byte[] dat = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dat))
             {
+                br.ReadString(); // Class Name...
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -362,6 +364,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString(); // Class Name...
                 return DeserializeObjectVersionSafe(br);
             }
         }
