@@ -127,7 +127,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray().CompressData();
+                return bw.ToArray();
             }
         }
 
@@ -137,7 +137,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return bw.ToArray().CompressData();
 			}
 		}
     
@@ -240,6 +240,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
 
@@ -251,6 +252,7 @@ namespace LogicEngine
 			byte[] newData = data.DecompressData();
 			using (GBufferReader br = new GBufferReader(newData))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -268,6 +270,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -358,6 +361,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		
@@ -369,6 +373,7 @@ namespace LogicEngine
 			byte[] newData = data.DecompressData();
 			using (GBufferReader br = new GBufferReader(newData))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -377,6 +382,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
