@@ -16,7 +16,7 @@ namespace LogicEngine
             using (var binWriter = new GBufferWriter())
             {
                 SerializeBin(binWriter);
-                return Utils.CompressData(binWriter.ToArray());
+                return binWriter.ToArray();
             }
         }
 
@@ -25,7 +25,7 @@ namespace LogicEngine
             using (var binWriter = new GBufferWriter())
             {
                 SerializeBin(binWriter);
-                return binWriter.ToArray();
+                return Utils.CompressData(binWriter.ToArray());
             }
         }
 
