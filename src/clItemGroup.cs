@@ -101,6 +101,8 @@ namespace LogicEngine
 			if(obj==null)return;
 			ID = obj.ID;
 			AbItems=obj.AbItems;
+			Name_TagID=obj.Name_TagID;
+			Description_TagID=obj.Description_TagID;
 			GatherSkill=obj.GatherSkill;
 			MainGroup=obj.MainGroup;
 		}
@@ -1124,7 +1126,7 @@ namespace LogicEngine
 			}
 			else
 			{
-				this.GatherSkill.LoadMod(sr);
+				if(this.GatherSkill!=null)this.GatherSkill.LoadMod(item);
 			}
 			}
 		}
@@ -1141,7 +1143,7 @@ namespace LogicEngine
 			}
 			else
 			{
-				this.MainGroup.LoadMod(sr);
+				if(this.MainGroup!=null)this.MainGroup.LoadMod(item);
 			}
 			}
 		}
