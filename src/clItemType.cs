@@ -197,12 +197,12 @@ public long clItemType_ObjectID;
     /// well.
     /// </summary>
     public override void Clear(){
-        Knowledge.Clear();
-        Rarity.Clear();
+        if(Knowledge!=null){Knowledge.Clear();}
+        if(Rarity!=null){Rarity.Clear();}
         if(Groups!=null){Groups.Clear();}
-        Legal.Clear();
+        if(Legal!=null){Legal.Clear();}
         if(IngredientRarity!=null){IngredientRarity.Clear();}
-        Slot.Clear();
+        if(Slot!=null){Slot.Clear();}
         if(StableIngredientProps!=null){StableIngredientProps.Clear();}
         // After Clear, StorageSpace is 0, not the initializer default of 1.
         StorageSpace=0f ;
@@ -233,8 +233,8 @@ public long clItemType_ObjectID;
         public override void SerializeToBinFileZip(string fileName) { byte[] data = Utils.CompressData(SerializeBin());File.WriteAllBytes(fileName, data);}
 
         //Serialize to Bin Memory
-        public override byte[] SerializeBin() {using (GBufferWriter bw = new GBufferWriter()) {SerializeBin(bw);return Utils.CompressData(bw.ToArray()); } }
-        public override byte[] SerializeBinZip() {using (GBufferWriter bw = new GBufferWriter()) {SerializeBin(bw);return bw.ToArray(); } }
+        public override byte[] SerializeBin() {using (GBufferWriter bw = new GBufferWriter()) {SerializeBin(bw);return bw.ToArray(); } }
+        public override byte[] SerializeBinZip() {using (GBufferWriter bw = new GBufferWriter()) {SerializeBin(bw);return Utils.CompressData(bw.ToArray()); } }
 
         //For override
         //Exactly serialize
@@ -1685,7 +1685,7 @@ public long clItemType_ObjectID;
         if(xx.Exists("ValueID")) {
         l = xx.ReadInt64("ValueID");
         if(l != 0 && ClassCreator.AllStaticObjects.ContainsKey(l))Knowledge = (clKnowledgeType)ClassCreator.AllStaticObjects[l];  }  else {
-        Knowledge.LoadMod(sr);}}}
+        Knowledge.LoadMod(xx);}}}
         if(sr.Exists("Rarity")){
         xx = sr.ReadObject("Rarity");
         if(xx != null) { 
@@ -2447,7 +2447,7 @@ public long clItemType_ObjectID;
                 // A Damage of 1 or more wears the item by the rounded-up amount, for example 2.3
                 // gives 3.
                 if(Data.AbilityItem.Damage>=1){ItemLogic.DamageItem(Data.Item, 0, DM.CeilToInt(Data.AbilityItem.Damage), Data.CharacterMain, Data.Inventory, Data.GameLog);}
-                else {if(Math.Abs(Data.AbilityItem.Damage) > 0.00001f)if(DM.RandomOut(100) <= DM.CeilToInt(1/Data.AbilityItem.Damage)) {ItemLogic.DamageItem(Data.Item, 0, 1, Data.CharacterMain, Data.Inventory, Data.GameLog); }}
+                else {if(Math.Abs(Data.AbilityItem.Damage) > 0.00001f)if(DM.RandomOut(100) <= DM.CeilToInt(Data.AbilityItem.Damage*100)) {ItemLogic.DamageItem(Data.Item, 0, 1, Data.CharacterMain, Data.Inventory, Data.GameLog); }}
                 return true;    // This means not to delete items
             }
             // Food logs an eating entry, and every other item logs a generic use entry.
@@ -2519,6 +2519,8 @@ public long clItemType_ObjectID;
                             // 3 turns gives 3 + 10*4/5 = 11. With a new power of 0, the duration
                             // is left as it is.
                             duration = duration + oldAbility.Power * effect.Duration/newAbility.Power;
+                            effect.Duration = duration;
+                            effect.AbItems[0] = newAbility;
                         }
                         break;
                     default:
