@@ -334,12 +334,12 @@ namespace LogicEngine
 
 		public override void SerializeToBinFile(string fileName)
 		{
-			File.WriteAllBytes(fileName, SerializeBin());
+			File.WriteAllBytes(fileName, SerializeBinZip());
 		}
 
 		public override void SerializeToBinFileZip(string fileName)
 		{
-			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
+			File.WriteAllBytes(fileName, SerializeBin());
 		}
 
 		/// <summary>
@@ -658,14 +658,20 @@ namespace LogicEngine
 		public override void DeserializeBin(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				DeserializeBin(br);
+			}
 		}
 
 		public override void DeserializeBinZip(byte[] data)
 		{
 			byte[] buffer = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buffer, 0))
+			{
+				br.ReadString();
 				DeserializeBin(br);
+			}
 		}
 
 		/// <summary>
@@ -1621,9 +1627,9 @@ namespace LogicEngine
 					}
 					else
 					{
-						// Passes the parent reader sr, not srb, to Decision.LoadMod. It throws if
+						// Passes the Decision block srb to Decision.LoadMod. It throws if
 						// Decision is null.
-						Decision.LoadMod(sr);
+						Decision.LoadMod(srb);
 					}
 				}
 			}
