@@ -64,7 +64,7 @@ for(int i=0;i<size;i++)
     else 
     {
             // If the class name does not create a clAbilityItem, null is added and the item's body
-            // is not consumed, so following reads start inside that body.
+            // is skipped field by field, so following reads start after that body.
             clAbilityItem val = ClassCreator.Create(br.ReadString()) as clAbilityItem;
             if (val != null)
             {
@@ -72,6 +72,11 @@ for(int i=0;i<size;i++)
                 // it from inside its data finds this instance instead of creating a second one.
                 br.AddToReadObject(t, val);
                 val.DeserializeBinVersionSafe(br);
+            }
+            else
+            {
+                int skipCount = br.ReadInt32();
+                for (int k = 0; k < skipCount; k++) { br.ReadString(); br.ReadString(); br.Position = br.ReadInt32(); }
             }
             obj.AbItems.Add(val);
     }
@@ -167,12 +172,10 @@ public override void SerializeToBinFile(string fileName) { File.WriteAllBytes(fi
 public override void SerializeToBinFileZip(string fileName) { File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin())); }
 public override byte[] SerializeBin()
 {
-// Despite the name, this overload compresses and SerializeBinZip below does not; DeserializeBin
-// reads raw bytes, so the two must be paired by what they actually produce.
-using (var bw = new GBufferWriter()) { SerializeBin(bw);  return Utils.CompressData(bw.ToArray()); }
+using (var bw = new GBufferWriter()) { SerializeBin(bw);  return bw.ToArray(); }
 } // SerializeBin
 
-public override byte[] SerializeBinZip() { using (var bw = new GBufferWriter()) { SerializeBin(bw); return bw.ToArray(); } }
+public override byte[] SerializeBinZip() { using (var bw = new GBufferWriter()) { SerializeBin(bw); return Utils.CompressData(bw.ToArray()); } }
 
 /// <summary>
 /// The field order here (class name, ID, list, Text, FemaleText) must match DeserializeBin exactly,
@@ -714,8 +717,8 @@ if (sr.Exists("ID"))
 { // ID
     this.ID = sr.ReadInt64("ID");
 } // ID
-// Mod entries are matched to existing items by static id and modified in place; AbItems must be
-// non-null here, because it is iterated without a check.
+// Mod entries are matched to existing items by static id and modified in place; a null AbItems
+// or null slot is passed over.
 sr_ = sr.ReadObject("AbItems");
 if (sr_ != null)
 {
@@ -726,12 +729,12 @@ if (kvp_AbItems.Value.Exists("StaticObjectID")) iClassID_AbItems = kvp_AbItems.V
         if (iClassID_AbItems != 0)
         {
                clAbilityItem val234_ = null;
-            foreach (var lv in AbItems)
+            if (AbItems != null) foreach (var lv in AbItems)
             {
                 // An item without a match is created only when the script defines AbItems, and
                 // with a static id it is also registered in both global registries, making it
                 // shared.
-                if (lv.Static_ObjectID == iClassID_AbItems)
+                if (lv != null && lv.Static_ObjectID == iClassID_AbItems)
                 {
                     val234_ = lv;
                     break;
@@ -748,6 +751,7 @@ if (kvp_AbItems.Value.Exists("StaticObjectID")) iClassID_AbItems = kvp_AbItems.V
             {
             val234_ = new clAbilityItem();
             val234_.LoadMod(kvp_AbItems.Value);
+            if (AbItems == null) AbItems = new List<clAbilityItem>();
             AbItems.Add(val234_);
             if (kvp_AbItems.Value.Exists("StaticObjectID"))
             {
@@ -813,9 +817,9 @@ if (kvp_AbItems.Value.Exists("StaticObjectID")) iClassID_AbItems = kvp_AbItems.V
         if (iClassID_AbItems != 0)
         {
                clAbilityItem val234_ = null;
-            foreach (var lv in AbItems)
+            if (AbItems != null) foreach (var lv in AbItems)
             {
-                if (lv.Static_ObjectID == iClassID_AbItems)
+                if (lv != null && lv.Static_ObjectID == iClassID_AbItems)
                 {
                     val234_ = lv;
                     break;
