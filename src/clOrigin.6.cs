@@ -200,7 +200,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Gender.LoadMod(sr);
+						Gender.LoadMod(subsr);
 					}
 				}
 			}
@@ -588,7 +588,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						NeedSublocation.LoadMod(sr);
+						NeedSublocation.LoadMod(subsr);
 					}
 				}
 			}
@@ -607,7 +607,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						NeedBiome.LoadMod(sr);
+						NeedBiome.LoadMod(subsr);
 					}
 				}
 			}
@@ -624,7 +624,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						NewLocation.LoadMod(sr);
+						NewLocation.LoadMod(subsr);
 					}
 				}
 			}
