@@ -208,8 +208,8 @@ case "2B397444CE05D267":
 			long klsid = 0;
 			uint kldid = 0;
 			clQuestType kl = null;
-			// The key and the value are each resolved from the same item just read, and no new
-			// item is read between them. Resolution order is static ID, then the hash of an
+			// The key and the value are each resolved from their own item, the value's item
+			// being read after the key. Resolution order is static ID, then the hash of an
 			// already-loaded object, then an inline load when the item is not a 'P' item.
 			if (!string.IsNullOrEmpty(item.StaticID) && (item.StaticID != "0"))
 				long.TryParse(item.StaticID, out klsid);
@@ -233,6 +233,8 @@ case "2B397444CE05D267":
 					}
 				}
 			}
+
+			item = sr.Read(); // read Value
 
 			long klvsid = 0;
 			uint klvdid = 0;
