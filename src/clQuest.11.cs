@@ -136,7 +136,7 @@ namespace LogicEngine
                     {
                         // Without a ValueID, the current QuestType object is loaded in place
                         // rather than replaced, so it must already exist at this point.
-                        QuestType.LoadMod(sr);
+                        QuestType.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -155,7 +155,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        State.LoadMod(sr);
+                        State.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -174,7 +174,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Location.LoadMod(sr);
+                        this.Location.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -193,7 +193,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Goal.LoadMod(sr);
+                        Goal.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -442,9 +442,10 @@ namespace LogicEngine
 
             if (sr.Exists("CurrentPosition"))
             {
-                // CurrentPosition is loaded in place from this quest's whole item, not only from
-                // the "CurrentPosition" field, so it must already exist before the load.
-                CurrentPosition.LoadMod(sr);
+                // CurrentPosition is loaded in place from its own "CurrentPosition" object, so it
+                // must already exist before the load.
+                ReferenceItem = sr.ReadObject("CurrentPosition");
+                if (ReferenceItem != null) CurrentPosition.LoadMod(ReferenceItem);
             }
 
             if (sr.Exists("Progress"))
@@ -498,7 +499,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Aggro.LoadMod(sr);
+                        Aggro.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -515,7 +516,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Pathfinding.LoadMod(sr);
+                        Pathfinding.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -546,7 +547,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        GameLog.LoadMod(sr);
+                        GameLog.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -563,7 +564,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        QuestReport.LoadMod(sr);
+                        QuestReport.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -775,7 +776,7 @@ namespace LogicEngine
                     else
                     {
                         // The current battle object must exist to receive inline data.
-                        CurrentBattle.LoadMod(sr);
+                        CurrentBattle.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -882,7 +883,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        EffectSystem.LoadMod(sr);
+                        EffectSystem.LoadMod(ReferenceItem);
                     }
                 }
             }
