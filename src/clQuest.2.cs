@@ -250,12 +250,13 @@ namespace LogicEngine
         {
           Log.AddLog("!!  Teacher is invalid, skipping the task!");
           Finish();
+          return;
         }
       }
-      // This also runs after Finish() above, so Finish may be called twice in one step.
+      // The method returns after Finish() above, so Finish is called at most once in one step.
       if (Group2.Count < 1)
         Finish();
-      if (WorkTime > 0)
+      else if (WorkTime > 0)
       {
         // A WorkTime of 0 means there is no time limit. Otherwise the quest finishes when it
         // counts down to 0.
