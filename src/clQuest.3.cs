@@ -70,9 +70,9 @@
                                 list.Locations.Add(location);
                             }
                         }
-                        // Dictionary.Add throws if two steps give the same key, so a path that
-                        // visits the same coordinate twice fails here.
-                        PathLocations.Add(DM.GetKeyByXY(step.X, step.Y), list);
+                        // Two steps with the same key give the same list, so a path that
+                        // visits the same coordinate twice just stores it again.
+                        PathLocations[DM.GetKeyByXY(step.X, step.Y)] = list;
                     }
                 }
             }
