@@ -704,13 +704,13 @@ namespace LogicEngine
         public override void Clear()
         {
             // QuestType, State, Location, Goal, Aggro, Pathfinding, GameLog, QuestReport,
-            // CurrentBattle and EffectSystem are cleared in place without a null check. Because
+            // CurrentBattle and EffectSystem are cleared in place when they are set. Because
             // these objects may be shared statics or shared through CopyFrom, clearing them also
             // clears them for every quest that holds them.
-            QuestType.Clear();
-            State.Clear();
-            Location.Clear();
-            Goal.Clear();
+            if (QuestType != null) QuestType.Clear();
+            if (State != null) State.Clear();
+            if (Location != null) Location.Clear();
+            if (Goal != null) Goal.Clear();
             GoalValue = 0;
             Priority = 0;
             Permanent = false;
@@ -757,12 +757,12 @@ namespace LogicEngine
             WorkTime = 0;
             StartTime = 0;
             EndTime = 0;
-            Aggro.Clear();
-            Pathfinding.Clear();
+            if (Aggro != null) Aggro.Clear();
+            if (Pathfinding != null) Pathfinding.Clear();
             DangerPredict = 0;
             SuccessPredict = 0;
             GameLog.Clear();
-            QuestReport.Clear();
+            if (QuestReport != null) QuestReport.Clear();
             if (FogReport != null)
             {
                 FogReport.Clear();
@@ -788,7 +788,7 @@ namespace LogicEngine
             {
                 TimeSkip.Clear();
             }
-            CurrentBattle.Clear();
+            if (CurrentBattle != null) CurrentBattle.Clear();
             if (Knowledge != null)
             {
                 Knowledge.Clear();
@@ -857,9 +857,9 @@ namespace LogicEngine
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-                // SerializeBin returns the buffer after Utils.CompressData. SerializeBinZip below
-                // returns it uncompressed.
-                return Utils.CompressData(writer.ToArray());
+                // SerializeBin returns the buffer uncompressed. SerializeBinZip below
+                // returns it after Utils.CompressData.
+                return writer.ToArray();
             }
         }
 
@@ -868,8 +868,8 @@ namespace LogicEngine
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-             // The writer's bytes are returned as they are, without Utils.CompressData.
-             return writer.ToArray();
+             // The writer's bytes are returned after Utils.CompressData.
+             return Utils.CompressData(writer.ToArray());
             }
         }
 
