@@ -158,8 +158,8 @@ if (Parameters != null)
     ///</summary>
     public void SerializeToBinFile(string fileName)
     {
-      // The bytes come from SerializeBin and are already compressed, so reading this file back
-      // needs DeserializeFromBinFileZip, not DeserializeFromBinFile.
+      // The bytes come from SerializeBin and are not compressed, so reading this file back
+      // needs DeserializeFromBinFile, not DeserializeFromBinFileZip.
       File.WriteAllBytes(fileName, SerializeBin());
     }
     public void SerializeToBinFileZip(string fileName)
@@ -174,10 +174,10 @@ if (Parameters != null)
       using (GBufferWriter bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        // SerializeBin returns compressed bytes while SerializeBinZip returns raw bytes, so each
+        // SerializeBin returns raw bytes while SerializeBinZip returns compressed bytes, so each
         // must be paired with the matching reader: DeserializeBin expects uncompressed data and
         // DeserializeBinZip decompresses first.
-        return Utils.CompressData(bw.ToArray());
+        return bw.ToArray();
       }
     }
     public byte[] SerializeBinZip()
@@ -185,7 +185,7 @@ if (Parameters != null)
       using (GBufferWriter bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        return bw.ToArray();
+        return Utils.CompressData(bw.ToArray());
       }
     }
     ///<summary>
@@ -347,6 +347,7 @@ if (Parameters != null)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -355,6 +356,7 @@ if (Parameters != null)
       byte[] obj = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(obj, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
