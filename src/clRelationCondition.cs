@@ -179,7 +179,7 @@ using System.Collections.Generic;
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
@@ -188,7 +188,7 @@ using System.Collections.Generic;
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         public void SerializeBin(GBufferWriter bw)
@@ -285,6 +285,7 @@ using System.Collections.Generic;
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -297,6 +298,7 @@ using System.Collections.Generic;
             var ds = Utils.DecompressData(data);
             using (var br = new GBufferReader(ds, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
