@@ -1146,7 +1146,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Item.LoadMod(sr);
+                        this.Item.LoadMod(tmp);
                     };
                 }
             }
