@@ -18,7 +18,7 @@ namespace LogicEngine
         }
         public override void GetFieldList(List<Object> list, bool goInDeep = false)
         {
-            base.GetFieldList(list);
+            base.GetFieldList(list, goInDeep);
         }
         public override void GetAbilityFieldList(List<Object> list, bool goInDeep = false)
         {
