@@ -239,10 +239,10 @@ namespace LogicEngine
         /// </summary>
         public void Clear()
         {
-            Parent.Clear();
-            Ability.Clear();
-            AbilityItem.Clear();
-            AbilityMod.Clear();
+            if (Parent != null) Parent.Clear();
+            if (Ability != null) Ability.Clear();
+            if (AbilityItem != null) AbilityItem.Clear();
+            if (AbilityMod != null) AbilityMod.Clear();
 
             if (History != null)
             {
@@ -251,28 +251,28 @@ namespace LogicEngine
                 History = null;
             }
 
-            Quest.Clear();
-            Item.Clear();
-            CharacterMain.Clear();
-            CharacterSecond.Clear();
-            Spell.Clear();
-            SpellData.Clear();
-            Object.Clear();
-            Target.Clear();
+            if (Quest != null) Quest.Clear();
+            if (Item != null) Item.Clear();
+            if (CharacterMain != null) CharacterMain.Clear();
+            if (CharacterSecond != null) CharacterSecond.Clear();
+            if (Spell != null) Spell.Clear();
+            if (SpellData != null) SpellData.Clear();
+            if (Object != null) Object.Clear();
+            if (Target != null) Target.Clear();
 
             if (Targets != null)
             {
                 Targets.Clear();
             }
 
-            Caster.Clear();
+            if (Caster != null) Caster.Clear();
 
             if (Inventory != null)
             {
                 Inventory.Clear();
             }
 
-            Location.Clear();
+            if (Location != null) Location.Clear();
 
             if (ScriptCommands != null)
             {
