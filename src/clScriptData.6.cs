@@ -66,9 +66,8 @@ namespace LogicEngine
                     else
                     {
                         // This branch runs when the entry is present but carries no ValueID, and
-                        // it passes the whole clScriptData reader rather than the nested "Parent"
-                        // entry to the current Parent, so Parent must already be non-null here.
-                        Parent.LoadMod(sr);
+                        // it passes the nested "Parent" entry to the current Parent, if there is one.
+                        if (Parent != null) Parent.LoadMod(item);
                     }
                 }
             }
@@ -85,7 +84,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Ability.LoadMod(sr);
+                        if (Ability != null) Ability.LoadMod(item);
                     }
                 }
             }
@@ -102,7 +101,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        AbilityItem.LoadMod(sr);
+                        if (AbilityItem != null) AbilityItem.LoadMod(item);
                     }
                 }
             }
@@ -119,7 +118,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        AbilityMod.LoadMod(sr);
+                        if (AbilityMod != null) AbilityMod.LoadMod(item);
                     }
                 }
             }
@@ -188,7 +187,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Quest.LoadMod(sr);
+                        if (Quest != null) Quest.LoadMod(item);
                     }
                 }
             }
@@ -205,7 +204,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Item.LoadMod(sr);
+                        if (Item != null) Item.LoadMod(item);
                     }
                 }
             }
@@ -222,7 +221,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        CharacterMain.LoadMod(sr);
+                        if (CharacterMain != null) CharacterMain.LoadMod(item);
                     }
                 }
             }
@@ -239,7 +238,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        CharacterSecond.LoadMod(sr);
+                        if (CharacterSecond != null) CharacterSecond.LoadMod(item);
                     }
                 }
             }
@@ -256,7 +255,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Spell.LoadMod(sr);
+                        if (Spell != null) Spell.LoadMod(item);
                     }
                 }
             }
@@ -273,7 +272,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        SpellData.LoadMod(sr);
+                        if (SpellData != null) SpellData.LoadMod(item);
                     }
                 }
             }
@@ -290,7 +289,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Object.LoadMod(sr);
+                        if (Object != null) Object.LoadMod(item);
                     }
                 }
             }
@@ -307,7 +306,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Target.LoadMod(sr);
+                        if (Target != null) Target.LoadMod(item);
                     }
                 }
             }
@@ -368,7 +367,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Caster.LoadMod(sr);
+                        if (Caster != null) Caster.LoadMod(item);
                     }
                 }
             }
@@ -429,7 +428,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Location.LoadMod(sr);
+                        if (Location != null) Location.LoadMod(item);
                     }
                 }
             }
