@@ -280,8 +280,8 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		/// </summary>
 		public override void Clear()
 		{
-			SkillType.Clear();
-			CraftType.Clear();
+			SkillType?.Clear();
+			CraftType?.Clear();
 			base.Clear();
 		}
 		/// <summary>
@@ -1239,9 +1239,9 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 					if (uid != 0)
 					{
 						clAbilityItem item = null;
-						foreach (clAbilityItem _item in AbItems)
+						foreach (clAbilityItem _item in AbItems ?? Enumerable.Empty<clAbilityItem>())
 						{
-							if (_item.Static_ObjectID == uid)
+							if (_item != null && _item.Static_ObjectID == uid)
 							{
 								item = _item;
 								break;
@@ -1257,6 +1257,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 							{
 								item = new clAbilityItem();
 								item.LoadMod(x.Value);
+								if (AbItems == null) AbItems = new List<clAbilityItem>();
 								AbItems.Add(item);
 							
 								// A new item added by a mod is registered in both static tables
@@ -1285,7 +1286,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 					}
 				else
 					{
-						SkillType.LoadMod(sr);
+						SkillType?.LoadMod(sri);
 					}
 				}
 			}
@@ -1300,7 +1301,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 					}
 				else
 					{
-						CraftType.LoadMod(sr);
+						CraftType?.LoadMod(sri);
 					}
 				}
 			}
@@ -1363,9 +1364,9 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 					if (uid != 0)
 					{
 						clAbilityItem item = null;
-						foreach (clAbilityItem _item in AbItems)
+						foreach (clAbilityItem _item in AbItems ?? Enumerable.Empty<clAbilityItem>())
 						{
-							if (_item.Static_ObjectID == uid)
+							if (_item != null && _item.Static_ObjectID == uid)
 							{
 								item = _item;
 								break;
