@@ -113,9 +113,8 @@ namespace LogicEngine
 					{
 						List<clEffect> effects;
 						// Group effects go to the quest's effect system so they apply to the whole
-						// party. This path reads CharacterMain.Quest without a null test, so a
-						// group item needs a quest.
-						if (abItem.GroupEffect)
+						// party. Without a quest, a group item uses the character's own effects.
+						if (abItem.GroupEffect && Data.CharacterMain.Quest != null)
 						{
 							effects = Data.CharacterMain.Quest.EffectSystem.SpellEffects;
 						}
@@ -705,9 +704,9 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// This overload compresses its output, while SerializeBinZip below returns the
-				// buffer as it is; callers pick by the bytes they need, not by the name.
-				buf = Utils.CompressData(bw.ToArray());
+				// This overload returns the buffer as it is, while SerializeBinZip below
+				// compresses it.
+				buf = bw.ToArray();
 			}
 			return buf;
 		}
@@ -722,7 +721,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				buf = bw.ToArray();
+				buf = Utils.CompressData(bw.ToArray());
 			}
 			return buf;
 		}
