@@ -168,6 +168,7 @@ namespace LogicEngine
             this.ID = obj.ID;
             this.AbItems = obj.AbItems;
             this.StatType = obj.StatType;
+            this.Text_TagID = obj.Text_TagID;
             this.Ability = obj.Ability;
         }
         /// <summary>
@@ -219,8 +220,8 @@ namespace LogicEngine
 
         public override void Clear()
         {
-                // Throws when StatType is null; callers must make sure it is set before clearing.
-                StatType.Clear();
+                // StatType is cleared only when it is set.
+                if (StatType != null) StatType.Clear();
                 base.Clear();
         }
         public clStatCheckType Clone()
@@ -981,9 +982,8 @@ continue;
                                }
                              else
                                {
-                                // Passes the parent item, not the StatType item, and throws when
-                                // StatType is null.
-                                StatType.LoadMod(sr);
+                                // Patches the existing StatType from the StatType item, if one is set.
+                                if (StatType != null) StatType.LoadMod(_gRdItStatType);
                                }
                          }
                    }
