@@ -622,8 +622,9 @@ private delegate void DReadclTaskTypeField(GBufferReader br, clTaskType obj);
             clAbilityItem obj32 = null;
             // Matching is done by static ID among the current items, so a mod updates an existing
             // item in place rather than duplicating it.
+            if (this.AbItems == null) this.AbItems = new System.Collections.Generic.List<LogicEngine.clAbilityItem>();
             foreach (clAbilityItem o32 in this.AbItems) {
-               if (o32.Static_ObjectID == l32) {
+               if (o32 != null && o32.Static_ObjectID == l32) {
                  obj32 = o32;
                  break;
               }
@@ -690,8 +691,8 @@ private delegate void DReadclTaskTypeField(GBufferReader br, clTaskType obj);
           if (kvp0.Value.Exists("StaticObjectID")) l32 = kvp0.Value.ReadInt64("StaticObjectID");
           if (l32 != 0) {
             clAbilityItem obj32 = null;
-            foreach (clAbilityItem o32 in this.AbItems) {
-               if (o32.Static_ObjectID == l32) {
+            foreach (clAbilityItem o32 in this.AbItems ?? new System.Collections.Generic.List<LogicEngine.clAbilityItem>()) {
+               if (o32 != null && o32.Static_ObjectID == l32) {
                  obj32 = o32;
                  break;
               }
