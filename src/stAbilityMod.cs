@@ -1705,9 +1705,9 @@ namespace LogicEngine
             if (ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(ObjectID))
               AbilityItem = (clAbilityItem)ClassCreator.AllStaticObjects[ObjectID];
           }
-          else
+          else if (AbilityItem != null)
           {
-            AbilityItem.LoadMod(sr);
+            AbilityItem.LoadMod(liItemsObj);
           }
         }
       }
@@ -1724,9 +1724,9 @@ namespace LogicEngine
           if (ObjectID != 0)
           {
             BaseObject saveValue = null;
-            foreach (BaseObject itemValue in History)
+            foreach (BaseObject itemValue in History ?? new List<BaseObject>())
             {
-              if (itemValue.Static_ObjectID == ObjectID)
+              if (itemValue != null && itemValue.Static_ObjectID == ObjectID)
               {
                 saveValue = itemValue;
                 break;
@@ -1744,6 +1744,8 @@ namespace LogicEngine
               {
                 saveValue = new BaseObject();
                 saveValue.LoadMod(kvpItems.Value);
+                if (History == null)
+                  History = new List<BaseObject>();
                 History.Add(saveValue);
                 if (kvpItems.Value.Exists("StaticObjectID"))
                 {
@@ -1767,9 +1769,9 @@ namespace LogicEngine
             if (ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(ObjectID))
               Owner = (BaseObject)ClassCreator.AllStaticObjects[ObjectID];
           }
-          else
+          else if (Owner != null)
           {
-            Owner.LoadMod(sr);
+            Owner.LoadMod(liItemsObj);
           }
         }
       }
@@ -1784,9 +1786,9 @@ namespace LogicEngine
             if (ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(ObjectID))
               AbilityData = (clScriptData)ClassCreator.AllStaticObjects[ObjectID];
           }
-          else
+          else if (AbilityData != null)
           {
-            AbilityData.LoadMod(sr);
+            AbilityData.LoadMod(liItemsObj);
           }
         }
       }
@@ -1857,9 +1859,9 @@ namespace LogicEngine
           if (ObjectID != 0)
           {
             BaseObject saveValue = null;
-            foreach (BaseObject itemValue in History)
+            foreach (BaseObject itemValue in History ?? new List<BaseObject>())
             {
-              if (itemValue.Static_ObjectID == ObjectID)
+              if (itemValue != null && itemValue.Static_ObjectID == ObjectID)
               {
                 saveValue = itemValue;
                 break;
