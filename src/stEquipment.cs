@@ -835,9 +835,8 @@ namespace LogicEngine
 					}
 					else
 					{
-						// The whole sr is passed, not ltmpObj, so the nested object reads from the
-						// parent node.
-						Item.LoadMod(sr);
+						// ltmpObj is passed, so the nested object reads from its own node.
+						Item.LoadMod(ltmpObj);
 					}
 				}
 			}
@@ -853,7 +852,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Ability.LoadMod(sr);
+						Ability.LoadMod(ltmpObj);
 					}
 				}
 			}
