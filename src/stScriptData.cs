@@ -1805,7 +1805,7 @@ public struct stScriptData {
                     // reference in place.
                     staticID = item.ReadInt64("ValueID");
                     if (staticID != 0 && ClassCreator.AllStaticObjects.ContainsKey(staticID)) Ability = (clAbility)ClassCreator.AllStaticObjects[staticID];
-                } else Ability.LoadMod(sr);
+                } else if (Ability != null) Ability.LoadMod(item);
             }
         }
         if (sr.Exists("AbilityItem")) {
