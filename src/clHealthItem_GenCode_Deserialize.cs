@@ -42,6 +42,7 @@ namespace LogicEngine
         {
             using (var binReader = new GBufferReader(data, 0))
             {
+                binReader.ReadString();
                 DeserializeBin(binReader);
             }
         }
@@ -51,6 +52,7 @@ namespace LogicEngine
 	    byte[] data1 = Utils.DecompressData(data);
             using (var binReader = new GBufferReader(data1, 0))
             {
+                binReader.ReadString();
                 DeserializeBin(binReader);
             }
         }
@@ -69,6 +71,7 @@ namespace LogicEngine
         {
             using (var binReader = new GBufferReader(data, 0))
             {
+                binReader.ReadString();
                 return DeserializeObject(binReader);
             }
         }
@@ -158,6 +161,7 @@ namespace LogicEngine
         {
             using (var binReader = new GBufferReader(data, 0))
             {
+                binReader.ReadString();
                 DeserializeBinVersionSafe(binReader);
             }
         }
@@ -166,6 +170,7 @@ namespace LogicEngine
 	    byte[] data1 = Utils.DecompressData(data);
             using (var binReader = new GBufferReader(data1, 0))
             {
+                binReader.ReadString();
                 DeserializeBinVersionSafe(binReader);
             }
         }
@@ -173,6 +178,7 @@ namespace LogicEngine
         {
             using (var binReader = new GBufferReader(data, 0))
             {
+                binReader.ReadString();
                 return DeserializeObjectVersionSafe(binReader);
             }
         }
