@@ -92,6 +92,27 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void OfferedQuestsRecordRoundTripReadsEachTypesOffer()
+		{
+			Engine.Load();
+			var list = new clPossibleQuestsList();
+			var offer = new clPossibleQuests();
+			offer.Objects.Add(GameData.Items_Obj.DaggerEnchanted);
+			list.Quests[GameData.QuestTypes_Obj.Exploration] = offer;
+			string file = Path.GetTempFileName();
+			try
+			{
+				list.Save(file);
+				var copy = new clPossibleQuestsList();
+				copy.Load(file);
+				var entry = Assert.Single(copy.Quests);
+				Assert.Same(GameData.QuestTypes_Obj.Exploration, entry.Key);
+				Assert.Single(entry.Value.Objects);
+			}
+			finally { File.Delete(file); }
+		}
+
+		[Fact]
 		public void GameLogPlainBinaryRoundTripReadsItsEntries()
 		{
 			var log = new clGameLog();
