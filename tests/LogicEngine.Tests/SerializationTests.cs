@@ -113,6 +113,14 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void GameSettingsPlainBinaryRoundTripKeepsTheCurseTime()
+		{
+			var copy = new clGameSettings();
+			copy.DeserializeBin(new clGameSettings { CurseTime = 5 }.SerializeBin());
+			Assert.Equal(5, copy.CurseTime);
+		}
+
+		[Fact]
 		public void GameLogPlainBinaryRoundTripReadsItsEntries()
 		{
 			var log = new clGameLog();
