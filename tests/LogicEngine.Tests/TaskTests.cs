@@ -162,6 +162,9 @@ namespace LogicEngine.Tests
 			ItemLogic.AddItem(GameData.Items_Obj.Meat, 2, food);
 			ItemLogic.AddItem(GameData.Items_Obj.Roots, 1, food);
 			Assert.Same(GameData.Items_Obj.Roots, QuestLogic.GetCraftingStock(GameData.Recipe[40], food, 1, out _).Last().Item.ItemType);
+			// a recipe of meat and salt that finds no salt takes none of the meat
+			Assert.Equal(0, ItemLogic.GetIngredients(GameData.Recipe[42], food, 1, true));
+			Assert.Equal(2, ItemLogic.GetItemQuantity(GameData.Items_Obj.Meat, food));
 
 			// without ingredients in the spire the craft is no work for anyone
 			SM.Items.RemoveAll(i => i.ItemType == Flax);
