@@ -247,6 +247,11 @@ namespace LogicEngine.Tests
 			for (int i = 0; i < 20 && !quest.HappenedEvents.ContainsKey(global[0]); i++) quest.CheckEvent(travel);
 			Assert.Equal(global.Count, quest.HappenedEvents.Count);
 			Assert.Contains(quest.GameLog.List.Append(quest.GameLog.GetCurrentLogEvent()), e => e?.QuestEvent == LocationTypes_Obj.GlobalEvents.AbItems[0].Ability);
+
+			// a way out and back the same way maps each cell on it once
+			quest.Path = quest.Path.Concat(Enumerable.Reverse(quest.Path)).ToArray();
+			quest.UpdateLocations();
+			Assert.Equal(quest.Path.Distinct().Count(), quest.PathLocations.Count);
 		}
 
 		[Fact]
