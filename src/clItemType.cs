@@ -1692,7 +1692,7 @@ public long clItemType_ObjectID;
         if(xx.Exists("ValueID")) {
         l = xx.ReadInt64("ValueID");
         if(l != 0 && ClassCreator.AllStaticObjects.ContainsKey(l))Rarity = (clRarity)ClassCreator.AllStaticObjects[l];  }  else {
-        Rarity.LoadMod(sr);}}}
+        Rarity.LoadMod(xx);}}}
         fieldObj = sr.ReadObject("Groups");
         if (fieldObj != null) { // Loading dictionary data _private
         foreach(KeyValuePair<string,ReadItem> rObj in fieldObj.Fields) { 
@@ -1720,7 +1720,7 @@ public long clItemType_ObjectID;
         if(xx.Exists("ValueID")) {
         l = xx.ReadInt64("ValueID");
         if(l != 0 && ClassCreator.AllStaticObjects.ContainsKey(l))Legal = (clItemLegal)ClassCreator.AllStaticObjects[l];  }  else {
-        Legal.LoadMod(sr);}}}
+        Legal.LoadMod(xx);}}}
         fieldObj = sr.ReadObject("IngredientRarity");
         if (fieldObj != null) { // Loading dictionary data _private
         foreach(KeyValuePair<string,ReadItem> rObj in fieldObj.Fields) { 
@@ -1748,7 +1748,7 @@ public long clItemType_ObjectID;
         if(xx.Exists("ValueID")) {
         l = xx.ReadInt64("ValueID");
         if(l != 0 && ClassCreator.AllStaticObjects.ContainsKey(l))Slot = (clEquipmentSlot)ClassCreator.AllStaticObjects[l];  }  else {
-        Slot.LoadMod(sr);}}}
+        Slot.LoadMod(xx);}}}
         fieldObj = sr.ReadObject("StableIngredientProps");
         if (fieldObj != null) { // Loading dictionary data _private
         foreach(KeyValuePair<string,ReadItem> rObj in fieldObj.Fields) { 
