@@ -353,7 +353,7 @@ namespace LogicEngine
        }
 
        /// <summary>
-       /// Returns the result of Utils.CompressData applied to the written buffer.
+       /// Returns the written buffer as is, without calling Utils.CompressData.
        /// </summary>
        public override byte[] SerializeBin()
        {
@@ -363,11 +363,11 @@ namespace LogicEngine
            {
                SerializeBin(bw);
                byte[] Res = bw.ToArray();
-               return Utils.CompressData(Res);
+               return Res;
            }
        }
        /// <summary>
-       /// Returns the written buffer as is, without calling Utils.CompressData.
+       /// Returns the result of Utils.CompressData applied to the written buffer.
        /// </summary>
        public override byte[] SerializeBinZip()
        {
@@ -375,7 +375,7 @@ namespace LogicEngine
            {
                SerializeBin(bw);
                byte[] Res = bw.ToArray();
-               return Res;
+               return Utils.CompressData(Res);
            }
        }
 
