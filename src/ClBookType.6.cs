@@ -61,7 +61,7 @@ namespace LogicEngine
             // This is the pattern for single references. With a ValueID, the reference is replaced
             // only when the id is nonzero and already registered; zero or unknown ids keep the
             // current reference. Without a ValueID, the current object is patched in place from
-            // sr.
+            // its own entry.
             if (sr.Exists("Knowledge"))
                 {
                     fns = sr.ReadObject("Knowledge");
@@ -77,7 +77,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            Knowledge.LoadMod(sr);
+                            Knowledge.LoadMod(fns);
                         }
                     }
                 }
@@ -93,7 +93,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            Rarity.LoadMod(sr);
+                            Rarity.LoadMod(fns);
                         }
                     }
                 }
@@ -159,7 +159,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            Legal.LoadMod(sr);
+                            Legal.LoadMod(fns);
                         }
                     }
                 }
@@ -214,7 +214,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            Slot.LoadMod(sr);
+                            Slot.LoadMod(fns);
                         }
                     }
                 }
@@ -474,7 +474,7 @@ namespace LogicEngine
                             }
                             else
                             {
-                                this.Skill.LoadMod(sr);
+                                this.Skill.LoadMod(fns);
                             }
                         }
                     }
@@ -490,7 +490,7 @@ namespace LogicEngine
                             }
                             else
                             {
-                                Craft.LoadMod(sr);
+                                Craft.LoadMod(fns);
                             }
                         }
                     }
@@ -544,7 +544,7 @@ namespace LogicEngine
                             }
                             else
                             {
-                                NeedCraft.LoadMod(sr);
+                                NeedCraft.LoadMod(fns);
                             }
                         }
                     }
