@@ -312,16 +312,15 @@ namespace LogicEngine
        }
 
        /// <summary>
-       /// Skill, Craft and NeedCraft are dereferenced without a null check, unlike KnowledgeList.
        /// The book-specific fields are reset before base.Clear resets the inherited ones.
        /// </summary>
        public override void Clear()
        {
-           this.Skill.Clear();
-           this.Craft.Clear();
+           if (this.Skill != null) this.Skill.Clear();
+           if (this.Craft != null) this.Craft.Clear();
             if (this.KnowledgeList != null)
                 this.KnowledgeList.Clear();
-            this.NeedCraft.Clear();
+            if (this.NeedCraft != null) this.NeedCraft.Clear();
            this.Level = 0;
            this.IsFiction = false;
            base.Clear();
