@@ -1058,6 +1058,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1071,6 +1072,7 @@ namespace LogicEngine
 			byte[] uncompressed = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(uncompressed, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
