@@ -148,6 +148,23 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void APatientStaysOnItsHealingWhileATeacherKeepsALesson()
+		{
+			Engine.NewGame();
+			var patient = SM.Characters[3];
+			patient.ChangeHealth(-5 * CONST.HP_MULT);
+			// the mage, who leads the hour's work list, heals; two apprentices hold a lesson
+			var heal = Task(GameData.QuestTypes_Obj.Heal, QuestLogic.GetHealingGoal(patient), SM.Mage, patient);
+			heal.MageTime = CONST.HOURS_IN_DAY;
+			var skill = GameData.Skills[7];
+			SM.Characters[2].GetSkill(skill).Theory = 3;
+			SM.Characters[1].GetSkill(skill).Theory = 0;
+			Task(GameData.QuestTypes_Obj.Teach, skill, SM.Characters[2], SM.Characters[1]);
+			MainLogic.SimulateWorld().Wait();
+			Assert.Same(heal, patient.Quest);
+		}
+
+		[Fact]
 		public void RecipeTakesWholeCopiesOfItsIngredients()
 		{
 			Engine.NewGame();
