@@ -48,9 +48,9 @@ namespace LogicEngine.Tests
 					string file = Path.GetTempFileName();
 					try
 					{
-						c.Save(file);
 						var loaded = new clCharacter();
-						loaded.Load(file);
+						if (form == "binary-file") { c.SerializeToBinFile(file); loaded.DeserializeFromBinFile(file); }
+						else { c.Save(file); loaded.Load(file); }
 						return loaded;
 					}
 					finally { File.Delete(file); }
@@ -70,6 +70,7 @@ namespace LogicEngine.Tests
 		[InlineData("zipped")]
 		[InlineData("text")]
 		[InlineData("fs-records")]
+		[InlineData("binary-file")]
 		public void RoundTripKeepsValuesAndSharedReferences(string form)
 		{
 			clCharacter original = MakeCharacter();
