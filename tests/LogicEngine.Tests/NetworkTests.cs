@@ -139,6 +139,10 @@ namespace LogicEngine.Tests
 				Send(u1, EComFlag.SelfSequence, 1, "self 1 again");
 				Send(u1, EComFlag.None, 7, "u1 7");
 				Assert.Equal(new[] { "async", "self 1", "u1 7" }, new[] { Ran().Text, Ran().Text, Ran().Text });
+				// a sequence that wraps past the int range goes on
+				Send(u2, EComFlag.None, int.MaxValue, "u2 max");
+				Send(u2, EComFlag.None, int.MinValue, "u2 wrapped");
+				Assert.Equal(new[] { "u2 max", "u2 wrapped" }, new[] { Ran()?.Text, Ran()?.Text });
 			}
 		}
 
