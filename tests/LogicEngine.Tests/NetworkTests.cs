@@ -230,6 +230,29 @@ namespace LogicEngine.Tests
 			finally { listener.Stop(); }
 		}
 
+		[Fact]
+		public void TcpServerEndRunsACommandThatArrivedBeforeItStartedReading()
+		{
+			Register();
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			try
+			{
+				using (var user = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+				{
+					user.Connect((IPEndPoint)listener.LocalEndpoint);
+					var note = new NoteCommand { Text = "early" };
+					user.Send(TcpProtocol.BuildCommand(note.CommandID, note.Serialize()));
+					var sock = listener.AcceptSocket();
+					Assert.True(SpinWait.SpinUntil(() => sock.Available > 0, 2000));
+					var peer = new TcpServerClient(sock);
+					Assert.Equal("early", Ran()?.Text);
+					peer.Close();
+				}
+			}
+			finally { listener.Stop(); }
+		}
+
 		/// <summary>The next frame a plain socket peer receives: its flags and its command's text.</summary>
 		static (byte, string) Frame(Socket peer)
 		{
