@@ -208,11 +208,12 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			if (obj == null) return;
 			// Only references are copied, so the list and nested objects are shared with the
-			// source. Text_TagID is not copied here.
+			// source.
 			ID = obj.ID;
 			AbItems = obj.AbItems;
 			SkillType = obj.SkillType;
 			CraftType = obj.CraftType;
+			Text_TagID = obj.Text_TagID;
 			Ability = obj.Ability;
 		}
 		/// <summary>
