@@ -977,7 +977,7 @@ if(sr == null) return;
        }
        else
        {
-        s_Party.LoadMod(sr);
+        s_Party.LoadMod(tmpRIParent);
        }
      }
    }
@@ -993,7 +993,7 @@ if(sr == null) return;
        }
        else
        {
-        s_Inventory.LoadMod(sr);
+        s_Inventory.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1009,7 +1009,7 @@ if(sr == null) return;
        }
        else
        {
-        this.StatSystem.LoadMod(sr);
+        this.StatSystem.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1025,7 +1025,7 @@ if(sr == null) return;
        }
        else
        {
-        this.SkillSystem.LoadMod(sr);
+        this.SkillSystem.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1041,7 +1041,7 @@ if(sr == null) return;
        }
        else
        {
-        Dress.LoadMod(sr);
+        Dress.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1057,7 +1057,7 @@ if(sr == null) return;
        }
        else
        {
-        Face.LoadMod(sr);
+        Face.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1073,7 +1073,7 @@ if(sr == null) return;
        }
        else
        {
-        Gender.LoadMod(sr);
+        Gender.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1089,7 +1089,7 @@ if(sr == null) return;
        }
        else
        {
-        HomeLocation.LoadMod(sr);
+        HomeLocation.LoadMod(tmpRIParent);
        }
      }
    }
