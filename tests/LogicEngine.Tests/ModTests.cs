@@ -98,6 +98,16 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void CharacterMod_ChangesANestedObjectFromItsOwnBlock()
+		{
+			Engine.NewGame();
+			var c = SM.Characters[1];
+			c.LoadMod("clCharacter{\nEnergy=7\nHomeLocation{\nEnergy=40\n}\n}\n");
+			Assert.Equal(7, c.Energy);
+			Assert.Equal(40, c.HomeLocation.Energy);
+		}
+
+		[Fact]
 		public void EatingARationRunsTheHungerScriptThatAScriptAssemblySets()
 		{
 			Engine.NewGame();
