@@ -1110,7 +1110,7 @@ namespace LogicEngine
           }
           else
           {
-            Type.LoadMod(sr);
+            Type.LoadMod(o);
           }
         }
       }
@@ -1128,7 +1128,7 @@ namespace LogicEngine
       }
       if(sr.Exists("Coord"))
       {
-        Coord.LoadMod(sr);
+        Coord.LoadMod(sr.ReadObject("Coord"));
       }
     }
 

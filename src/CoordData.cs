@@ -979,7 +979,7 @@ Visibility = liter_;
 }
             if (sr.Exists("Coord"))
             {
-this.Coord.LoadMod(sr);
+this.Coord.LoadMod(sr.ReadObject("Coord"));
 }
             if (sr.Exists("Biome"))
             {
@@ -998,7 +998,7 @@ this.Coord.LoadMod(sr);
      {
       // This passes the whole sr, not element, into the existing Biome and changes that instance
       // in place. If the Biome is shared, every holder sees the change.
-      this.Biome.LoadMod(sr);
+      this.Biome.LoadMod(element);
      }
     }
             }
@@ -1015,7 +1015,7 @@ this.Coord.LoadMod(sr);
      }
      else
      {
-      this.Location.LoadMod(sr);
+      this.Location.LoadMod(element);
      }
     }
             }

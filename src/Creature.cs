@@ -1318,7 +1318,7 @@ namespace LogicEngine
 					{
 						// If the link has no ValueID, the whole mod item sr, not staticClassLink,
 						// is applied to the existing Type; a null Type throws here.
-						Type.LoadMod(sr);
+						Type.LoadMod(staticClassLink);
 					}
 				}
 			}
@@ -1334,7 +1334,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						s_Party.LoadMod(sr);
+						s_Party.LoadMod(staticClassLink);
 					}
 				}
 			}

@@ -4295,7 +4295,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Knowledge.LoadMod(sr);
+						Knowledge.LoadMod(rItem);
 					}
 				}
 			}
@@ -4313,7 +4313,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Rarity.LoadMod(sr);
+						Rarity.LoadMod(rItem);
 					}
 				}
 			}
@@ -4515,7 +4515,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						StartReputation.LoadMod(sr);
+						StartReputation.LoadMod(rItem);
 					}
 				}
 			}
@@ -4633,7 +4633,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Event.LoadMod(sr);
+						Event.LoadMod(rItem);
 					}
 				}
 			}

@@ -1446,14 +1446,14 @@ namespace LogicEngine
 					{
 						// This passes the parent reader, not the Type sub-item, and needs Type to
 						// be non-null.
-						Type.LoadMod(sr);
+						Type.LoadMod(ri);
 					}
 				}
 			}
 			if (sr.Exists("Coord"))
 			{
 				// This also passes the whole deposit item to Coord.
-				Coord.LoadMod(sr);
+				Coord.LoadMod(sr.ReadObject("Coord"));
 			}
 			if (sr.Exists("Level"))
 			{
@@ -1533,7 +1533,7 @@ namespace LogicEngine
 					{
 						// This edits the existing Resource using the parent reader and needs
 						// Resource to be non-null.
-						Resource.LoadMod(sr);
+						Resource.LoadMod(ri);
 					}
 				}
 			}

@@ -1491,13 +1491,13 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.Type.LoadMod(sr);
+					this.Type.LoadMod(item);
 				}
 				}
 			}
 			if (sr.Exists("Coord"))
 			{
-					this.Coord.LoadMod(sr);
+					this.Coord.LoadMod(sr.ReadObject("Coord"));
 			}
 			if (sr.Exists("Level"))
 			{
@@ -1564,7 +1564,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.Creature.LoadMod(sr);
+					this.Creature.LoadMod(item);
 				}
 				}
 			}
@@ -1584,7 +1584,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.BaseEvent.LoadMod(sr);
+					this.BaseEvent.LoadMod(item);
 				}
 				}
 			}

@@ -1563,7 +1563,7 @@ namespace LogicEngine
                 }
                 else
                 {
-                    Map.LoadMod(sr);
+                    Map.LoadMod(fr);
                 }
             }
             }
@@ -1582,7 +1582,7 @@ namespace LogicEngine
                 }
                 else
                 {
-                    Spire.LoadMod(sr);
+                    Spire.LoadMod(fr);
                 }
             }
             }

@@ -1045,13 +1045,13 @@ namespace LogicEngine
                     }
                     else
                     { 
-                        this.Type.LoadMod(sr);
+                        this.Type.LoadMod(stid);
                     }
                 }
             }
             if (sr.Exists("Coord"))
             {
-                this.Coord.LoadMod(sr);
+                this.Coord.LoadMod(sr.ReadObject("Coord"));
             }
             if (sr.Exists("Level"))
             {

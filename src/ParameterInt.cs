@@ -765,7 +765,7 @@ namespace LogicEngine
 							// A Type entry without ValueID is applied to the existing Type object,
 							// so Type must be non-null at this point. The whole mod item is passed
 							// here, not the Type sub-item.
-							Type.LoadMod(sr);
+							Type.LoadMod(OBJ);
 						}
 					}
 			}

@@ -668,7 +668,7 @@ namespace LogicEngine
 				// AllStaticObjects; otherwise the current Type is kept.
 				if (ri.Exists("ValueID")) { id = ri.ReadInt64("ValueID"); if (id != 0 && ClassCreator.AllStaticObjects.ContainsKey(id)) Type = (clSkillType)ClassCreator.AllStaticObjects[id]; }
 				else {
-					Type.LoadMod(sr);
+					Type.LoadMod(ri);
 				}
 			}
 		}

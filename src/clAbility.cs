@@ -1788,7 +1788,7 @@ namespace LogicEngine
                 else
                 {
                   // только ссылка
-                  this.Counter.LoadMod(sr);
+                  this.Counter.LoadMod(o);
                 }
               }
             }

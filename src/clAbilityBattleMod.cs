@@ -1198,7 +1198,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						AbilityMod.LoadMod(sr);
+						AbilityMod.LoadMod(el);
 					}
 				}
 			}
@@ -1215,7 +1215,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Target.LoadMod(sr);
+						Target.LoadMod(el);
 					}
 				}
 			}

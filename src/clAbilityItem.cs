@@ -1508,7 +1508,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 				else
 				{
 					// Without a ValueID, the mod data is applied to the existing Ability instance.
-					Ability.LoadMod(sr);
+					Ability.LoadMod(_item);
 				}
 				
 			}
@@ -1552,7 +1552,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 				}
 				else
 				{
-					Obj.LoadMod(sr);
+					Obj.LoadMod(_item);
 				}
 				
 			}

@@ -2944,7 +2944,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        BattleLog.LoadMod(sr);
+                        BattleLog.LoadMod(node);
                     }
                 }
             }
@@ -2967,7 +2967,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        ResultText.LoadMod(sr);
+                        ResultText.LoadMod(node);
                     }
                 }
             }

@@ -887,7 +887,7 @@ namespace LogicEngine
 					{
 					// This passes the parent item rather than Field, and it requires Knowledge to
 					// be non-null already.
-					Knowledge.LoadMod(sr);
+					Knowledge.LoadMod(Field);
 				}
 				}
 			}

@@ -1636,7 +1636,7 @@ Time = sr.ReadInt32("Time");
                     {
                         // Without a ValueID, the mod data is applied to the current object in
                         // place, which requires EventType to be non-null.
-                        EventType.LoadMod(sr);
+                        EventType.LoadMod(objectItem);
                     }
                 }
             }
@@ -1654,7 +1654,7 @@ Time = sr.ReadInt32("Time");
                     }
                     else
                     {
-                        Location.LoadMod(sr);
+                        Location.LoadMod(objectItem);
                     }
                 }
             }
@@ -1672,7 +1672,7 @@ Time = sr.ReadInt32("Time");
                     }
                     else
                     {
-                        Quest.LoadMod(sr);
+                        Quest.LoadMod(objectItem);
                     }
                 }
             }

@@ -1380,7 +1380,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Gender.LoadMod(sr);
+                        Gender.LoadMod(SerObj);
                     }
                 }
             }
@@ -1396,7 +1396,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Origin.LoadMod(sr);
+                        Origin.LoadMod(SerObj);
                     }
                 }
             }

@@ -1487,7 +1487,7 @@ namespace LogicEngine
                     {
                     	// Passes this object's whole mod item, not the "Character" sub-item, to
                     	// the nested LoadMod.
-                    	this.Character.LoadMod(sr);
+                    	this.Character.LoadMod(_obj);
                 	}
                 }
             }
@@ -1505,7 +1505,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                    	Option.LoadMod(sr);
+                    	Option.LoadMod(_obj);
                 	}
                 }
             }

@@ -921,7 +921,7 @@ public class clColor : BaseObject, ISerializeBin
 				  }
 				  else
 				  {
-					ColorType.LoadMod(sr);
+					ColorType.LoadMod(subobj);
 				  }
 				}
 			}

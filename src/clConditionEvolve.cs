@@ -1340,7 +1340,7 @@ namespace LogicEngine
           }
           else {
             // LoadMod property
-            AddBonus.LoadMod(sr);
+            AddBonus.LoadMod(objSR);
           }
         }
       }

@@ -1070,7 +1070,7 @@ namespace LogicEngine
                     {
                         // Passes the outer item sr, not tmpRead, and throws NullReferenceException
                         // when Condition is null.
-                        Condition.LoadMod(sr);
+                        Condition.LoadMod(tmpRead);
                     }
                 }
             }

@@ -3258,7 +3258,7 @@ namespace LogicEngine
 						}
 						else
 						{
-							ConditionGroup.LoadMod(sr);
+							ConditionGroup.LoadMod(readObj);
 						}
 					}
 				}
@@ -3330,7 +3330,7 @@ namespace LogicEngine
 						}
 						else
 						{
-							Knowledge.LoadMod(sr);
+							Knowledge.LoadMod(readObj);
 						}
 					}
 				}
@@ -3429,7 +3429,7 @@ namespace LogicEngine
 						}
 						else
 						{
-							Evolve.LoadMod(sr);
+							Evolve.LoadMod(readObj);
 						}
 					}
 				}

@@ -1337,7 +1337,7 @@ namespace LogicEngine
                     {
                         // Without a ValueID the existing CraftType is updated in place and is
                         // handed the whole craft record, not the CraftType sub-object.
-                        this.CraftType.LoadMod(sr);
+                        this.CraftType.LoadMod(root);
                     }
                 }
                 }

@@ -1791,7 +1791,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						SkillType.LoadMod(sr);
+						SkillType.LoadMod(readItem);
 					}
 				}
 			}
@@ -1820,7 +1820,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					QuestType.LoadMod(sr);
+					QuestType.LoadMod(readItem);
 				}
 			}
 		}

@@ -1391,7 +1391,7 @@ namespace LogicEngine
 					else
 					{
 						//switch for LogicEngine.CreatureType Creature;
-						Creature.LoadMod(sr);
+						Creature.LoadMod(tagObj);
 					}
 				}
 			}
@@ -1413,7 +1413,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Reputation.LoadMod(sr);
+						Reputation.LoadMod(tagObj);
 					}
 				}
 			}

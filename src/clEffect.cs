@@ -964,7 +964,7 @@ namespace LogicEngine
 						sid = objNew.ReadInt64("ValueID");
 						if (sid != 0 && ClassCreator.AllStaticObjects.ContainsKey(sid)) Object = (BaseObject)ClassCreator.AllStaticObjects[sid];
 					} else {
-						Object.LoadMod(sr);
+						Object.LoadMod(objNew);
 					}
 				}
 			}

@@ -1290,7 +1290,7 @@ namespace LogicEngine
         		}
         		else
         		{
-            		Creature.LoadMod(sr);
+            		Creature.LoadMod(temp);
         		}
     		}
             }

@@ -998,7 +998,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Alternative.LoadMod(sr);
+                        Alternative.LoadMod(propObj);
                     }
                 }
             }

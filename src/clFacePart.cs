@@ -2128,7 +2128,7 @@ ReadItem objectRead = null;
       if (sr.Exists("PreviewImage"))
       {
         // The whole patch item is passed on, not a nested PreviewImage object.
-        PreviewImage.LoadMod(sr);
+        PreviewImage.LoadMod(sr.ReadObject("PreviewImage"));
       }
       if (sr.Exists("Group"))
       {
@@ -2145,7 +2145,7 @@ ReadItem objectRead = null;
               Group = (clFaceGroup)ClassCreator.AllStaticObjects[objectID];
           }
           else
-            Group.LoadMod(sr);
+            Group.LoadMod(sri);
         }
       }
       if (sr.Exists("Subgroup"))
@@ -2160,7 +2160,7 @@ ReadItem objectRead = null;
               Subgroup = (clFaceSubgroup)ClassCreator.AllStaticObjects[objectID];
           }
           else
-            Subgroup.LoadMod(sr);
+            Subgroup.LoadMod(sri);
         }
       }
       if (sr.Exists("Gender"))
@@ -2175,7 +2175,7 @@ ReadItem objectRead = null;
               Gender = (clGender)ClassCreator.AllStaticObjects[objectID];
           }
           else
-            Gender.LoadMod(sr);
+            Gender.LoadMod(sri);
         }
       }
       if (sr.Exists("Possibility"))

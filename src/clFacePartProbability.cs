@@ -762,7 +762,7 @@ namespace LogicEngine
               FacePart = (clFacePart)ClassCreator.AllStaticObjects[staticId_clFacePart_2];
           }
           else
-            FacePart.LoadMod(sr);
+            FacePart.LoadMod(itemFacePart);
         }
       }
       if (sr.Exists("Probability"))

@@ -807,7 +807,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						this.Object.LoadMod(sr);
+						this.Object.LoadMod(omanager_obj0);
 					}
 				}
 			}

@@ -1181,7 +1181,7 @@ namespace LogicEngine
 						Speech = (clFlavourText)ClassCreator.AllStaticObjects[id];
 				} else
 				{
-					Speech.LoadMod(sr);
+					Speech.LoadMod(xrec);
 				}
 			}
 		}
@@ -1199,7 +1199,7 @@ namespace LogicEngine
 						Speaker = (clCharacter)ClassCreator.AllStaticObjects[id];
 				} else
 				{
-					Speaker.LoadMod(sr);
+					Speaker.LoadMod(xrec);
 				}
 			}
 		}

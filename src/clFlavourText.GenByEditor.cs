@@ -2423,7 +2423,7 @@ namespace LogicEngine
                     {
                         // Without ValueID the current gender object is patched in place, from this
                         // record's own tag (sr), not from the Gender sub-tag.
-                        this.Gender.LoadMod(sr);
+                        this.Gender.LoadMod(sri);
                     }
                 }
             }
@@ -2439,7 +2439,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.MinStats.LoadMod(sr);
+                        this.MinStats.LoadMod(sri);
                     }
                 }
             }
@@ -2455,7 +2455,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.MaxStats.LoadMod(sr);
+                        this.MaxStats.LoadMod(sri);
                     }
                 }
             }
@@ -2541,7 +2541,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.MageGender.LoadMod(sr);
+                        this.MageGender.LoadMod(sri);
                     }
                 }
             }

@@ -903,7 +903,7 @@ namespace LogicEngine
 					{
 						// Without a ValueID, the nested fields are applied to the existing object,
 						// and they are read from this report's item rather than from ritem.
-						this.Character.LoadMod(sr);
+						this.Character.LoadMod(ritem);
 					}
 				}
 			}
@@ -920,7 +920,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						this.Food.LoadMod(sr);
+						this.Food.LoadMod(ritem);
 					}
 				}
 			}

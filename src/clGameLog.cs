@@ -1601,7 +1601,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        CurrentQuest.LoadMod(sr);
+                        CurrentQuest.LoadMod(item);
                     }
                 }
             }

@@ -1690,7 +1690,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Patient.LoadMod(sr);
+						Patient.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1710,7 +1710,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Illness.LoadMod(sr);
+						Illness.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1726,7 +1726,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Action.LoadMod(sr);
+						Action.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1742,7 +1742,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Doctor.LoadMod(sr);
+						Doctor.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1758,7 +1758,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						UsedItem.LoadMod(sr);
+						UsedItem.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1774,7 +1774,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						NeedItem.LoadMod(sr);
+						NeedItem.LoadMod(tempReadItem);
 					}
 				}
 			}

@@ -691,7 +691,7 @@ else
 {
 // Without a ValueID the current Rarity instance is updated from the parent record, which changes
 // that shared object for every holder of it.
-Rarity.LoadMod(sr);
+Rarity.LoadMod(itemobj);
 }
 }
 }

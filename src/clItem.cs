@@ -1181,7 +1181,7 @@ if(o != null) {
 			ItemType = (clItemType)ClassCreator.AllStaticObjects[staticID];
 	}
 	else {
-		ItemType.LoadMod(sr);
+		ItemType.LoadMod(o);
 	}
 }
 }
@@ -1197,7 +1197,7 @@ if(o != null) {
 			State = (clItemState)ClassCreator.AllStaticObjects[staticID];
 	}
 	else {
-		State.LoadMod(sr);
+		State.LoadMod(o);
 	}
 }
 }
@@ -1219,7 +1219,7 @@ if(o != null) {
 			InUse = (clCharacter)ClassCreator.AllStaticObjects[staticID];
 	}
 	else {
-		InUse.LoadMod(sr);
+		InUse.LoadMod(o);
 	}
 }
 }

@@ -1176,7 +1176,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Item.LoadMod(sr);
+                        this.Item.LoadMod(ri);
                     }
                 }
             }

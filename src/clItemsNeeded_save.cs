@@ -282,7 +282,7 @@ namespace LogicEngine
 					{
 						// Passes the parent ReadItem, not itemSubClass, and throws if ItemType is
 						// null.
-						ItemType.LoadMod(sr);
+						ItemType.LoadMod(itemSubClass);
 					}					
 				}
 			}
@@ -305,7 +305,7 @@ namespace LogicEngine
 						if(staticObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(staticObjectID)) Property = (clIngredientPropertyType)ClassCreator.AllStaticObjects[staticObjectID];
 					}else
 					{
-						Property.LoadMod(sr);
+						Property.LoadMod(itemSubClass);
 					}					
 				}
 			}

@@ -2150,7 +2150,7 @@ this.NotResearchable = br.ReadBool();
                 }
                 else
                 {
-                    this.SkillType.LoadMod(sr);
+                    this.SkillType.LoadMod(rdItem);
                 }
             }
         }
@@ -2175,7 +2175,7 @@ this.NotResearchable = br.ReadBool();
                 }
                 else
                 {
-                    this.CraftType.LoadMod(sr);
+                    this.CraftType.LoadMod(rdItem);
                 }
             }
         }

@@ -3818,7 +3818,7 @@ namespace LogicEngine
 					      {
                 	// The whole current mod item is passed to the referenced object, not just the
                 	// LocationType sub-item. It is this same sr data that gets applied.
-                	this.LocationType.LoadMod(sr);
+                	this.LocationType.LoadMod(item);
 								}
               }
             }
@@ -3852,7 +3852,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.Room.LoadMod(sr);
+                	this.Room.LoadMod(item);
 								}
               }
             }
@@ -3878,7 +3878,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.Resource.LoadMod(sr);
+                	this.Resource.LoadMod(item);
 								}
               }
             }
@@ -3947,7 +3947,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.InnerOf.LoadMod(sr);
+                	this.InnerOf.LoadMod(item);
 								}
               }
             }
@@ -3969,7 +3969,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.BiomeType.LoadMod(sr);
+                	this.BiomeType.LoadMod(item);
 								}
               }
             }
@@ -3987,7 +3987,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.Dweller.LoadMod(sr);
+                	this.Dweller.LoadMod(item);
 								}
               }
             }

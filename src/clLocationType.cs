@@ -4048,7 +4048,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Group.LoadMod(sr);
+                        Group.LoadMod(ZALLELOR_container);
                     }
                 }
 
@@ -4139,7 +4139,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        BiomeGen.LoadMod(sr);
+                        BiomeGen.LoadMod(ZALLELOR_container);
                     }
                 }
 
@@ -4271,7 +4271,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        FinalInnerSite.LoadMod(sr);
+                        FinalInnerSite.LoadMod(ZALLELOR_container);
                     }
                 }
 
@@ -4354,7 +4354,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Event.LoadMod(sr);
+                        Event.LoadMod(ZALLELOR_container);
                     }
                 }
 

@@ -1521,7 +1521,7 @@ namespace LogicEngine{
 						if(static_ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(static_ObjectID))
 							Character = (clCharacter)ClassCreator.AllStaticObjects[static_ObjectID];
 					} else {
-						Character.LoadMod(sr);
+						Character.LoadMod(readObj);
 		
 					}
 				}
@@ -1535,7 +1535,7 @@ namespace LogicEngine{
 						if(static_ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(static_ObjectID))
 							Type = (clLogBlockType)ClassCreator.AllStaticObjects[static_ObjectID];
 					} else {
-						Type.LoadMod(sr);
+						Type.LoadMod(readObj);
 		
 					}
 				}
@@ -1553,7 +1553,7 @@ namespace LogicEngine{
 						if(static_ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(static_ObjectID))
 							Room = (clRoomType)ClassCreator.AllStaticObjects[static_ObjectID];
 					} else {
-						Room.LoadMod(sr);
+						Room.LoadMod(readObj);
 		
 					}
 				}

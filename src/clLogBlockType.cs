@@ -1492,7 +1492,7 @@ namespace LogicEngine
 								{
 								// When ValueID is absent, the whole parent item sr is passed to
 								// the existing ReactionType, not the nested obj.
-								ReactionType.LoadMod(sr);
+								ReactionType.LoadMod(obj);
 								}
 						}
 				}
@@ -1526,7 +1526,7 @@ namespace LogicEngine
 								}
 							else
 								{
-								NewEvent.LoadMod(sr);
+								NewEvent.LoadMod(obj);
 								}
 						}
 				}

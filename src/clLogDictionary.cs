@@ -1520,7 +1520,7 @@ namespace LogicEngine
 					{
 						// This branch hands the enclosing item sr, not the nested obj, to
 						// Obj.LoadMod, and it calls through Obj without a null check.
-						Obj.LoadMod(sr);
+						Obj.LoadMod(obj);
 					}
 				}
 			}
@@ -1545,7 +1545,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Gender.LoadMod(sr);
+						Gender.LoadMod(obj);
 					}
 				}
 			}

@@ -2661,7 +2661,7 @@ namespace LogicEngine
               // Without a ValueID the override is applied in place to the current object, which
               // then must be non-null. The call passes sr, this event's own item, rather than
               // riObj.
-              this.Biome.LoadMod(sr);
+              this.Biome.LoadMod(riObj);
             }
           }
       }
@@ -2718,7 +2718,7 @@ namespace LogicEngine
             }
             else
             {
-              this.Location.LoadMod(sr);
+              this.Location.LoadMod(riObj);
             }
           }
       }
@@ -2735,14 +2735,14 @@ namespace LogicEngine
             }
             else
             {
-              this.Object.LoadMod(sr);
+              this.Object.LoadMod(riObj);
             }
           }
       }
       // Position is overridden in place from this event's item.
       if(sr.Exists("Position"))
       {
-        this.Position.LoadMod(sr);
+        this.Position.LoadMod(sr.ReadObject("Position"));
       }
       riList = sr.ReadObject("Reactions");
       if (riList != null)
@@ -2801,7 +2801,7 @@ namespace LogicEngine
             }
             else
             {
-              this.Type.LoadMod(sr);
+              this.Type.LoadMod(riObj);
             }
           }
       }
@@ -2818,7 +2818,7 @@ namespace LogicEngine
             }
             else
             {
-              this.QuestEvent.LoadMod(sr);
+              this.QuestEvent.LoadMod(riObj);
             }
           }
       }

@@ -1619,7 +1619,7 @@ namespace LogicEngine
                     {
                         // Without a ValueID, the mod record is applied to the existing referenced
                         // object in place.
-                        this.Obj.LoadMod(sr);
+                        this.Obj.LoadMod(objItem);
                     }
                 }
             }
@@ -1644,7 +1644,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Gender.LoadMod(sr);
+                        this.Gender.LoadMod(objItem);
                     }
                 }
             }

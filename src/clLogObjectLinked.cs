@@ -1569,7 +1569,7 @@ public partial class clLogObjectLinked
 				}
 				else
 				{
-					Obj.LoadMod(sr);
+					Obj.LoadMod(rootObj);
 				}
 			}
 		}
@@ -1596,7 +1596,7 @@ public partial class clLogObjectLinked
 				}
 				else
 				{
-					Gender.LoadMod(sr);
+					Gender.LoadMod(rootObj);
 				}
 			}
 		}

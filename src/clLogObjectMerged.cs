@@ -1738,7 +1738,7 @@ public partial class clLogObjectMerged
 				}
 				else
 				{
-					Obj.LoadMod(sr);
+					Obj.LoadMod(rootObj);
 				}
 			}
 		}
@@ -1765,7 +1765,7 @@ public partial class clLogObjectMerged
 				}
 				else
 				{
-					Gender.LoadMod(sr);
+					Gender.LoadMod(rootObj);
 				}
 			}
 		}

@@ -2697,7 +2697,7 @@ obEl = sr.ReadObject("EventBlocks");
                          }
                          else
                          {
-                            Obj.LoadMod(sr);
+                            Obj.LoadMod(el);
                          }
                      }
 
@@ -2727,7 +2727,7 @@ obEl = sr.ReadObject("EventBlocks");
                          }
                          else
                          {
-                            Gender.LoadMod(sr);
+                            Gender.LoadMod(el);
                          }
                      }
 

@@ -2219,7 +2219,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        SkillType.LoadMod(sr);
+                        SkillType.LoadMod(ri);
                     }
                 }
             }
@@ -2236,7 +2236,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        SkillCheck.LoadMod(sr);
+                        SkillCheck.LoadMod(ri);
                     }
                 }
             }

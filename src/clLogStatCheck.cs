@@ -1190,7 +1190,7 @@ namespace LogicEngine {
 					} else { 
 						// Without a ValueID, the mod is applied to the instance already
 						// referenced.
-						StatType.LoadMod(sr);
+						StatType.LoadMod(itemLink);
 					}
 				}
 			}
@@ -1202,7 +1202,7 @@ namespace LogicEngine {
 						vid = itemLink.ReadInt64("ValueID");
 						if (vid != 0 && ClassCreator.AllStaticObjects.ContainsKey(vid)) StatCheck = (clStatCheckType)ClassCreator.AllStaticObjects[vid];
 					} else { 
-						StatCheck.LoadMod(sr);
+						StatCheck.LoadMod(itemLink);
 					}
 				}
 			}

@@ -1680,7 +1680,7 @@ bw.Write((int)GoodQuality);
                             // When no ValueID is present, the existing nested object is updated in
                             // place from this same reader, not from the list. This requires the
                             // field to be non-null already.
-                            Item.LoadMod(sr);
+                            Item.LoadMod(list);
                     }
                 }
             }
@@ -1697,7 +1697,7 @@ bw.Write((int)GoodQuality);
                     }
                     else
                     {
-                            ItemGroup.LoadMod(sr);
+                            ItemGroup.LoadMod(list);
                     }
                 }
             }
@@ -1722,7 +1722,7 @@ bw.Write((int)GoodQuality);
                     }
                     else
                     {
-                            MaxRarity.LoadMod(sr);
+                            MaxRarity.LoadMod(list);
                     }
                 }
             }

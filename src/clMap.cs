@@ -1709,7 +1709,7 @@ countSA = br.ReadInt32();
                         // Without a ValueID the existing object is updated in place. Settings must
                         // already be non-null here, and it is passed the whole map item, not
                         // readObject.
-                        Settings.LoadMod(sr); 
+                        Settings.LoadMod(readObject); 
                     }
                 } 
             }
@@ -1725,7 +1725,7 @@ countSA = br.ReadInt32();
                          if (LongVal != 0) if(ClassCreator.AllStaticObjects.ContainsKey(LongVal))
                             Noise = (clStaticRandom)ClassCreator.AllStaticObjects[LongVal];
                     }else{
-                        Noise.LoadMod(sr); 
+                        Noise.LoadMod(readObject); 
                     }
                 } 
             }
@@ -1804,7 +1804,7 @@ countSA = br.ReadInt32();
                          if (LongVal != 0) if(ClassCreator.AllStaticObjects.ContainsKey(LongVal))
                             Rivers = (clBiomePoints)ClassCreator.AllStaticObjects[LongVal];
                     }else{
-                        Rivers.LoadMod(sr); 
+                        Rivers.LoadMod(readObject); 
                     }
                 } 
             }
@@ -1820,7 +1820,7 @@ countSA = br.ReadInt32();
                          if (LongVal != 0) if(ClassCreator.AllStaticObjects.ContainsKey(LongVal))
                             Roads = (clBiomePoints)ClassCreator.AllStaticObjects[LongVal];
                     }else{
-                        Roads.LoadMod(sr); 
+                        Roads.LoadMod(readObject); 
                     }
                 } 
             }

@@ -1173,7 +1173,7 @@ namespace LogicEngine
 					{ // else if
 						// Without ValueID, the existing Biome is updated in place, so Biome must
 						// already be set.
-						this.Biome.LoadMod(sr);
+						this.Biome.LoadMod(CD);
 					} // else if
 				}
 			}
@@ -1190,7 +1190,7 @@ namespace LogicEngine
 					} // if
 					else
 					{ // else if
-						this.Location.LoadMod(sr);
+						this.Location.LoadMod(CD);
 					} // else if
 				}
 			}

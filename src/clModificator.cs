@@ -1431,7 +1431,7 @@ namespace LogicEngine
           }
           else
           {
-            EventType.LoadMod(sr);
+            EventType.LoadMod(srItem);
           }
         }
       }
@@ -1455,7 +1455,7 @@ namespace LogicEngine
           }
           else
           {
-            Owner.LoadMod(sr);
+            Owner.LoadMod(srItem);
           }
         }
       }

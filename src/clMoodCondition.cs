@@ -711,7 +711,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Condition.LoadMod(sr);
+						Condition.LoadMod(clobj);
 					}
 				}
 			}

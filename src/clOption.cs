@@ -2104,7 +2104,7 @@ namespace LogicEngine {
                     }
                     else
                     {
-                        this.SkillCheckType.LoadMod(sr);
+                        this.SkillCheckType.LoadMod(ri);
                     }
                 }
             }
@@ -2129,7 +2129,7 @@ namespace LogicEngine {
                     }
                     else
                     {
-                        this.LogText.LoadMod(sr);
+                        this.LogText.LoadMod(ri);
                     }
                 }
             }

@@ -1377,7 +1377,7 @@ namespace LogicEngine {
 					else
 					{
 						// + Либо сам объект
-						PerkType.LoadMod(sr);
+						PerkType.LoadMod(subObj);
 					}
 				}
 			}

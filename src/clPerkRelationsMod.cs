@@ -606,7 +606,7 @@ namespace LogicEngine {
 						if (classid_Perk != 0 && ClassCreator.AllStaticObjects.ContainsKey(classid_Perk)) Perk = (clPerkType) ClassCreator.AllStaticObjects[classid_Perk];
 					}
 					else {
-						Perk.LoadMod(sr);
+						Perk.LoadMod(item_Perk);
 					}
 				}
 			}};

@@ -2631,7 +2631,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Counter.LoadMod(sr);
+						Counter.LoadMod(item);
 					}
 				}
 			}
@@ -2712,7 +2712,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						LogEventType.LoadMod(sr);
+						LogEventType.LoadMod(item);
 					}
 				}
 			}

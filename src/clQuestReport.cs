@@ -1686,7 +1686,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        CurrentQuest.LoadMod(sr);
+                        CurrentQuest.LoadMod(item);
                     }
                 }
             }
@@ -1702,7 +1702,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        EventReport.LoadMod(sr);
+                        EventReport.LoadMod(item);
                     }
                 }
             }

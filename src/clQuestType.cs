@@ -2574,7 +2574,7 @@ namespace LogicEngine
 				{
 					// Without a ValueID, the existing object is patched with this object's own mod
 					// node, not with the "Skill" sub-node. A null Skill throws here.
-					this.Skill.LoadMod(sr);
+					this.Skill.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2591,7 +2591,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.Craft.LoadMod(sr);
+					this.Craft.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2608,7 +2608,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.RoomType.LoadMod(sr);
+					this.RoomType.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2625,7 +2625,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.EventType.LoadMod(sr);
+					this.EventType.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2642,7 +2642,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.LogIcon.LoadMod(sr);
+					this.LogIcon.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2659,7 +2659,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.SkillCheck.LoadMod(sr);
+					this.SkillCheck.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}

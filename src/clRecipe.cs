@@ -1884,7 +1884,7 @@ bw.Write(fieldIndexPos);
 						if (objID != 0 && ClassCreator.AllStaticObjects.ContainsKey(objID)) 
 							this.Item = (clItemType)ClassCreator.AllStaticObjects[objID];
 					} else
-					this.Item.LoadMod(sr);
+					this.Item.LoadMod(rrr);
 				}
 			}
 			if (sr.Exists("WrongItem")) {
@@ -1895,7 +1895,7 @@ bw.Write(fieldIndexPos);
 						if (objID != 0 && ClassCreator.AllStaticObjects.ContainsKey(objID)) 
 							this.WrongItem = (clItemType)ClassCreator.AllStaticObjects[objID];
 					} else
-					this.WrongItem.LoadMod(sr);
+					this.WrongItem.LoadMod(rrr);
 				}
 			}
 			if (sr.Exists("Output")) {

@@ -1052,7 +1052,7 @@ if (sr == null) return;
 					}
 					else
 					{
-						this.Character.LoadMod(sr);
+						this.Character.LoadMod(obj_class);
 					}
 				}
 			}

@@ -1567,7 +1567,7 @@ namespace LogicEngine
                     {
                         // Passes the whole ritual's ReadItem, not offItem, and expects Spell to be
                         // non-null.
-                        Spell.LoadMod(sr);
+                        Spell.LoadMod(offItem);
                     }
                 }
             }
@@ -1584,7 +1584,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Character.LoadMod(sr);
+                        Character.LoadMod(offItem);
                     }
                 }
             }
@@ -1601,7 +1601,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Location.LoadMod(sr);
+                        Location.LoadMod(offItem);
                     }
                 }
             }

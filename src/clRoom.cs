@@ -1068,7 +1068,7 @@ namespace LogicEngine
 					}
 				    else
 				    {
-                        Type.LoadMod(sr);
+                        Type.LoadMod(_subObject_);
 				    }
 				}
 			}

@@ -1574,7 +1574,7 @@ Error.AddError(E.Message, "");
     else
     {
      // Without ValueID, the whole mod node is passed to the current SkillType.
-     SkillType.LoadMod(sr);
+     SkillType.LoadMod(tu);
     }
    }
 

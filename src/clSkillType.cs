@@ -1746,7 +1746,7 @@ namespace LogicEngine
                     {
                         // Without ValueID, the existing MainStat is updated in place. It is passed
                         // the whole skill-type item, not the nested MainStat object.
-                        this.MainStat.LoadMod(sr);
+                        this.MainStat.LoadMod(obj);
                     }
                 }
             }
@@ -1764,7 +1764,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.SecondaryStat.LoadMod(sr);
+                        this.SecondaryStat.LoadMod(obj);
                     }
                 }
             }

@@ -2425,7 +2425,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						this.Knowledge.LoadMod(sr);
+						this.Knowledge.LoadMod(obj);
 					}
 				}
 			}
@@ -2498,7 +2498,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						this.Item.LoadMod(sr);
+						this.Item.LoadMod(obj);
 					}
 				}
 			}
@@ -2515,7 +2515,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						this.Creature.LoadMod(sr);
+						this.Creature.LoadMod(obj);
 					}
 				}
 			}

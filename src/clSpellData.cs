@@ -1295,7 +1295,7 @@ if (r0.Exists("ValueID"))
 }
 else 
 { 
-Spell.LoadMod(sr);
+Spell.LoadMod(r0);
 }
 }
 }
@@ -1311,7 +1311,7 @@ if (r0.Exists("ValueID"))
 }
 else 
 { 
-Caster.LoadMod(sr);
+Caster.LoadMod(r0);
 }
 }
 }
@@ -1327,7 +1327,7 @@ if (r0.Exists("ValueID"))
 }
 else 
 { 
-Target.LoadMod(sr);
+Target.LoadMod(r0);
 }
 }
 }

@@ -1667,13 +1667,13 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Type.LoadMod(sr);
+                        this.Type.LoadMod(item_cl);
                     }
                 }
             }
             if (sr.Exists("Coord"))
             {
-                this.Coord.LoadMod(sr);
+                this.Coord.LoadMod(sr.ReadObject("Coord"));
             }
             if (sr.Exists("Level"))
             {

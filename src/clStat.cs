@@ -1161,7 +1161,7 @@ namespace LogicEngine
             {
                             // Without a ValueID, the whole parent record is passed to the existing
                             // StatType, which must be non-null.
-                            StatType.LoadMod(sr);
+                            StatType.LoadMod(ri);
             }
         }
         }

@@ -1303,7 +1303,7 @@ public  class clTask:BaseObject, ISerializeBin
 			staticID=sItem.ReadInt64("ValueID");
 			if(staticID!=0 && ClassCreator.AllStaticObjects.ContainsKey(staticID)) Type = (clTaskType)ClassCreator.AllStaticObjects[staticID];
 		} else {
-			Type.LoadMod(sr);
+			Type.LoadMod(sItem);
 		}
 		}
 		}
@@ -1316,7 +1316,7 @@ public  class clTask:BaseObject, ISerializeBin
 			staticID=sItem.ReadInt64("ValueID");
 			if(staticID!=0 && ClassCreator.AllStaticObjects.ContainsKey(staticID)) Activity = (clActivity)ClassCreator.AllStaticObjects[staticID];
 		} else {
-			Activity.LoadMod(sr);
+			Activity.LoadMod(sItem);
 		}
 		}
 		}
@@ -1329,7 +1329,7 @@ public  class clTask:BaseObject, ISerializeBin
 			staticID=sItem.ReadInt64("ValueID");
 			if(staticID!=0 && ClassCreator.AllStaticObjects.ContainsKey(staticID)) Quest = (clQuest)ClassCreator.AllStaticObjects[staticID];
 		} else {
-			Quest.LoadMod(sr);
+			Quest.LoadMod(sItem);
 		}
 		}
 		}

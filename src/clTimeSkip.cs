@@ -843,7 +843,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Event.LoadMod(sr);
+						Event.LoadMod(objItem);
 					}
 				}
 			}

@@ -758,7 +758,7 @@ namespace LogicEngine
 	                }					
 	                else 
 					{
-						Type.LoadMod(sr);
+						Type.LoadMod(item);
 	                }
                 }
 			}

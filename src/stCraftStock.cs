@@ -644,7 +644,7 @@ namespace LogicEngine {
 					else {
 						// Without ValueID the parent reader sr is passed to the existing Item, not
 						// newDataItem, and Item must be non-null here.
-						Item.LoadMod(sr); 
+						Item.LoadMod(newDataItem); 
 					}
 				}
             }

@@ -758,7 +758,7 @@ namespace LogicEngine
                 }
                 else
                 {
-                    Object.LoadMod(sr);
+                    Object.LoadMod(str_osr);
                 }
             }
         }
