@@ -126,7 +126,7 @@ namespace LogicEngine
 		/// <returns></returns>
 		public static bool RandomSkillCheck(List<clCharacter> People, clSkillCheckType SkillCheck, int Value, out clCharacter Character, bool bGetFails)
 		{
-			if (People == null)
+			if (People == null || People.Count == 0)
 			{
 				Character = null;
 				return false;
@@ -237,7 +237,7 @@ namespace LogicEngine
 		/// <returns></returns>
 		public static bool RandomStatCheck(List<clCharacter> People, clStatCheckType StatCheck, int Value, out clCharacter Character, bool bGetFails)
 		{
-			if (People == null)
+			if (People == null || People.Count == 0)
 			{
 				Character = null;
 				return false;
