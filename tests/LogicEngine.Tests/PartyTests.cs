@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using LogicEngine;
 using Xunit;
@@ -57,6 +58,28 @@ namespace LogicEngine.Tests
 			// the fog blocks: a hidden cell beyond the explored ones is not reached
 			var hidden = Map.Coords.First(c => !Explored(c) && c.CachedNeighbours().All(n => !Explored(n)));
 			Assert.Empty(MapLogic.MapGetPath(start, hidden));
+		}
+
+		[Fact]
+		public void Path_CostsTheLeastOverExploredCells()
+		{
+			Engine.NewGame();
+			var start = Party.CurrentCoordinate;
+			// the cheapest cost of each explored cell, cell by cell outward from the party
+			var cheapest = new Dictionary<HexCoord, int> { [start] = 0 };
+			var open = new List<HexCoord> { start };
+			while (open.Count > 0)
+			{
+				var c = open.OrderBy(x => cheapest[x]).First();
+				open.Remove(c);
+				foreach (var n in c.CachedNeighbours().Where(Explored))
+					if (!cheapest.ContainsKey(n) || cheapest[c] + MapLogic.GetMoveCost(n) < cheapest[n])
+					{
+						cheapest[n] = cheapest[c] + MapLogic.GetMoveCost(n);
+						open.Add(n);
+					}
+			}
+			Assert.All(cheapest.Keys.Where(c => c != start), c => Assert.Equal(cheapest[c], MapLogic.MapGetPath(start, c).Sum(MapLogic.GetMoveCost)));
 		}
 	}
 }
