@@ -66,6 +66,16 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void BiomesAtTheMapEdgeAreRevealedWithTheirNeighbours()
+		{
+			NewGame(1);
+			var map = SM.Game.Map;
+			var edge = map.Coords.First(c => c.CachedNeighbours().Any(n => map.GetCoordData(n) == null));
+			map.RevealAreaBiomes(edge.q, edge.r, true);
+			Assert.Equal(eVisibility.Explored, map.GetCoordData(edge).Visibility);
+		}
+
+		[Fact]
 		public void TheSeedMakesTheWorldAndAnotherGameLeavesNothingBehind()
 		{
 			NewGame(3);
