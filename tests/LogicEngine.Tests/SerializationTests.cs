@@ -134,5 +134,27 @@ namespace LogicEngine.Tests
 			Assert.Equal(data.Length, br.Position);
 			Assert.Equal(7, Assert.Single(copy.List).Time);
 		}
+
+		[Fact]
+		public void PlainBinaryFilesLoadBackAPartyAndABattleUnit()
+		{
+			string file = Path.GetTempFileName();
+			try
+			{
+				new Party { CurrentCoordinate = new HexCoord(3, 4), MovePointsLeft = 5 }.SerializeToBinFile(file);
+				var party = new Party();
+				party.DeserializeFromBinFile(file);
+				Assert.Equal((new HexCoord(3, 4), 5), (party.CurrentCoordinate, party.MovePointsLeft));
+
+				// the unit's own ability entry is written and read in the same plain form
+				var unit = new clBattleUnit { MaxHealth = 33 };
+				unit.AbItems.Add(new clAbilityItem { Power = 4 });
+				unit.SerializeToBinFile(file);
+				var copy = new clBattleUnit();
+				copy.DeserializeFromBinFile(file);
+				Assert.Equal((33, 4), (copy.MaxHealth, Assert.Single(copy.AbItems).Power));
+			}
+			finally { File.Delete(file); }
+		}
 	}
 }
