@@ -14,6 +14,7 @@ namespace LogicEngine
 		/// </summary>
 		public static void SerializeBinVersionSafe(GBufferWriter bw)
 		{
+			if(OnBeforeSerialize!=null) OnBeforeSerialize();
 			// Written once, before the first entry, with no identifiers or end slot of its own. It
 			// sits outside the per-entry scheme, so it must stay the first thing written.
 			bw.Write(137);

@@ -356,6 +356,7 @@ namespace LogicEngine
             bw.Write(STARTING_APPRENTICES);
             bw.Write(KNOWLEDGE_BONUS_PROGRESS);
             bw.Write(START_HOUR);
+            OnAfterSerialize?.Invoke();
         }
         /// <summary>
         /// Same file handling as SerializeToBinFile, but the bytes come from

@@ -275,6 +275,7 @@ namespace LogicEngine {
     }
     public static void SerializeBin(GBufferWriter bw) {
       if (OnBeforeSerialize != null) OnBeforeSerialize();
+      if (OnAfterSerialize != null) OnAfterSerialize();
     }
     public static void SerializeToBinFileVersionSafe(string fileName) {
       File.WriteAllBytes(fileName, SerializeBinVersionSafe());
@@ -286,6 +287,7 @@ namespace LogicEngine {
       }
     }
     public static void SerializeBinVersionSafe(GBufferWriter bw) {
+      if (OnBeforeSerialize != null) OnBeforeSerialize();
       // The count written here is the count that DeserializeBinVersionSafe reads as its first
       // Int32.
       bw.Write(0);

@@ -76,6 +76,7 @@ namespace LogicEngine
 		public static void SerializeBin(GBufferWriter bw)
 		{
 			OnBeforeSerialize?.Invoke();
+			OnAfterSerialize?.Invoke();
 		}
 
 		public static void SerializeToBinFileVersionSafe(string fileName)
@@ -94,6 +95,7 @@ namespace LogicEngine
 
 		public static void SerializeBinVersionSafe(GBufferWriter bw)
 		{
+			OnBeforeSerialize?.Invoke();
 			// Writes a field count of zero, which DeserializeBinVersionSafe reads back as its loop
 			// count.
 			bw.Write(0);

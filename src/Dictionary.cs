@@ -270,6 +270,8 @@ public static partial class Dictionary
                 }
             }
         }
+        if(OnAfterSerialize!=null)
+            OnAfterSerialize();
     }
 
     ///<summary>
@@ -297,6 +299,8 @@ public static partial class Dictionary
     ///</summary>
     public static void SerializeBinVersionSafe(GBufferWriter bw)
     {
+        if(OnBeforeSerialize!=null)
+            OnBeforeSerialize();
         // Field count. It must equal the number of blocks written below, currently Rarity and
         // Gender.
         bw.Write(2);
@@ -376,7 +380,6 @@ public static partial class Dictionary
         bw.Position=position;
         bw.Write(endPos);
         bw.Position=endPos;
-    // The after-hook runs here, but this method has no matching before-hook call.
     if(OnAfterSerialize!=null)
         OnAfterSerialize();
     }

@@ -5,7 +5,7 @@ namespace LogicEngine
 	public static partial class GameData
 	{
 		#region SerializeBin
-		/// <summary>Invokes OnBeforeSerialize, then serializes collections.</summary>
+		/// <summary>Invokes OnBeforeSerialize, serializes collections, then invokes OnAfterSerialize.</summary>
 		public static void SerializeBin( GBufferWriter bw )
 		{
 			// The hook runs before anything is written, so handlers can still change the
@@ -2048,6 +2048,8 @@ namespace LogicEngine
 				}
 			}
 			#endregion
+			if ( OnAfterSerialize != null )
+				OnAfterSerialize();
 		}
 		#endregion
 	}

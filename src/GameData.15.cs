@@ -17,6 +17,7 @@ namespace LogicEngine
         /// </summary>
         public static void SerializeBinVersionSafe(GBufferWriter bw)
         {
+            if (OnBeforeSerialize != null) OnBeforeSerialize();
             // Leading format number written before any section; a reader gets it first and can
             // reject or adapt to a stream it does not expect.
             bw.Write(69);

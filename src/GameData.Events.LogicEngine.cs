@@ -60,6 +60,8 @@ namespace LogicEngine
         {
             if (OnBeforeSerialize != null)
                 OnBeforeSerialize();
+            if (OnAfterSerialize != null)
+                OnAfterSerialize();
         }
 
         public static void SerializeToBinFileVersionSafe(string fileName)
@@ -77,6 +79,8 @@ namespace LogicEngine
         }
         public static void SerializeBinVersionSafe(GBufferWriter bw)
         {
+            if (OnBeforeSerialize != null)
+                OnBeforeSerialize();
             // This field count is read back first by DeserializeBinVersionSafe. No fields follow,
             // so the count is 0.
             bw.Write(0);

@@ -194,6 +194,8 @@ namespace LogicEngine
 		{			
 			if(OnBeforeSerialize != null)
 				OnBeforeSerialize();
+			if(OnAfterSerialize != null)
+				OnAfterSerialize();
 		}
 		
 		public static void SerializeToBinFileVersionSafe(string fileName)
@@ -210,6 +212,8 @@ namespace LogicEngine
 		}
 		public static void SerializeBinVersionSafe(GBufferWriter bw)
 		{
+			if(OnBeforeSerialize != null)
+				OnBeforeSerialize();
 			// Writes a field count of zero, so the version-safe reader reads no fields back from
 			// this output.
 			bw.Write(0);//Fields Count

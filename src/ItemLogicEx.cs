@@ -55,6 +55,7 @@ namespace LogicEngine
         {
             // This writes no data, so the binary form of this class is empty.
             if (OnBeforeSerialize != null) OnBeforeSerialize();
+            if (OnAfterSerialize != null) OnAfterSerialize();
         }
 
         public static void SerializeToBinFileVersionSafe(string fileName)
@@ -76,6 +77,7 @@ namespace LogicEngine
         /// </summary>
         public static void SerializeBinVersionSafe(GBufferWriter bw)
         {
+            if (OnBeforeSerialize != null) OnBeforeSerialize();
             bw.Write(0);
 
             if (OnAfterSerialize != null) OnAfterSerialize();

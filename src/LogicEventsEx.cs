@@ -52,6 +52,7 @@ namespace LogicEngine
         {
             // This writes no data, so the binary form is empty.
             if (OnBeforeSerialize != null) OnBeforeSerialize();
+            if (OnAfterSerialize != null) OnAfterSerialize();
         }
 
         public static void SerializeToBinFileVersionSafe(string fileName)
@@ -70,6 +71,7 @@ namespace LogicEngine
 
         public static void SerializeBinVersionSafe(GBufferWriter bw)
         {
+            if (OnBeforeSerialize != null) OnBeforeSerialize();
             // Writes a field count of 0 for the version-safe reader.
             bw.Write(0);
 

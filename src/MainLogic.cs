@@ -954,6 +954,7 @@ namespace LogicEngine
 		public static void SerializeBin(GBufferWriter bw)
 		{
 			OnBeforeSerialize?.Invoke();			
+			OnAfterSerialize?.Invoke();
 		}
 		/// <summary>
 		/// Сериализует все поля, унаследованные и собственные
@@ -975,6 +976,7 @@ namespace LogicEngine
 		}
 		public static void SerializeBinVersionSafe(GBufferWriter bw)
 		{
+			OnBeforeSerialize?.Invoke();
 			// кол-во последующих полей
 			bw.Write(0);
 			OnAfterSerialize?.Invoke();

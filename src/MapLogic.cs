@@ -93,6 +93,7 @@ namespace LogicEngine {
         public static Action OnBeforeSerialize;
         public static void SerializeBin(GBufferWriter bw) {
             if (OnBeforeSerialize != null) OnBeforeSerialize();
+            if (OnAfterSerialize != null) OnAfterSerialize();
         }
 
         public static byte[] SerializeBin() {
@@ -116,6 +117,7 @@ namespace LogicEngine {
         }
 
         public static void SerializeBinVersionSafe(GBufferWriter bw) {
+            if (OnBeforeSerialize != null) OnBeforeSerialize();
             // Zero fields are written, so DeserializeBinVersionSafe reads a count of 0 and loops
             // no times.
             bw.Write((int)0); //кол-во не отдельно сериализуемых полей

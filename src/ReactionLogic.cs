@@ -84,6 +84,8 @@ namespace LogicEngine
         {
             if (OnBeforeSerialize != null)
                 OnBeforeSerialize();
+            if (OnAfterSerialize != null)
+                OnAfterSerialize();
         }
 
         public static void SerializeToBinFileVersionSafe(string fileName)
@@ -102,6 +104,8 @@ namespace LogicEngine
 
         public static void SerializeBinVersionSafe(GBufferWriter bw)
         {
+            if (OnBeforeSerialize != null)
+                OnBeforeSerialize();
             // Writes a field count of zero, matching the ReadInt32 at the start of
             // DeserializeBinVersionSafe.
             bw.Write(0);

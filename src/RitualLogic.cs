@@ -193,6 +193,8 @@ namespace LogicEngine
         {
             if (OnBeforeSerialize != null)
                 OnBeforeSerialize();
+            if (OnAfterSerialize != null)
+                OnAfterSerialize();
         }
 
         public static void SerializeToBinFileVersionSafe(string fileName)
@@ -211,6 +213,8 @@ namespace LogicEngine
 
         public static void SerializeBinVersionSafe(GBufferWriter bw)
         {
+            if (OnBeforeSerialize != null)
+                OnBeforeSerialize();
             // Writes a field count of zero, which DeserializeBinVersionSafe reads back as an int
             // before looping over the fields.
             bw.Write(0);
