@@ -767,6 +767,7 @@ namespace LogicEngine
         public static void SerializeBin(GBufferWriter bw)
         {
             if (OnBeforeSerialize != null) OnBeforeSerialize();
+            if (OnAfterSerialize != null) OnAfterSerialize();
         }
 
         public static void SerializeToBinFileVersionSafe(string fileName)
@@ -785,6 +786,7 @@ namespace LogicEngine
 
         public static void SerializeBinVersionSafe(GBufferWriter bw)
         {
+            if (OnBeforeSerialize != null) OnBeforeSerialize();
             // Writes a field count of 0, so a version-safe reader loops over no fields.
             bw.Write(0);
             if (OnAfterSerialize != null) OnAfterSerialize();

@@ -759,6 +759,7 @@ namespace LogicEngine
 		public static void SerializeBin(GBufferWriter bw)
 		{
 			if (OnBeforeSerialize != null) OnBeforeSerialize();
+			if (OnAfterSerialize != null) OnAfterSerialize();
 		}
 
 		public static void SerializeToBinFileVersionSafe(string fileName)
@@ -777,6 +778,7 @@ namespace LogicEngine
 
 		public static void SerializeBinVersionSafe(GBufferWriter bw)
 		{
+			if (OnBeforeSerialize != null) OnBeforeSerialize();
 			// The field count written is zero, so a version-safe reader loads no fields.
 			bw.Write(0);
 			if (OnAfterSerialize != null) OnAfterSerialize();
