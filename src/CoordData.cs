@@ -996,8 +996,8 @@ this.Coord.LoadMod(sr.ReadObject("Coord"));
      }
      else
      {
-      // This passes the whole sr, not element, into the existing Biome and changes that instance
-      // in place. If the Biome is shared, every holder sees the change.
+      // This changes the existing Biome in place. If the Biome is shared, every holder sees the
+      // change.
       this.Biome.LoadMod(element);
      }
     }

@@ -1316,8 +1316,8 @@ namespace LogicEngine
 					}
 					else
 					{
-						// If the link has no ValueID, the whole mod item sr, not staticClassLink,
-						// is applied to the existing Type; a null Type throws here.
+						// If the link has no ValueID, staticClassLink is applied to the existing
+						// Type; a null Type throws here.
 						Type.LoadMod(staticClassLink);
 					}
 				}

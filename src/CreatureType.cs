@@ -4285,7 +4285,7 @@ namespace LogicEngine
 				{
 					// With a ValueID, the reference is switched to an existing registered object,
 					// and an unknown id leaves it unchanged. Without one, the current object is
-					// patched from the same reader.
+					// patched from its own entry.
 					if (rItem.Exists("ValueID"))
 					{
 						stid = rItem.ReadInt64("ValueID");

@@ -1444,15 +1444,13 @@ namespace LogicEngine
 					}
 					else
 					{
-						// This passes the parent reader, not the Type sub-item, and needs Type to
-						// be non-null.
+						// This needs Type to be non-null.
 						Type.LoadMod(ri);
 					}
 				}
 			}
 			if (sr.Exists("Coord"))
 			{
-				// This also passes the whole deposit item to Coord.
 				Coord.LoadMod(sr.ReadObject("Coord"));
 			}
 			if (sr.Exists("Level"))
@@ -1531,8 +1529,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						// This edits the existing Resource using the parent reader and needs
-						// Resource to be non-null.
+						// This edits the existing Resource and needs Resource to be non-null.
 						Resource.LoadMod(ri);
 					}
 				}

@@ -1466,7 +1466,7 @@ namespace LogicEngine
 		/// <summary>
 		/// Mod override: only keys that are present change anything. Object fields given with a
 		/// ValueID are swapped for the registered object from ClassCreator.AllStaticObjects.
-		/// Without a ValueID, the existing object is updated in place from this same item.
+		/// Without a ValueID, the existing object is updated in place from its own entry.
 		/// </summary>
 		public override void LoadMod(ReadItem sr)
 		{

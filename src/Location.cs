@@ -1036,8 +1036,7 @@ namespace LogicEngine
                 {
                     // ValueID swaps the reference for a registered static type, and an unknown ID
                     // leaves Type unchanged. Without ValueID the existing Type is patched in place
-                    // and must not be null. The whole patch node is passed down, not the Type
-                    // node.
+                    // and must not be null.
                     if (stid.Exists("ValueID")) 
                     {  
                         refID = stid.ReadInt64("ValueID"); if (refID != 0 && ClassCreator.AllStaticObjects.ContainsKey(refID))

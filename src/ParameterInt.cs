@@ -763,8 +763,7 @@ namespace LogicEngine
 						else
 						{
 							// A Type entry without ValueID is applied to the existing Type object,
-							// so Type must be non-null at this point. The whole mod item is passed
-							// here, not the Type sub-item.
+							// so Type must be non-null at this point.
 							Type.LoadMod(OBJ);
 						}
 					}

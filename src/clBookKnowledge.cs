@@ -885,8 +885,7 @@ namespace LogicEngine
 					}
 					else
 					{
-					// This passes the parent item rather than Field, and it requires Knowledge to
-					// be non-null already.
+					// This requires Knowledge to be non-null already.
 					Knowledge.LoadMod(Field);
 				}
 				}

@@ -1485,8 +1485,6 @@ namespace LogicEngine
                     }
                     else
                     {
-                    	// Passes this object's whole mod item, not the "Character" sub-item, to
-                    	// the nested LoadMod.
                     	this.Character.LoadMod(_obj);
                 	}
                 }

@@ -1326,8 +1326,7 @@ namespace LogicEngine
       }
       #endregion
       #region ability AddBonus
-      // Without a ValueID the mod is applied to the current AddBonus, which must not be null. The
-      // whole item sr is passed on, not objSR.
+      // Without a ValueID the mod is applied to the current AddBonus, which must not be null.
       if (sr.Exists("AddBonus")) {
         objSR = sr.ReadObject("AddBonus");
         if ((objSR != null)) {

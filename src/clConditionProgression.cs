@@ -1068,8 +1068,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // Passes the outer item sr, not tmpRead, and throws NullReferenceException
-                        // when Condition is null.
+                        // Throws NullReferenceException when Condition is null.
                         Condition.LoadMod(tmpRead);
                     }
                 }

@@ -1335,8 +1335,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // Without a ValueID the existing CraftType is updated in place and is
-                        // handed the whole craft record, not the CraftType sub-object.
+                        // Without a ValueID the existing CraftType is updated in place.
                         this.CraftType.LoadMod(root);
                     }
                 }

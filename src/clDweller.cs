@@ -1382,7 +1382,7 @@ namespace LogicEngine
 				{
 					// ValueID replaces the reference with a registered static object. An unknown
 					// ID leaves the current Creature. Without ValueID, the existing Creature is
-					// modified in place from this dweller's tag.
+					// modified in place from its own tag.
 					if (tagObj.Exists("ValueID"))
 					{
 						staticID = tagObj.ReadInt64("ValueID");

@@ -2127,7 +2127,6 @@ ReadItem objectRead = null;
       }
       if (sr.Exists("PreviewImage"))
       {
-        // The whole patch item is passed on, not a nested PreviewImage object.
         PreviewImage.LoadMod(sr.ReadObject("PreviewImage"));
       }
       if (sr.Exists("Group"))

@@ -1171,8 +1171,7 @@ namespace LogicEngine
 			if (xrec != null)
 			{
 				// With a ValueID, the reference is swapped for the registered object. Without one,
-				// the current Speech is updated in place, and it is handed the parent record sr
-				// rather than xrec.
+				// the current Speech is updated in place.
 				if (xrec.Exists("ValueID"))
 				{
 					id = xrec.ReadInt64("ValueID");

@@ -2421,8 +2421,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // Without ValueID the current gender object is patched in place, from this
-                        // record's own tag (sr), not from the Gender sub-tag.
+                        // Without ValueID the current gender object is patched in place.
                         this.Gender.LoadMod(sri);
                     }
                 }

@@ -901,8 +901,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						// Without a ValueID, the nested fields are applied to the existing object,
-						// and they are read from this report's item rather than from ritem.
+						// Without a ValueID, the nested fields are applied to the existing object.
 						this.Character.LoadMod(ritem);
 					}
 				}

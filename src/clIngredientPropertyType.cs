@@ -689,8 +689,8 @@ if (objid != 0 && ClassCreator.AllStaticObjects.ContainsKey(objid)) Rarity = (cl
 }
 else
 {
-// Without a ValueID the current Rarity instance is updated from the parent record, which changes
-// that shared object for every holder of it.
+// Without a ValueID the current Rarity instance is updated in place, which changes that shared
+// object for every holder of it.
 Rarity.LoadMod(itemobj);
 }
 }

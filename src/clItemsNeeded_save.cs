@@ -280,8 +280,7 @@ namespace LogicEngine
 						if(staticObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(staticObjectID)) ItemType = (clItemType)ClassCreator.AllStaticObjects[staticObjectID];
 					}else
 					{
-						// Passes the parent ReadItem, not itemSubClass, and throws if ItemType is
-						// null.
+						// Throws if ItemType is null.
 						ItemType.LoadMod(itemSubClass);
 					}					
 				}

@@ -2140,8 +2140,8 @@ this.NotResearchable = br.ReadBool();
             if (rdItem != null)
             {
                 // A ValueID switches the reference to another registered static object; without
-                // it, the existing object is modified in place. Note that sr, not rdItem, is
-                // passed to the nested LoadMod, and SkillType must already be non-null.
+                // it, the existing object is modified in place, and SkillType must already be
+                // non-null.
                 if (rdItem.Exists("ValueID"))
                 {
                     classID = rdItem.ReadInt64("ValueID");

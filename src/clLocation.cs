@@ -3816,8 +3816,6 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	// The whole current mod item is passed to the referenced object, not just the
-                	// LocationType sub-item. It is this same sr data that gets applied.
                 	this.LocationType.LoadMod(item);
 								}
               }

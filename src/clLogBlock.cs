@@ -1514,8 +1514,7 @@ namespace LogicEngine{
 				readObj = sr.ReadObject("Character");
 				if(readObj != null) {				
 					// ValueID swaps in a different registered object, and an unknown ID leaves the
-					// field unchanged. Without ValueID, the current object is patched, and it
-					// receives the whole block node sr rather than readObj.
+					// field unchanged. Without ValueID, the current object is patched from readObj.
 					if(readObj.Exists("ValueID")){
 						static_ObjectID = readObj.ReadInt64("ValueID");
 						if(static_ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(static_ObjectID))

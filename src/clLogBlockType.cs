@@ -1490,8 +1490,8 @@ namespace LogicEngine
 								}
 							else
 								{
-								// When ValueID is absent, the whole parent item sr is passed to
-								// the existing ReactionType, not the nested obj.
+								// When ValueID is absent, the nested obj is passed to the existing
+								// ReactionType.
 								ReactionType.LoadMod(obj);
 								}
 						}

@@ -1518,8 +1518,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						// This branch hands the enclosing item sr, not the nested obj, to
-						// Obj.LoadMod, and it calls through Obj without a null check.
+						// This branch calls through Obj without a null check.
 						Obj.LoadMod(obj);
 					}
 				}

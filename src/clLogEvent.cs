@@ -2659,8 +2659,7 @@ namespace LogicEngine
             else
             {
               // Without a ValueID the override is applied in place to the current object, which
-              // then must be non-null. The call passes sr, this event's own item, rather than
-              // riObj.
+              // then must be non-null.
               this.Biome.LoadMod(riObj);
             }
           }
@@ -2739,7 +2738,7 @@ namespace LogicEngine
             }
           }
       }
-      // Position is overridden in place from this event's item.
+      // Position is overridden in place.
       if(sr.Exists("Position"))
       {
         this.Position.LoadMod(sr.ReadObject("Position"));

@@ -2210,7 +2210,7 @@ namespace LogicEngine
                 {
                     // With a ValueID, the reference is replaced by a registered static object, and
                     // an unknown id leaves it unchanged. Without one, the current SkillType is
-                    // updated from sr, which requires it to be non-null.
+                    // updated in place, which requires it to be non-null.
                     if (ri.Exists("ValueID"))
                     {
                         id = ri.ReadInt64("ValueID");

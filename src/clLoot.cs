@@ -1678,8 +1678,7 @@ bw.Write((int)GoodQuality);
                     else
                     {
                             // When no ValueID is present, the existing nested object is updated in
-                            // place from this same reader, not from the list. This requires the
-                            // field to be non-null already.
+                            // place. This requires the field to be non-null already.
                             Item.LoadMod(list);
                     }
                 }

@@ -1707,8 +1707,7 @@ countSA = br.ReadInt32();
                             Settings = (clMapSettings)ClassCreator.AllStaticObjects[LongVal];
                     }else{
                         // Without a ValueID the existing object is updated in place. Settings must
-                        // already be non-null here, and it is passed the whole map item, not
-                        // readObject.
+                        // already be non-null here.
                         Settings.LoadMod(readObject); 
                     }
                 } 

@@ -2094,8 +2094,7 @@ namespace LogicEngine {
                 {
                     // A ValueID swaps in another static object. An id that is 0 or unknown leaves
                     // the current value. Without a ValueID, the existing object is modded in
-                    // place, so it must not be null. It is given this option's item, not the
-                    // nested one.
+                    // place, so it must not be null.
                     if (ri.Exists("ValueID"))
                     {
                         id = ri.ReadInt64("ValueID");

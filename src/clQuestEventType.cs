@@ -2619,8 +2619,8 @@ namespace LogicEngine
 				if (item != null)
 				{
 					// ValueID swaps the reference to a registered object. When ValueID is absent,
-					// the whole mod item sr, not the Counter sub-item, is applied to the existing
-					// Counter, which must not be null.
+					// the Counter sub-item is applied to the existing Counter, which must not be
+					// null.
 					if (item.Exists("ValueID"))
 					{
 						staticID = item.ReadInt64("ValueID");

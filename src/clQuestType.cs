@@ -2572,8 +2572,8 @@ namespace LogicEngine
 				}
 				else
 				{
-					// Without a ValueID, the existing object is patched with this object's own mod
-					// node, not with the "Skill" sub-node. A null Skill throws here.
+					// Without a ValueID, the existing object is patched with the "Skill" sub-node.
+					// A null Skill throws here.
 					this.Skill.LoadMod(subItem);
 				}
 				}//if (subItem != null)

@@ -1565,8 +1565,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // Passes the whole ritual's ReadItem, not offItem, and expects Spell to be
-                        // non-null.
+                        // Expects Spell to be non-null.
                         Spell.LoadMod(offItem);
                     }
                 }

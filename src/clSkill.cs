@@ -1573,7 +1573,7 @@ Error.AddError(E.Message, "");
     }
     else
     {
-     // Without ValueID, the whole mod node is passed to the current SkillType.
+     // Without ValueID, the SkillType node is passed to the current SkillType.
      SkillType.LoadMod(tu);
     }
    }

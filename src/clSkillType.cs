@@ -1744,8 +1744,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // Without ValueID, the existing MainStat is updated in place. It is passed
-                        // the whole skill-type item, not the nested MainStat object.
+                        // Without ValueID, the existing MainStat is updated in place.
                         this.MainStat.LoadMod(obj);
                     }
                 }

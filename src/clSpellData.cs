@@ -1287,7 +1287,7 @@ r0 = sr.ReadObject("Spell");
 if (r0 != null)
 {
 // A ValueID swaps the reference to a registered object. Without it, the mod is applied to the
-// current object using this object's whole mod node, and that object must already exist.
+// current object, and that object must already exist.
 if (r0.Exists("ValueID")) 
 {
     l = r0.ReadInt64("ValueID");

@@ -1159,7 +1159,7 @@ namespace LogicEngine
             }
             else
             {
-                            // Without a ValueID, the whole parent record is passed to the existing
+                            // Without a ValueID, the StatType record is passed to the existing
                             // StatType, which must be non-null.
                             StatType.LoadMod(ri);
             }

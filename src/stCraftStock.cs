@@ -642,8 +642,8 @@ namespace LogicEngine {
 							Item = (clItem)ClassCreator.AllStaticObjects[staticID];
 					}
 					else {
-						// Without ValueID the parent reader sr is passed to the existing Item, not
-						// newDataItem, and Item must be non-null here.
+						// Without ValueID newDataItem is passed to the existing Item, and Item must
+						// be non-null here.
 						Item.LoadMod(newDataItem); 
 					}
 				}
