@@ -639,11 +639,10 @@ if (item.ListType=="List" && item.FieldType=="Class" && item.ClassID=="3B59FE6DC
                         if (objID != 0)
                         {
                         clAbilityItem foundObject = null;
-                        // AbItems is assumed to be non-null with no null entries here, because
-                        // elements are dereferenced without a check.
+                        // AbItems is assumed to be non-null here.
                         foreach (clAbilityItem obj in AbItems)
                         {
-                          if (obj.Static_ObjectID == objID) {foundObject = obj; break;}
+                          if (obj != null && obj.Static_ObjectID == objID) {foundObject = obj; break;}
                         }
                         if (foundObject != null) {foundObject.LoadMod(data.Value);}
                         else
@@ -709,7 +708,7 @@ if (item.ListType=="List" && item.FieldType=="Class" && item.ClassID=="3B59FE6DC
                         clAbilityItem foundObject = null;
                         foreach (clAbilityItem obj in AbItems)
                         {
-                          if (obj.Static_ObjectID == objID) {foundObject = obj; break;}
+                          if (obj != null && obj.Static_ObjectID == objID) {foundObject = obj; break;}
                         }
                         if (foundObject != null) {foundObject.InitMod(data.Value);}
                         }

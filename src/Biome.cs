@@ -1065,7 +1065,7 @@ namespace LogicEngine
             // Поиск объекта в динамической коллекции
             foreach(var lsi in AbItems)
             {
-              if(lsi.Static_ObjectID == objID)
+              if(lsi != null && lsi.Static_ObjectID == objID)
               {
                 tmp = lsi;
                 break;
@@ -1186,7 +1186,7 @@ namespace LogicEngine
             // Поиск объекта в динамической коллекции
             foreach(var lsi in AbItems)
             {
-              if(lsi.Static_ObjectID == objID)
+              if(lsi != null && lsi.Static_ObjectID == objID)
               {
                 tmp = lsi;
                 break;

@@ -427,7 +427,7 @@ namespace LogicEngine
                         {
                             clAbilityItem jj = null;
                             foreach(var dd in this.AbItems)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -782,7 +782,7 @@ namespace LogicEngine
                     {
                         clAbilityItem jj = null;
                         foreach (var dd in this.AbItems)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);

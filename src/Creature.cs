@@ -1270,13 +1270,13 @@ namespace LogicEngine
 					if (Static_ObjectID != 0)
 					{
 						clAbilityItem readObject = null;
-						// This throws if AbItems is null or contains null, and only elements
+						// This throws if AbItems is null, and only elements
 						// matching by Static_ObjectID are patched. New items are appended only
 						// when the mod has an AbItems entry, and are then registered as static
 						// objects under the id they carry.
 						foreach(clAbilityItem tmpObj in AbItems)
 						{
-							if (tmpObj.Static_ObjectID == Static_ObjectID)
+							if (tmpObj != null && tmpObj.Static_ObjectID == Static_ObjectID)
 							{
 								readObject = tmpObj;
 								break;
@@ -1389,7 +1389,7 @@ namespace LogicEngine
 						clAbilityItem readObject = null;
 						foreach(clAbilityItem tmpObj in AbItems)
 						{
-							if (tmpObj.Static_ObjectID == Static_ObjectID)
+							if (tmpObj != null && tmpObj.Static_ObjectID == Static_ObjectID)
 							{
 								readObject = tmpObj;
 								break;

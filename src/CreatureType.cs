@@ -4244,11 +4244,11 @@ namespace LogicEngine
 					if (stid != 0)
 					{
 						clAbilityItem uv = null;
-						// The list is searched directly, so it must be non-null and free of null
-						// entries when a mod names this field.
+						// The list is searched directly, so it must be non-null when a mod names
+						// this field.
 						foreach (var obj in AbItems)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clAbilityItem)obj;
 								break;
@@ -4730,7 +4730,7 @@ namespace LogicEngine
 						clAbilityItem uv = null;
 						foreach (var obj in AbItems)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clAbilityItem)obj;
 								break;

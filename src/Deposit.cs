@@ -1483,11 +1483,11 @@ namespace LogicEngine
 					if (cid != 0)
 					{
 						clAbilityItem OBJ = null;
-						// Goes through AbItems without checking for null, so the list and its
-						// entries must be non-null here.
+						// Goes through AbItems without checking for null, so the list must be
+						// non-null here.
 						foreach (var obj in AbItems)
 						{
-							if (obj.Static_ObjectID == cid)
+							if (obj != null && obj.Static_ObjectID == cid)
 							{
 								OBJ = obj;
 								break;
@@ -1608,7 +1608,7 @@ namespace LogicEngine
 						clAbilityItem OBJ = null;
 						foreach (var obj in AbItems)
 						{
-							if (obj.Static_ObjectID == cid)
+							if (obj != null && obj.Static_ObjectID == cid)
 							{
 								OBJ = obj;
 								break;

@@ -1529,7 +1529,7 @@ namespace LogicEngine
 					if (static_id != 0) 
 					{
 						clAbilityItem item_i = null;
-						foreach (var my_item in AbItems) { if (my_item.Static_ObjectID == static_id) { item_i = my_item; break; } }
+						foreach (var my_item in AbItems) { if (my_item != null && my_item.Static_ObjectID == static_id) { item_i = my_item; break; } }
 						if (item_i != null)
 						{
 							item_i.LoadMod(kv.Value);
@@ -1654,7 +1654,7 @@ namespace LogicEngine
 					if (static_id != 0) 
 					{
 						clAbilityItem item_i = null;
-						foreach (var my_item in AbItems) { if (my_item.Static_ObjectID == static_id) { item_i = my_item; break; } }
+						foreach (var my_item in AbItems) { if (my_item != null && my_item.Static_ObjectID == static_id) { item_i = my_item; break; } }
 						if (item_i != null)
 						{
 							item_i.InitMod(kv.Value);

@@ -1000,10 +1000,9 @@ namespace LogicEngine
                     if (StaticObjectID != 0)
                     {//Load elem in StaticObject
                         clAbilityItem temp = null;
-                        // AbItems must not be null and must hold no null entries when the patch
-                        // lists items, because each element's Static_ObjectID is read.
+                        // AbItems must not be null when the patch lists items.
                         foreach (clAbilityItem obj in this.AbItems)
-                            if (obj.Static_ObjectID == StaticObjectID) { temp = obj; break; }
+                            if (obj != null && obj.Static_ObjectID == StaticObjectID) { temp = obj; break; }
                         if (temp != null)
                         {
                             temp.LoadMod(elem.Value);
@@ -1112,7 +1111,7 @@ namespace LogicEngine
                     {//Load elem in StaticObject
                         clAbilityItem temp = null;
                         foreach (clAbilityItem obj in this.AbItems)
-                            if (obj.Static_ObjectID == StaticObjectID) { temp = obj; break; }
+                            if (obj != null && obj.Static_ObjectID == StaticObjectID) { temp = obj; break; }
                         if (temp != null)
                         {
                             temp.InitMod(elem.Value);

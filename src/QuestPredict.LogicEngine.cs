@@ -1086,11 +1086,10 @@ public class clQuestPredict : BaseObject, ISerializeBin
 					if (StaticID != 0)
 					{
 						clAbilityItem objStatic = null;
-						// This loop assumes AbItems is not null and has no null entries;
-						// otherwise, reading Static_ObjectID throws.
+						// This loop assumes AbItems is not null.
 						foreach(var find in AbItems)
 						{
-							if (find.Static_ObjectID == StaticID)
+							if (find != null && find.Static_ObjectID == StaticID)
 							{
 								objStatic = find;
 								break;
@@ -1185,7 +1184,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 						clAbilityItem objStatic = null;
 						foreach(var find in AbItems)
 						{
-							if (find.Static_ObjectID == StaticID)
+							if (find != null && find.Static_ObjectID == StaticID)
 							{
 								objStatic = find;
 								break;

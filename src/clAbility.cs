@@ -1645,7 +1645,7 @@ namespace LogicEngine
             // element it reaches before a match.
             foreach (var io in this.AbItems)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;
@@ -1870,7 +1870,7 @@ namespace LogicEngine
             clAbilityItem co = null;
             foreach (var io in this.AbItems)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;

@@ -1459,7 +1459,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 					// Children are matched by static ID, and the first match wins.
 					foreach (var _obj3 in AbItems)
 					{
-						if (_obj3.Static_ObjectID == _StaticObjectID1)
+						if (_obj3 != null && _obj3.Static_ObjectID == _StaticObjectID1)
 						{
 							_clAbilityItem2 = _obj3;
 							break;
@@ -1617,7 +1617,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 					clAbilityItem _clAbilityItem2 = null;
 					foreach (var _obj3 in AbItems)
 					{
-						if (_obj3.Static_ObjectID == _StaticObjectID1)
+						if (_obj3 != null && _obj3.Static_ObjectID == _StaticObjectID1)
 						{
 							_clAbilityItem2 = _obj3;
 							break;

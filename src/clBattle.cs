@@ -2796,7 +2796,7 @@ namespace LogicEngine
                         clAbilityItem found = null;
                         foreach (clAbilityItem existing in AbItems)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -3019,7 +3019,7 @@ namespace LogicEngine
                         clAbilityItem found = null;
                         foreach (clAbilityItem existing in AbItems)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;

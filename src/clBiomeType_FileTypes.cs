@@ -607,11 +607,10 @@ namespace LogicEngine
 					if (staticID != 0)
 					{
 						clAbilityItem foundObj = null;
-						// Assumes the list is non-null and has no null entries. A null entry would
-						// throw on access.
+						// Assumes the list is non-null.
 						foreach(clAbilityItem obj in AbItems)
 						{
-							if (obj.Static_ObjectID == staticID) { foundObj = obj; break; }
+							if (obj != null && obj.Static_ObjectID == staticID) { foundObj = obj; break; }
 						}
 						if (foundObj != null) //Пробуем изменить уже существующий. Либо добавить как новый.
 						{
@@ -780,7 +779,7 @@ namespace LogicEngine
 						clAbilityItem foundObj = null;
 						foreach(clAbilityItem obj in AbItems)
 						{
-							if (obj.Static_ObjectID == staticID) { foundObj = obj; break; }
+							if (obj != null && obj.Static_ObjectID == staticID) { foundObj = obj; break; }
 						}
 						if (foundObj != null)
 						{

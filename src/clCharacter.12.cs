@@ -38,7 +38,7 @@ namespace LogicEngine
                         // against 50 items is up to 1000 checks.
                         foreach ( var LInst in AbItems)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 // Only the first stored entry with a matching id is updated; if

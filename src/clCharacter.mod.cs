@@ -80,7 +80,7 @@ namespace LogicEngine
                         // one is ever modded.
                         foreach (clAbilityItem reffile2 in AbItems)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;

@@ -1580,11 +1580,10 @@ if(collectionItem != null)             {
                     if (staticID != 0)
                     {
             clAbilityItem item = null;
-                        // Assumes AbItems is non-null and holds no null entries, since
-                        // f.Static_ObjectID is read for every item.
+                        // Assumes AbItems is non-null.
                         foreach (clAbilityItem f in AbItems)
                         {
-                            if (f.Static_ObjectID == staticID)
+                            if (f != null && f.Static_ObjectID == staticID)
                             {
                                 item = f;
                                 break;
@@ -1773,7 +1772,7 @@ if(collectionItem != null)             {
             clAbilityItem item = null;
                         foreach (clAbilityItem f in AbItems)
                         {
-                            if (f.Static_ObjectID == staticID)
+                            if (f != null && f.Static_ObjectID == staticID)
                             {
                                 item = f;
                                 break;

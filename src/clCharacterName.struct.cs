@@ -1327,11 +1327,9 @@ namespace LogicEngine
                     if (StaticID != 0)
                     {
                         clAbilityItem Obj = null;
-                        // Assumes AbItems holds no null entries, because each element's
-                        // Static_ObjectID is read directly.
                         foreach (clAbilityItem el in this.AbItems)
                         {
-                            if (el.Static_ObjectID == StaticID)
+                            if (el != null && el.Static_ObjectID == StaticID)
                             {
                                 Obj = el;
                                 break;
@@ -1456,7 +1454,7 @@ namespace LogicEngine
                         clAbilityItem Obj = null;
                         foreach (clAbilityItem el in this.AbItems)
                         {
-                            if (el.Static_ObjectID == StaticID)
+                            if (el != null && el.Static_ObjectID == StaticID)
                             {
                                 Obj = el;
                                 break;

@@ -880,7 +880,7 @@ public class clColor : BaseObject, ISerializeBin
 					clAbilityItem obj = null;
 					foreach(var o in AbItems)
 					{
-						if(o.Static_ObjectID == idStatic)
+						if(o != null && o.Static_ObjectID == idStatic)
 						{
 							obj = o;
 							break;
@@ -983,7 +983,7 @@ public class clColor : BaseObject, ISerializeBin
 					clAbilityItem obj = null;
 					foreach(var o in AbItems)
 					{
-						if(o.Static_ObjectID == idStatic)
+						if(o != null && o.Static_ObjectID == idStatic)
 						{
 							obj = o;
 							break;

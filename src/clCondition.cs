@@ -1767,7 +1767,7 @@ namespace LogicEngine
                         clAbilityItem tsfligo = null;
                         foreach (var obj in AbItems)
                         {
-                            if (obj.Static_ObjectID == bic_varname)
+                            if (obj != null && obj.Static_ObjectID == bic_varname)
                             {
                                 tsfligo = obj;
                                 break;
@@ -1974,7 +1974,7 @@ namespace LogicEngine
                         clAbilityItem tsfligo = null;
                         foreach (var obj in AbItems)
                         {
-                            if (obj.Static_ObjectID == bic_varname)
+                            if (obj != null && obj.Static_ObjectID == bic_varname)
                             {
                                 tsfligo = obj;
                                 break;

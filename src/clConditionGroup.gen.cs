@@ -1111,7 +1111,7 @@ namespace LogicEngine
                     {
                         // Items are matched by static ID. The first match gets the mod values and
                         // keeps its place in the list.
-                        var objT = (from x in this.AbItems where x.Static_ObjectID == stat_id select x).FirstOrDefault();
+                        var objT = (from x in this.AbItems where x != null && x.Static_ObjectID == stat_id select x).FirstOrDefault();
                         if (objT != null)
                         {
                             objT.LoadMod(item.Value);
@@ -1203,7 +1203,7 @@ namespace LogicEngine
                     long stat_id = 0; if (item.Value.Exists("StaticObjectID")) stat_id = item.Value.ReadInt64("StaticObjectID");
                     if (stat_id != 0)
                     {
-                        var objT = (from x in this.AbItems where x.Static_ObjectID == stat_id select x).FirstOrDefault();
+                        var objT = (from x in this.AbItems where x != null && x.Static_ObjectID == stat_id select x).FirstOrDefault();
                         if (objT != null)
                         {
                             objT.InitMod(item.Value);

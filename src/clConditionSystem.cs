@@ -1507,7 +1507,7 @@ namespace LogicEngine
 						
 						foreach (var fi in AbItems)
 						{
-							if (fi.Static_ObjectID == StaticObjectID)
+							if (fi != null && fi.Static_ObjectID == StaticObjectID)
 							{
 								obj = fi;
 								break;
@@ -1637,7 +1637,7 @@ namespace LogicEngine
 						
 						foreach (var fi in AbItems)
 						{
-							if (fi.Static_ObjectID == StaticObjectID)
+							if (fi != null && fi.Static_ObjectID == StaticObjectID)
 							{
 								obj = fi;
 								break;

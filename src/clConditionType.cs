@@ -3155,7 +3155,7 @@ namespace LogicEngine
 								{
 									// Elements are matched by Static_ObjectID, so elements created
 									// at runtime (ID 0) can never be the target of a mod entry.
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3485,7 +3485,7 @@ namespace LogicEngine
 								clAbilityItem readModObjValueObj = null;
 								foreach (var i in AbItems)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;

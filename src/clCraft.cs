@@ -1296,7 +1296,7 @@ namespace LogicEngine
                     clAbilityItem item = null;
                     foreach (var obj1 in this.AbItems)
                     {
-                        if (obj1.Static_ObjectID == id)
+                        if (obj1 != null && obj1.Static_ObjectID == id)
                         {
                             item = obj1;
                             break;
@@ -1415,7 +1415,7 @@ namespace LogicEngine
                     clAbilityItem item = null;
                     foreach (var obj1 in this.AbItems)
                     {
-                        if (obj1.Static_ObjectID == id)
+                        if (obj1 != null && obj1.Static_ObjectID == id)
                         {
                             item = obj1;
                             break;

@@ -1740,7 +1740,7 @@ namespace LogicEngine
 						clAbilityItem clAbilityItem = null;
 						foreach (clAbilityItem abItem in AbItems)
 						{
-							if (abItem.Static_ObjectID == num3)
+							if (abItem != null && abItem.Static_ObjectID == num3)
 							{
 								clAbilityItem = abItem;
 								break;
@@ -1879,7 +1879,7 @@ namespace LogicEngine
 						clAbilityItem clAbilityItem = null;
 						foreach (clAbilityItem abItem in AbItems)
 						{
-							if (abItem.Static_ObjectID == num3)
+							if (abItem != null && abItem.Static_ObjectID == num3)
 							{
 								clAbilityItem = abItem;
 								break;

@@ -1075,7 +1075,7 @@ namespace LogicEngine
               //find child static object
               for(int i2 = 0; i2 < AbItems.Count; i2++)
               {
-                if(AbItems[i2].Static_ObjectID == static_item_id)
+                if(AbItems[i2] != null && AbItems[i2].Static_ObjectID == static_item_id)
                 {
                   refObj = AbItems[i2];
                   break;
@@ -1181,7 +1181,7 @@ namespace LogicEngine
               clAbilityItem refObj = null;
               for(int i2 = 0; i2 < AbItems.Count; i2++)
               {
-                if(AbItems[i2].Static_ObjectID == static_item_id)
+                if(AbItems[i2] != null && AbItems[i2].Static_ObjectID == static_item_id)
                 {
                   refObj = AbItems[i2];
                   break;

@@ -1341,10 +1341,10 @@ namespace LogicEngine
 					if (initID != 0)
 					{
 						clAbilityItem obj = null;
-						// Assumes AbItems is non-null and that its entries are non-null.
+						// Assumes AbItems is non-null.
 						foreach (clAbilityItem s in AbItems)
 						{
-							if (s.Static_ObjectID == initID)
+							if (s != null && s.Static_ObjectID == initID)
 							{
 								obj = s;
 								break;
@@ -1471,7 +1471,7 @@ namespace LogicEngine
 						clAbilityItem obj = null;
 						foreach (clAbilityItem s in AbItems)
 						{
-							if (s.Static_ObjectID == initID)
+							if (s != null && s.Static_ObjectID == initID)
 							{
 								obj = s;
 								break;

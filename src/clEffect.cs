@@ -925,7 +925,7 @@ namespace LogicEngine
 					if (sid != 0) {
 						clAbilityItem objOld = null;
 						foreach(var ov in AbItems) {
-							if (ov.Static_ObjectID == sid) 
+							if (ov != null && ov.Static_ObjectID == sid) 
 							{
 								objOld = ov;
 								break;
@@ -1017,7 +1017,7 @@ namespace LogicEngine
 					if (sid != 0) {
 						clAbilityItem objOld = null;
 						foreach(var ov in AbItems) {
-							if (ov.Static_ObjectID == sid) 
+							if (ov != null && ov.Static_ObjectID == sid) 
 							{
 								objOld = ov;
 								break;

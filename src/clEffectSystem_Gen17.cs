@@ -736,7 +736,7 @@ namespace LogicEngine
 						clAbilityItem tmpAbilityItem = null;
 						foreach(var addict in AbItems)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpAbilityItem = addict;
 								break;

@@ -1242,7 +1242,7 @@ namespace LogicEngine
                     	clAbilityItem item = null;
 
                     	foreach (var p in AbItems)
-                    	if (p.Static_ObjectID == dsoID)
+                    	if (p != null && p.Static_ObjectID == dsoID)
                     	{
                         	item = p;
                         	break;
@@ -1369,7 +1369,7 @@ namespace LogicEngine
                     	clAbilityItem item = null;
 
                     	foreach (var p in AbItems)
-                    	if (p.Static_ObjectID == dsoID)
+                    	if (p != null && p.Static_ObjectID == dsoID)
                     	{
                         	item = p;
                         	break;

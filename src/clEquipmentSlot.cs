@@ -946,7 +946,7 @@ namespace LogicEngine
                         // Изменен статичный объект
                         clAbilityItem newVal = null;
                         foreach (var cl in AbItems)
-                            if (cl.Static_ObjectID == objectStaticObjectID)
+                            if (cl != null && cl.Static_ObjectID == objectStaticObjectID)
                             {
                                 newVal = cl;
                                 break;
@@ -1052,7 +1052,7 @@ namespace LogicEngine
                         // InitMod only updates items that are already present. Unlike LoadMod, it
                         // never creates or registers new ones.
                         foreach (var cl in AbItems)
-                            if (cl.Static_ObjectID == objectStaticObjectID)
+                            if (cl != null && cl.Static_ObjectID == objectStaticObjectID)
                             {
                                 newVal = cl;
                                 break;

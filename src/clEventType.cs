@@ -828,7 +828,7 @@ namespace LogicEngine
                         // so later lookups find it.
                         foreach (clAbilityItem obj in AbItems)
                         {
-                            if (obj.Static_ObjectID == key_value)
+                            if (obj != null && obj.Static_ObjectID == key_value)
                             {
                                 currObj = obj;
                                 break;
@@ -910,7 +910,7 @@ namespace LogicEngine
                         clAbilityItem currObj = null;
                         foreach (clAbilityItem obj in AbItems)
                         {
-                            if (obj.Static_ObjectID == key_value)
+                            if (obj != null && obj.Static_ObjectID == key_value)
                             {
                                 currObj = obj;
                                 break;

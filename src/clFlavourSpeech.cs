@@ -1130,7 +1130,7 @@ namespace LogicEngine
 					clAbilityItem fa = null;
 					foreach (clAbilityItem els in AbItems)
 					{
-						if (els.Static_ObjectID == id3)
+						if (els != null && els.Static_ObjectID == id3)
 						{
 							fa = els;
 							break;
@@ -1256,7 +1256,7 @@ namespace LogicEngine
 					clAbilityItem fa = null;
 					foreach (clAbilityItem els in AbItems)
 					{
-						if (els.Static_ObjectID == id3)
+						if (els != null && els.Static_ObjectID == id3)
 						{
 							fa = els;
 							break;

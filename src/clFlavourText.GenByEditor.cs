@@ -2376,7 +2376,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clAbilityItem obj = null;
-                        foreach (clAbilityItem o in this.AbItems) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clAbilityItem o in this.AbItems) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             // A matching existing item is patched in place.
@@ -2611,7 +2611,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clAbilityItem obj = null;
-                        foreach (clAbilityItem o in this.AbItems) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clAbilityItem o in this.AbItems) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             // Only existing items matched by StaticObjectID are updated; unmatched

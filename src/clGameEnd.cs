@@ -1019,11 +1019,10 @@ namespace LogicEngine
                     if (structID != 0)
                     {
                         clAbilityItem listObj = null;
-                        // AbItems must not be null, and none of its items may be null, or this
-                        // loop throws.
+                        // AbItems must not be null, or this loop throws.
                         foreach (var c in this.AbItems)
                         {
-                            if (c.Static_ObjectID == structID)
+                            if (c != null && c.Static_ObjectID == structID)
                             {
                                 listObj = c;
                                 break;
@@ -1114,7 +1113,7 @@ namespace LogicEngine
                         clAbilityItem listObj = null;
                         foreach (var c in this.AbItems)
                         {
-                            if (c.Static_ObjectID == structID)
+                            if (c != null && c.Static_ObjectID == structID)
                             {
                                 listObj = c;
                                 break;

@@ -840,11 +840,10 @@ namespace LogicEngine
             if (staticID != 0)
             {
                  clAbilityItem tempObj = null;
-                 // This search needs AbItems and each of its items to be non-null whenever the mod
-                 // contains an ID.
+                 // This search needs AbItems to be non-null whenever the mod contains an ID.
                  foreach (var el in this.AbItems)
                  {
-                     if (el.Static_ObjectID == staticID)
+                     if (el != null && el.Static_ObjectID == staticID)
                      {
                               tempObj = el;
                               break;
@@ -941,7 +940,7 @@ namespace LogicEngine
                  clAbilityItem tempObj = null;
                  foreach (var el in this.AbItems)
                  {
-                     if (el.Static_ObjectID == staticID)
+                     if (el != null && el.Static_ObjectID == staticID)
                      {
                               tempObj = el;
                               break;

@@ -642,7 +642,7 @@ clAbilityItem finded_obj = null;
 // list appends a new item and registers it globally under that ID.
 foreach(clAbilityItem itm1 in AbItems)
 {
-	if(itm1.Static_ObjectID == staticid)
+	if(itm1 != null && itm1.Static_ObjectID == staticid)
 	{
 		finded_obj = itm1;
 		break;
@@ -753,7 +753,7 @@ if(staticid != 0)
 clAbilityItem finded_obj = null;
 foreach(clAbilityItem itm1 in AbItems)
 {
-	if(itm1.Static_ObjectID == staticid)
+	if(itm1 != null && itm1.Static_ObjectID == staticid)
 	{
 		finded_obj = itm1;
 		break;

@@ -1151,7 +1151,7 @@ var osClassID_AbItems = sr.ReadObject("AbItems");
 					if(staticID != 0) {
 						clAbilityItem obj = null;
 						foreach(var item in AbItems) {
-							if(item.Static_ObjectID == staticID) { obj = item; break; }
+							if(item != null && item.Static_ObjectID == staticID) { obj = item; break; }
 						}
 						
 						if(obj != null)
@@ -1264,7 +1264,7 @@ var osClassID_AbItems = sr.ReadObject("AbItems");
 					if(staticID != 0) {
 						clAbilityItem obj = null;
 						foreach(var item in AbItems) {
-							if(item.Static_ObjectID == staticID) { obj = item; break; }
+							if(item != null && item.Static_ObjectID == staticID) { obj = item; break; }
 						}
 						
 						if(obj != null)

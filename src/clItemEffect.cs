@@ -1126,7 +1126,7 @@ namespace LogicEngine
                         clAbilityItem nfItem = null;
                         foreach (clAbilityItem item in this.AbItems)
                         {
-                            if (item.Static_ObjectID == StatID)
+                            if (item != null && item.Static_ObjectID == StatID)
                             {
                                 nfItem = item;
                                 break;
@@ -1246,7 +1246,7 @@ namespace LogicEngine
                         clAbilityItem nfItem = null;
                         foreach (clAbilityItem item in this.AbItems)
                         {
-                            if (item.Static_ObjectID == StatID)
+                            if (item != null && item.Static_ObjectID == StatID)
                             {
                                 nfItem = item;
                                 break;

@@ -1077,7 +1077,7 @@ namespace LogicEngine
 			clAbilityItem p_AbItems=null;
 			foreach(clAbilityItem item2 in this.AbItems)
 			{
-				if(item2.Static_ObjectID==staticInListID){p_AbItems=item2;break;}
+				if(item2!=null && item2.Static_ObjectID==staticInListID){p_AbItems=item2;break;}
 			}
 			if(p_AbItems!=null)
 			{
@@ -1195,7 +1195,7 @@ namespace LogicEngine
 			clAbilityItem p_AbItems=null;
 			foreach(clAbilityItem item2 in this.AbItems)
 			{
-				if(item2.Static_ObjectID==staticInListID){p_AbItems=item2;break;}
+				if(item2!=null && item2.Static_ObjectID==staticInListID){p_AbItems=item2;break;}
 			}
 			if(p_AbItems!=null)
 			{

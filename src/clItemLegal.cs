@@ -928,11 +928,11 @@ using System.IO;
                         if (tempStaticID != 0)
                         {
                             clAbilityItem tempOb = null;
-                            // Assumes AbItems is not null and holds no null entries whenever the
-                            // mod contains id-bearing entries.
+                            // Assumes AbItems is not null whenever the mod contains id-bearing
+                            // entries.
                             foreach (clAbilityItem tb in AbItems)
                             {
-                                if (tb.Static_ObjectID == tempStaticID)
+                                if (tb != null && tb.Static_ObjectID == tempStaticID)
                                 {
                                     tempOb = tb;
                                     break;
@@ -1030,7 +1030,7 @@ using System.IO;
                             clAbilityItem tempOb = null;
                             foreach (clAbilityItem tb in AbItems)
                             {
-                                if (tb.Static_ObjectID == tempStaticID)
+                                if (tb != null && tb.Static_ObjectID == tempStaticID)
                                 {
                                     tempOb = tb;
                                     break;

@@ -823,7 +823,7 @@ namespace LogicEngine
                         clAbilityItem item_AbItems = null;
                         foreach (clAbilityItem it2 in AbItems)
                         {
-                            if (it2.Static_ObjectID == static_id)
+                            if (it2 != null && it2.Static_ObjectID == static_id)
                             {
                                 item_AbItems = it2;
                                 break;
@@ -911,7 +911,7 @@ namespace LogicEngine
                         clAbilityItem item_AbItems = null;
                         foreach (clAbilityItem it2 in AbItems)
                         {
-                            if (it2.Static_ObjectID == static_id)
+                            if (it2 != null && it2.Static_ObjectID == static_id)
                             {
                                 item_AbItems = it2;
                                 break;

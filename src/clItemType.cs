@@ -1658,10 +1658,8 @@ public long clItemType_ObjectID;
         l=0;if(rObj.Value.Exists("StaticObjectID")) l = rObj.Value.ReadInt64("StaticObjectID");
         if(l !=0){
         clAbilityItem a = null;
-        // Only non-null elements can be matched, because the loop reads e.Static_ObjectID on every
-        // entry.
         foreach(clAbilityItem e in AbItems){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         // A matching element is updated in place, so every object sharing it sees the mod change.
         if(a!=null) {
@@ -1896,7 +1894,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clAbilityItem a = null;
         foreach(clAbilityItem e in AbItems){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}

@@ -1277,7 +1277,7 @@ namespace LogicEngine
                         clAbilityItem f = null;
                         foreach (var struc in AbItems)
                         {
-                            if (struc.Static_ObjectID == StaticObjectID)
+                            if (struc != null && struc.Static_ObjectID == StaticObjectID)
                             {
                                 f = struc;
                                 break;
@@ -1383,7 +1383,7 @@ namespace LogicEngine
                         clAbilityItem f = null;
                         foreach (var struc in AbItems)
                         {
-                            if (struc.Static_ObjectID == StaticObjectID)
+                            if (struc != null && struc.Static_ObjectID == StaticObjectID)
                             {
                                 f = struc;
                                 break;

@@ -3763,14 +3763,12 @@ namespace LogicEngine
 			          staticID = 0;
 				        if (kvp.Value.Exists("StaticObjectID"))
 				          staticID = kvp.Value.ReadInt64("StaticObjectID");
-				        // The search compares Static_ObjectID of every element, so the list must
-				        // not hold null entries when a mod names an element by ID.
 				        if (staticID != 0)
 				        {
 			            clAbilityItem existItem = null;
 			            foreach (clAbilityItem exItem in this.AbItems)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4135,7 +4133,7 @@ namespace LogicEngine
 			            clAbilityItem existItem = null;
 			            foreach (clAbilityItem exItem in this.AbItems)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;

@@ -3993,7 +3993,7 @@ namespace LogicEngine
                         clAbilityItem obj = null;
                         foreach (var item2 in AbItems)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4416,7 +4416,7 @@ namespace LogicEngine
                         clAbilityItem obj = null;
                         foreach (var item2 in AbItems)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;

@@ -1453,7 +1453,7 @@ namespace LogicEngine{
 					if(static_ObjectID != 0){
 						clAbilityItem tempObj = null;
 						foreach(var o in AbItems){
-							if(o.Static_ObjectID == static_ObjectID){
+							if(o != null && o.Static_ObjectID == static_ObjectID){
 								tempObj = o;
 								break;
 							}
@@ -1600,7 +1600,7 @@ namespace LogicEngine{
 					if(static_ObjectID != 0){
 						clAbilityItem tempObj = null;
 						foreach(var o in AbItems){
-							if(o.Static_ObjectID == static_ObjectID){
+							if(o != null && o.Static_ObjectID == static_ObjectID){
 								tempObj = o;
 								break;
 							}

@@ -1435,7 +1435,7 @@ namespace LogicEngine
 									// no StaticObjectID or with 0 is ignored.
 									foreach (var _2module_items in AbItems)
 										{
-											if (_2module_items.Static_ObjectID == AbItems_ID)
+											if (_2module_items != null && _2module_items.Static_ObjectID == AbItems_ID)
 												{
 													AbItems_Obj = _2module_items;
 													break;
@@ -1582,7 +1582,7 @@ namespace LogicEngine
 									clAbilityItem AbItems_Obj = null;
 									foreach (var _3module_items in AbItems)
 										{
-											if (_3module_items.Static_ObjectID == AbItems_ID)
+											if (_3module_items != null && _3module_items.Static_ObjectID == AbItems_ID)
 												{
 													AbItems_Obj = _3module_items;
 													break;

@@ -1569,11 +1569,10 @@ namespace LogicEngine
 				if (objectID != 0 )
 				{
 					clAbilityItem item_1 = null;
-					// Enumerates the current AbItems, which must be non-null here; the loop reads
-					// Static_ObjectID on every element.
+					// Enumerates the current AbItems, which must be non-null here.
 					foreach (clAbilityItem item in AbItems)
 					{					
-						if (item.Static_ObjectID == objectID)
+						if (item != null && item.Static_ObjectID == objectID)
 						{
 							item_1 = item;
 							break;
@@ -1682,7 +1681,7 @@ namespace LogicEngine
 					clAbilityItem item_1 = null;
 					foreach (clAbilityItem item in AbItems)
 					{					
-						if (item.Static_ObjectID == objectID)
+						if (item != null && item.Static_ObjectID == objectID)
 						{
 							item_1 = item;
 							break;

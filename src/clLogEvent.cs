@@ -2607,11 +2607,10 @@ namespace LogicEngine
           if (staticObjectID != 0)
           {
             clAbilityItem obj = null;
-            // Matching assumes the existing list and its elements are non-null, since every
-            // element's Static_ObjectID is read.
+            // Matching assumes the existing list is non-null.
             foreach (clAbilityItem li in this.AbItems)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;
@@ -2878,7 +2877,7 @@ namespace LogicEngine
             clAbilityItem obj = null;
             foreach (clAbilityItem li in this.AbItems)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;

@@ -817,10 +817,10 @@ namespace LogicEngine
 					if (obj_ID != 0)
 					{
 						clAbilityItem obj = null;
-						// Iterating AbItems throws if the list is null or holds a null item.
+						// Iterating AbItems throws if the list is null.
 						foreach (clAbilityItem o in AbItems)
 						{
-							if (o.Static_ObjectID == obj_ID)
+							if (o != null && o.Static_ObjectID == obj_ID)
 							{
 								obj = o;
 								break;
@@ -900,7 +900,7 @@ namespace LogicEngine
 						clAbilityItem obj = null;
 						foreach (clAbilityItem o in AbItems)
 						{
-							if (o.Static_ObjectID == obj_ID)
+							if (o != null && o.Static_ObjectID == obj_ID)
 							{
 								obj = o;
 								break;

@@ -840,10 +840,9 @@ public class clLogIcon : BaseObject, ISerializeBin
 			if(static_id!=0)
 			{
 				clAbilityItem field = null;
-				// This loop needs AbItems to be non-null and free of null items, since it reads
-				// Static_ObjectID from every element.
+				// This loop needs AbItems to be non-null.
 				foreach(clAbilityItem ao in AbItems)
-				if(ao.Static_ObjectID == static_id)
+				if(ao != null && ao.Static_ObjectID == static_id)
 				{
 					field = ao;
 					break;
@@ -919,7 +918,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 				clAbilityItem field = null;
 				// InitMod only updates existing matches and never adds items.
 				foreach(clAbilityItem ao in AbItems)
-				if(ao.Static_ObjectID == static_id)
+				if(ao != null && ao.Static_ObjectID == static_id)
 				{
 					field = ao;
 					break;

@@ -1571,7 +1571,7 @@ namespace LogicEngine
                         clAbilityItem foundedObj = null;
                         foreach (clAbilityItem o in AbItems)
                         {
-                            if (o.Static_ObjectID == objID)
+                            if (o != null && o.Static_ObjectID == objID)
                             {
                                 foundedObj = o;
                                 break;
@@ -1704,7 +1704,7 @@ namespace LogicEngine
                         clAbilityItem foundedObj = null;
                         foreach (clAbilityItem o in AbItems)
                         {
-                            if (o.Static_ObjectID == objID)
+                            if (o != null && o.Static_ObjectID == objID)
                             {
                                 foundedObj = o;
                                 break;

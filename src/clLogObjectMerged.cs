@@ -1671,8 +1671,8 @@ public partial class clLogObjectMerged
 	/// <summary>
 	/// LoadMod merges onto the current state. List entries are matched to existing items by static
 	/// ID and updated in place. Entries without a nonzero StaticObjectID are ignored. Scalars
-	/// change only when present in the mod. The loops read Static_ObjectID from every current
-	/// entry, so both lists must be non-null with non-null entries whenever the mod lists items.
+	/// change only when present in the mod. Both lists must be non-null, and EventBlocks must hold
+	/// no null entries, whenever the mod lists items.
 	/// </summary>
 	public override void LoadMod(ReadItem sr)
 	{
@@ -1792,7 +1792,7 @@ public partial class clLogObjectMerged
 					clAbilityItem objSub = null;
 					foreach (clAbilityItem subObj in AbItems)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;
@@ -1941,7 +1941,7 @@ public partial class clLogObjectMerged
 					clAbilityItem objSub = null;
 					foreach (clAbilityItem subObj in AbItems)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;

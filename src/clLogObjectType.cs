@@ -825,10 +825,10 @@ namespace LogicEngine
                     if(staticID != 0)
                     {
                         clAbilityItem readAItem = null;
-                        // Assumes AbItems is not null and holds no null elements.
+                        // Assumes AbItems is not null.
                         foreach (clAbilityItem ai in AbItems)  // Типы способностей, влияющие на объект
                         {
-                            if (ai.Static_ObjectID == staticID)
+                            if (ai != null && ai.Static_ObjectID == staticID)
                             {
                                 readAItem = ai; break;
                             }
@@ -916,7 +916,7 @@ namespace LogicEngine
                         clAbilityItem readAItem = null;
                         foreach (clAbilityItem ai in AbItems)  // Типы способностей, влияющие на объект
                         {
-                            if (ai.Static_ObjectID == staticID)
+                            if (ai != null && ai.Static_ObjectID == staticID)
                             {
                                 readAItem = ai; break;
                             }

@@ -2755,7 +2755,7 @@ obEl = sr.ReadObject("EventBlocks");
                           
                           foreach (clAbilityItem dobj in AbItems)
                           {
-                              if (dobj.Static_ObjectID == Static_ID1)
+                              if (dobj != null && dobj.Static_ObjectID == Static_ID1)
                               {
                                   obj = dobj;
                                   break;
@@ -2939,7 +2939,7 @@ obEl = sr.ReadObject("EventBlocks");
                           
                           foreach (clAbilityItem dobj in AbItems)
                           {
-                              if (dobj.Static_ObjectID == Static_ID1)
+                              if (dobj != null && dobj.Static_ObjectID == Static_ID1)
                               {
                                   obj = dobj;
                                   break;

@@ -2168,11 +2168,10 @@ namespace LogicEngine
                     if (pid != 0)
                     {
                         clAbilityItem find = null;
-                        // The loop reads every element's Static_ObjectID, so the list must exist
-                        // and hold no null items.
+                        // The list must exist here.
                         foreach (clAbilityItem o in AbItems)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;
@@ -2394,7 +2393,7 @@ namespace LogicEngine
                         clAbilityItem find = null;
                         foreach (clAbilityItem o in AbItems)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;

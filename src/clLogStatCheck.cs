@@ -1156,7 +1156,7 @@ namespace LogicEngine {
 					if (pair.Value.Exists("StaticObjectID")) StaticObjectID = pair.Value.ReadInt64("StaticObjectID");
 					if (StaticObjectID != 0) {
 						clAbilityItem obj = null;
-						foreach (clAbilityItem aObj in AbItems) { if (aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
+						foreach (clAbilityItem aObj in AbItems) { if (aObj != null && aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
 						if (obj != null) {
 							obj.LoadMod(pair.Value);
 						} else {
@@ -1288,7 +1288,7 @@ namespace LogicEngine {
 					if (pair.Value.Exists("StaticObjectID")) StaticObjectID = pair.Value.ReadInt64("StaticObjectID");
 					if (StaticObjectID != 0) {
 						clAbilityItem obj = null;
-						foreach (clAbilityItem aObj in AbItems) { if (aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
+						foreach (clAbilityItem aObj in AbItems) { if (aObj != null && aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
 						if (obj != null) {
 							obj.InitMod(pair.Value);
 						}

@@ -96,7 +96,7 @@ namespace LogicEngine
 						clAbilityItem find_item = null;
 						foreach (clAbilityItem item in AbItems)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -980,7 +980,7 @@ namespace LogicEngine
 						clAbilityItem find_item = null;
 						foreach (clAbilityItem item in AbItems)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;

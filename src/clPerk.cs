@@ -1330,7 +1330,7 @@ namespace LogicEngine {
 						clAbilityItem found1 = null;
 						// A match is found by comparing Static_ObjectID. A matching item is
 						// updated in place.
-						foreach (var item1 in AbItems) if (item1.Static_ObjectID == staticObjectID) { found1 = item1; break; }
+						foreach (var item1 in AbItems) if (item1 != null && item1.Static_ObjectID == staticObjectID) { found1 = item1; break; }
 						if (found1 != null)
 						{
 							// + Обновление статического объекта
@@ -1456,7 +1456,7 @@ namespace LogicEngine {
 					if (staticObjectID != 0)
 					{
 						clAbilityItem found1 = null;
-						foreach (var item1 in AbItems) if (item1.Static_ObjectID == staticObjectID) { found1 = item1; break; }
+						foreach (var item1 in AbItems) if (item1 != null && item1.Static_ObjectID == staticObjectID) { found1 = item1; break; }
 						if (found1 != null)
 						{
 							// + Обновление статического объекта

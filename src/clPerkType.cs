@@ -2946,11 +2946,10 @@ namespace LogicEngine
                     if (staticID != 0)
                     {
                         clAbilityItem findObj = null;
-                        // This search walks the current list and reads Static_ObjectID on each
-                        // element. A null list or a null element would throw here.
+                        // This search walks the current list. A null list would throw here.
                         foreach (clAbilityItem obj in this.AbItems)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3302,7 +3301,7 @@ namespace LogicEngine
                         clAbilityItem findObj = null;
                         foreach (clAbilityItem obj in this.AbItems)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;

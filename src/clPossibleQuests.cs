@@ -1077,7 +1077,7 @@ namespace LogicEngine
                         clAbilityItem el = null;
                         foreach (clAbilityItem i in AbItems)
                         {
-                            if (i.Static_ObjectID == staticID)
+                            if (i != null && i.Static_ObjectID == staticID)
                             {
                                 el = i;
                                 break;
@@ -1194,7 +1194,7 @@ namespace LogicEngine
                         clAbilityItem el = null;
                         foreach (clAbilityItem i in AbItems)
                         {
-                            if (i.Static_ObjectID == staticID)
+                            if (i != null && i.Static_ObjectID == staticID)
                             {
                                 el = i;
                                 break;

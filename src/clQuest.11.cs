@@ -80,7 +80,7 @@ namespace LogicEngine
                     // found is updated.
                     foreach (clAbilityItem Candidate in AbItems)
                     {
-                        if (Candidate.Static_ObjectID == EntryID)
+                        if (Candidate != null && Candidate.Static_ObjectID == EntryID)
                         {
                             Existing = Candidate;
                             break;

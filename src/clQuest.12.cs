@@ -36,7 +36,7 @@ namespace LogicEngine
 						// If two elements share an ID, the second is never modded by this entry.
 						foreach (clAbilityItem sobjli in AbItems)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;

@@ -2671,7 +2671,7 @@ namespace LogicEngine
 						clAbilityItem itObj = null;
 						foreach (clAbilityItem litem in AbItems)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2891,7 +2891,7 @@ namespace LogicEngine
 						clAbilityItem itObj = null;
 						foreach (clAbilityItem litem in AbItems)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;

@@ -779,10 +779,10 @@ namespace LogicEngine
 					if(StaticObjectID != 0)
 					{
 						clAbilityItem obj = null;
-						// The loop throws if AbItems is null or holds a null item.
+						// The loop throws if AbItems is null.
 						foreach( var itm in AbItems)
 						{
-							if(itm.Static_ObjectID == StaticObjectID)
+							if(itm != null && itm.Static_ObjectID == StaticObjectID)
 							{
 								obj = itm;
 								break;
@@ -860,7 +860,7 @@ namespace LogicEngine
 						clAbilityItem obj = null;
 						foreach( var itm in AbItems)
 						{
-							if(itm.Static_ObjectID == StaticObjectID)
+							if(itm != null && itm.Static_ObjectID == StaticObjectID)
 							{
 								obj = itm;
 								break;

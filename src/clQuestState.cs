@@ -881,7 +881,7 @@ namespace LogicEngine
                         clAbilityItem objAbItem = null;
                         foreach (var AbItem in AbItems)
                         {
-                            if (AbItem.Static_ObjectID == abItemObjID)
+                            if (AbItem != null && AbItem.Static_ObjectID == abItemObjID)
                             {
                                 objAbItem = AbItem;
                                 break;
@@ -964,7 +964,7 @@ namespace LogicEngine
                         clAbilityItem objAbItem = null;
                         foreach (var AbItem in AbItems)
                         {
-                            if (AbItem.Static_ObjectID == abItemObjID)
+                            if (AbItem != null && AbItem.Static_ObjectID == abItemObjID)
                             {
                                 objAbItem = AbItem;
                                 break;

@@ -2512,11 +2512,11 @@ namespace LogicEngine
 					if (subSubItem2_staticObjectID != 0)
 					{
 						clAbilityItem staticSubSubItem2 = null;
-						// Requires AbItems to be non-null with no null items. Static ids are
-						// compared through Static_ObjectID.
+						// Requires AbItems to be non-null. Static ids are compared through
+						// Static_ObjectID.
 						foreach (clAbilityItem sr2 in this.AbItems)
 						{
-							if (sr2.Static_ObjectID == subSubItem2_staticObjectID)
+							if (sr2 != null && sr2.Static_ObjectID == subSubItem2_staticObjectID)
 							{
 								staticSubSubItem2 = sr2;
 								break;
@@ -2737,7 +2737,7 @@ namespace LogicEngine
 						// Unlike LoadMod, an unmatched static id here is ignored.
 						foreach (clAbilityItem sr2 in this.AbItems)
 						{
-							if (sr2.Static_ObjectID == subSubItem2_staticObjectID)
+							if (sr2 != null && sr2.Static_ObjectID == subSubItem2_staticObjectID)
 							{
 								staticSubSubItem2 = sr2;
 								break;

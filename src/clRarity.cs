@@ -1095,7 +1095,7 @@ FSItem tmp = fs;
                         // scan stops at the first match.
                         foreach(clAbilityItem existingAbilityItem in AbItems)
                         {
-                            if(existingAbilityItem.Static_ObjectID == objectID)
+                            if(existingAbilityItem != null && existingAbilityItem.Static_ObjectID == objectID)
                             {
                                 AbilityItem = existingAbilityItem;
                                 break;
@@ -1199,7 +1199,7 @@ FSItem tmp = fs;
                         clAbilityItem AbilityItem = null;
                         foreach(clAbilityItem existingAbilityItem in AbItems)
                         {
-                            if(existingAbilityItem.Static_ObjectID == objectID)
+                            if(existingAbilityItem != null && existingAbilityItem.Static_ObjectID == objectID)
                             {
                                 AbilityItem = existingAbilityItem;
                                 break;

@@ -1038,7 +1038,7 @@ public override void LoadMod(ReadItem sr)
 				clAbilityItem obj = null;
 				foreach (clAbilityItem checkObj in AbItems)
 				{
-					if (checkObj.Static_ObjectID == staticIndex) { obj = checkObj; break; }
+					if (checkObj != null && checkObj.Static_ObjectID == staticIndex) { obj = checkObj; break; }
 				}
 			
 				if (obj != null)
@@ -1155,7 +1155,7 @@ public override void InitMod(ReadItem sr)
 				clAbilityItem obj = null;
 				foreach (clAbilityItem checkObj in AbItems)
 				{
-					if (checkObj.Static_ObjectID == staticIndex) { obj = checkObj; break; }
+					if (checkObj != null && checkObj.Static_ObjectID == staticIndex) { obj = checkObj; break; }
 				}
 			
 				if (obj != null)

@@ -1848,7 +1848,7 @@ bw.Write(fieldIndexPos);
 						// An existing entry with the same static id is updated in place, not
 						// replaced.
 						foreach (var pp2 in this.AbItems) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}
@@ -2014,7 +2014,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clAbilityItem obj = null;
 						foreach (var pp2 in this.AbItems) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}

@@ -1016,9 +1016,8 @@ if (sr == null) return;
 				// under that ID.
 				if (st_id != 0)
 				{
-					// This scans AbItems, so it expects the list to be non-null and to hold no
-					// null entries.
-					var obj = (from itm in AbItems where itm.Static_ObjectID == st_id select itm).FirstOrDefault();
+					// This scans AbItems, so it expects the list to be non-null.
+					var obj = (from itm in AbItems where itm != null && itm.Static_ObjectID == st_id select itm).FirstOrDefault();
 					if (obj != null) obj.LoadMod(item.Value);
 					else
 					{
@@ -1109,7 +1108,7 @@ if (sr == null) return;
 				if (item.Value.Exists("StaticObjectID")) st_id = item.Value.ReadInt64("StaticObjectID");
 				if (st_id != 0)
 				{
-					var obj = (from itm in AbItems where itm.Static_ObjectID == st_id select itm).FirstOrDefault();
+					var obj = (from itm in AbItems where itm != null && itm.Static_ObjectID == st_id select itm).FirstOrDefault();
 					if (obj != null) obj.InitMod(item.Value);
 				}
 			}

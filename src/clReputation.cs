@@ -819,11 +819,10 @@ namespace LogicEngine
                     if (objID2 != 0)
                     {
                         clAbilityItem ObjClass = null;
-                        // AbItems must not be null and must not hold null entries here, since each
-                        // element is dereferenced.
+                        // AbItems must not be null here.
                         foreach (clAbilityItem ObjClassTmp in AbItems)
                         {
-                            if (ObjClassTmp.Static_ObjectID == objID2)
+                            if (ObjClassTmp != null && ObjClassTmp.Static_ObjectID == objID2)
                             { ObjClass = ObjClassTmp; break; }
                         }
                         if (ObjClass != null)
@@ -902,7 +901,7 @@ namespace LogicEngine
                         clAbilityItem ObjClass = null;
                         foreach (clAbilityItem ObjClassTmp in AbItems)
                         {
-                            if (ObjClassTmp.Static_ObjectID == objID2)
+                            if (ObjClassTmp != null && ObjClassTmp.Static_ObjectID == objID2)
                             { ObjClass = ObjClassTmp; break; }
                         }
                         if (ObjClass != null)

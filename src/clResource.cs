@@ -1097,10 +1097,10 @@ namespace LogicEngine
                     if (StaticID != 0)
                     {
                         clAbilityItem tmp2 = null;
-                        // This loop expects AbItems to be non-null and to contain no null entries.
+                        // This loop expects AbItems to be non-null.
                         foreach (clAbilityItem item in AbItems)
                         {
-                            if (item.Static_ObjectID == StaticID)
+                            if (item != null && item.Static_ObjectID == StaticID)
                             {
                                 tmp2 = item;
                                 break;
@@ -1215,7 +1215,7 @@ namespace LogicEngine
                         clAbilityItem tmp2 = null;
                         foreach (clAbilityItem item in AbItems)
                         {
-                            if (item.Static_ObjectID == StaticID)
+                            if (item != null && item.Static_ObjectID == StaticID)
                             {
                                 tmp2 = item;
                                 break;

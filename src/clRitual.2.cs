@@ -1517,10 +1517,9 @@ namespace LogicEngine
                     if (staticID != 0)
                     {
                         clAbilityItem newItem = null;
-                        // AbItems must be non-null here, and every element non-null, because each
-                        // one's Static_ObjectID is read without a check.
+                        // AbItems must be non-null here.
                         foreach (clAbilityItem OffItem in AbItems)
-                            if (OffItem.Static_ObjectID == staticID)
+                            if (OffItem != null && OffItem.Static_ObjectID == staticID)
                             {
                                 newItem = OffItem;
                                 break;
@@ -1658,7 +1657,7 @@ namespace LogicEngine
                     {
                         clAbilityItem newItem = null;
                         foreach (clAbilityItem OffItem in AbItems)
-                            if (OffItem.Static_ObjectID == staticID)
+                            if (OffItem != null && OffItem.Static_ObjectID == staticID)
                             {
                                 newItem = OffItem;
                                 break;

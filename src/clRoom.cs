@@ -1024,7 +1024,7 @@ namespace LogicEngine
 						clAbilityItem _o_AbItems_ = null;
 						foreach(clAbilityItem _o_2 in AbItems)
 						{
-							if (_o_2.Static_ObjectID == _objid_)
+							if (_o_2 != null && _o_2.Static_ObjectID == _objid_)
 							{
 								_o_AbItems_ = _o_2;
 								break;
@@ -1124,7 +1124,7 @@ namespace LogicEngine
 						clAbilityItem _o_AbItems_ = null;
 						foreach(clAbilityItem _o_2 in AbItems)
 						{
-							if (_o_2.Static_ObjectID == _objid_)
+							if (_o_2 != null && _o_2.Static_ObjectID == _objid_)
 							{
 								_o_AbItems_ = _o_2;
 								break;

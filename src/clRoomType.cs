@@ -1350,7 +1350,7 @@ namespace LogicEngine
             // values in place, so every holder of that shared static object sees the change.
             foreach (clAbilityItem abItem in this.AbItems)
             {
-              if (abItem.Static_ObjectID == path_id)
+              if (abItem != null && abItem.Static_ObjectID == path_id)
               {
                 path_obj = abItem;
                 break;
@@ -1497,7 +1497,7 @@ namespace LogicEngine
             clAbilityItem path_obj = null;
             foreach (clAbilityItem abItem in this.AbItems)
             {
-              if (abItem.Static_ObjectID == path_id)
+              if (abItem != null && abItem.Static_ObjectID == path_id)
               {
                 path_obj = abItem;
                 break;

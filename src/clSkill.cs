@@ -1535,7 +1535,7 @@ Error.AddError(E.Message, "");
       clAbilityItem obj2 = null;
       foreach (clAbilityItem sobj in AbItems)
       {
-       if (sobj.Static_ObjectID == objID2) {obj2 = sobj; break;}
+       if (sobj != null && sobj.Static_ObjectID == objID2) {obj2 = sobj; break;}
       }
       if (obj2!=null)
       { // узел репликации создан, надо его обновить
@@ -1664,7 +1664,7 @@ Error.AddError(E.Message, "");
       clAbilityItem obj2 = null;
       foreach (clAbilityItem sobj in AbItems)
       {
-       if (sobj.Static_ObjectID == objID2) {obj2 = sobj; break;}
+       if (sobj != null && sobj.Static_ObjectID == objID2) {obj2 = sobj; break;}
       }
       if (obj2!=null)
       { // узел репликации создан, надо его обновить

@@ -1359,7 +1359,7 @@ namespace LogicEngine
                         {
                             // An element that already exists with the same static id is updated in
                             // place, not replaced.
-                            if (fo.Static_ObjectID == staticObjectID)
+                            if (fo != null && fo.Static_ObjectID == staticObjectID)
                             {
                                 newVal = fo;
                                 break;
@@ -1496,7 +1496,7 @@ namespace LogicEngine
                         clAbilityItem newVal = null;
                         foreach (clAbilityItem fo in AbItems)
                         {
-                            if (fo.Static_ObjectID == staticObjectID)
+                            if (fo != null && fo.Static_ObjectID == staticObjectID)
                             {
                                 newVal = fo;
                                 break;

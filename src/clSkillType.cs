@@ -1681,10 +1681,9 @@ namespace LogicEngine
                     {
                         clAbilityItem obj1 = null;
 
-                        // This loop reads every existing item's Static_ObjectID, so it expects a
-                        // non-null list with no null entries.
+                        // This loop expects a non-null list.
                         foreach (clAbilityItem item2 in this.AbItems)
-                            if (item2.Static_ObjectID == staticObj_Id)
+                            if (item2 != null && item2.Static_ObjectID == staticObj_Id)
                             {
                                 obj1 = item2;
                                 break;
@@ -1833,7 +1832,7 @@ namespace LogicEngine
                         clAbilityItem obj1 = null;
 
                         foreach (clAbilityItem item2 in this.AbItems)
-                            if (item2.Static_ObjectID == staticObj_Id)
+                            if (item2 != null && item2.Static_ObjectID == staticObj_Id)
                             {
                                 obj1 = item2;
                                 break;

@@ -2380,7 +2380,7 @@ namespace LogicEngine
 						// without a static ID, or with 0, are ignored.
 						foreach (var o in AbItems)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;
@@ -2610,7 +2610,7 @@ namespace LogicEngine
 						clAbilityItem readObject = null;
 						foreach (var o in AbItems)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;

@@ -1252,11 +1252,10 @@ foreach (var item in r1.Fields)
   if (StaticObjectID != 0)
   {
     clAbilityItem f = null;
-    // AbItems and each of its entries must be non-null here, because entries are compared by
-    // Static_ObjectID.
+    // AbItems must be non-null here.
     foreach (var ff in AbItems)
     {
-        if (ff.Static_ObjectID == StaticObjectID)
+        if (ff != null && ff.Static_ObjectID == StaticObjectID)
         {
             f = ff;
             break;
@@ -1385,7 +1384,7 @@ foreach (var item in r1.Fields)
     clAbilityItem f = null;
     foreach (var ff in AbItems)
     {
-        if (ff.Static_ObjectID == StaticObjectID)
+        if (ff != null && ff.Static_ObjectID == StaticObjectID)
         {
             f = ff;
             break;

@@ -1702,7 +1702,7 @@ namespace LogicEngine
                         clAbilityItem tmpObj = null;
                         foreach (var item in this.AbItems)
                         {
-                            if (item.Static_ObjectID == tmpStaticID)
+                            if (item != null && item.Static_ObjectID == tmpStaticID)
                             {
                                 tmpObj = item;
                                 break;
@@ -1838,7 +1838,7 @@ namespace LogicEngine
                         clAbilityItem tmpObj = null;
                         foreach (var item in this.AbItems)
                         {
-                            if (item.Static_ObjectID == tmpStaticID)
+                            if (item != null && item.Static_ObjectID == tmpStaticID)
                             {
                                 tmpObj = item;
                                 break;

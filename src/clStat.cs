@@ -1110,11 +1110,11 @@ namespace LogicEngine
                 if (propObjID!=0)
                 {
                     clAbilityItem obj=null;
-                    // The loop dereferences every item, so AbItems must be non-null and contain no
-                    // nulls here. Only entries with a non-zero StaticObjectID are merged.
+                    // AbItems must be non-null here. Only entries with a non-zero StaticObjectID
+                    // are merged.
                     foreach(clAbilityItem item in AbItems)
                     {
-                        if (item.Static_ObjectID==propObjID)
+                        if (item!=null && item.Static_ObjectID==propObjID)
                         {
                             obj=item;
                             break;
@@ -1239,7 +1239,7 @@ namespace LogicEngine
                     clAbilityItem obj=null;
                     foreach(clAbilityItem item in AbItems)
                     {
-                        if (item.Static_ObjectID==propObjID)
+                        if (item!=null && item.Static_ObjectID==propObjID)
                         {
                             obj=item;
                             break;

@@ -941,11 +941,11 @@ continue;
 				        if (_Id_Static_2 != 0)
 				        {
 			           clAbilityItem _fld = null;
-			           // Throws when AbItems is null or contains a null element. Only the first
+			           // Throws when AbItems is null. Only the first
 			           // item with the matching static id is patched.
 			           foreach (var item2 in AbItems)
 			           {
-			             if (item2.Static_ObjectID == _Id_Static_2)
+			             if (item2 != null && item2.Static_ObjectID == _Id_Static_2)
 			             {
 			               _fld = item2;
 			               break;
@@ -1043,7 +1043,7 @@ continue;
 			           clAbilityItem _fld = null;
 			           foreach (var item2 in AbItems)
 			           {
-			             if (item2.Static_ObjectID == _Id_Static_2)
+			             if (item2 != null && item2.Static_ObjectID == _Id_Static_2)
 			             {
 			               _fld = item2;
 			               break;

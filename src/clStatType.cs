@@ -841,11 +841,11 @@ namespace LogicEngine
 						if (static_id != 0) {
 							// static object
 							clAbilityItem value = null;
-							// This loop assumes AbItems and all its items are non-null when a mod
-							// names a static item.
+							// This loop assumes AbItems is non-null when a mod names a static
+							// item.
 							foreach (clAbilityItem o in this.AbItems)
 							{
-								if (o.Static_ObjectID == static_id)
+								if (o != null && o.Static_ObjectID == static_id)
 								{
 									value = o;
 									break;
@@ -920,7 +920,7 @@ namespace LogicEngine
 							clAbilityItem value = null;
 							foreach (clAbilityItem o in this.AbItems)
 							{
-								if (o.Static_ObjectID == static_id)
+								if (o != null && o.Static_ObjectID == static_id)
 								{
 									value = o;
 									break;

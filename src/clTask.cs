@@ -1260,7 +1260,7 @@ public  class clTask:BaseObject, ISerializeBin
 					LogicEngine.clAbilityItem obja0 = null;
 					foreach( LogicEngine.clAbilityItem va0 in AbItems)
 					{
-						if (va0.Static_ObjectID == staticID)
+						if (va0 != null && va0.Static_ObjectID == staticID)
 						{
 							obja0=va0;
 							break;
@@ -1392,7 +1392,7 @@ public  class clTask:BaseObject, ISerializeBin
 					LogicEngine.clAbilityItem obja0 = null;
 					foreach( LogicEngine.clAbilityItem va0 in AbItems)
 					{
-						if (va0.Static_ObjectID == staticID)
+						if (va0 != null && va0.Static_ObjectID == staticID)
 						{
 							obja0=va0;
 							break;
