@@ -1109,7 +1109,7 @@ if(sr == null) return;
          clOrigin unitOrigin = null;
          // Matching stops at the first element with that static ID, so duplicate IDs in the list
          // patch only the earliest one.
-         foreach (var unit in Origin) if (unit.Static_ObjectID == tmpRIChildStaticID) { unitOrigin = unit; break; }
+         foreach (var unit in Origin) if (unit != null && unit.Static_ObjectID == tmpRIChildStaticID) { unitOrigin = unit; break; }
          if(unitOrigin != null) unitOrigin.LoadMod(tmpRIItem.Value);
          else
          {
@@ -1273,7 +1273,7 @@ if(sr == null) return;
        if (tmpRIChildStaticID != 0)
        {
          clOrigin unitOrigin = null;
-         foreach (var unit in Origin) if (unit.Static_ObjectID == tmpRIChildStaticID) { unitOrigin = unit; break; }
+         foreach (var unit in Origin) if (unit != null && unit.Static_ObjectID == tmpRIChildStaticID) { unitOrigin = unit; break; }
          if(unitOrigin != null) unitOrigin.InitMod(tmpRIItem.Value);
        }
      }

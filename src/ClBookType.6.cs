@@ -114,7 +114,7 @@ namespace LogicEngine
                             // the current list. For example, 50 incoming groups checked against 50
                             // existing ones take up to 2500 comparisons.
                             foreach(var dd in this.Groups)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 // A matching entry is patched in place. Its list position and its
@@ -177,7 +177,7 @@ namespace LogicEngine
                         {
                             clRarity jj = null;
                             foreach(var dd in this.IngredientRarity)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -232,7 +232,7 @@ namespace LogicEngine
                         {
                             clIngredientPropertyType jj = null;
                             foreach(var dd in this.StableIngredientProps)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -291,7 +291,7 @@ namespace LogicEngine
                         {
                             clBiomeType jj = null;
                             foreach(var dd in this.Biomes)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -327,7 +327,7 @@ namespace LogicEngine
                         {
                             clLocationType jj = null;
                             foreach(var dd in this.Locations)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -372,7 +372,7 @@ namespace LogicEngine
                         {
                             clFacePart jj = null;
                             foreach(var dd in this.FaceParts)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -507,7 +507,7 @@ namespace LogicEngine
                             {
                                 clKnowledgeType jj = null;
                                 foreach(var dd in this.KnowledgeList)
-                                { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                                { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                                 if(jj != null)
                                 {
                                     jj.LoadMod(items.Value);
@@ -638,7 +638,7 @@ namespace LogicEngine
                     {
                         clItemGroup jj = null;
                         foreach (var dd in this.Groups)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -670,7 +670,7 @@ namespace LogicEngine
                     {
                         clRarity jj = null;
                         foreach (var dd in this.IngredientRarity)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -702,7 +702,7 @@ namespace LogicEngine
                     {
                         clIngredientPropertyType jj = null;
                         foreach (var dd in this.StableIngredientProps)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -722,7 +722,7 @@ namespace LogicEngine
                     {
                         clBiomeType jj = null;
                         foreach (var dd in this.Biomes)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -742,7 +742,7 @@ namespace LogicEngine
                     {
                         clLocationType jj = null;
                         foreach (var dd in this.Locations)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -762,7 +762,7 @@ namespace LogicEngine
                     {
                         clFacePart jj = null;
                         foreach (var dd in this.FaceParts)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -827,7 +827,7 @@ namespace LogicEngine
                         {
                             clKnowledgeType jj = null;
                             foreach (var dd in this.KnowledgeList)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if (jj != null)
                             {
                                 jj.InitMod(items.Value);

@@ -700,7 +700,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
                 {
                     // This is a linear search. The first entry with the same static id receives
                     // the mod data.
-                    if (qq.Static_ObjectID == static_id)
+                    if (qq != null && qq.Static_ObjectID == static_id)
                     {
                         tcx_obj = qq;
                         break;
@@ -777,7 +777,7 @@ tcx_obj.LoadMod(fff.Value);
                 // that already exist.
                 foreach (clKnowledgeType qq in Knowledge)
                 {
-                    if (qq.Static_ObjectID == static_id)
+                    if (qq != null && qq.Static_ObjectID == static_id)
                     {
                         tcx_obj = qq;
                         break;

@@ -4329,7 +4329,7 @@ namespace LogicEngine
 						clLoot uv = null;
 						foreach (var obj in LootTable)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLoot)obj;
 								break;
@@ -4377,7 +4377,7 @@ namespace LogicEngine
 						clBiomeType uv = null;
 						foreach (var obj in Biomes)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clBiomeType)obj;
 								break;
@@ -4417,7 +4417,7 @@ namespace LogicEngine
 						clLocationType uv = null;
 						foreach (var obj in Locations)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLocationType)obj;
 								break;
@@ -4457,7 +4457,7 @@ namespace LogicEngine
 						clLoot uv = null;
 						foreach (var obj in TradeTable)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLoot)obj;
 								break;
@@ -4531,7 +4531,7 @@ namespace LogicEngine
 						clCreatureGroup uv = null;
 						foreach (var obj in Groups)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clCreatureGroup)obj;
 								break;
@@ -4587,7 +4587,7 @@ namespace LogicEngine
 						clBodyTarget uv = null;
 						foreach (var obj in BodyTargets)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clBodyTarget)obj;
 								break;
@@ -4649,7 +4649,7 @@ namespace LogicEngine
 						EventType uv = null;
 						foreach (var obj in BaseEvents)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (EventType)obj;
 								break;
@@ -4783,7 +4783,7 @@ namespace LogicEngine
 						clLoot uv = null;
 						foreach (var obj in LootTable)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLoot)obj;
 								break;
@@ -4808,7 +4808,7 @@ namespace LogicEngine
 						clBiomeType uv = null;
 						foreach (var obj in Biomes)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clBiomeType)obj;
 								break;
@@ -4833,7 +4833,7 @@ namespace LogicEngine
 						clLocationType uv = null;
 						foreach (var obj in Locations)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLocationType)obj;
 								break;
@@ -4858,7 +4858,7 @@ namespace LogicEngine
 						clLoot uv = null;
 						foreach (var obj in TradeTable)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLoot)obj;
 								break;
@@ -4897,7 +4897,7 @@ namespace LogicEngine
 						clCreatureGroup uv = null;
 						foreach (var obj in Groups)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clCreatureGroup)obj;
 								break;
@@ -4922,7 +4922,7 @@ namespace LogicEngine
 						clBodyTarget uv = null;
 						foreach (var obj in BodyTargets)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clBodyTarget)obj;
 								break;
@@ -4961,7 +4961,7 @@ namespace LogicEngine
 						EventType uv = null;
 						foreach (var obj in BaseEvents)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (EventType)obj;
 								break;

@@ -1603,7 +1603,7 @@ namespace LogicEngine
                         Character item = null;
                         foreach (var field in Characters)
                         {
-                            if (field.Static_ObjectID == objID)
+                            if (field != null && field.Static_ObjectID == objID)
                             {
                                 item = field;
                                 break;
@@ -1651,7 +1651,7 @@ namespace LogicEngine
                         Character item = null;
                         foreach (var field in Dead)
                         {
-                            if (field.Static_ObjectID == objID)
+                            if (field != null && field.Static_ObjectID == objID)
                             {
                                 item = field;
                                 break;
@@ -1765,7 +1765,7 @@ namespace LogicEngine
                         Character item = null;
                         foreach (var field in Characters)
                         {
-                            if (field.Static_ObjectID == objID)
+                            if (field != null && field.Static_ObjectID == objID)
                             {
                                 item = field;
                                 break;
@@ -1794,7 +1794,7 @@ namespace LogicEngine
                         Character item = null;
                         foreach (var field in Dead)
                         {
-                            if (field.Static_ObjectID == objID)
+                            if (field != null && field.Static_ObjectID == objID)
                             {
                                 item = field;
                                 break;

@@ -81,7 +81,7 @@ namespace LogicEngine
 						// Static_ObjectID wins. Loading n entries into a list of m therefore costs
 						// about n times m comparisons.
 						foreach (var subObj in Items)
-							if (subObj.Static_ObjectID == iStatic_ObjectID)
+							if (subObj != null && subObj.Static_ObjectID == iStatic_ObjectID)
 							{
 								Item = subObj;
 								break;
@@ -128,7 +128,7 @@ namespace LogicEngine
 					{
 						clRecipe Recipe1 = null;
 						foreach (var subObj in Recipe)
-							if (subObj.Static_ObjectID == iStatic_ObjectID)
+							if (subObj != null && subObj.Static_ObjectID == iStatic_ObjectID)
 							{
 								Recipe1 = subObj;
 								break;
@@ -166,7 +166,7 @@ namespace LogicEngine
 					{
 						clSpell Spell = null;
 						foreach (var subObj in Spells)
-							if (subObj.Static_ObjectID == iStatic_ObjectID)
+							if (subObj != null && subObj.Static_ObjectID == iStatic_ObjectID)
 							{
 								Spell = subObj;
 								break;
@@ -204,7 +204,7 @@ namespace LogicEngine
 					{
 						clKnowledgeType Knowledge1 = null;
 						foreach (var subObj in Knowledge)
-							if (subObj.Static_ObjectID == iStatic_ObjectID)
+							if (subObj != null && subObj.Static_ObjectID == iStatic_ObjectID)
 							{
 								Knowledge1 = subObj;
 								break;
@@ -289,7 +289,7 @@ namespace LogicEngine
 					{
 						clItemType Item = null;
 						foreach (var subObj in Items)
-							if (subObj.Static_ObjectID == iStatic_ObjectID)
+							if (subObj != null && subObj.Static_ObjectID == iStatic_ObjectID)
 							{
 								Item = subObj;
 								break;
@@ -312,7 +312,7 @@ namespace LogicEngine
 					{
 						clRecipe Recipe1 = null;
 						foreach (var subObj in Recipe)
-							if (subObj.Static_ObjectID == iStatic_ObjectID)
+							if (subObj != null && subObj.Static_ObjectID == iStatic_ObjectID)
 							{
 								Recipe1 = subObj;
 								break;
@@ -334,7 +334,7 @@ namespace LogicEngine
 					{
 						clSpell Spell = null;
 						foreach (var subObj in Spells)
-							if (subObj.Static_ObjectID == iStatic_ObjectID)
+							if (subObj != null && subObj.Static_ObjectID == iStatic_ObjectID)
 							{
 								Spell = subObj;
 								break;
@@ -356,7 +356,7 @@ namespace LogicEngine
 					{
 						clKnowledgeType Knowledge1 = null;
 						foreach (var subObj in Knowledge)
-							if (subObj.Static_ObjectID == iStatic_ObjectID)
+							if (subObj != null && subObj.Static_ObjectID == iStatic_ObjectID)
 							{
 								Knowledge1 = subObj;
 								break;

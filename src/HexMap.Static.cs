@@ -980,10 +980,9 @@ namespace LogicEngine {
 					if (field.Value.Exists("StaticObjectID")) staticId = field.Value.ReadInt64("StaticObjectID");
 					if (staticId == 0) continue;
 					CoordData existing = null;
-					// Throws on a null list entry or a null list, because both are dereferenced
-					// without a check.
+					// Throws on a null list.
 					foreach (CoordData data in s_CoordDatas) {
-						if (data.Static_ObjectID == staticId) { existing = data; break; }
+						if (data != null && data.Static_ObjectID == staticId) { existing = data; break; }
 					}
 					if (existing != null) existing.LoadMod(field.Value);
 					else if (sr.Exists("s_CoordDatas")) {
@@ -1006,7 +1005,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					BiomeData existing = null;
 					foreach (BiomeData data in s_BiomeDatas) {
-						if (data.Static_ObjectID == staticId) { existing = data; break; }
+						if (data != null && data.Static_ObjectID == staticId) { existing = data; break; }
 					}
 					if (existing != null) existing.LoadMod(field.Value);
 					else if (sr.Exists("s_BiomeDatas")) {
@@ -1029,7 +1028,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					Party existing = null;
 					foreach (Party party in PlayerParties) {
-						if (party.Static_ObjectID == staticId) { existing = party; break; }
+						if (party != null && party.Static_ObjectID == staticId) { existing = party; break; }
 					}
 					if (existing != null) existing.LoadMod(field.Value);
 					else if (sr.Exists("PlayerParties")) {
@@ -1052,7 +1051,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					Party existing = null;
 					foreach (Party party in AIParties) {
-						if (party.Static_ObjectID == staticId) { existing = party; break; }
+						if (party != null && party.Static_ObjectID == staticId) { existing = party; break; }
 					}
 					if (existing != null) existing.LoadMod(field.Value);
 					else if (sr.Exists("AIParties")) {
@@ -1096,7 +1095,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					CoordData existing = null;
 					foreach (CoordData data in s_CoordDatas) {
-						if (data.Static_ObjectID == staticId) { existing = data; break; }
+						if (data != null && data.Static_ObjectID == staticId) { existing = data; break; }
 					}
 					if (existing != null) existing.InitMod(field.Value);
 				}
@@ -1109,7 +1108,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					BiomeData existing = null;
 					foreach (BiomeData data in s_BiomeDatas) {
-						if (data.Static_ObjectID == staticId) { existing = data; break; }
+						if (data != null && data.Static_ObjectID == staticId) { existing = data; break; }
 					}
 					if (existing != null) existing.InitMod(field.Value);
 				}
@@ -1122,7 +1121,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					Party existing = null;
 					foreach (Party party in PlayerParties) {
-						if (party.Static_ObjectID == staticId) { existing = party; break; }
+						if (party != null && party.Static_ObjectID == staticId) { existing = party; break; }
 					}
 					if (existing != null) existing.InitMod(field.Value);
 				}
@@ -1135,7 +1134,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					Party existing = null;
 					foreach (Party party in AIParties) {
-						if (party.Static_ObjectID == staticId) { existing = party; break; }
+						if (party != null && party.Static_ObjectID == staticId) { existing = party; break; }
 					}
 					if (existing != null) existing.InitMod(field.Value);
 				}

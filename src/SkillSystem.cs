@@ -785,10 +785,10 @@ namespace LogicEngine
 					{
 						Skill tmpItem = null;
 						// Matching is by Static_ObjectID, while new items get their id through
-						// Skill_ObjectID; throws if any entry in Skills is null.
+						// Skill_ObjectID.
 						foreach(Skill j in Skills)
 						{
-							if (j.Static_ObjectID == staticObjID) {
+							if (j != null && j.Static_ObjectID == staticObjID) {
 								tmpItem = j;
 								break;
 							}
@@ -849,7 +849,7 @@ namespace LogicEngine
 						Skill tmpItem = null;
 						foreach(Skill j in Skills)
 						{
-							if (j.Static_ObjectID == staticObjID) {
+							if (j != null && j.Static_ObjectID == staticObjID) {
 								tmpItem = j;
 								break;
 							}

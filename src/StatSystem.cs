@@ -873,7 +873,7 @@ namespace LogicEngine
                         ParameterInt mItem_Parameters = null;
                         foreach (ParameterInt item in Parameters)
                         {
-                            if (item.Static_ObjectID == StaticObjectID)
+                            if (item != null && item.Static_ObjectID == StaticObjectID)
                             {
                                 mItem_Parameters = item;
                                 break;
@@ -945,7 +945,7 @@ namespace LogicEngine
                         ParameterInt mItem_Parameters = null;
                         foreach (ParameterInt item in this.Parameters)
                         {
-                            if (item.Static_ObjectID == StaticObjectID)
+                            if (item != null && item.Static_ObjectID == StaticObjectID)
                             {
                                 mItem_Parameters = item;
                                 break;

@@ -1696,7 +1696,7 @@ namespace LogicEngine
             clModificatorFlag co = null;
             foreach (var io in this.ModFlagList)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;
@@ -1740,7 +1740,7 @@ namespace LogicEngine
             clEventType co = null;
             foreach (var io in this.EventTypes)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;
@@ -1897,7 +1897,7 @@ namespace LogicEngine
             clModificatorFlag co = null;
             foreach (var io in this.ModFlagList)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;
@@ -1924,7 +1924,7 @@ namespace LogicEngine
             clEventType co = null;
             foreach (var io in this.EventTypes)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;

@@ -1232,7 +1232,7 @@ namespace LogicEngine
 						clBattleUnit item = null;
 						foreach (var el2 in Targets)
 						{
-							if (el2.Static_ObjectID == staticID)
+							if (el2 != null && el2.Static_ObjectID == staticID)
 							{
 								item = el2;
 								break;
@@ -1348,7 +1348,7 @@ namespace LogicEngine
 						clBattleUnit item = null;
 						foreach (var el2 in Targets)
 						{
-							if (el2.Static_ObjectID == staticID)
+							if (el2 != null && el2.Static_ObjectID == staticID)
 							{
 								item = el2;
 								break;

@@ -2833,7 +2833,7 @@ namespace LogicEngine
                         clCharacter found = null;
                         foreach (clCharacter existing in Friends)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -2870,7 +2870,7 @@ namespace LogicEngine
                         CreatureType found = null;
                         foreach (CreatureType existing in Enemies)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -2907,7 +2907,7 @@ namespace LogicEngine
                         clBattleUnit found = null;
                         foreach (clBattleUnit existing in BattleGroup)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -3044,7 +3044,7 @@ namespace LogicEngine
                         clCharacter found = null;
                         foreach (clCharacter existing in Friends)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -3069,7 +3069,7 @@ namespace LogicEngine
                         CreatureType found = null;
                         foreach (CreatureType existing in Enemies)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -3094,7 +3094,7 @@ namespace LogicEngine
                         clBattleUnit found = null;
                         foreach (clBattleUnit existing in BattleGroup)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;

@@ -1304,7 +1304,7 @@ namespace LogicEngine {
 		/// <summary>
 		/// Applies mod data on top of the existing state. Only list entries with a nonzero
 		/// StaticObjectID are merged or added, and other entries are ignored. AbItems and Effects
-		/// must not be null, and Effects must hold no null entries, when the mod contains those lists.
+		/// must not be null when the mod contains those lists.
 		/// </summary>
 		public override void LoadMod(ReadItem sr) {
 			if (sr == null) return;
@@ -1369,7 +1369,7 @@ namespace LogicEngine {
 					if (objectID != 0) {
 						clEffect obj = null;
 						foreach (clEffect item1 in Effects) {
-							if (item1.Static_ObjectID == objectID) {
+							if (item1 != null && item1.Static_ObjectID == objectID) {
 								obj = item1;
 								break;
 							}
@@ -1471,7 +1471,7 @@ namespace LogicEngine {
 					if (objectID != 0) {
 						clEffect obj = null;
 						foreach (clEffect item1 in Effects) {
-							if (item1.Static_ObjectID == objectID) {
+							if (item1 != null && item1.Static_ObjectID == objectID) {
 								obj = item1;
 								break;
 							}

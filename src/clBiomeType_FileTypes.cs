@@ -706,7 +706,7 @@ namespace LogicEngine
 						clAbilityItem foundObj = null;
 						foreach(clAbilityItem obj in PredictableEvents)
 						{
-							if (obj.Static_ObjectID == staticID) { foundObj = obj; break; }
+							if (obj != null && obj.Static_ObjectID == staticID) { foundObj = obj; break; }
 						}
 						if (foundObj != null) //Пробуем изменить уже существующий. Либо добавить как новый.
 						{
@@ -801,7 +801,7 @@ namespace LogicEngine
 						clAbilityItem foundObj = null;
 						foreach(clAbilityItem obj in PredictableEvents)
 						{
-							if (obj.Static_ObjectID == staticID) { foundObj = obj; break; }
+							if (obj != null && obj.Static_ObjectID == staticID) { foundObj = obj; break; }
 						}
 						if (foundObj != null)
 						{

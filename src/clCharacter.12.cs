@@ -89,7 +89,7 @@ namespace LogicEngine
                         clFlavourText FoundObj = null;
                         foreach ( var LInst in Comments)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -114,7 +114,7 @@ namespace LogicEngine
                         clCondition FoundObj = null;
                         foreach ( var LInst in Conditions)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -188,7 +188,7 @@ namespace LogicEngine
                         clHealthItem FoundObj = null;
                         foreach ( var LInst in HealthHistory)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -214,7 +214,7 @@ namespace LogicEngine
                         clCharacterHistory FoundObj = null;
                         foreach ( var LInst in History)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -256,7 +256,7 @@ namespace LogicEngine
                         clItemEffect FoundObj = null;
                         foreach ( var LInst in ItemEffects)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -283,7 +283,7 @@ namespace LogicEngine
                         clItem FoundObj = null;
                         foreach ( var LInst in Items)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -309,7 +309,7 @@ namespace LogicEngine
                         clSpell FoundObj = null;
                         foreach ( var LInst in KnownSpells)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -336,7 +336,7 @@ namespace LogicEngine
                         clOrigin FoundObj = null;
                         foreach ( var LInst in Origin)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -362,7 +362,7 @@ namespace LogicEngine
                         clPerk FoundObj = null;
                         foreach ( var LInst in Perks)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -402,7 +402,7 @@ namespace LogicEngine
                         clRelation FoundObj = null;
                         foreach ( var LInst in Relations)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -428,7 +428,7 @@ namespace LogicEngine
                         clSkill FoundObj = null;
                         foreach ( var LInst in Skills)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -455,7 +455,7 @@ namespace LogicEngine
                         clSpellData FoundObj = null;
                         foreach ( var LInst in Spells)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;
@@ -481,7 +481,7 @@ namespace LogicEngine
                         clStat FoundObj = null;
                         foreach ( var LInst in Stats)
                         {
-                            if ( LInst.Static_ObjectID == static_ID)
+                            if ( LInst != null && LInst.Static_ObjectID == static_ID)
                             {
                                 FoundObj = LInst;
                                 break;

@@ -169,7 +169,7 @@ namespace LogicEngine
                         clFlavourText reffile1 = null;
                         foreach (clFlavourText reffile2 in Comments)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -211,7 +211,7 @@ namespace LogicEngine
                         clCondition reffile1 = null;
                         foreach (clCondition reffile2 in Conditions)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -344,7 +344,7 @@ namespace LogicEngine
                         // AbItems. Unmatched ones are appended and registered under that id.
                         foreach (clHealthItem reffile2 in HealthHistory)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -386,7 +386,7 @@ namespace LogicEngine
                         clCharacterHistory reffile1 = null;
                         foreach (clCharacterHistory reffile2 in History)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -462,7 +462,7 @@ namespace LogicEngine
                         clItemEffect reffile1 = null;
                         foreach (clItemEffect reffile2 in ItemEffects)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -506,7 +506,7 @@ namespace LogicEngine
                         // can be referenced by Dress in a later LoadMod call through its ValueID.
                         foreach (clItem reffile2 in Items)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -548,7 +548,7 @@ namespace LogicEngine
                         clSpell reffile1 = null;
                         foreach (clSpell reffile2 in KnownSpells)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -614,7 +614,7 @@ namespace LogicEngine
                         // match-or-append pattern.
                         foreach (clOrigin reffile2 in Origin)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -656,7 +656,7 @@ namespace LogicEngine
                         clPerk reffile1 = null;
                         foreach (clPerk reffile2 in Perks)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -720,7 +720,7 @@ namespace LogicEngine
                         // are left in the list untouched.
                         foreach (clRelation reffile2 in Relations)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -762,7 +762,7 @@ namespace LogicEngine
                         clSkill reffile1 = null;
                         foreach (clSkill reffile2 in Skills)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -816,7 +816,7 @@ namespace LogicEngine
                         clSpellData reffile1 = null;
                         foreach (clSpellData reffile2 in Spells)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -866,7 +866,7 @@ namespace LogicEngine
                         // under the same id it was matched with.
                         foreach (clStat reffile2 in Stats)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;

@@ -1688,7 +1688,7 @@ if(collectionItem != null)             {
             clCharacter item = null;
                         foreach (clCharacter f in Characters)
                         {
-                            if (f.Static_ObjectID == staticID)
+                            if (f != null && f.Static_ObjectID == staticID)
                             {
                                 item = f;
                                 break;
@@ -1840,7 +1840,7 @@ if(collectionItem != null)             {
             clCharacter item = null;
                         foreach (clCharacter f in Characters)
                         {
-                            if (f.Static_ObjectID == staticID)
+                            if (f != null && f.Static_ObjectID == staticID)
                             {
                                 item = f;
                                 break;

@@ -1174,7 +1174,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in HealthImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1206,7 +1206,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in StaminaImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1235,7 +1235,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in EnergyImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1294,7 +1294,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in HealthImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1313,7 +1313,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in StaminaImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1332,7 +1332,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in EnergyImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }

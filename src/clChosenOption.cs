@@ -1525,7 +1525,7 @@ namespace LogicEngine
             {
                 // Each mod entry is matched to an existing perk by static object ID and updated in
                 // place. Entries without a StaticObjectID, or with zero, are ignored. The loop
-                // assumes PositivePerks is non-null and has no null entries.
+                // assumes PositivePerks is non-null.
                 foreach(KeyValuePair<string, ReadItem> kvp_PositivePerks in arr.Fields)
                 {
                 	long objStaticID = 0;
@@ -1535,7 +1535,7 @@ namespace LogicEngine
                         clPerkType obj = null;
                         foreach(clPerkType tobj in this.PositivePerks)
                         {
-                            if (tobj.Static_ObjectID == objStaticID)
+                            if (tobj != null && tobj.Static_ObjectID == objStaticID)
                             {
                                 obj = tobj;
                                 break;
@@ -1579,7 +1579,7 @@ namespace LogicEngine
                         clPerkType obj = null;
                         foreach(clPerkType tobj in this.NegativePerks)
                         {
-                            if (tobj.Static_ObjectID == objStaticID)
+                            if (tobj != null && tobj.Static_ObjectID == objStaticID)
                             {
                                 obj = tobj;
                                 break;
@@ -1686,7 +1686,7 @@ namespace LogicEngine
                         clPerkType obj = null;
                         foreach(clPerkType tobj in this.PositivePerks)
                         {
-                            if (tobj.Static_ObjectID == objStaticID)
+                            if (tobj != null && tobj.Static_ObjectID == objStaticID)
                             {
                                 obj = tobj;
                                 break;
@@ -1712,7 +1712,7 @@ namespace LogicEngine
                         clPerkType obj = null;
                         foreach(clPerkType tobj in this.NegativePerks)
                         {
-                            if (tobj.Static_ObjectID == objStaticID)
+                            if (tobj != null && tobj.Static_ObjectID == objStaticID)
                             {
                                 obj = tobj;
                                 break;

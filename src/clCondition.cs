@@ -1834,7 +1834,7 @@ namespace LogicEngine
                         clCondition tsfligo = null;
                         foreach (var obj in ChildCond)
                         {
-                            if (obj.Static_ObjectID == bic_varname)
+                            if (obj != null && obj.Static_ObjectID == bic_varname)
                             {
                                 tsfligo = obj;
                                 break;
@@ -2016,7 +2016,7 @@ namespace LogicEngine
                         clCondition tsfligo = null;
                         foreach (var obj in ChildCond)
                         {
-                            if (obj.Static_ObjectID == bic_varname)
+                            if (obj != null && obj.Static_ObjectID == bic_varname)
                             {
                                 tsfligo = obj;
                                 break;

@@ -1284,10 +1284,10 @@ namespace LogicEngine
             }
             if ((staticID != 0)) {
               clConditionType findedObj = null;
-              // Throws if Progression is null or holds null entries.
+              // Throws if Progression is null.
               foreach (var item in Progression)
                 {
-                  if ((item.Static_ObjectID == staticID)) {
+                  if ((item != null && item.Static_ObjectID == staticID)) {
                     findedObj = item;
                     break;
                   }
@@ -1399,7 +1399,7 @@ namespace LogicEngine
               clConditionType findedObj = null;
               foreach (var item in Progression)
                 {
-                  if ((item.Static_ObjectID == staticID)) {
+                  if ((item != null && item.Static_ObjectID == staticID)) {
                     findedObj = item;
                     break;
                   }

@@ -1553,7 +1553,7 @@ namespace LogicEngine
 						
 						foreach (var fi in Healed)
 						{
-							if (fi.Static_ObjectID == StaticObjectID)
+							if (fi != null && fi.Static_ObjectID == StaticObjectID)
 							{
 								obj = fi;
 								break;
@@ -1665,7 +1665,7 @@ namespace LogicEngine
 						
 						foreach (var fi in Healed)
 						{
-							if (fi.Static_ObjectID == StaticObjectID)
+							if (fi != null && fi.Static_ObjectID == StaticObjectID)
 							{
 								obj = fi;
 								break;

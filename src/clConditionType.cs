@@ -3213,7 +3213,7 @@ namespace LogicEngine
 								clStat readModObjValueObj = null;
 								foreach (var i in StatChange)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3273,7 +3273,7 @@ namespace LogicEngine
 								clConditionProgression readModObjValueObj = null;
 								foreach (var i in Symptoms)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3345,7 +3345,7 @@ namespace LogicEngine
 								clAbility readModObjValueObj = null;
 								foreach (var i in HealMethods)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3384,7 +3384,7 @@ namespace LogicEngine
 								clAbility readModObjValueObj = null;
 								foreach (var i in ImmuneMethods)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3509,7 +3509,7 @@ namespace LogicEngine
 								clStat readModObjValueObj = null;
 								foreach (var i in StatChange)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3546,7 +3546,7 @@ namespace LogicEngine
 								clConditionProgression readModObjValueObj = null;
 								foreach (var i in Symptoms)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3583,7 +3583,7 @@ namespace LogicEngine
 								clAbility readModObjValueObj = null;
 								foreach (var i in HealMethods)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3607,7 +3607,7 @@ namespace LogicEngine
 								clAbility readModObjValueObj = null;
 								foreach (var i in ImmuneMethods)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;

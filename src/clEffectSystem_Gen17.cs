@@ -578,7 +578,7 @@ namespace LogicEngine
 						clEffect tmpEffect = null;
 						foreach(var addict in AlchemyEffects)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpEffect = addict;
 								break;
@@ -635,7 +635,7 @@ namespace LogicEngine
 						clEffect tmpEffect = null;
 						foreach(var addict in SpellEffects)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpEffect = addict;
 								break;
@@ -769,7 +769,7 @@ namespace LogicEngine
 						clEffect tmpEffect = null;
 						foreach(var addict in AlchemyEffects)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpEffect = addict;
 								break;
@@ -802,7 +802,7 @@ namespace LogicEngine
 						clEffect tmpEffect = null;
 						foreach(var addict in SpellEffects)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpEffect = addict;
 								break;

@@ -895,7 +895,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
                         if (obj != null) { obj.LoadMod(pair.Value); } else { if (sr.Exists("AbItems")) { obj = new clAbilityItem(); obj.LoadMod(pair.Value); AbItems.Add(obj); if (pair.Value.Exists("StaticObjectID")) { obj.clAbilityItem_ObjectID = pair.Value.ReadInt64("StaticObjectID"); ClassCreator.StaticObjects[obj.clAbilityItem_ObjectID] = obj; ClassCreator.AllStaticObjects[obj.clAbilityItem_ObjectID] = obj; } } } } } }
         ri2=sr.ReadObject("Enemies");
         if (ri2!=null){ foreach(KeyValuePair<string, ReadItem> pair in ri2.Fields) { long getobjid2=0; if (pair.Value.Exists("StaticObjectID")) getobjid2=pair.Value.ReadInt64("StaticObjectID");
-                    if (getobjid2!=0){ clEnemy obj=null; foreach(clEnemy lobj in Enemies) { if (lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
+                    if (getobjid2!=0){ clEnemy obj=null; foreach(clEnemy lobj in Enemies) { if (lobj != null && lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
                         if (obj != null) { obj.LoadMod(pair.Value); } else { if (sr.Exists("Enemies")) { obj = new clEnemy(); obj.LoadMod(pair.Value); Enemies.Add(obj); if (pair.Value.Exists("StaticObjectID")) { obj.clEnemy_ObjectID = pair.Value.ReadInt64("StaticObjectID"); ClassCreator.StaticObjects[obj.clEnemy_ObjectID] = obj; ClassCreator.AllStaticObjects[obj.clEnemy_ObjectID] = obj; } } } } } }
     }
     // --------   Init Mod File/Stream
@@ -937,7 +937,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
                         if (obj != null) { obj.InitMod(pair.Value); } } } }
         ri2=sr.ReadObject("Enemies");
         if (ri2!=null){ foreach(KeyValuePair<string, ReadItem> pair in ri2.Fields) { long getobjid2=0; if (pair.Value.Exists("StaticObjectID")) getobjid2=pair.Value.ReadInt64("StaticObjectID");
-                    if (getobjid2!=0){ clEnemy obj=null; foreach(clEnemy lobj in Enemies) { if (lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
+                    if (getobjid2!=0){ clEnemy obj=null; foreach(clEnemy lobj in Enemies) { if (lobj != null && lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
                         if (obj != null) { obj.InitMod(pair.Value); } } } }
     }
 

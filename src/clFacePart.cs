@@ -2205,7 +2205,7 @@ ReadItem objectRead = null;
             clFacePart buf = null;
             foreach (var v in RestrictedParts)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2248,7 +2248,7 @@ ReadItem objectRead = null;
             clStat buf = null;
             foreach (var v in MinStats)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2289,7 +2289,7 @@ ReadItem objectRead = null;
             clStat buf = null;
             foreach (var v in MaxStats)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2408,7 +2408,7 @@ ReadItem objectRead = null;
             clFacePart buf = null;
             foreach (var v in RestrictedParts)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2434,7 +2434,7 @@ ReadItem objectRead = null;
             clStat buf = null;
             foreach (var v in MinStats)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2460,7 +2460,7 @@ ReadItem objectRead = null;
             clStat buf = null;
             foreach (var v in MaxStats)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;

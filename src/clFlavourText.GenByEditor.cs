@@ -2468,7 +2468,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clPerkType obj = null;
-                        foreach (clPerkType o in this.Perks) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clPerkType o in this.Perks) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             obj.LoadMod(ffri.Value);
@@ -2501,7 +2501,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clConditionType obj = null;
-                        foreach (clConditionType o in this.Conditions) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clConditionType o in this.Conditions) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             obj.LoadMod(ffri.Value);
@@ -2667,7 +2667,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clPerkType obj = null;
-                        foreach (clPerkType o in this.Perks) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clPerkType o in this.Perks) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             obj.InitMod(ffri.Value);
@@ -2685,7 +2685,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clConditionType obj = null;
-                        foreach (clConditionType o in this.Conditions) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clConditionType o in this.Conditions) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             obj.InitMod(ffri.Value);

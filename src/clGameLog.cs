@@ -1526,7 +1526,7 @@ namespace LogicEngine
                     clLogEvent logEvent = null;
                     foreach (clLogEvent ev in List)
                     {
-                        if (ev.Static_ObjectID == staticID)
+                        if (ev != null && ev.Static_ObjectID == staticID)
                         {
                             logEvent = ev;
                             break;
@@ -1562,7 +1562,7 @@ namespace LogicEngine
                     clLogBlockType blockType = null;
                     foreach (clLogBlockType type in Banned)
                     {
-                        if (type.Static_ObjectID == staticID)
+                        if (type != null && type.Static_ObjectID == staticID)
                         {
                             blockType = type;
                             break;
@@ -1650,7 +1650,7 @@ namespace LogicEngine
                     clLogEvent logEvent = null;
                     foreach (clLogEvent ev in List)
                     {
-                        if (ev.Static_ObjectID == staticID)
+                        if (ev != null && ev.Static_ObjectID == staticID)
                         {
                             logEvent = ev;
                             break;
@@ -1672,7 +1672,7 @@ namespace LogicEngine
                     clLogBlockType blockType = null;
                     foreach (clLogBlockType type in Banned)
                     {
-                        if (type.Static_ObjectID == staticID)
+                        if (type != null && type.Static_ObjectID == staticID)
                         {
                             blockType = type;
                             break;

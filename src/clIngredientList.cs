@@ -707,7 +707,7 @@ namespace LogicEngine
 						// updated in place.
 						foreach(var IngredientsSubValue in Ingredients)
 						{
-							if (IngredientsSubValue.Static_ObjectID == IngredientsStaticID) 
+							if (IngredientsSubValue != null && IngredientsSubValue.Static_ObjectID == IngredientsStaticID) 
 							{
 								IngredientsObj = IngredientsSubValue;
 								break;
@@ -782,7 +782,7 @@ namespace LogicEngine
 						clIngredientPropertyType IngredientsObj = null;
 						foreach(var IngredientsSubValue in Ingredients)
 						{
-							if (IngredientsSubValue.Static_ObjectID == IngredientsStaticID) 
+							if (IngredientsSubValue != null && IngredientsSubValue.Static_ObjectID == IngredientsStaticID) 
 							{
 								IngredientsObj = IngredientsSubValue;
 								break;

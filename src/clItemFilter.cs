@@ -1081,7 +1081,7 @@ namespace LogicEngine
 						clItemGroup li = null;
 						foreach (var i in ItemGroup)
 						{
-							if (i.Static_ObjectID == lsid) { li = i; break; }
+							if (i != null && i.Static_ObjectID == lsid) { li = i; break; }
 						}
 
 						if (li != null)
@@ -1162,7 +1162,7 @@ namespace LogicEngine
 						clItemGroup li = null;
 						foreach (var i in ItemGroup)
 						{
-							if (i.Static_ObjectID == lsid) { li = i; break; }
+							if (i != null && i.Static_ObjectID == lsid) { li = i; break; }
 						}
 
 						if (li != null)

@@ -1698,7 +1698,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clItemGroup a = null;
         foreach(clItemGroup e in Groups){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1726,7 +1726,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clRarity a = null;
         foreach(clRarity e in IngredientRarity){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1754,7 +1754,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clIngredientPropertyType a = null;
         foreach(clIngredientPropertyType e in StableIngredientProps){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1790,7 +1790,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clBiomeType a = null;
         foreach(clBiomeType e in Biomes){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1811,7 +1811,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clLocationType a = null;
         foreach(clLocationType e in Locations){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1838,7 +1838,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clFacePart a = null;
         foreach(clFacePart e in FaceParts){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1917,7 +1917,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clItemGroup a = null;
         foreach(clItemGroup e in Groups){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1934,7 +1934,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clRarity a = null;
         foreach(clRarity e in IngredientRarity){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1951,7 +1951,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clIngredientPropertyType a = null;
         foreach(clIngredientPropertyType e in StableIngredientProps){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1962,7 +1962,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clBiomeType a = null;
         foreach(clBiomeType e in Biomes){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1973,7 +1973,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clLocationType a = null;
         foreach(clLocationType e in Locations){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1984,7 +1984,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clFacePart a = null;
         foreach(clFacePart e in FaceParts){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}

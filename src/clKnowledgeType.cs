@@ -2046,7 +2046,7 @@ this.NotResearchable = br.ReadBool();
     /// Merges mod data into this object. List entries are matched by StaticObjectID against
     /// existing elements; unmatched entries create new objects and register them globally, and
     /// entries without an ID are ignored. Iterating over AbItems or NeedKnowledge assumes the list
-    /// is non-null, and NeedKnowledge holds no null elements.
+    /// is non-null.
     /// </summary>
     public override void LoadMod(ReadItem sr)
     {
@@ -2194,7 +2194,7 @@ this.NotResearchable = br.ReadBool();
                     clKnowledgeType obj = null;
                     foreach (var item in NeedKnowledge)
                     {
-                        if (item.Static_ObjectID == objectID)
+                        if (item != null && item.Static_ObjectID == objectID)
                         {
                             obj = item;
                             break;
@@ -2350,7 +2350,7 @@ this.NotResearchable = br.ReadBool();
                     clKnowledgeType obj = null;
                     foreach (var item in NeedKnowledge)
                     {
-                        if (item.Static_ObjectID == objectID)
+                        if (item != null && item.Static_ObjectID == objectID)
                         {
                             obj = item;
                             break;

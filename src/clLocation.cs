@@ -3901,7 +3901,7 @@ namespace LogicEngine
 			            clLocation existItem = null;
 			            foreach (clLocation exItem in this.InnerLocations)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4000,7 +4000,7 @@ namespace LogicEngine
 			            clLocation existItem = null;
 			            foreach (clLocation exItem in this.Satellites)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4041,7 +4041,7 @@ namespace LogicEngine
 			            clItem existItem = null;
 			            foreach (clItem exItem in this.Loot)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4201,7 +4201,7 @@ namespace LogicEngine
 			            clLocation existItem = null;
 			            foreach (clLocation exItem in this.InnerLocations)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4269,7 +4269,7 @@ namespace LogicEngine
 			            clLocation existItem = null;
 			            foreach (clLocation exItem in this.Satellites)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4295,7 +4295,7 @@ namespace LogicEngine
 			            clItem existItem = null;
 			            foreach (clItem exItem in this.Loot)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;

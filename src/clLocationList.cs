@@ -701,11 +701,10 @@ for (int i = 0; i < this.Location.Count; i++)
 				if(staticIDLoad != 0)
 				{
 					clLocation loadListObj = null;
-					// Entries are matched by Static_ObjectID; a null entry in Location would throw
-					// here.
+					// Entries are matched by Static_ObjectID.
 					foreach(var loadlistItem in this.Location)
 					{
-						if(loadlistItem.Static_ObjectID == staticIDLoad)
+						if(loadlistItem != null && loadlistItem.Static_ObjectID == staticIDLoad)
 						{
 							loadListObj = loadlistItem;
 							break;
@@ -780,7 +779,7 @@ for (int i = 0; i < this.Location.Count; i++)
 					clLocation loadListObj = null;
 					foreach(var loadlistItem in this.Location)
 					{
-						if(loadlistItem.Static_ObjectID == staticIDLoad)
+						if(loadlistItem != null && loadlistItem.Static_ObjectID == staticIDLoad)
 						{
 							loadListObj = loadlistItem;
 							break;

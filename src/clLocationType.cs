@@ -4065,7 +4065,7 @@ namespace LogicEngine
                         clBiomeType obj = null;
                         foreach (var item2 in Biomes)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4164,7 +4164,7 @@ namespace LogicEngine
                         clLocationType obj = null;
                         foreach (var item2 in SatelliteOf)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4217,7 +4217,7 @@ namespace LogicEngine
                         clLocationType obj = null;
                         foreach (var item2 in InnerOf)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4296,7 +4296,7 @@ namespace LogicEngine
                         clQuestType obj = null;
                         foreach (var item2 in QuestTypes)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4456,7 +4456,7 @@ namespace LogicEngine
                         clBiomeType obj = null;
                         foreach (var item2 in Biomes)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4496,7 +4496,7 @@ namespace LogicEngine
                         clLocationType obj = null;
                         foreach (var item2 in SatelliteOf)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4522,7 +4522,7 @@ namespace LogicEngine
                         clLocationType obj = null;
                         foreach (var item2 in InnerOf)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4562,7 +4562,7 @@ namespace LogicEngine
                         clQuestType obj = null;
                         foreach (var item2 in QuestTypes)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;

@@ -1487,7 +1487,7 @@ namespace LogicEngine{
 					if(static_ObjectID != 0){
 						clLogObject tempObj = null;
 						foreach(var o in ObjList){
-							if(o.Static_ObjectID == static_ObjectID){
+							if(o != null && o.Static_ObjectID == static_ObjectID){
 								tempObj = o;
 								break;
 							}
@@ -1621,7 +1621,7 @@ namespace LogicEngine{
 					if(static_ObjectID != 0){
 						clLogObject tempObj = null;
 						foreach(var o in ObjList){
-							if(o.Static_ObjectID == static_ObjectID){
+							if(o != null && o.Static_ObjectID == static_ObjectID){
 								tempObj = o;
 								break;
 							}

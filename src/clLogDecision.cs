@@ -1536,8 +1536,8 @@ namespace LogicEngine
 
 		/// <summary>
 		/// Merges mod data into the existing object. Entries are matched by StaticObjectID, and
-		/// entries without one are ignored. AbItems and Options must be non-null, and the items of
-		/// Options non-null, whenever the mod lists them.
+		/// entries without one are ignored. AbItems and Options must be non-null whenever the mod
+		/// lists them.
 		/// </summary>
 		public override void LoadMod(ReadItem sr)
 		{
@@ -1592,7 +1592,7 @@ namespace LogicEngine
 					{
 						clChosenOption obj = null;
 						foreach (clChosenOption item in Options)
-							if (item.Static_ObjectID == soID)
+							if (item != null && item.Static_ObjectID == soID)
 							{
 								obj = item;
 								break;
@@ -1705,7 +1705,7 @@ namespace LogicEngine
 					{
 						clChosenOption obj = null;
 						foreach (clChosenOption item in Options)
-							if (item.Static_ObjectID == soID)
+							if (item != null && item.Static_ObjectID == soID)
 							{
 								obj = item;
 								break;

@@ -2675,7 +2675,7 @@ namespace LogicEngine
             clLogBlock obj = null;
             foreach (clLogBlock li in this.BlockList)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;
@@ -2754,7 +2754,7 @@ namespace LogicEngine
             clFlavourSpeech obj = null;
             foreach (clFlavourSpeech li in this.Reactions)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;
@@ -2915,7 +2915,7 @@ namespace LogicEngine
             clLogBlock obj = null;
             foreach (clLogBlock li in this.BlockList)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;
@@ -2966,7 +2966,7 @@ namespace LogicEngine
             clFlavourSpeech obj = null;
             foreach (clFlavourSpeech li in this.Reactions)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;

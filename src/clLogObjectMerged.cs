@@ -1671,8 +1671,8 @@ public partial class clLogObjectMerged
 	/// <summary>
 	/// LoadMod merges onto the current state. List entries are matched to existing items by static
 	/// ID and updated in place. Entries without a nonzero StaticObjectID are ignored. Scalars
-	/// change only when present in the mod. Both lists must be non-null, and EventBlocks must hold
-	/// no null entries, whenever the mod lists items.
+	/// change only when present in the mod. Both lists must be non-null whenever the mod lists
+	/// items.
 	/// </summary>
 	public override void LoadMod(ReadItem sr)
 	{
@@ -1692,7 +1692,7 @@ public partial class clLogObjectMerged
 					clLogBlock objSub = null;
 					foreach (clLogBlock subObj in EventBlocks)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;
@@ -1889,7 +1889,7 @@ public partial class clLogObjectMerged
 					clLogBlock objSub = null;
 					foreach (clLogBlock subObj in EventBlocks)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;

@@ -2645,7 +2645,7 @@ obEl = sr.ReadObject("EventBlocks");
                           // updated in place rather than duplicated.
                           foreach (clLogBlock dobj in EventBlocks)
                           {
-                              if (dobj.Static_ObjectID == Static_ID1)
+                              if (dobj != null && dobj.Static_ObjectID == Static_ID1)
                               {
                                   obj = dobj;
                                   break;
@@ -2876,7 +2876,7 @@ obEl = sr.ReadObject("EventBlocks");
                           
                           foreach (clLogBlock dobj in EventBlocks)
                           {
-                              if (dobj.Static_ObjectID == Static_ID1)
+                              if (dobj != null && dobj.Static_ObjectID == Static_ID1)
                               {
                                   obj = dobj;
                                   break;

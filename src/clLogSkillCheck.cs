@@ -2259,7 +2259,7 @@ namespace LogicEngine
                         clLogObject find = null;
                         foreach (clLogObject o in PracticeImpact)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;
@@ -2303,7 +2303,7 @@ namespace LogicEngine
                         clLogObject find = null;
                         foreach (clLogObject o in EfficiencyImpact)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;
@@ -2444,7 +2444,7 @@ namespace LogicEngine
                         clLogObject find = null;
                         foreach (clLogObject o in PracticeImpact)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;
@@ -2469,7 +2469,7 @@ namespace LogicEngine
                         clLogObject find = null;
                         foreach (clLogObject o in EfficiencyImpact)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;

@@ -1218,7 +1218,7 @@ namespace LogicEngine {
 					if (pair.Value.Exists("StaticObjectID")) StaticObjectID = pair.Value.ReadInt64("StaticObjectID");
 					if (StaticObjectID != 0) {
 						clLogObject obj = null;
-						foreach (clLogObject aObj in StatImpact) { if (aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
+						foreach (clLogObject aObj in StatImpact) { if (aObj != null && aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
 						if (obj != null) {
 							obj.LoadMod(pair.Value);
 						} else {
@@ -1322,7 +1322,7 @@ namespace LogicEngine {
 					if (pair.Value.Exists("StaticObjectID")) StaticObjectID = pair.Value.ReadInt64("StaticObjectID");
 					if (StaticObjectID != 0) {
 						clLogObject obj = null;
-						foreach (clLogObject aObj in StatImpact) { if (aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
+						foreach (clLogObject aObj in StatImpact) { if (aObj != null && aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
 						if (obj != null) {
 							obj.InitMod(pair.Value);
 						}

@@ -997,7 +997,7 @@ namespace LogicEngine
             clLogItem item = null;
             // Static items are looked up in the current Log, so Log must be non-null here.
             foreach (var itm in Log)
-              if (itm.Static_ObjectID == statObjID)
+              if (itm != null && itm.Static_ObjectID == statObjID)
               { item = itm; break; }
             if (item != null)
             {
@@ -1074,7 +1074,7 @@ namespace LogicEngine
           {
             clLogItem item = null;
             foreach (var itm in Log)
-              if (itm.Static_ObjectID == statObjID)
+              if (itm != null && itm.Static_ObjectID == statObjID)
               { item = itm; break; }
             if (item != null)
             {

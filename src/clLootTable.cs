@@ -983,11 +983,10 @@ namespace LogicEngine
                         if (staticID != 0)
                         {
                             clLoot item = null;
-                            // Assumes the Loot list is non-null with no null rows, since row is
-                            // dereferenced directly.
+                            // Assumes the Loot list is non-null.
                             foreach (clLoot row in Loot)
                             {
-                                if (row.Static_ObjectID == staticID)
+                                if (row != null && row.Static_ObjectID == staticID)
                                 {
                                     item = row;
                                     break;
@@ -1091,7 +1090,7 @@ namespace LogicEngine
                             clLoot item = null;
                             foreach (clLoot row in Loot)
                             {
-                                if (row.Static_ObjectID == staticID)
+                                if (row != null && row.Static_ObjectID == staticID)
                                 {
                                     item = row;
                                     break;

@@ -1737,9 +1737,8 @@ countSA = br.ReadInt32();
                         if (LongVal != 0L) {
 							clLocation Obj = null;
 			        // Linear search by static id, so this costs list length times mod entries.
-			        // Every entry in Biomes must be non-null.
 			        foreach(var obj in Biomes) {
-                            if (obj.Static_ObjectID == LongVal) {Obj = obj; break;}
+                            if (obj != null && obj.Static_ObjectID == LongVal) {Obj = obj; break;}
 						}
 						if (Obj != null) {
 							Obj.LoadMod(pair.Value);
@@ -1771,7 +1770,7 @@ countSA = br.ReadInt32();
                         if (LongVal != 0L) {
 							clLocation Obj = null;
 			        foreach(var obj in Locations) {
-                            if (obj.Static_ObjectID == LongVal) {Obj = obj; break;}
+                            if (obj != null && obj.Static_ObjectID == LongVal) {Obj = obj; break;}
 						}
 						if (Obj != null) {
 							Obj.LoadMod(pair.Value);
@@ -1893,7 +1892,7 @@ countSA = br.ReadInt32();
                         if (LongVal != 0L) {
 							clLocation Obj = null;
 			        foreach(var obj in Biomes) {
-                            if (obj.Static_ObjectID == LongVal) {Obj = obj; break;}
+                            if (obj != null && obj.Static_ObjectID == LongVal) {Obj = obj; break;}
 						}
 						if (Obj != null) {
 							Obj.InitMod(pair.Value);
@@ -1910,7 +1909,7 @@ countSA = br.ReadInt32();
                         if (LongVal != 0L) {
 							clLocation Obj = null;
 			        foreach(var obj in Locations) {
-                            if (obj.Static_ObjectID == LongVal) {Obj = obj; break;}
+                            if (obj != null && obj.Static_ObjectID == LongVal) {Obj = obj; break;}
 						}
 						if (Obj != null) {
 							Obj.InitMod(pair.Value);

@@ -1472,7 +1472,7 @@ namespace LogicEngine
               // Looks for the entry among the existing items by static id; the first match wins.
               foreach (var obj in ModFlagList)
               {
-                if(obj.Static_ObjectID == idStatic)
+                if(obj != null && obj.Static_ObjectID == idStatic)
                 {
                   objToEdit = obj;
                   break;
@@ -1592,7 +1592,7 @@ namespace LogicEngine
               clModificatorFlag objToEdit = null;
               foreach (var obj in ModFlagList)
               {
-                if(obj.Static_ObjectID == idStatic)
+                if(obj != null && obj.Static_ObjectID == idStatic)
                 {
                   objToEdit = obj;
                   break;

@@ -2002,11 +2002,9 @@ namespace LogicEngine {
                     if (id2 != 0)
                     {
                         clAbility newObj = null;
-                        // This loop reads Static_ObjectID from every element, so the list must not
-                        // contain null entries at this point.
                         foreach (clAbility item in Archetypes)
                         {
-                            if (item.Static_ObjectID == id2)
+                            if (item != null && item.Static_ObjectID == id2)
                             {
                                 newObj = item;
                                 break;
@@ -2050,7 +2048,7 @@ namespace LogicEngine {
                         clAbility newObj = null;
                         foreach (clAbility item in Antitypes)
                         {
-                            if (item.Static_ObjectID == id2)
+                            if (item != null && item.Static_ObjectID == id2)
                             {
                                 newObj = item;
                                 break;
@@ -2207,7 +2205,7 @@ namespace LogicEngine {
                         clAbility newObj = null;
                         foreach (clAbility item in Archetypes)
                         {
-                            if (item.Static_ObjectID == id2)
+                            if (item != null && item.Static_ObjectID == id2)
                             {
                                 newObj = item;
                                 break;
@@ -2233,7 +2231,7 @@ namespace LogicEngine {
                         clAbility newObj = null;
                         foreach (clAbility item in Antitypes)
                         {
-                            if (item.Static_ObjectID == id2)
+                            if (item != null && item.Static_ObjectID == id2)
                             {
                                 newObj = item;
                                 break;

@@ -222,7 +222,7 @@ namespace LogicEngine
 						clOrigin find_item = null;
 						foreach (clOrigin item in OriginNeeds)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -270,7 +270,7 @@ namespace LogicEngine
 						clOrigin find_item = null;
 						foreach (clOrigin item in OriginRestrict)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -316,7 +316,7 @@ namespace LogicEngine
 						clStat find_item = null;
 						foreach (clStat item in Stats)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -374,7 +374,7 @@ namespace LogicEngine
 						clPerk find_item = null;
 						foreach (clPerk item in Perks)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -430,7 +430,7 @@ namespace LogicEngine
 						clSkill find_item = null;
 						foreach (clSkill item in Skills)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -486,7 +486,7 @@ namespace LogicEngine
 						clCraft find_item = null;
 						foreach (clCraft item in Crafts)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -542,7 +542,7 @@ namespace LogicEngine
 						clLocationType find_item = null;
 						foreach (clLocationType item in AllowedLocations)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -669,7 +669,7 @@ namespace LogicEngine
 						clFacePartProbability find_item = null;
 						foreach (clFacePartProbability item in FaceParts)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -727,7 +727,7 @@ namespace LogicEngine
 						clLoot find_item = null;
 						foreach (clLoot item in Items)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -778,7 +778,7 @@ namespace LogicEngine
 						clCondition find_item = null;
 						foreach (clCondition item in Conditions)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -837,7 +837,7 @@ namespace LogicEngine
 						clStat find_item = null;
 						foreach (clStat item in MinStats)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -883,7 +883,7 @@ namespace LogicEngine
 						clStat find_item = null;
 						foreach (clStat item in MaxStats)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1028,7 +1028,7 @@ namespace LogicEngine
 						clOrigin find_item = null;
 						foreach (clOrigin item in OriginNeeds)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1058,7 +1058,7 @@ namespace LogicEngine
 						clOrigin find_item = null;
 						foreach (clOrigin item in OriginRestrict)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1088,7 +1088,7 @@ namespace LogicEngine
 						clStat find_item = null;
 						foreach (clStat item in Stats)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1118,7 +1118,7 @@ namespace LogicEngine
 						clPerk find_item = null;
 						foreach (clPerk item in Perks)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1148,7 +1148,7 @@ namespace LogicEngine
 						clSkill find_item = null;
 						foreach (clSkill item in Skills)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1178,7 +1178,7 @@ namespace LogicEngine
 						clCraft find_item = null;
 						foreach (clCraft item in Crafts)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1208,7 +1208,7 @@ namespace LogicEngine
 						clLocationType find_item = null;
 						foreach (clLocationType item in AllowedLocations)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1278,7 +1278,7 @@ namespace LogicEngine
 						clFacePartProbability find_item = null;
 						foreach (clFacePartProbability item in FaceParts)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1308,7 +1308,7 @@ namespace LogicEngine
 						clLoot find_item = null;
 						foreach (clLoot item in Items)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1338,7 +1338,7 @@ namespace LogicEngine
 						clCondition find_item = null;
 						foreach (clCondition item in Conditions)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1368,7 +1368,7 @@ namespace LogicEngine
 						clStat find_item = null;
 						foreach (clStat item in MinStats)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;
@@ -1398,7 +1398,7 @@ namespace LogicEngine
 						clStat find_item = null;
 						foreach (clStat item in MaxStats)
 						{
-							if (item.Static_ObjectID == sid)
+							if (item != null && item.Static_ObjectID == sid)
 							{
 								find_item = item;
 								break;

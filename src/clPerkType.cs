@@ -3015,7 +3015,7 @@ namespace LogicEngine
                         clStat findObj = null;
                         foreach (clStat obj in this.MinStats)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3059,7 +3059,7 @@ namespace LogicEngine
                         clStat findObj = null;
                         foreach (clStat obj in this.MaxStats)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3123,7 +3123,7 @@ namespace LogicEngine
                         clFacePartProbability findObj = null;
                         foreach (clFacePartProbability obj in this.FaceParts)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3167,7 +3167,7 @@ namespace LogicEngine
                         clPerkRelationsMod findObj = null;
                         foreach (clPerkRelationsMod obj in this.Relations)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3211,7 +3211,7 @@ namespace LogicEngine
                         clPerkType findObj = null;
                         foreach (clPerkType obj in this.Antiperks)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3327,7 +3327,7 @@ namespace LogicEngine
                         clStat findObj = null;
                         foreach (clStat obj in this.MinStats)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3353,7 +3353,7 @@ namespace LogicEngine
                         clStat findObj = null;
                         foreach (clStat obj in this.MaxStats)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3379,7 +3379,7 @@ namespace LogicEngine
                         clFacePartProbability findObj = null;
                         foreach (clFacePartProbability obj in this.FaceParts)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3405,7 +3405,7 @@ namespace LogicEngine
                         clPerkRelationsMod findObj = null;
                         foreach (clPerkRelationsMod obj in this.Relations)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3431,7 +3431,7 @@ namespace LogicEngine
                         clPerkType findObj = null;
                         foreach (clPerkType obj in this.Antiperks)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;

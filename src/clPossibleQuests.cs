@@ -1121,7 +1121,7 @@ namespace LogicEngine
                         BaseObject el = null;
                         foreach (BaseObject i in Objects)
                         {
-                            if (i.Static_ObjectID == staticID)
+                            if (i != null && i.Static_ObjectID == staticID)
                             {
                                 el = i;
                                 break;
@@ -1219,7 +1219,7 @@ namespace LogicEngine
                         BaseObject el = null;
                         foreach (BaseObject i in Objects)
                         {
-                            if (i.Static_ObjectID == staticID)
+                            if (i != null && i.Static_ObjectID == staticID)
                             {
                                 el = i;
                                 break;

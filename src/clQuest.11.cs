@@ -232,7 +232,7 @@ namespace LogicEngine
                     clCharacter Existing = null;
                     foreach (clCharacter Member in Group1)
                     {
-                        if (Member.Static_ObjectID == EntryID)
+                        if (Member != null && Member.Static_ObjectID == EntryID)
                         {
                             Existing = Member;
                             break;
@@ -274,7 +274,7 @@ namespace LogicEngine
                     clCharacter Existing = null;
                     foreach (clCharacter Member in Group2)
                     {
-                        if (Member.Static_ObjectID == EntryID)
+                        if (Member != null && Member.Static_ObjectID == EntryID)
                         {
                             Existing = Member;
                             break;
@@ -314,7 +314,7 @@ namespace LogicEngine
                     clCharacter Existing = null;
                     foreach (clCharacter Member in StartGroup)
                     {
-                        if (Member.Static_ObjectID == EntryID)
+                        if (Member != null && Member.Static_ObjectID == EntryID)
                         {
                             Existing = Member;
                             break;
@@ -371,7 +371,7 @@ namespace LogicEngine
                     clItem Existing = null;
                     foreach (clItem CurrentItem in Items)
                     {
-                        if (CurrentItem.Static_ObjectID == EntryID)
+                        if (CurrentItem != null && CurrentItem.Static_ObjectID == EntryID)
                         {
                             Existing = CurrentItem;
                             break;
@@ -413,7 +413,7 @@ namespace LogicEngine
                     clItemsNeeded Existing = null;
                     foreach (clItemsNeeded Need in StartItems)
                     {
-                        if (Need.Static_ObjectID == EntryID)
+                        if (Need != null && Need.Static_ObjectID == EntryID)
                         {
                             Existing = Need;
                             break;
@@ -592,7 +592,7 @@ namespace LogicEngine
                     clSpellData Existing = null;
                     foreach (clSpellData Spell in Spells)
                     {
-                        if (Spell.Static_ObjectID == EntryID)
+                        if (Spell != null && Spell.Static_ObjectID == EntryID)
                         {
                             Existing = Spell;
                             break;
@@ -632,7 +632,7 @@ namespace LogicEngine
                     clItemEffect Existing = null;
                     foreach (clItemEffect Effect in ItemEffects)
                     {
-                        if (Effect.Static_ObjectID == EntryID)
+                        if (Effect != null && Effect.Static_ObjectID == EntryID)
                         {
                             Existing = Effect;
                             break;
@@ -675,7 +675,7 @@ namespace LogicEngine
                     clLocation Existing = null;
                     foreach (clLocation Place in LocationList)
                     {
-                        if (Place.Static_ObjectID == EntryID)
+                        if (Place != null && Place.Static_ObjectID == EntryID)
                         {
                             Existing = Place;
                             break;
@@ -734,7 +734,7 @@ namespace LogicEngine
                     clTimeSkip Existing = null;
                     foreach (clTimeSkip Skip in TimeSkip)
                     {
-                        if (Skip.Static_ObjectID == EntryID)
+                        if (Skip != null && Skip.Static_ObjectID == EntryID)
                         {
                             Existing = Skip;
                             break;
@@ -794,7 +794,7 @@ namespace LogicEngine
                     clKnowledgeType Existing = null;
                     foreach (clKnowledgeType Known in Knowledge)
                     {
-                        if (Known.Static_ObjectID == EntryID)
+                        if (Known != null && Known.Static_ObjectID == EntryID)
                         {
                             Existing = Known;
                             break;
@@ -834,7 +834,7 @@ namespace LogicEngine
                     clLocation Existing = null;
                     foreach (clLocation Place in DiscoveredLocations)
                     {
-                        if (Place.Static_ObjectID == EntryID)
+                        if (Place != null && Place.Static_ObjectID == EntryID)
                         {
                             Existing = Place;
                             break;

@@ -123,7 +123,7 @@ namespace LogicEngine
 						clCharacter r0sobjli = null; 
 						foreach (clCharacter sobjli in Group1)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -149,7 +149,7 @@ namespace LogicEngine
 						clCharacter r0sobjli = null; 
 						foreach (clCharacter sobjli in Group2)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -175,7 +175,7 @@ namespace LogicEngine
 						clCharacter r0sobjli = null; 
 						foreach (clCharacter sobjli in StartGroup)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -201,7 +201,7 @@ namespace LogicEngine
 						clItem r0sobjli = null; 
 						foreach (clItem sobjli in Items)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -229,7 +229,7 @@ namespace LogicEngine
 						// by their Static_ObjectID, not on the items they may refer to.
 						foreach (clItemsNeeded sobjli in StartItems)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -306,7 +306,7 @@ namespace LogicEngine
 						clSpellData r0sobjli = null; 
 						foreach (clSpellData sobjli in Spells)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -332,7 +332,7 @@ namespace LogicEngine
 						clItemEffect r0sobjli = null; 
 						foreach (clItemEffect sobjli in ItemEffects)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -358,7 +358,7 @@ namespace LogicEngine
 						clLocation r0sobjli = null; 
 						foreach (clLocation sobjli in LocationList)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -384,7 +384,7 @@ namespace LogicEngine
 						clTimeSkip r0sobjli = null; 
 						foreach (clTimeSkip sobjli in TimeSkip)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -425,7 +425,7 @@ namespace LogicEngine
 						clKnowledgeType r0sobjli = null; 
 						foreach (clKnowledgeType sobjli in Knowledge)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;
@@ -453,7 +453,7 @@ namespace LogicEngine
 						clLocation r0sobjli = null; 
 						foreach (clLocation sobjli in DiscoveredLocations)
 						{
-							if (sobjli.Static_ObjectID == sobjectidi)
+							if (sobjli != null && sobjli.Static_ObjectID == sobjectidi)
 							{
 								r0sobjli = sobjli;
 								break;

@@ -790,11 +790,10 @@ if (Parameters != null)
           if (link_id != 0)
           {
             clFilterParameter find_val = null;
-            // Elements are compared without a null check, and the loop requires Parameters to be
-            // non-null.
+            // The loop requires Parameters to be non-null.
             foreach (clFilterParameter l in Parameters)
             {
-              if (l.Static_ObjectID == link_id)
+              if (l != null && l.Static_ObjectID == link_id)
               {
                 find_val = l;
                 break;
@@ -874,7 +873,7 @@ if (Parameters != null)
             clFilterParameter find_val = null;
             foreach (clFilterParameter l in Parameters)
             {
-              if (l.Static_ObjectID == link_id)
+              if (l != null && l.Static_ObjectID == link_id)
               {
                 find_val = l;
                 break;

@@ -2537,11 +2537,10 @@ namespace LogicEngine
 					if (static_id != 0)
 					{
 						clModificatorFlag itObj = null;
-						// The list is walked without a null check, so a null element, or a null
-						// list, throws here as soon as any entry has a static ID.
+						// A null list throws here as soon as any entry has a static ID.
 						foreach (clModificatorFlag litem in ModFlagList)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2585,7 +2584,7 @@ namespace LogicEngine
 						clEventType itObj = null;
 						foreach (clEventType litem in EventTypes)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2744,7 +2743,7 @@ namespace LogicEngine
 						clQuestEventFilter itObj = null;
 						foreach (clQuestEventFilter litem in Filters)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2828,7 +2827,7 @@ namespace LogicEngine
 						clModificatorFlag itObj = null;
 						foreach (clModificatorFlag litem in ModFlagList)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2853,7 +2852,7 @@ namespace LogicEngine
 						clEventType itObj = null;
 						foreach (clEventType litem in EventTypes)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2929,7 +2928,7 @@ namespace LogicEngine
 						clQuestEventFilter itObj = null;
 						foreach (clQuestEventFilter litem in Filters)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;

@@ -1078,7 +1078,7 @@ public override void LoadMod(ReadItem sr)
 				clFlavourText obj = null;
 				foreach (clFlavourText checkObj in Texts)
 				{
-					if (checkObj.Static_ObjectID == staticIndex) { obj = checkObj; break; }
+					if (checkObj != null && checkObj.Static_ObjectID == staticIndex) { obj = checkObj; break; }
 				}
 			
 				if (obj != null)
@@ -1177,7 +1177,7 @@ public override void InitMod(ReadItem sr)
 				clFlavourText obj = null;
 				foreach (clFlavourText checkObj in Texts)
 				{
-					if (checkObj.Static_ObjectID == staticIndex) { obj = checkObj; break; }
+					if (checkObj != null && checkObj.Static_ObjectID == staticIndex) { obj = checkObj; break; }
 				}
 			
 				if (obj != null)

@@ -1912,7 +1912,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clItemsNeeded obj = null;
 						foreach (var pp2 in this.Ingredients) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}
@@ -1941,7 +1941,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clIngredientPropertyType obj = null;
 						foreach (var pp2 in this.IngredientProperties) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}
@@ -2053,7 +2053,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clItemsNeeded obj = null;
 						foreach (var pp2 in this.Ingredients) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}
@@ -2072,7 +2072,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clIngredientPropertyType obj = null;
 						foreach (var pp2 in this.IngredientProperties) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}

@@ -1416,7 +1416,7 @@ namespace LogicEngine
             // element is patched in place.
             foreach (clItemsNeeded resource in this.Resources)
             {
-              if (resource.Static_ObjectID == path_id)
+              if (resource != null && resource.Static_ObjectID == path_id)
               {
                 path_obj = resource;
                 break;
@@ -1523,7 +1523,7 @@ namespace LogicEngine
             clItemsNeeded path_obj = null;
             foreach (clItemsNeeded resource in this.Resources)
             {
-              if (resource.Static_ObjectID == path_id)
+              if (resource != null && resource.Static_ObjectID == path_id)
               {
                 path_obj = resource;
                 break;

@@ -138,7 +138,7 @@ namespace LogicEngine
                         BaseObject cel = null;
                         foreach (BaseObject celitem in History)
                         {
-                            if (celitem.Static_ObjectID == objectid)
+                            if (celitem != null && celitem.Static_ObjectID == objectid)
                             {
                                 cel = celitem;
                                 break;
@@ -325,7 +325,7 @@ namespace LogicEngine
                         BaseObject cel = null;
                         foreach (BaseObject celitem in Targets)
                         {
-                            if (celitem.Static_ObjectID == objectid)
+                            if (celitem != null && celitem.Static_ObjectID == objectid)
                             {
                                 cel = celitem;
                                 break;
@@ -386,7 +386,7 @@ namespace LogicEngine
                         clItem cel = null;
                         foreach (clItem celitem in Inventory)
                         {
-                            if (celitem.Static_ObjectID == objectid)
+                            if (celitem != null && celitem.Static_ObjectID == objectid)
                             {
                                 cel = celitem;
                                 break;
@@ -583,7 +583,7 @@ namespace LogicEngine
                         BaseObject cel = null;
                         foreach (BaseObject celitem in History)
                         {
-                            if (celitem.Static_ObjectID == objectid)
+                            if (celitem != null && celitem.Static_ObjectID == objectid)
                             {
                                 cel = celitem;
                                 break;
@@ -716,7 +716,7 @@ namespace LogicEngine
                         BaseObject cel = null;
                         foreach (BaseObject celitem in Targets)
                         {
-                            if (celitem.Static_ObjectID == objectid)
+                            if (celitem != null && celitem.Static_ObjectID == objectid)
                             {
                                 cel = celitem;
                                 break;
@@ -756,7 +756,7 @@ namespace LogicEngine
                         clItem cel = null;
                         foreach (clItem celitem in Inventory)
                         {
-                            if (celitem.Static_ObjectID == objectid)
+                            if (celitem != null && celitem.Static_ObjectID == objectid)
                             {
                                 cel = celitem;
                                 break;

@@ -1407,7 +1407,7 @@ namespace LogicEngine
                         clSkillType newVal = null;
                         foreach (clSkillType fo in Skills)
                         {
-                            if (fo.Static_ObjectID == staticObjectID)
+                            if (fo != null && fo.Static_ObjectID == staticObjectID)
                             {
                                 newVal = fo;
                                 break;
@@ -1521,7 +1521,7 @@ namespace LogicEngine
                         clSkillType newVal = null;
                         foreach (clSkillType fo in Skills)
                         {
-                            if (fo.Static_ObjectID == staticObjectID)
+                            if (fo != null && fo.Static_ObjectID == staticObjectID)
                             {
                                 newVal = fo;
                                 break;

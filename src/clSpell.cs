@@ -2457,7 +2457,7 @@ namespace LogicEngine
 						clIngredientPropertyType readObject = null;
 						foreach (var o in Ingredients)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;
@@ -2532,7 +2532,7 @@ namespace LogicEngine
 						clEventType readObject = null;
 						foreach (var o in Events)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;
@@ -2649,7 +2649,7 @@ namespace LogicEngine
 						clIngredientPropertyType readObject = null;
 						foreach (var o in Ingredients)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;
@@ -2701,7 +2701,7 @@ namespace LogicEngine
 						clEventType readObject = null;
 						foreach (var o in Events)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;

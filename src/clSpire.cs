@@ -1750,7 +1750,7 @@ namespace LogicEngine
                         clSpellData tmpObj = null;
                         foreach (var item in this.Spells)
                         {
-                            if (item.Static_ObjectID == tmpStaticID)
+                            if (item != null && item.Static_ObjectID == tmpStaticID)
                             {
                                 tmpObj = item;
                                 break;
@@ -1863,7 +1863,7 @@ namespace LogicEngine
                         clSpellData tmpObj = null;
                         foreach (var item in this.Spells)
                         {
-                            if (item.Static_ObjectID == tmpStaticID)
+                            if (item != null && item.Static_ObjectID == tmpStaticID)
                             {
                                 tmpObj = item;
                                 break;

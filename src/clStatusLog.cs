@@ -727,10 +727,10 @@ public void ChangeHealth(BaseObject Object, int Value)
                     if (staticID != 0)
                        {
                             clCharacterStatus o1 = null;
-                            // A null entry in Log throws here, as does a null Log.
+                            // A null Log throws here.
                             foreach (var obj in this.Log)
                             {
-                                if (obj.Static_ObjectID == staticID)
+                                if (obj != null && obj.Static_ObjectID == staticID)
                                 {
                                     o1 = obj;
                                     break;
@@ -809,7 +809,7 @@ public void ChangeHealth(BaseObject Object, int Value)
                             clCharacterStatus o1 = null;
                             foreach (var obj in this.Log)
                             {
-                                if (obj.Static_ObjectID == staticID)
+                                if (obj != null && obj.Static_ObjectID == staticID)
                                 {
                                     o1 = obj;
 										break;

@@ -824,10 +824,9 @@ namespace LogicEngine
                		if (Wounds_key!=0)
                		{
                			clWound obj=null;
-               			// Finds the existing wound by static ID; this loop assumes Wounds is
-               			// non-null and holds no null entries.
+               			// Finds the existing wound by static ID; this loop assumes Wounds is non-null.
                			foreach (var del in Wounds)
-               			if (del.Static_ObjectID==Wounds_key)
+               			if (del != null && del.Static_ObjectID==Wounds_key)
                			{
                				obj=del;
                				break;
@@ -910,7 +909,7 @@ namespace LogicEngine
                      {
                         clWound obj = null;
                         foreach (var del in Wounds)
-                            if (del.Static_ObjectID == Wounds_key)
+                            if (del != null && del.Static_ObjectID == Wounds_key)
                             {
                                 obj = del;
                                 break;

@@ -728,11 +728,11 @@ namespace LogicEngine
 					{
 						//-- Ищем по StaticObjectID
 						obj = null;
-						// The lookup walks the current list, so Locations must be non-null and
-						// contain no null entries when there are entries with ids.
+						// The lookup walks the current list, so Locations must be non-null when
+						// there are entries with ids.
 						foreach (clLocation itm in Locations)
 						{
-							if (itm.Static_ObjectID == StaticObjectID)
+							if (itm != null && itm.Static_ObjectID == StaticObjectID)
 							{
 								obj = itm;
 								break;
@@ -826,7 +826,7 @@ namespace LogicEngine
 						// not already in the list are skipped.
 						foreach (clLocation itm in Locations)
 						{
-							if (itm.Static_ObjectID == StaticObjectID)
+							if (itm != null && itm.Static_ObjectID == StaticObjectID)
 							{
 								obj = itm;
 								break;

@@ -1836,7 +1836,7 @@ public struct stScriptData {
                 if (objectID != 0) {
                     BaseObject target = null;
                     foreach (BaseObject element in History) {
-                        if (element.Static_ObjectID == objectID) {
+                        if (element != null && element.Static_ObjectID == objectID) {
                             target = element;
                             break;
                         }
@@ -1926,7 +1926,7 @@ public struct stScriptData {
                 if (objectID != 0) {
                     clItem target = null;
                     foreach (clItem element in Inventory) {
-                        if (element.Static_ObjectID == objectID) {
+                        if (element != null && element.Static_ObjectID == objectID) {
                             target = element;
                             break;
                         }
@@ -2029,7 +2029,7 @@ public struct stScriptData {
                 if (objectID != 0) {
                     BaseObject target = null;
                     foreach (BaseObject element in History) {
-                        if (element.Static_ObjectID == objectID) {
+                        if (element != null && element.Static_ObjectID == objectID) {
                             target = element;
                             break;
                         }
@@ -2095,7 +2095,7 @@ public struct stScriptData {
                 if (objectID != 0) {
                     clItem target = null;
                     foreach (clItem element in Inventory) {
-                        if (element.Static_ObjectID == objectID) {
+                        if (element != null && element.Static_ObjectID == objectID) {
                             target = element;
                             break;
                         }
