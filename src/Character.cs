@@ -191,7 +191,7 @@ public byte[] SerializeBin()
 using(GBufferWriter bw = new GBufferWriter())
 {
  SerializeBin(bw);
- return Utils.CompressData(bw.ToArray());
+ return bw.ToArray();
 }
 }
 
@@ -200,7 +200,7 @@ public byte[] SerializeBinZip()
 using(GBufferWriter bw = new GBufferWriter())
 {
  SerializeBin(bw);
- return bw.ToArray();
+ return Utils.CompressData(bw.ToArray());
 }
 }
 

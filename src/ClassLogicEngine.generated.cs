@@ -169,7 +169,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
         using (var bw = new GBufferWriter())
         {
             SerializeBin(bw);
-            return Utils.CompressData(bw.ToArray());
+            return bw.ToArray();
         }
     }
     public byte[] SerializeBinZip()
@@ -177,7 +177,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
         using (var bw = new GBufferWriter())
         {
             SerializeBin(bw);
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
         }
     }
     public void SerializeBin(GBufferWriter bw)

@@ -305,7 +305,6 @@ namespace LogicEngine
 		
 		public override void SerializeToBinFileZip(string fileName)
 		{
-			// SerializeBin already returns compressed bytes, so this file is compressed twice.
 			System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 		
@@ -316,10 +315,6 @@ namespace LogicEngine
 			{
 				SerializeBin(bw);
 				data = bw.ToArray();
-				// This method compresses its output and SerializeBinZip below does not, the
-				// reverse of what their names suggest; DeserializeBin reads uncompressed bytes, so
-				// callers must pair these by behaviour, not by name.
-				data = Utils.CompressData(data);
 			}
 			return data;
 		}
@@ -331,6 +326,7 @@ namespace LogicEngine
 			{
 				SerializeBin(bw);
 				data = bw.ToArray();
+				data = Utils.CompressData(data);
 			}
 			return data;
 		}

@@ -1142,26 +1142,26 @@ namespace LogicEngine
 		}
 
 		/// <summary>
-		/// The bytes this returns are passed through Utils.CompressData before being returned.
+		/// The bytes this returns are the raw buffer, with no compression step applied.
 		/// </summary>
 		public override byte[] SerializeBin()
 		{
 			using (var bw = new GBufferWriter())
 			{
 				this.SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
 		/// <summary>
-		/// The bytes this returns are the raw buffer, with no compression step applied.
+		/// The bytes this returns are passed through Utils.CompressData before being returned.
 		/// </summary>
 		public override byte[] SerializeBinZip()
 		{
 			using (var bw = new GBufferWriter())
 			{
 				this.SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 

@@ -342,8 +342,6 @@ namespace LogicEngine
 		/// <param name="fileName">Имя файла</param>
 		public override void SerializeToBinFile(string fileName)
 		{
-			// SerializeBin returns data that is already compressed, so this file is compressed
-			// too.
 			File.WriteAllBytes(fileName, SerializeBin());
 		}
 		/// <summary>
@@ -352,7 +350,6 @@ namespace LogicEngine
 		/// <param name="fileName">Имя файла</param>
 		public override void SerializeToBinFileZip(string fileName)
 		{
-			// SerializeBin already compresses, so this writes data compressed twice.
 			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 
@@ -367,8 +364,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// This returns compressed bytes, while SerializeBinZip returns them uncompressed.
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		/// <summary>
@@ -380,8 +376,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// Uncompressed output, the opposite of what the method name suggests.
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -688,8 +683,6 @@ namespace LogicEngine
 		}
 		public override void DeserializeBinZip(Byte[] data)
 		{
-			// This decompresses its input, which matches SerializeBinZip only when that data was
-			// compressed elsewhere.
 			Byte[] arr = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(arr, 0))
 				DeserializeBin(br);

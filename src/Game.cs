@@ -190,7 +190,7 @@ namespace LogicEngine
             using (GBufferWriter gbw = new GBufferWriter())
             {
                 SerializeBin(gbw);
-                return Utils.CompressData(gbw.ToArray());
+                return gbw.ToArray();
             }
         }
         /// <summary>
@@ -201,7 +201,7 @@ namespace LogicEngine
             using (GBufferWriter gbw = new GBufferWriter())
             {
                 SerializeBin(gbw);
-                return gbw.ToArray();
+                return Utils.CompressData(gbw.ToArray());
             }
         }
         /// <summary>

@@ -241,21 +241,17 @@ namespace LogicEngine {
 			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 
-		/// <summary>
-		/// This non-zip overload returns compressed data, and SerializeBinZip below returns raw
-		/// data. Loaders must be paired to match that behaviour, not the method names.
-		/// </summary>
 		public byte[] SerializeBin() {
 			using (GBufferWriter bw = new GBufferWriter()) {
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
 		public byte[] SerializeBinZip() {
 			using (GBufferWriter bw = new GBufferWriter()) {
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 

@@ -97,10 +97,7 @@ public class Inventory : ISerializeBin
     using(GBufferWriter bw = new GBufferWriter())
     {
       SerializeBin(bw);
-      // The compressed bytes are what come back here, while SerializeBinZip below returns them
-      // uncompressed, so SerializeToBinFileZip compresses twice. Keep each reader paired with the
-      // writer that produced its bytes.
-      return Utils.CompressData(bw.ToArray());
+      return bw.ToArray();
     }
   }
   public byte[] SerializeBinZip()
@@ -108,9 +105,7 @@ public class Inventory : ISerializeBin
     using(GBufferWriter bw = new GBufferWriter())
     {
       SerializeBin(bw);
-      // The buffer comes back uncompressed here, so feed it to DeserializeBin, not to
-      // DeserializeBinZip.
-      return bw.ToArray();
+      return Utils.CompressData(bw.ToArray());
     }
   }
 

@@ -134,31 +134,28 @@ namespace LogicEngine
 		}
 		public void SerializeToBinFileZip(string fileName)
 		{
-		    // Compression is applied on top of SerializeBin, which already compresses its output.
 		    File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 		/// <summary>
-		/// Serialize object to compressed GZipped byte[]
+		/// Serialize object to uncompressed data
 		/// </summary>
 		public byte[] SerializeBin()
 		{
-		    // This returns the compressed bytes and SerializeBinZip returns the raw ones, although
-		    // the names suggest the opposite. Callers must pick by the behaviour, not by the name.
 		    using(GBufferWriter bw = new GBufferWriter())
 		    {
 		        SerializeBin(bw);
-		        return Utils.CompressData(bw.ToArray());
+		        return bw.ToArray();
 		    }
 		}
 		/// <summary>
-		/// Serialize object to uncompressed data
+		/// Serialize object to compressed GZipped byte[]
 		/// </summary>
 		public byte[] SerializeBinZip()
 		{
 		    using(GBufferWriter bw = new GBufferWriter())
 		    {
 		        SerializeBin(bw);
-		        return bw.ToArray();
+		        return Utils.CompressData(bw.ToArray());
 		    }
 		}
 		public void SerializeBin(GBufferWriter bw)

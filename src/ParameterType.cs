@@ -86,7 +86,7 @@ public string EditorObjectName {get; set;}
 		using (var bw = new GBufferWriter())
 		{
             SerializeBin(bw);
-            return Utils.CompressData(bw.ToArray());
+            return bw.ToArray();
 		}
         }
         public byte[] SerializeBinZip()
@@ -94,7 +94,7 @@ public string EditorObjectName {get; set;}
 		using (var bw = new GBufferWriter())
 		{
             SerializeBin(bw);
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
 		}
         }
         public void SerializeBin(GBufferWriter bw)

@@ -149,10 +149,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// SerializeBin returns the compressed buffer while SerializeBinZip returns the raw
-				// one, so the "Zip" names are swapped against what each body does;
-				// SerializeToBinFileZip therefore compresses twice.
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
@@ -161,7 +158,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 

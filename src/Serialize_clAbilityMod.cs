@@ -240,13 +240,11 @@ namespace LogicEngine
 
     public void SerializeToBinFile(string fileName)
     {
-      // SerializeBin already compresses its result.
       File.WriteAllBytes(fileName, SerializeBin());
     }
 
     public void SerializeToBinFileZip(string fileName)
     {
-      // Compresses data that SerializeBin has already compressed.
       File.WriteAllBytes(fileName, SerializeBin().CompressData());
     }
 
@@ -255,9 +253,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        // Unlike its name suggests, this overload returns compressed bytes; SerializeBinZip
-        // returns them raw.
-        return bw.ToArray().CompressData();
+        return bw.ToArray();
       }
     }
 
@@ -266,7 +262,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        return bw.ToArray();
+        return bw.ToArray().CompressData();
       }
     }
 
@@ -595,10 +591,6 @@ namespace LogicEngine
      }
     }
 
-    /// <summary>
-    /// The bytes are read as-is, so data from SerializeBin, which is compressed, must be
-    /// decompressed first.
-    /// </summary>
     public static clAbilityMod DeserializeObject(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data, 0))

@@ -137,11 +137,11 @@ namespace LogicEngine
 	public void SerializeToBinFileZip(string fileName) { System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin())); }
 	public byte[] SerializeBin()
 	{
-		using (GBufferWriter bw = new GBufferWriter()) { SerializeBin(bw); return Utils.CompressData(bw.ToArray()); } 
+		using (GBufferWriter bw = new GBufferWriter()) { SerializeBin(bw); return bw.ToArray(); } 
 	}
 	public byte[] SerializeBinZip()
 	{
-		using (GBufferWriter bw = new GBufferWriter()) { SerializeBin(bw); return bw.ToArray(); } 
+		using (GBufferWriter bw = new GBufferWriter()) { SerializeBin(bw); return Utils.CompressData(bw.ToArray()); } 
 	}
 	public void SerializeBin(GBufferWriter bw)
 	{

@@ -408,16 +408,12 @@ namespace LogicEngine
     {
       File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
     }
-    /// <summary>
-    /// This path compresses the result. The one below returns raw bytes, and the matching readers
-    /// must be chosen to agree with that.
-    /// </summary>
     public override byte[] SerializeBin()
     {
       using (var bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        return Utils.CompressData(bw.ToArray());
+        return bw.ToArray();
       }
     }
     public override byte[] SerializeBinZip()
@@ -425,7 +421,7 @@ namespace LogicEngine
       using (var bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        return bw.ToArray();
+        return Utils.CompressData(bw.ToArray());
       }
     }
     public override void SerializeBin(GBufferWriter bw)

@@ -103,22 +103,17 @@ namespace LogicEngine {
 		
 		#endregion
 		#region save to memory
-		/// <summary>
-		/// This returns compressed bytes and SerializeBinZip returns raw bytes. DeserializeBin and
-		/// DeserializeBinZip expect them the other way round, so each pair must be checked before
-		/// they are matched.
-		/// </summary>
 		public byte[] SerializeBin() {
 			using( GBufferWriter bw = new GBufferWriter() ) {
 				SerializeBin( bw );
-				return Utils.CompressData( bw.ToArray() );
+				return bw.ToArray();
 			}
 		}
 
 		public byte[] SerializeBinZip() {
 			using( GBufferWriter bw = new GBufferWriter() ) {
 				SerializeBin( bw );
-				return bw.ToArray();
+				return Utils.CompressData( bw.ToArray() );
 			}
 		}
 		#endregion

@@ -1221,7 +1221,7 @@ namespace LogicEngine
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-                return Utils.CompressData(writer.ToArray());
+                return writer.ToArray();
             }
         }
 
@@ -1230,7 +1230,7 @@ namespace LogicEngine
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-                return writer.ToArray();
+                return Utils.CompressData(writer.ToArray());
             }
         }
 

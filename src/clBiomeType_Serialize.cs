@@ -26,7 +26,7 @@ public partial class clBiomeType
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return Utils.CompressData(bw.ToArray());
+			return bw.ToArray();
 		}
 	}
 
@@ -35,7 +35,7 @@ public partial class clBiomeType
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return bw.ToArray();
+			return Utils.CompressData(bw.ToArray());
 		}
 	}
 

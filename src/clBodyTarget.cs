@@ -144,7 +144,7 @@ namespace LogicEngine
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		public byte[] SerializeBinZip()
@@ -152,7 +152,7 @@ namespace LogicEngine
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		

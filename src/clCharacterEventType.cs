@@ -122,17 +122,12 @@ namespace LogicEngine
    {
      File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
    }
-   /// <summary>
-   /// This variant compresses its output, and SerializeBinZip does not. SerializeToBinFileZip
-   /// therefore compresses twice. DeserializeBin reads uncompressed bytes, so its output does not
-   /// load here as it stands.
-   /// </summary>
    public byte[] SerializeBin()
    {
      using (GBufferWriter bw = new GBufferWriter())
      {
        SerializeBin(bw);
-       return Utils.CompressData(bw.ToArray());
+       return bw.ToArray();
      }
    }
    public byte[] SerializeBinZip()
@@ -140,7 +135,7 @@ namespace LogicEngine
      using (GBufferWriter bw = new GBufferWriter())
      {
        SerializeBin(bw);
-       return bw.ToArray();
+       return Utils.CompressData(bw.ToArray());
      }
    }
    /// <summary>

@@ -269,26 +269,26 @@ namespace LogicEngine
         }
         
         /// <summary>
-        /// Writes the compact layout through a GBufferWriter and returns the bytes compressed with
+        /// Writes the compact layout and returns the bytes without passing them through
         /// Utils.CompressData.
         /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {   SerializeBin(bw); 
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         
         /// <summary>
-        /// Writes the compact layout and returns the bytes without passing them through
+        /// Writes the compact layout through a GBufferWriter and returns the bytes compressed with
         /// Utils.CompressData.
         /// </summary>
         public override byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {   SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         

@@ -430,7 +430,7 @@ namespace LogicEngine
 		}
 
 		/// <summary>
-		/// Сериализация объекта в бинарный массив со сжатием
+		/// Сериализация объекта в бинарный массив без сжатия
 		/// </summary>
 		/// <returns></returns>
 		public override byte[] SerializeBin()
@@ -438,12 +438,12 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
 		/// <summary>
-		/// Сериализация объекта в бинарный массив без сжатия
+		/// Сериализация объекта в бинарный массив со сжатием
 		/// </summary>
 		/// <returns></returns>
 		public override byte[] SerializeBinZip()
@@ -451,7 +451,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -1101,7 +1101,7 @@ namespace LogicEngine
 
 		/// <summary>
 		/// Decompresses once and then reads the plain layout. It is the reader for the output of
-		/// SerializeBin().
+		/// SerializeBinZip().
 		/// </summary>
 		public override void DeserializeBinZip(byte[] data)
 		{

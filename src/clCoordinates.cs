@@ -179,7 +179,7 @@ public byte[] SerializeBin()
    using (GBufferWriter bw = new GBufferWriter())
    {
        SerializeBin(bw);
-       byte[] res = Utils.CompressData(bw.ToArray());
+       byte[] res = bw.ToArray();
        return res;
    }
 }
@@ -191,7 +191,7 @@ public byte[] SerializeBinZip()
    using (GBufferWriter bw = new GBufferWriter())
    {
        SerializeBin(bw);
-       return bw.ToArray();
+       return Utils.CompressData(bw.ToArray());
    }
 }
 #endregion

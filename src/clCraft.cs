@@ -210,7 +210,7 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// Serialize all properties to binary data and compress.
+        /// Serialize all properties to binary data.
         /// </summary>
         /// <returns>Byte array.</returns>
         public override byte[] SerializeBin()
@@ -218,12 +218,12 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 this.SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         
         /// <summary>
-        /// Serialize all properties to binary data.
+        /// Serialize all properties to binary data and compress.
         /// </summary>
         /// <returns>Byte array.</returns>
         public override byte[] SerializeBinZip()
@@ -231,7 +231,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 this.SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

@@ -442,7 +442,7 @@ namespace LogicEngine
 			using (GBufferWriter gBufferWriter = new GBufferWriter())
 			{
 				SerializeBin(gBufferWriter);
-				return Utils.CompressData(gBufferWriter.ToArray());
+				return gBufferWriter.ToArray();
 			}
 		}
 
@@ -451,7 +451,7 @@ namespace LogicEngine
 			using (GBufferWriter gBufferWriter = new GBufferWriter())
 			{
 				SerializeBin(gBufferWriter);
-				return gBufferWriter.ToArray();
+				return Utils.CompressData(gBufferWriter.ToArray());
 			}
 		}
 

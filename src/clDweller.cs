@@ -314,8 +314,8 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// Returns the buffer after passing it through Utils.CompressData.
-				return Utils.CompressData(bw.ToArray());
+				// Returns the uncompressed buffer.
+				return bw.ToArray();
 			}
 		}
 		//somment clDweller.SerializeToBin System.byte[]
@@ -324,8 +324,8 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// Returns the uncompressed buffer.
-				return bw.ToArray();
+				// Returns the buffer after passing it through Utils.CompressData.
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		//somment clDweller.SerializeToBin System.byte[]

@@ -190,7 +190,7 @@ namespace LogicEngine
             using (var gbw = new GBufferWriter())
             {
                 SerializeBin(gbw);
-                return Utils.CompressData(gbw.ToArray());
+                return gbw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -198,7 +198,7 @@ namespace LogicEngine
             using (var gbw = new GBufferWriter())
             {
                 SerializeBin(gbw);
-                return gbw.ToArray();
+                return Utils.CompressData(gbw.ToArray());
             }
         }
         public override void SerializeBin(GBufferWriter bw)

@@ -162,7 +162,7 @@ namespace LogicEngine
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return Utils.CompressData(bw.ToArray());
+			return bw.ToArray();
 		}
 	}
 	public override byte[] SerializeBinZip()
@@ -170,7 +170,7 @@ namespace LogicEngine
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return bw.ToArray();
+			return Utils.CompressData(bw.ToArray());
 		}
 	}
 	/// <summary>

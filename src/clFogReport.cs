@@ -155,11 +155,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // Despite the name, this overload compresses its output while SerializeBinZip
-                // returns the raw bytes, so SerializeToBinFile writes compressed data and
-                // SerializeToBinFileZip compresses it a second time. DeserializeBin(byte[]) does
-                // not decompress, so data from this method must go through DeserializeBinZip.
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public byte[] SerializeBinZip()
@@ -167,7 +163,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

@@ -211,7 +211,7 @@ namespace LogicEngine
         using (var bw = new GBufferWriter())
         {
          this.SerializeBin(bw);
-         return Utils.CompressData(bw.ToArray());
+         return bw.ToArray();
         }
     }
 
@@ -221,7 +221,7 @@ namespace LogicEngine
         using (var bw = new GBufferWriter())
         {
          this.SerializeBin(bw);
-         return bw.ToArray();
+         return Utils.CompressData(bw.ToArray());
         }
     }
 

@@ -159,10 +159,7 @@ Image = obj.Image;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // SerializeBin returns the compressed buffer and SerializeBinZip the raw one, so
-                // the names are the reverse of what the bytes hold. SerializeToBinFileZip
-                // compresses this result a second time.
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -170,9 +167,7 @@ Image = obj.Image;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // This returns the uncompressed buffer even though the method name says Zip.
-                // DeserializeBinZip decompresses its input, so the two are not a matching pair.
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         public override void SerializeBin(GBufferWriter bw)

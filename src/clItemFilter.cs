@@ -208,7 +208,7 @@ namespace LogicEngine
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				result = Utils.CompressData(bw.ToArray());
+				result = bw.ToArray();
 			}
 			return result;
 		}
@@ -219,7 +219,7 @@ namespace LogicEngine
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				result = bw.ToArray();
+				result = Utils.CompressData(bw.ToArray());
 			}
 			return result;
 		}

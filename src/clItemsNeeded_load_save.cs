@@ -14,16 +14,12 @@ namespace LogicEngine
 			System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}		
 		
-		/// <summary>
-		/// This variant compresses even though it has no Zip suffix, while SerializeBinZip below
-		/// returns raw bytes; callers must pair them by behaviour, not by name.
-		/// </summary>
 		public byte[] SerializeBin()
 		{
 			using(GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		
@@ -32,7 +28,7 @@ namespace LogicEngine
 			using(GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		

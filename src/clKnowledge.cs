@@ -302,26 +302,25 @@ namespace LogicEngine
             File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
         }
         /// <summary>
-        /// Сериализует объект и его зависимости в сжатый набор байт
+        /// Returns the uncompressed buffer.
         /// </summary>
         public override byte[] SerializeBin()
         {
-            // The result of this method is already compressed.
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());// Compress Result!
+                return bw.ToArray();
             }
         }
         /// <summary>
-        /// Returns the uncompressed buffer.
+        /// Сериализует объект и его зависимости в сжатый набор байт
         /// </summary>
         public override byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

@@ -158,9 +158,7 @@ public class clLocationList:ISerializeBin
 		using (GBufferWriter fs = new GBufferWriter())
 		{
 			SerializeBin(fs);
-			// The result is compressed here, while SerializeBinZip further below returns it
-			// uncompressed.
-			return Utils.CompressData(fs.ToArray());
+			return fs.ToArray();
 		}
 	}
 
@@ -169,8 +167,7 @@ public class clLocationList:ISerializeBin
 			using (GBufferWriter fs = new GBufferWriter())
 			{
 				SerializeBin(fs);
-				// Returns raw bytes with no compression, the reverse of SerializeBin above.
-				return fs.ToArray();
+				return Utils.CompressData(fs.ToArray());
 			}
 		}
 

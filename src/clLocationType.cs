@@ -437,7 +437,7 @@ namespace LogicEngine
         #region Serialize
         #region SerializeToBinFile
         /// <summary>
-        /// The file receives the already compressed output of SerializeBin.
+        /// The file receives the uncompressed output of SerializeBin.
         /// </summary>
         public override void SerializeToBinFile(string fileName)
         {
@@ -446,7 +446,7 @@ namespace LogicEngine
         #endregion
         #region SerializeToBinFileZipZip
         /// <summary>
-        /// The bytes written here are the compressed output of SerializeBin, compressed once more.
+        /// The bytes written here are the output of SerializeBin, compressed.
         /// </summary>
         public override void SerializeToBinFileZip(string fileName)
         {
@@ -455,28 +455,27 @@ namespace LogicEngine
         #endregion
         #region SerializeBin
         /// <summary>
-        /// The result of this method is compressed. Callers that compress again, such as
-        /// SerializeToBinFileZip, compress it twice.
+        /// The result of this method is not compressed.
         /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         #endregion
         #region SerializeBinZip
         /// <summary>
-        /// The result of this method is not compressed.
+        /// The result of this method is compressed.
         /// </summary>
         public override byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         #endregion

@@ -95,7 +95,7 @@ namespace LogicEngine
 		using (GBufferWriter bw = new GBufferWriter()) 
 		{
 		    SerializeBin(bw);
-		    return Utils.CompressData(bw.ToArray());
+		    return bw.ToArray();
 		}
 	}
 
@@ -104,7 +104,7 @@ namespace LogicEngine
 		using (GBufferWriter bw = new GBufferWriter()) 
 		{
 		    SerializeBin(bw);
-		    return bw.ToArray();
+		    return Utils.CompressData(bw.ToArray());
 		}
 	}
 

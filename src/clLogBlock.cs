@@ -184,14 +184,14 @@ namespace LogicEngine{
 		public override Byte[] SerializeBin(){		
 			using(GBufferWriter bw = new GBufferWriter()){
 				this.SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
 		public override Byte[] SerializeBinZip(){		
 			using(GBufferWriter bw = new GBufferWriter()){
 				this.SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 

@@ -178,17 +178,13 @@ namespace LogicEngine
 					File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 				}
 		
-		/// <summary>
-		/// This method compresses its output, while SerializeBinZip below does not; callers must
-		/// pick the matching Deserialize variant.
-		/// </summary>
 		public override byte[] SerializeBin()
 				{
 					using (GBufferWriter bw = new GBufferWriter())
 						{
 							SerializeBin(bw);
 							
-							return Utils.CompressData(bw.ToArray());
+							return bw.ToArray();
 						}
 				}
 		
@@ -198,7 +194,7 @@ namespace LogicEngine
 						{
 							SerializeBin(bw);
 							
-							return bw.ToArray();
+							return Utils.CompressData(bw.ToArray());
 						}
 				}
 		

@@ -214,8 +214,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 		using(GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			// Despite the name, this overload compresses and SerializeBinZip below does not.
-			ret_data = Utils.CompressData(bw.ToArray());
+			ret_data = bw.ToArray();
 		}
 		return ret_data;
 	}
@@ -226,7 +225,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 		using(GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			ret_data = bw.ToArray();
+			ret_data = Utils.CompressData(bw.ToArray());
 		}
 		return ret_data;
 	}

@@ -94,14 +94,14 @@ namespace LogicEngine {
         public byte[] SerializeBin() {
             using(GBufferWriter bw = new GBufferWriter()) {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
         public byte[] SerializeBinZip() {
             using(GBufferWriter bw = new GBufferWriter()) {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

@@ -236,7 +236,7 @@ public partial class clLogObjectMerged
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return Utils.CompressData(bw.ToArray());
+			return bw.ToArray();
 		}
 	}
 	public override byte[] SerializeBinZip()
@@ -244,7 +244,7 @@ public partial class clLogObjectMerged
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return bw.ToArray();
+			return Utils.CompressData(bw.ToArray());
 		}
 	}
 	/// <summary>

@@ -268,9 +268,7 @@ base.Clear();
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // This overload compresses the bytes with Utils.CompressData before returning
-                // them.
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
@@ -279,8 +277,7 @@ base.Clear();
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // This overload returns the bytes uncompressed.
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

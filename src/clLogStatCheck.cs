@@ -285,8 +285,8 @@ namespace LogicEngine {
 	#region Serialize BIN
 		public override void SerializeToBinFile( string fileName ) { File.WriteAllBytes( fileName, SerializeBin() ); }
 		public override void SerializeToBinFileZip( string fileName ) { File.WriteAllBytes( fileName, Utils.CompressData( SerializeBin() ) ); }
-		public override byte[] SerializeBin() { using( GBufferWriter bw = new GBufferWriter() ) { SerializeBin( bw ); return Utils.CompressData( bw.ToArray() ); } }
-		public override byte[] SerializeBinZip() { using( GBufferWriter bw = new GBufferWriter() ) { SerializeBin( bw ); return bw.ToArray(); } }
+		public override byte[] SerializeBin() { using( GBufferWriter bw = new GBufferWriter() ) { SerializeBin( bw ); return bw.ToArray(); } }
+		public override byte[] SerializeBinZip() { using( GBufferWriter bw = new GBufferWriter() ) { SerializeBin( bw ); return Utils.CompressData( bw.ToArray() ); } }
 	
 		public override void SerializeBin( GBufferWriter bw ) { 
 			// The class name goes first so a reader can pick the type with ClassCreator.Create.

@@ -476,7 +476,6 @@ public long clLoot_ObjectID;
 
     /// <summary>
     /// Сериализация объекта(класса) в виде массива байтов.
-    /// Массив будет сжат.
     /// </summary>
     public byte[] SerializeBin()
     {
@@ -484,14 +483,13 @@ public long clLoot_ObjectID;
         {
             SerializeBin(bw);
 
-            // This method compresses while SerializeBinZip does not, despite the names. Callers
-            // must pair each writer with the matching reader.
-            return Utils.CompressData(bw.ToArray());
+            return bw.ToArray();
         }
     }
         
     /// <summary>
     /// Сериализация объекта(класса) в виде массива байтов.
+    /// Массив будет сжат.
     /// </summary>
     public byte[] SerializeBinZip()
     {
@@ -499,7 +497,7 @@ public long clLoot_ObjectID;
         {
             SerializeBin(bw);
 
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
         }
     }
 

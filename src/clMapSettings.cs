@@ -207,10 +207,6 @@ namespace LogicEngine {
 			return new clMapSettings(this);
 		}
 		
-		/// <summary>
-		/// The bytes written come from SerializeBin(), which compresses its buffer. The file can
-		/// therefore only be read back by a reader that decompresses first.
-		/// </summary>
 		public void SerializeToBinFile(string fileName) {
 			File.WriteAllBytes (fileName, SerializeBin());
 		}
@@ -218,22 +214,22 @@ namespace LogicEngine {
 			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 		/// <summary>
-		/// Returns the positional layout from SerializeBin(GBufferWriter) passed through
-		/// Utils.CompressData.
+		/// Returns the positional layout from SerializeBin(GBufferWriter) with no compression
+		/// applied.
 		/// </summary>
 		public byte[] SerializeBin() {
 			using (GBufferWriter bw = new GBufferWriter()) {
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		/// <summary>
-		/// Returns the positional layout with no compression applied.
+		/// Returns the positional layout passed through Utils.CompressData.
 		/// </summary>
 		public byte[] SerializeBinZip() {
 			using (GBufferWriter bw = new GBufferWriter()) {
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		/// <summary>

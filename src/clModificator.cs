@@ -387,7 +387,7 @@ namespace LogicEngine
       using(var s = new GBufferWriter())
       {
         SerializeBin(s);
-        return Utils.CompressData(s.ToArray());
+        return s.ToArray();
       }
     }
     public byte[] SerializeBinZip()
@@ -395,7 +395,7 @@ namespace LogicEngine
       using(var s = new GBufferWriter())
       {
         SerializeBin(s);
-        return s.ToArray();
+        return Utils.CompressData(s.ToArray());
       }
     }
     /// <summary>

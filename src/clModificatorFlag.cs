@@ -113,7 +113,7 @@ namespace LogicEngine
             using (GBufferWriter wr = new GBufferWriter())
             {
                 SerializeBin(wr);
-                return Utils.CompressData(wr.ToArray());
+                return wr.ToArray();
             }
         }
 
@@ -123,7 +123,7 @@ namespace LogicEngine
             using (GBufferWriter wr = new GBufferWriter())
             {
                 SerializeBin(wr);
-                return wr.ToArray();
+                return Utils.CompressData(wr.ToArray());
             }
         }
 

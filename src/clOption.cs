@@ -594,25 +594,25 @@ namespace LogicEngine {
             System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()) );
         }
         /// <summary>
-        /// Returns the writer output run through Utils.CompressData.
+        /// Returns the raw writer output without compression.
         /// </summary>
         public byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray() );
+                return bw.ToArray();
             }
         }
         /// <summary>
-        /// Returns the raw writer output without compression.
+        /// Returns the writer output run through Utils.CompressData.
         /// </summary>
         public byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray() );
             }
         }
 

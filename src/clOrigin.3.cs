@@ -735,8 +735,8 @@ namespace LogicEngine
             using(GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // Returns the written bytes after passing them through Utils.CompressData.
-                res = Utils.CompressData(bw.ToArray());
+                // Returns the written bytes without passing them through Utils.CompressData.
+                res = bw.ToArray();
             }
             return res;
         }
@@ -746,8 +746,8 @@ namespace LogicEngine
             using(GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // Returns the written bytes without passing them through Utils.CompressData.
-                res = bw.ToArray();
+                // Returns the written bytes after passing them through Utils.CompressData.
+                res = Utils.CompressData(bw.ToArray());
             }
             return res;
         }

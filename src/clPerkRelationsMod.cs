@@ -136,14 +136,14 @@ namespace LogicEngine {
 		public byte[] SerializeBin() {
 			using(var br = new GBufferWriter()) {
 				SerializeBin(br);
-				return Utils.CompressData(br.ToArray());
+				return br.ToArray();
 			}
 		}
 		
 		public byte[] SerializeBinZip() {
 			using(var br = new GBufferWriter()) {
 				SerializeBin(br);
-				return br.ToArray();
+				return Utils.CompressData(br.ToArray());
 			}
 		}
 		

@@ -664,16 +664,12 @@ namespace LogicEngine
             File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
         }
 
-        /// <summary>
-        /// This variant passes its output through Utils.CompressData, while SerializeBinZip returns
-        /// the raw buffer.
-        /// </summary>
         public byte[] SerializeBin()
         {
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-                return Utils.CompressData(writer.ToArray());
+                return writer.ToArray();
             }
         }
 
@@ -682,7 +678,7 @@ namespace LogicEngine
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-                return writer.ToArray();
+                return Utils.CompressData(writer.ToArray());
             }
         }
 

@@ -151,7 +151,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);                
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }            
         }
 
@@ -160,7 +160,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

@@ -612,8 +612,6 @@ namespace LogicEngine
 		*/
 		public override void SerializeToBinFile(string fileName)
 		{ 
-			// SerializeBin already returns compressed bytes, so this plain-named file is
-			// compressed once.
 			File.WriteAllBytes(fileName, this.SerializeBin());
 		}
 		
@@ -623,8 +621,6 @@ namespace LogicEngine
 		*/
 		public override void SerializeToBinFileZip(string fileName)
 		{ 
-			// SerializeBin already compresses, so this file is compressed twice. Reading it back
-			// needs two decompressions.
 			File.WriteAllBytes(fileName, Utils.CompressData(this.SerializeBin()));
 		}
 		
@@ -637,7 +633,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		
@@ -650,7 +646,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		
@@ -1176,8 +1172,6 @@ namespace LogicEngine
 		{
 			if (File.Exists(fileName))
 			{
-				// Decompresses once, so this reads files from SerializeToBinFile but not the
-				// double-compressed SerializeToBinFileZip output.
 				DeserializeBin(Utils.DecompressData(File.ReadAllBytes(fileName)));
 			}
 		}

@@ -269,7 +269,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
             {
                 SerializeBin(bw);
 
-                byte[] data = Utils.CompressData(bw.ToArray());
+                byte[] data = bw.ToArray();
 
 
                 return data;
@@ -281,7 +281,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

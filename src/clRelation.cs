@@ -256,16 +256,12 @@ namespace LogicEngine
 		{
 			System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
-		/// <summary>
-		/// Output is run through Utils.CompressData, while SerializeBinZip below returns the raw
-		/// buffer. Readers must pick the matching Deserialize variant.
-		/// </summary>
 		public override byte[] SerializeBin()
 		{
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		public override byte[] SerializeBinZip()
@@ -273,7 +269,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		/// <summary>

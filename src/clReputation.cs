@@ -201,17 +201,13 @@ namespace LogicEngine
         {
             System.IO.File.WriteAllBytes(fileName, Utils.CompressData(this.SerializeBin()));
         }
-        /// <summary>
-        /// The result of this method is compressed while SerializeBinZip returns the raw bytes;
-        /// DeserializeBin expects raw bytes, so the output here must go through DeserializeBinZip.
-        /// </summary>
         public override byte[] SerializeBin()
         {
             byte[] result;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                result = Utils.CompressData(bw.ToArray());
+                result = bw.ToArray();
             }
             return result;
         }
@@ -221,7 +217,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                result = bw.ToArray();
+                result = Utils.CompressData(bw.ToArray());
             }
             return result;
 

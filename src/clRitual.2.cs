@@ -166,26 +166,26 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// Сохраняет в сжатом виде в массив байт
+        /// Сохраняет бинарно в массив байт
         /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
         /// <summary>
-        /// Сохраняет бинарно в массив байт
+        /// Сохраняет в сжатом виде в массив байт
         /// </summary>
         public override byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

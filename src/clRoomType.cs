@@ -171,7 +171,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         this.SerializeBin(bw);
-        return Utils.CompressData(bw.ToArray());
+        return bw.ToArray();
       }
     }
     public override byte[] SerializeBinZip()
@@ -179,7 +179,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         this.SerializeBin(bw);
-        return bw.ToArray();
+        return Utils.CompressData(bw.ToArray());
       }
     }
     public override void SerializeBin(GBufferWriter bw)

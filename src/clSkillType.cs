@@ -219,8 +219,6 @@ namespace LogicEngine
         /// <param name="fileName"></param>
         public override void SerializeToBinFile(string fileName)
         {
-            // Writes whatever SerializeBin returns. Compare with SerializeBin, which already
-            // compresses its result, before pairing this with a reader.
             File.WriteAllBytes(fileName, this.SerializeBin());
         }
 
@@ -242,15 +240,12 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 this.SerializeBin(bw);
-                // This output is compressed, while SerializeBinZip returns the raw buffer. Callers
-                // should pick the deserializer that matches the bytes actually produced, not the
-                // method name.
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
         /// <summary>
-        /// SerializeBin shortcut function without compress
+        /// SerializeBin shortcut function with compress
         /// </summary>
         /// <returns></returns>
         public override byte[] SerializeBinZip()
@@ -258,7 +253,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 this.SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

@@ -297,35 +297,25 @@ base.Clear();
  return new clSpellData(this); 
 }
 
-    /// <summary>
-    /// SerializeBin() already compresses, so this file holds compressed bytes. The Zip variant
-    /// compresses them a second time.
-    /// </summary>
     public override void SerializeToBinFile(string fileName)
 {File.WriteAllBytes(fileName, SerializeBin()); }
     public override void SerializeToBinFileZip(string fileName)
 {File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin())); }
 
-    /// <summary>
-    /// This overload compresses its output, while SerializeBinZip does not.
-    /// </summary>
     public override byte[] SerializeBin()
     { 
         using (GBufferWriter bw = new GBufferWriter())
         {
             SerializeBin(bw);
-            return Utils.CompressData(bw.ToArray()); 
+            return bw.ToArray(); 
         }
 }
-/// <summary>
-/// Returns the raw buffer with no compression.
-/// </summary>
 public override byte[] SerializeBinZip()
     {
         using (GBufferWriter bw = new GBufferWriter())
         {
             SerializeBin(bw);
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
         }
 }
 /// <summary>

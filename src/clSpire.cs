@@ -503,7 +503,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray().CompressData();
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -511,7 +511,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return bw.ToArray().CompressData();
             }
         }
         /// <summary>

@@ -130,17 +130,12 @@ namespace LogicEngine
         {
             File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
         }
-        /// <summary>
-        /// SerializeBin returns compressed bytes while SerializeBinZip returns raw bytes, the
-        /// reverse of what the names suggest. SerializeToBinFileZip therefore compresses twice.
-        /// Readers must undo exactly the layers that were written.
-        /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -148,7 +143,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         /// <summary>

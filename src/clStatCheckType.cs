@@ -237,24 +237,16 @@ namespace LogicEngine
         {
             System.IO.File.WriteAllBytes(fileName, this.SerializeBin());
         }
-        /// <summary>
-        /// SerializeBin already compresses, so this file is compressed twice.
-        /// </summary>
         public override void SerializeToBinFileZip(string fileName)
         {
             System.IO.File.WriteAllBytes(fileName, Utils.CompressData(this.SerializeBin()));
         }
-        /// <summary>
-        /// This method compresses its output, while SerializeBinZip returns the raw bytes, which is
-        /// the reverse of what the names suggest. DeserializeBin does not decompress, so its input
-        /// must come from the writer and not from this method.
-        /// </summary>
         public override byte[] SerializeBin()
         {
            using(GBufferWriter bw = new GBufferWriter())
            {
              SerializeBin(bw);
-             return Utils.CompressData(bw.ToArray());
+             return bw.ToArray();
 			}
         }
 
@@ -263,7 +255,7 @@ namespace LogicEngine
            using(GBufferWriter bw = new GBufferWriter())
            {
              SerializeBin(bw);
-             return bw.ToArray();
+             return Utils.CompressData(bw.ToArray());
            }
         }
 #region SerializeBin

@@ -163,7 +163,7 @@ public  class clTask:BaseObject, ISerializeBin
 		using (var bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return Utils.CompressData(bw.ToArray());
+			return bw.ToArray();
 		}
 	}
 	public override byte[] SerializeBinZip()
@@ -171,7 +171,7 @@ public  class clTask:BaseObject, ISerializeBin
 		using (var bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return bw.ToArray();
+			return Utils.CompressData(bw.ToArray());
 		}
 	}
 	/// <summary>

@@ -217,9 +217,7 @@ namespace LogicEngine
          using (GBufferWriter bw = new GBufferWriter())
          {
             this.SerializeBin(bw);
-            // This non-Zip method returns compressed bytes, while SerializeBinZip below returns
-            // raw bytes; callers must pair them with the matching reader.
-            return Utils.CompressData(bw.ToArray());
+            return bw.ToArray();
          }
       }
       public byte[] SerializeBinZip()
@@ -227,7 +225,7 @@ namespace LogicEngine
          using (GBufferWriter bw = new GBufferWriter())
          {
             this.SerializeBin(bw);
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
          }
       }
 
