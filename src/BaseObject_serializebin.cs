@@ -229,6 +229,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -239,6 +240,7 @@ namespace LogicEngine
             byte[] ret=Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ret, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -293,6 +295,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -377,6 +380,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -387,6 +391,7 @@ namespace LogicEngine
             byte[] ret=Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ret, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -396,6 +401,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

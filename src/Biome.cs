@@ -465,6 +465,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data)) 
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -474,6 +475,7 @@ namespace LogicEngine
       byte[] data2 = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(data2)) 
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -549,6 +551,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -634,6 +637,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data)) 
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -643,6 +647,7 @@ namespace LogicEngine
       byte[] data2 = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(data2))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -651,6 +656,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }

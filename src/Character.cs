@@ -389,6 +389,7 @@ public void DeserializeBin(byte[] data)
 {
 using(GBufferReader br = new GBufferReader(data, 0))
 {
+ br.ReadString();
  DeserializeBin(br);
 }
 }
@@ -398,6 +399,7 @@ public void DeserializeBinZip(byte[] data)
 byte[] decompressData = Utils.DecompressData(data);
 using(GBufferReader br = new GBufferReader(decompressData, 0))
 {
+ br.ReadString();
  DeserializeBin(br);
 }
 }
@@ -422,6 +424,7 @@ public static Character DeserializeObject(byte[] data)
 {
 using(GBufferReader br = new GBufferReader(data, 0))
 {
+ br.ReadString();
  return DeserializeObject(br);
 }
 }
@@ -505,6 +508,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 {
 using(GBufferReader br = new GBufferReader(data, 0))
 {
+ br.ReadString();
  DeserializeBinVersionSafe(br);
 }
 }
@@ -514,6 +518,7 @@ public void DeserializeBinVersionSafeZip(byte[] data)
 byte[] decompress = Utils.DecompressData(data);
 using(GBufferReader br = new GBufferReader(decompress, 0))
 {
+ br.ReadString();
  DeserializeBinVersionSafe(br);
 }
 }
@@ -522,6 +527,7 @@ public static Character DeserializeObjectVersionSafe(byte[] data)
 {
 using(GBufferReader br = new GBufferReader(data, 0))
 {
+ br.ReadString();
  return DeserializeObjectVersionSafe(br);
 }
 }

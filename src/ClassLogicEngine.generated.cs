@@ -310,6 +310,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -318,6 +319,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
         var data2 = Utils.DecompressData(data);
         using (var br = new GBufferReader(data2, 0))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -365,6 +367,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -438,6 +441,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -446,6 +450,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
         var data2 = Utils.DecompressData(data);
         using (var br = new GBufferReader(data2, 0))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -453,6 +458,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }

@@ -470,6 +470,7 @@ bw.Position = checkPos2;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -480,6 +481,7 @@ bw.Position = checkPos2;
             byte[] decompressData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decompressData))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -549,6 +551,7 @@ liter = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return CoordData.DeserializeObject(br);
             }
         }
@@ -628,6 +631,7 @@ liter = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -638,6 +642,7 @@ liter = br.ReadInt32();
             byte[] decompressData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decompressData))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -647,6 +652,7 @@ liter = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return CoordData.DeserializeObjectVersionSafe(br);
             }
         }

@@ -596,6 +596,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -605,6 +606,7 @@ namespace LogicEngine
 			byte[] newdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(newdata))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -708,6 +710,7 @@ namespace LogicEngine
 			Creature obj = null;
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				obj = DeserializeObject(br);
 			}
 			return obj;
@@ -790,6 +793,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -799,6 +803,7 @@ namespace LogicEngine
 			byte[] newdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(newdata))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -808,6 +813,7 @@ namespace LogicEngine
 			Creature obj = null;
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				obj = DeserializeObjectVersionSafe(br);
 			}
 			return obj;

@@ -2092,6 +2092,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -2101,6 +2102,7 @@ namespace LogicEngine
 			byte[] data_decomp = Utils.DecompressData(data);
 			using (var br = new GBufferReader(data_decomp, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -2520,6 +2522,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -2605,6 +2608,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -2614,6 +2618,7 @@ namespace LogicEngine
 			byte[] data_decomp = Utils.DecompressData(data);
 			using (var br = new GBufferReader(data_decomp, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -2622,6 +2627,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

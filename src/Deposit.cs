@@ -676,16 +676,20 @@ namespace LogicEngine
 		}
 		public override void DeserializeBin(Byte[] data)
 		{
-			// The reader starts at offset 0 and expects Type data first, with no class name before
-			// it.
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				DeserializeBin(br);
+			}
 		}
 		public override void DeserializeBinZip(Byte[] data)
 		{
 			Byte[] arr = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(arr, 0))
+			{
+				br.ReadString();
 				DeserializeBin(br);
+			}
 		}
 		public override void DeserializeBin(GBufferReader br)
 		{
@@ -784,7 +788,10 @@ namespace LogicEngine
 		public static Deposit DeserializeObject(Byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObject(br);
+			}
 		}
 		/// <summary>
 		/// Создание нового экземпляра класса по массиву байт
@@ -876,14 +883,20 @@ namespace LogicEngine
 		public override void DeserializeBinVersionSafe(Byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 		public override void DeserializeBinVersionSafeZip(Byte[] data)
 		{
 			Byte[] arr = Utils.DecompressData(data);
 			// The input is decompressed here, which matches SerializeBinVersionSafeZip.
 			using (GBufferReader br = new GBufferReader(arr, 0))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 		/// <summary>
 		/// Создание нового экземпляра класса по массиву байт - безопасный
@@ -892,7 +905,10 @@ namespace LogicEngine
 		public static Deposit DeserializeObjectVersionSafe(Byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
+			}
 		}
 		/// <summary>
 		/// Создание нового экземпляра класса по массиву байт - безопасный

@@ -689,6 +689,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0)) 
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -698,6 +699,7 @@ namespace LogicEngine
 			byte[] ddata = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(ddata, 0)) 
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -831,6 +833,7 @@ namespace LogicEngine
 		{ 
 			using(GBufferReader br = new GBufferReader(data, 0)) 
 			{
+				br.ReadString();
 				return DeserializeObject(br); 
 			}
 		}
@@ -923,6 +926,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0)) 
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -932,6 +936,7 @@ namespace LogicEngine
 			byte[] ddata = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(ddata, 0)) 
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -941,6 +946,7 @@ namespace LogicEngine
 		{ 
 			using(GBufferReader br = new GBufferReader(data, 0)) 
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br); 
 			}
 		}

@@ -532,6 +532,7 @@ namespace LogicEngine
         {
             using (GBufferReader gbr = new GBufferReader(data))
             {
+                gbr.ReadString();
                 DeserializeBin(gbr);
             }
         }
@@ -543,6 +544,7 @@ namespace LogicEngine
             byte[] dst = Utils.DecompressData(data);
             using (GBufferReader gbr = new GBufferReader(dst))
             {
+                gbr.ReadString();
                 DeserializeBin(gbr);
             }
         }
@@ -683,6 +685,7 @@ namespace LogicEngine
         {
             using (GBufferReader gbr = new GBufferReader(data))
             {
+                gbr.ReadString();
                 return DeserializeObject(gbr);
             }
         }
@@ -919,6 +922,7 @@ namespace LogicEngine
         {
             using (GBufferReader gbr = new GBufferReader(data))
             {
+                gbr.ReadString();
                 DeserializeBinVersionSafe(gbr);
             }
         }
@@ -930,6 +934,7 @@ namespace LogicEngine
             byte[] dst = Utils.DecompressData(data);
             using (GBufferReader gbr = new GBufferReader(dst))
             {
+                gbr.ReadString();
                 DeserializeBinVersionSafe(gbr);
             }
         }
@@ -940,6 +945,7 @@ namespace LogicEngine
         {
             using (GBufferReader gbr = new GBufferReader(data))
             {
+                gbr.ReadString();
                 return DeserializeObjectVersionSafe(gbr);
             }
         }

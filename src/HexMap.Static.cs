@@ -465,6 +465,7 @@ namespace LogicEngine {
 
 		public void DeserializeBin(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -472,6 +473,7 @@ namespace LogicEngine {
 		public void DeserializeBinZip(byte[] data) {
 			byte[] unpacked = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(unpacked, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -550,6 +552,7 @@ namespace LogicEngine {
 
 		public static HexMap DeserializeObject(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -610,6 +613,7 @@ namespace LogicEngine {
 
 		public void DeserializeBinVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -617,12 +621,14 @@ namespace LogicEngine {
 		public void DeserializeBinVersionSafeZip(byte[] data) {
 			byte[] unpacked = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(unpacked, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 
 		public static HexMap DeserializeObjectVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -171,6 +171,7 @@ public class Inventory : ISerializeBin
   {
     using(GBufferReader br = new GBufferReader(data, 0))
     {
+      br.ReadString();
       DeserializeBin(br);
     }
   }
@@ -179,6 +180,7 @@ public class Inventory : ISerializeBin
     byte[] dataUncompress = Utils.DecompressData(data);
     using(GBufferReader br = new GBufferReader(dataUncompress, 0))
     {
+      br.ReadString();
       DeserializeBin(br);
     }
   }
@@ -191,6 +193,7 @@ public class Inventory : ISerializeBin
   {
     using(GBufferReader br = new GBufferReader(data, 0))
     {
+      br.ReadString();
       return DeserializeObject(br);
     }
   }
@@ -260,17 +263,20 @@ public class Inventory : ISerializeBin
   }
   public void DeserializeBinVersionSafe(byte[] data) {
     using(GBufferReader br = new GBufferReader(data, 0)) {
+      br.ReadString();
       DeserializeBinVersionSafe(br);
     }
   }
   public void DeserializeBinVersionSafeZip(byte[] data) {
     byte[] dataUncompress = Utils.DecompressData(data);
     using(GBufferReader br = new GBufferReader(dataUncompress, 0)) {
+      br.ReadString();
       DeserializeBinVersionSafe(br);
     }
   }
   public static Inventory DeserializeObjectVersionSafe(byte[] data) {
     using(GBufferReader br = new GBufferReader(data, 0)) {
+      br.ReadString();
       return DeserializeObjectVersionSafe(br);
     }
   }

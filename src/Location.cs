@@ -347,6 +347,7 @@ namespace LogicEngine
         {   // DESERIALIZE Location
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -355,6 +356,7 @@ namespace LogicEngine
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -442,6 +444,7 @@ namespace LogicEngine
         {   // DESERIALIZE Location
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -617,6 +620,7 @@ namespace LogicEngine
         {   // DESERIALIZE Location
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -625,6 +629,7 @@ namespace LogicEngine
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -632,6 +637,7 @@ namespace LogicEngine
         {   // DESERIALIZE Location
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -291,6 +291,7 @@ namespace LogicEngine
 		{
 		    using(GBufferReader br = new GBufferReader(data))
 		    {
+		        br.ReadString();
 		        DeserializeBin(br);
 		    }
 		}
@@ -302,6 +303,7 @@ namespace LogicEngine
 		    byte [] outData = Utils.DecompressData(data);
 		    using(GBufferReader br = new GBufferReader(outData))
 		    {
+		        br.ReadString();
 		        DeserializeBin(br);
 		    }
 		}
@@ -346,6 +348,7 @@ namespace LogicEngine
 		{
 		    using(GBufferReader br = new GBufferReader(data))
 		    {
+		        br.ReadString();
 		        return DeserializeObject(br);
 		    }
 		}
@@ -466,6 +469,7 @@ namespace LogicEngine
 		{
 		    using(GBufferReader br = new GBufferReader(data))
 		    {
+		        br.ReadString();
 		        DeserializeBinVersionSafe(br);
 		    }
 		}
@@ -474,6 +478,7 @@ namespace LogicEngine
 		    byte [] outData = Utils.DecompressData(data);
 		    using(GBufferReader br = new GBufferReader(outData))
 		    {
+		        br.ReadString();
 		        DeserializeBinVersionSafe(br);
 		    }
 		}
@@ -481,6 +486,7 @@ namespace LogicEngine
 		{
 		    using(GBufferReader br = new GBufferReader(data))
 		    {
+		        br.ReadString();
 		        return DeserializeObjectVersionSafe(br);
 		    }
 		}

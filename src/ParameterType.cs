@@ -153,6 +153,7 @@ public string EditorObjectName {get; set;}
         {
 		using (var br = new GBufferReader(data, 0))
 		{
+            br.ReadString();
             DeserializeBin(br);
 		}
         }
@@ -161,6 +162,7 @@ public string EditorObjectName {get; set;}
             var uzdata = Utils.DecompressData(data);
 		using (var br = new GBufferReader(uzdata, 0))
 		{
+            br.ReadString();
             DeserializeBin(br);
 		}
         }
@@ -171,6 +173,7 @@ public string EditorObjectName {get; set;}
         {
 		using (var br = new GBufferReader(data, 0))
 		{
+                 br.ReadString();
                  return DeserializeObject(br);
 		}
         }
@@ -245,6 +248,7 @@ public string EditorObjectName {get; set;}
             {
 		    using (var br = new GBufferReader(data, 0))
 		    {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
 		    }
             }
@@ -253,6 +257,7 @@ public string EditorObjectName {get; set;}
                 var uzdata = Utils.DecompressData(data);
 		    using (var br = new GBufferReader(uzdata, 0))
 		    {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
 		    }
             }
@@ -260,6 +265,7 @@ public string EditorObjectName {get; set;}
             {
 		        using (var br = new GBufferReader(data, 0))
                 {
+                    br.ReadString();
                     return DeserializeObjectVersionSafe(br);
 		        }
             }

@@ -380,6 +380,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -389,6 +390,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 			byte[] data2 = Utils.DecompressData(data);
 			using (var br = new GBufferReader(data2, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -464,6 +466,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clQuestPredict.DeserializeObject(br);
 			}
 		}
@@ -675,6 +678,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -684,6 +688,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 			byte[] data2 = Utils.DecompressData(data);
 			using (var br = new GBufferReader(data2, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -694,6 +699,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clQuestPredict.DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -501,14 +501,20 @@ namespace LogicEngine
     public void DeserializeBin(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
+      {
+        br.ReadString();
         DeserializeBin(br);
+      }
     }
 
     public void DeserializeBinZip(byte[] data)
     {
       byte[] data2 = data.DecompressData();
       using (GBufferReader br = new GBufferReader(data2, 0))
+      {
+        br.ReadString();
         DeserializeBin(br);
+      }
     }
 
     /// <summary>
@@ -594,7 +600,10 @@ namespace LogicEngine
     public static clAbilityMod DeserializeObject(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
+      {
+        br.ReadString();
         return DeserializeObject(br);
+      }
     }
 
     public static clAbilityMod DeserializeObject(GBufferReader br)
@@ -667,20 +676,29 @@ namespace LogicEngine
     public void DeserializeBinVersionSafe(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
+      {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
+      }
     }
 
     public void DeserializeBinVersionSafeZip(byte[] data)
     {
       byte[] data2 = data.DecompressData();
       using (GBufferReader br = new GBufferReader(data2, 0))
+      {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
+      }
     }
 
     public static clAbilityMod DeserializeObjectVersionSafe(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
+      {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
+      }
     }
 
     public static clAbilityMod DeserializeObjectVersionSafe(GBufferReader br)

@@ -274,12 +274,12 @@ namespace LogicEngine
 	}
 	public void DeserializeBin(byte[] data)
 	{
-		using (GBufferReader br = new GBufferReader(data, 0)) { DeserializeBin(br); }
+		using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); DeserializeBin(br); }
 	}
 	public void DeserializeBinZip(byte[] data)
 	{
 		var newData = Utils.DecompressData(data);
-		using (GBufferReader br = new GBufferReader(newData, 0)) { DeserializeBin(br); }
+		using (GBufferReader br = new GBufferReader(newData, 0)) { br.ReadString(); DeserializeBin(br); }
 	}
 	public void DeserializeBin(GBufferReader br)
 	{
@@ -309,7 +309,7 @@ namespace LogicEngine
 	}
 	public static Skill DeserializeObject(byte[] data)
 	{
-		using (GBufferReader br = new GBufferReader(data, 0)) { return DeserializeObject(br); }
+		using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); return DeserializeObject(br); }
 	}
 	public static Skill DeserializeObject(GBufferReader br)
 	{
@@ -378,16 +378,16 @@ namespace LogicEngine
 	}
 	public void DeserializeBinVersionSafe(byte[] data)
 	{
-		using (GBufferReader br = new GBufferReader(data, 0)) { DeserializeBinVersionSafe(br); }
+		using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); }
 	}
 	public void DeserializeBinVersionSafeZip(byte[] data)
 	{
 		var newData = Utils.DecompressData(data);
-		using (GBufferReader br = new GBufferReader(newData, 0)) { DeserializeBinVersionSafe(br); }
+		using (GBufferReader br = new GBufferReader(newData, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); }
 	}
 	public static Skill DeserializeObjectVersionSafe(byte[] data)
 	{
-		using (GBufferReader br = new GBufferReader(data, 0)) { return DeserializeObjectVersionSafe(br); }
+		using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); return DeserializeObjectVersionSafe(br); }
 	}
 	public static Skill DeserializeObjectVersionSafe(GBufferReader br)
 	{

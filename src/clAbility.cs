@@ -742,6 +742,7 @@ namespace LogicEngine
     {
       using (var br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -750,6 +751,7 @@ namespace LogicEngine
       byte[] array = Utils.DecompressData(data);
       using (var br = new GBufferReader(array, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -883,6 +885,7 @@ namespace LogicEngine
     {
       using (var br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -963,6 +966,7 @@ namespace LogicEngine
     {
       using (var br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -971,6 +975,7 @@ namespace LogicEngine
       byte[] array = Utils.DecompressData(data);
       using (var br = new GBufferReader(array, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -978,6 +983,7 @@ namespace LogicEngine
     {
       using (var br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }

@@ -545,6 +545,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -553,6 +554,7 @@ namespace LogicEngine
 			byte[] decompr = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(decompr, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -648,6 +650,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -714,6 +717,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -722,6 +726,7 @@ namespace LogicEngine
 			byte[] decompr = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(decompr, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -729,6 +734,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -515,6 +515,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -523,6 +524,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 		byte[] dat = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(dat))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -632,6 +634,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -834,6 +837,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -842,6 +846,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 		byte[] dat = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(dat))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -849,6 +854,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }

@@ -256,6 +256,7 @@ namespace LogicEngine {
 		#region load from memory
 		public void DeserializeBin( byte[] data ) {
 			using( GBufferReader br = new GBufferReader( data, 0 ) ) {
+				br.ReadString();
 				DeserializeBin( br );
 			} 
 		}
@@ -263,6 +264,7 @@ namespace LogicEngine {
 		public void DeserializeBinZip( byte[] data ) {
 			byte[] decompressData = Utils.DecompressData( data );
 			using( GBufferReader br = new GBufferReader( decompressData, 0 ) ) {
+				br.ReadString();
 				DeserializeBin( br );
 			} 
 		}
@@ -299,6 +301,7 @@ namespace LogicEngine {
 
 		public static clAbilityParameter DeserializeObject( byte[] data ) {
 			using( GBufferReader br = new GBufferReader( data, 0 ) ) {
+				br.ReadString();
 				return DeserializeObject( br );
 			} 
 		}
@@ -411,6 +414,7 @@ namespace LogicEngine {
 		#region load from memory with version safe
 		public void DeserializeBinVersionSafe( byte[] data ) {
 			using( GBufferReader br = new GBufferReader( data, 0 ) ) {
+				br.ReadString();
 				DeserializeBinVersionSafe( br );
 			} 
 		}
@@ -418,6 +422,7 @@ namespace LogicEngine {
 		public void DeserializeBinVersionSafeZip( byte[] data ) {
 			byte[] decompressData = Utils.DecompressData( data );
 			using( GBufferReader br = new GBufferReader( decompressData, 0 ) ) {
+				br.ReadString();
 				DeserializeBinVersionSafe( br );
 			} 
 		}
@@ -426,6 +431,7 @@ namespace LogicEngine {
 
 		public static clAbilityParameter DeserializeObjectVersionSafe( byte[] data ) {
 			using( GBufferReader br = new GBufferReader( data, 0 ) ) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe( br );
 			} 
 		}

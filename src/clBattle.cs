@@ -1696,6 +1696,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 DeserializeBin(reader);
             }
         }
@@ -1705,6 +1706,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader reader = new GBufferReader(unpacked, 0))
             {
+                reader.ReadString();
                 DeserializeBin(reader);
             }
         }
@@ -1937,6 +1939,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 return DeserializeObject(reader);
             }
         }
@@ -2015,6 +2018,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 DeserializeBinVersionSafe(reader);
             }
         }
@@ -2024,6 +2028,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader reader = new GBufferReader(unpacked, 0))
             {
+                reader.ReadString();
                 DeserializeBinVersionSafe(reader);
             }
         }
@@ -2032,6 +2037,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 return DeserializeObjectVersionSafe(reader);
             }
         }

@@ -381,6 +381,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -390,6 +391,7 @@ namespace LogicEngine
             byte[] temp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(temp))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -456,6 +458,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -534,6 +537,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -543,6 +547,7 @@ namespace LogicEngine
             byte[] temp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(temp))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -551,6 +556,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

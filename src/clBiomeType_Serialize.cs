@@ -410,6 +410,7 @@ public partial class clBiomeType
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -419,6 +420,7 @@ public partial class clBiomeType
 		byte[] decompressData = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(decompressData, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -533,6 +535,7 @@ public partial class clBiomeType
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -809,6 +812,7 @@ public partial class clBiomeType
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -818,6 +822,7 @@ public partial class clBiomeType
 		byte[] decompressData = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(decompressData, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -826,6 +831,7 @@ public partial class clBiomeType
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}

@@ -268,6 +268,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -276,6 +277,7 @@ namespace LogicEngine
 			var bd = Utils.DecompressData(data);
 			using (var br = new GBufferReader(bd, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -312,6 +314,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -381,6 +384,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -389,6 +393,7 @@ namespace LogicEngine
 			var bd = Utils.DecompressData(data);
 			using (var br = new GBufferReader(bd, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -396,6 +401,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

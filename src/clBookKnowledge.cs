@@ -401,6 +401,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -413,6 +414,7 @@ namespace LogicEngine
 			byte[] buffer = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buffer))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -455,6 +457,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -549,6 +552,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -564,6 +568,7 @@ namespace LogicEngine
 			byte[] buffer = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buffer))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -578,6 +583,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

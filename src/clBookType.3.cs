@@ -943,7 +943,10 @@ namespace LogicEngine
 		{
 			// The reader is disposed after parsing, even if the parse throws.
 			using(GBufferReader stream = new GBufferReader(data, 0))
+			{
+				stream.ReadString();
 				DeserializeBin(stream);
+			}
 		}
 
 		/// <summary>
@@ -954,7 +957,10 @@ namespace LogicEngine
 			// The whole buffer is decompressed in memory before parsing begins.
 			byte [] buff = LogicEngine.Utils.DecompressData(data);
 			using(GBufferReader stream = new GBufferReader(buff, 0))
+			{
+				stream.ReadString();
 				DeserializeBin(stream);
+			}
 		}
 
 		/// <summary>
@@ -1586,6 +1592,7 @@ namespace LogicEngine
 				// This method returns the result of the base DeserializeObject cast to clBookType.
 				// If that result has a different runtime type, the cast throws
 				// InvalidCastException.
+				br.ReadString();
 				return (clBookType)DeserializeObject(br);
 			}
 		}

@@ -102,6 +102,7 @@ namespace LogicEngine
         {
                 using (GBufferReader reader = new GBufferReader(data, 0))
                 {
+                    reader.ReadString();
                     DeserializeBinVersionSafe(reader);
                 }
             
@@ -116,6 +117,7 @@ namespace LogicEngine
                 
                 using (GBufferReader reader = new GBufferReader(unzData, 0))
                 {
+                    reader.ReadString();
                     DeserializeBinVersionSafe(reader);
                 }
             
@@ -128,6 +130,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

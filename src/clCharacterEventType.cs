@@ -223,6 +223,7 @@ namespace LogicEngine
    {
      using (GBufferReader br = new GBufferReader(data))
      {
+       br.ReadString();
        DeserializeBin(br);
      }
    }
@@ -231,6 +232,7 @@ namespace LogicEngine
      var newdata = Utils.DecompressData(data);
      using (GBufferReader br = new GBufferReader(newdata))
      {
+       br.ReadString();
        DeserializeBin(br);
      }
    }
@@ -246,6 +248,7 @@ namespace LogicEngine
    {
      using (GBufferReader br = new GBufferReader(data))
      {
+       br.ReadString();
        return DeserializeObject(br);
      }
    }
@@ -323,6 +326,7 @@ namespace LogicEngine
    {
      using (GBufferReader br = new GBufferReader(data))
      {
+       br.ReadString();
        DeserializeBinVersionSafe(br);
      }
    }
@@ -331,6 +335,7 @@ namespace LogicEngine
      var newdata = Utils.DecompressData(data);
      using (GBufferReader br = new GBufferReader(newdata))
      {
+       br.ReadString();
        DeserializeBinVersionSafe(br);
      }
    }
@@ -338,6 +343,7 @@ namespace LogicEngine
    {
      using (GBufferReader br = new GBufferReader(data))
      {
+       br.ReadString();
        return DeserializeObjectVersionSafe(br);
      }
    }

@@ -476,6 +476,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -485,6 +486,7 @@ namespace LogicEngine
             var dd = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dd))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -584,6 +586,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -786,6 +789,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -795,6 +799,7 @@ namespace LogicEngine
             var dd = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dd))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -803,6 +808,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -553,12 +553,14 @@ namespace LogicEngine {
         }
         public void DeserializeBin(byte[] data) {
             using (GBufferReader br = new GBufferReader(data)) {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
         public void DeserializeBinZip(byte[] data) {
             byte[] buffer = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buffer)) {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -644,6 +646,7 @@ namespace LogicEngine {
 
         public static clCharacterStatus DeserializeObject(byte[] data) {
             using (GBufferReader br = new GBufferReader(data)) {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -710,17 +713,20 @@ namespace LogicEngine {
 
         public void DeserializeBinVersionSafe(byte[] data) {
             using (GBufferReader br = new GBufferReader(data)) {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
         public void DeserializeBinVersionSafeZip(byte[] data) {
             byte[] buffer = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buffer)) {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
         public static clCharacterStatus DeserializeObjectVersionSafe(byte[] data) {
             using (GBufferReader br = new GBufferReader(data)) {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -644,6 +644,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -652,6 +653,7 @@ namespace LogicEngine
             byte[] dec = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dec, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -790,6 +792,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -865,6 +868,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -874,6 +878,7 @@ namespace LogicEngine
             byte[] dec = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dec, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -882,6 +887,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -385,13 +385,19 @@ public class clColor : BaseObject, ISerializeBin
 	public override void DeserializeBin(byte[] data)
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
+		{
+			br.ReadString();
 			this.DeserializeBin(br);
+		}
 	}
 	public override void DeserializeBinZip(byte[] data)
 	{
 		var data2 =Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(data2, 0))
+		{
+			br.ReadString();
 			this.DeserializeBin(br);
+		}
 	}
 	public override void DeserializeBin(GBufferReader br)
 	{
@@ -433,7 +439,10 @@ public class clColor : BaseObject, ISerializeBin
 		public static clColor DeserializeObject(Byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return clColor.DeserializeObject(br);
+			}
 		}
 		public static clColor DeserializeObject(GBufferReader br)
 		{
@@ -486,18 +495,27 @@ public class clColor : BaseObject, ISerializeBin
 		public override void DeserializeBinVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				this.DeserializeBinVersionSafe(br);
+			}
 		}		
 		public override void DeserializeBinVersionSafeZip(byte[] data)
 		{
 			var data2 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data2, 0))
+			{
+				br.ReadString();
 				this.DeserializeBinVersionSafe(br);
+			}
 		}				
 		public static clColor DeserializeObjectVersionSafe(Byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return clColor.DeserializeObjectVersionSafe(br);
+			}
 		}
 		public static clColor DeserializeObjectVersionSafe(GBufferReader br)
 		{

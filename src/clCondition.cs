@@ -711,6 +711,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -723,6 +724,7 @@ namespace LogicEngine
             byte[] zipBin = Utils.DecompressData(data);            
             using (GBufferReader br = new GBufferReader(zipBin))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -866,12 +868,13 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// Reads a compact-layout body, starting at ID, into a new condition.
+        /// Reads a compact-layout body, after the class name, into a new condition.
         /// </summary>
         public static clCondition DeserializeObject(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }            
         }
@@ -962,6 +965,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }        
@@ -971,18 +975,20 @@ namespace LogicEngine
             byte[] zipBin = Utils.DecompressData(data);            
             using (GBufferReader br = new GBufferReader(zipBin))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }        
         
         /// <summary>
-        /// Reads a version-safe body, starting at the field count, into a new condition; read
+        /// Reads a version-safe body, after the class name, into a new condition; read
         /// errors are logged and the partly filled object is still returned.
         /// </summary>
         public static clCondition DeserializeObjectVersionSafe(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }            
         }

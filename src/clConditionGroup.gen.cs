@@ -428,6 +428,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
 
@@ -438,6 +439,7 @@ namespace LogicEngine
             Byte[] data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
 
@@ -500,6 +502,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return clConditionGroup.DeserializeObject(br);
             }
 
@@ -678,6 +681,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
 
@@ -688,6 +692,7 @@ namespace LogicEngine
             Byte[] data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
 
@@ -697,6 +702,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return clConditionGroup.DeserializeObjectVersionSafe(br);
             }
 

@@ -477,6 +477,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -486,6 +487,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);
             using (var br = new GBufferReader(data2, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -533,6 +535,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -620,6 +623,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -629,6 +633,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);
             using (var br = new GBufferReader(data2, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -637,6 +642,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -911,6 +911,7 @@ namespace LogicEngine
 		{
 			using(var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -921,6 +922,7 @@ namespace LogicEngine
 					
 			using(var br = new GBufferReader(bytes, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1007,6 +1009,7 @@ namespace LogicEngine
 		{
 			using(var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -1090,6 +1093,7 @@ namespace LogicEngine
 		{
 			using(var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1100,6 +1104,7 @@ namespace LogicEngine
 					
 			using(var br = new GBufferReader(bytes, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1108,6 +1113,7 @@ namespace LogicEngine
 		{
 			using(var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

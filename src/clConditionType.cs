@@ -1095,6 +1095,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1108,6 +1109,7 @@ namespace LogicEngine
             byte[] a = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(a, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1394,6 +1396,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data,0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -1862,6 +1865,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1871,6 +1875,7 @@ namespace LogicEngine
             byte[] a = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(a, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1884,6 +1889,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data,0)) 
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

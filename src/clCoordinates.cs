@@ -303,6 +303,7 @@ public void DeserializeBin(byte[] data)
 {
     using(GBufferReader br = new GBufferReader(data))
     {
+        br.ReadString();
         DeserializeBin(br);
     }
 }
@@ -314,6 +315,7 @@ public void DeserializeBinZip(byte[] data)
     byte[] dataD = Utils.DecompressData(data);
     using(GBufferReader br = new GBufferReader(dataD))
     {
+        br.ReadString();
         DeserializeBin(br);
     }
 }
@@ -343,6 +345,7 @@ public static clCoordinates DeserializeObject(byte[] data)
 {
     using(GBufferReader br = new GBufferReader(data))
     {
+        br.ReadString();
         return DeserializeObject(br);
     }
 }
@@ -429,6 +432,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 {
     using(GBufferReader br = new GBufferReader(data))
     {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
     }
 }
@@ -440,6 +444,7 @@ public void DeserializeBinVersionSafeZip(byte[] data)
     byte[] dataD = Utils.DecompressData(data);
     using(GBufferReader br = new GBufferReader(dataD))
     {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
     }
 }
@@ -450,6 +455,7 @@ public static clCoordinates DeserializeObjectVersionSafe(byte[] data)
 {
     using(GBufferReader br = new GBufferReader(data))
     {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
     }
 }

@@ -190,6 +190,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -199,6 +200,7 @@ namespace LogicEngine
 			var bytes = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(bytes, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -258,6 +260,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -389,6 +392,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -398,6 +402,7 @@ namespace LogicEngine
 			var bytes = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(bytes, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -406,6 +411,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -507,6 +507,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -520,6 +521,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -613,6 +615,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -824,6 +827,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -837,6 +841,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -850,6 +855,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -359,6 +359,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -370,6 +371,7 @@ namespace LogicEngine
             byte[] w = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(w))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -461,6 +463,7 @@ namespace LogicEngine
       {
           using (GBufferReader br = new GBufferReader(data))
           {
+              br.ReadString();
               return DeserializeObject(br);
           }
       }
@@ -642,6 +645,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -651,6 +655,7 @@ namespace LogicEngine
             byte[] w = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(w))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -659,6 +664,7 @@ namespace LogicEngine
       {
           using (GBufferReader br = new GBufferReader(data))
           {
+              br.ReadString();
               return DeserializeObjectVersionSafe(br);
           }
       }

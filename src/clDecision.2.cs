@@ -369,6 +369,7 @@ namespace LogicEngine
             using (var br = new GBufferReader(data))
             {
 
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -379,6 +380,7 @@ namespace LogicEngine
             var __data = Utils.DecompressData(data);
             using (var br = new GBufferReader(__data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -440,6 +442,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -525,6 +528,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -535,6 +539,7 @@ namespace LogicEngine
             var __data = Utils.DecompressData(data);
             using (var br = new GBufferReader(__data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -544,6 +549,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

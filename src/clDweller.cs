@@ -596,6 +596,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -604,6 +605,7 @@ namespace LogicEngine
 			byte[] uncompressedData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(uncompressedData, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -707,6 +709,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clDweller.DeserializeObject(br);
 			}
 		}
@@ -782,6 +785,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -790,6 +794,7 @@ namespace LogicEngine
 			byte[] uncompressedData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(uncompressedData, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -802,6 +807,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clDweller.DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -410,6 +410,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -418,6 +419,7 @@ namespace LogicEngine
 			byte[] dbuf = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(dbuf, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -489,6 +491,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clEffect.DeserializeObject(br);
 			}
 		}
@@ -565,6 +568,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -573,6 +577,7 @@ namespace LogicEngine
 			byte[] dbuf = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(dbuf, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -580,6 +585,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clEffect.DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -434,6 +434,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -444,6 +445,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -539,6 +541,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -704,6 +707,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -714,6 +718,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -722,6 +727,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         } 

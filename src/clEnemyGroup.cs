@@ -390,6 +390,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -399,6 +400,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
         byte[] buf = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(buf))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -479,6 +481,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -554,6 +557,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -563,6 +567,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
         byte[] buf = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(buf))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -571,6 +576,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }

@@ -387,6 +387,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -396,6 +397,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(unz, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -484,6 +486,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -624,6 +627,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -632,6 +636,7 @@ namespace LogicEngine
             Byte[] unz = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unz, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -639,6 +644,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

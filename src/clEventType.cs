@@ -347,6 +347,7 @@ namespace LogicEngine
         {
             using (var gbr = new GBufferReader(data, 0))
             {
+                gbr.ReadString();
                 DeserializeBin(gbr);
             }
         }
@@ -355,6 +356,7 @@ namespace LogicEngine
             byte[] data_zip = Utils.DecompressData(data);
             using (var gbr = new GBufferReader(data_zip, 0))
             {
+                gbr.ReadString();
                 DeserializeBin(gbr);
             }
         }
@@ -407,6 +409,7 @@ namespace LogicEngine
         {
             using (var gbr = new GBufferReader(data, 0))
             {
+                gbr.ReadString();
                 return DeserializeObject(gbr);
             }
         }
@@ -486,6 +489,7 @@ namespace LogicEngine
         {
             using (var gbr = new GBufferReader(data, 0))
             {
+                gbr.ReadString();
                 DeserializeBinVersionSafe(gbr);
             }
         }
@@ -494,6 +498,7 @@ namespace LogicEngine
             byte[] data_zip = Utils.DecompressData(data);
             using (var gbr = new GBufferReader(data_zip, 0))
             {
+                gbr.ReadString();
                 DeserializeBinVersionSafe(gbr);
             }
         }
@@ -501,6 +506,7 @@ namespace LogicEngine
         {
             using (var gbr = new GBufferReader(data, 0))
             {
+                gbr.ReadString();
                 return DeserializeObjectVersionSafe(gbr);
             }
         }

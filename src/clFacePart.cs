@@ -919,6 +919,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -928,6 +929,7 @@ namespace LogicEngine
       var Newdata = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(Newdata))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -1124,13 +1126,13 @@ namespace LogicEngine
       }
     }
     /// <summary>
-    /// Reads the plain binary layout starting at ID. No class name is read, so the data must be
-    /// positioned past the name.
+    /// Skips the class name, then reads the plain binary layout starting at ID.
     /// </summary>
     public static clFacePart DeserializeObject(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -1218,6 +1220,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -1227,6 +1230,7 @@ namespace LogicEngine
       var Newdata = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(Newdata))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -1234,6 +1238,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }

@@ -345,6 +345,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -356,6 +357,7 @@ namespace LogicEngine
       byte[] dataComp = Utils.DecompressData(data);
       using(GBufferReader br = new GBufferReader(dataComp, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -395,6 +397,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -483,6 +486,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -494,6 +498,7 @@ namespace LogicEngine
       byte[] dataComp = Utils.DecompressData(data);
       using(GBufferReader br = new GBufferReader(dataComp, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -504,6 +509,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }

@@ -405,6 +405,7 @@ namespace LogicEngine
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -413,6 +414,7 @@ namespace LogicEngine
 		byte[] buf = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(buf, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -513,6 +515,7 @@ namespace LogicEngine
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -672,17 +675,18 @@ namespace LogicEngine
 	}
 	public override void DeserializeBinVersionSafe(byte[] data)
 	{
-		using (GBufferReader br = new GBufferReader(data, 0)) DeserializeBinVersionSafe(br);
+		using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); }
 	}
 	public override void DeserializeBinVersionSafeZip(byte[] data)
 	{
 		byte[] buf = Utils.DecompressData(data);
-		using (GBufferReader br = new GBufferReader(buf, 0)) DeserializeBinVersionSafe(br);
+		using (GBufferReader br = new GBufferReader(buf, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); }
 	}
 	public static clFlavourSpeech DeserializeObjectVersionSafe(byte[] data)
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}

@@ -901,6 +901,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -913,6 +914,7 @@ namespace LogicEngine
             byte[] dd = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dd))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -1116,6 +1118,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return clFlavourText.DeserializeObject(br);
             }
         }
@@ -1457,6 +1460,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -1469,6 +1473,7 @@ namespace LogicEngine
             byte[] dd = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dd))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -1480,6 +1485,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return clFlavourText.DeserializeObjectVersionSafe(br);
             }
         }

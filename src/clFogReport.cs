@@ -289,6 +289,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -297,6 +298,7 @@ namespace LogicEngine
             byte[] dataU = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dataU, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -335,6 +337,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -411,6 +414,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -419,6 +423,7 @@ namespace LogicEngine
             byte[] dataU = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dataU, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -426,6 +431,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -386,6 +386,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -395,6 +396,7 @@ namespace LogicEngine
 			byte[] newData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(newData, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -447,6 +449,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clFoodReport.DeserializeObject(br);
 			}
 		}
@@ -556,6 +559,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -570,6 +574,7 @@ namespace LogicEngine
 			byte[] newData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(newData, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -578,6 +583,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clFoodReport.DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -458,6 +458,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -466,6 +467,7 @@ namespace LogicEngine
             var decomp = Utils.DecompressData(data);
             using (var br = new GBufferReader(decomp))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -542,6 +544,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -619,6 +622,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -627,6 +631,7 @@ namespace LogicEngine
             var decomp = Utils.DecompressData(data);
             using (var br = new GBufferReader(decomp))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -636,6 +641,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -907,6 +907,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -916,6 +917,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unpacked, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1036,6 +1038,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1109,6 +1112,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1118,6 +1122,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unpacked, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1126,6 +1131,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

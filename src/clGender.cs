@@ -392,6 +392,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -401,6 +402,7 @@ namespace LogicEngine
             byte[] _data = Utils.DecompressData(data);
             using (var br = new GBufferReader(_data, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -458,6 +460,7 @@ namespace LogicEngine
     {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
      }
@@ -536,6 +539,7 @@ namespace LogicEngine
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             this.DeserializeBinVersionSafe(br);
         }
     }
@@ -545,6 +549,7 @@ namespace LogicEngine
             byte[] _data = Utils.DecompressData(data);
             using (var br = new GBufferReader(_data, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -555,6 +560,7 @@ namespace LogicEngine
             using (var br = new GBufferReader(data, 0))
             {
             
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
      }

@@ -756,6 +756,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -764,6 +765,7 @@ namespace LogicEngine
 			byte[] temp = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -896,6 +898,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -911,6 +914,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -986,6 +990,7 @@ namespace LogicEngine
 			byte[] temp = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -993,6 +998,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

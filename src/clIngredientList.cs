@@ -274,6 +274,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -283,6 +284,7 @@ namespace LogicEngine
 			var unpackedData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(unpackedData))
             {
+				br.ReadString();
 				DeserializeBin(br);
 			}
         }
@@ -333,6 +335,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -447,6 +450,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -456,6 +460,7 @@ namespace LogicEngine
 			var unpackedData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(unpackedData))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -464,6 +469,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -285,6 +285,7 @@ bw.Write(pos); //points to fieldpos
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -293,6 +294,7 @@ bw.Write(pos); //points to fieldpos
             byte[] b = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(b, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -311,6 +313,7 @@ if (id == -1) Rarity = null; else if (id == -2) { long vid = br.ReadInt64(); if 
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -383,6 +386,7 @@ if (id == -1) Rarity = null; else if (id == -2) { long vid = br.ReadInt64(); if 
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -391,6 +395,7 @@ if (id == -1) Rarity = null; else if (id == -2) { long vid = br.ReadInt64(); if 
             byte[] b = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(b, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -398,6 +403,7 @@ if (id == -1) Rarity = null; else if (id == -2) { long vid = br.ReadInt64(); if 
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

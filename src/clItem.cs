@@ -539,6 +539,7 @@ bw.Position = endPosition;
 		public override void DeserializeBin(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -546,6 +547,7 @@ bw.Position = endPosition;
 		public override void DeserializeBinZip(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(Utils.DecompressData(data))) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}		
@@ -640,6 +642,7 @@ if(hashAbItems == -2) {
 		public static clItem DeserializeObject(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -711,6 +714,7 @@ if(hashAbItems == -2) {
 		public override void DeserializeBinVersionSafe(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -718,6 +722,7 @@ if(hashAbItems == -2) {
 		public override void DeserializeBinVersionSafeZip(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(Utils.DecompressData(data))) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -725,6 +730,7 @@ if(hashAbItems == -2) {
 		public static clItem DeserializeObjectVersionSafe(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -364,6 +364,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -372,6 +373,7 @@ namespace LogicEngine
             byte[] buf = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buf, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -465,6 +467,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -659,6 +662,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -667,6 +671,7 @@ namespace LogicEngine
             byte[] buf = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buf, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -677,6 +682,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -413,6 +413,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -422,6 +423,7 @@ namespace LogicEngine
 			var bdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(bdata))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -479,6 +481,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -560,6 +563,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -569,6 +573,7 @@ namespace LogicEngine
 			var bdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(bdata))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -577,6 +582,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -399,6 +399,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader bw = new GBufferReader(data))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -407,6 +408,7 @@ namespace LogicEngine
 			byte[] data2 = Utils.DecompressData(data);
 			using(GBufferReader bw = new GBufferReader(data2))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -498,6 +500,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -641,6 +644,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader bw = new GBufferReader(data))
 			{
+				bw.ReadString();
 				DeserializeBinVersionSafe(bw);
 			}
 		}
@@ -649,6 +653,7 @@ namespace LogicEngine
 			byte[] data2 = Utils.DecompressData(data);
 			using (GBufferReader bw = new GBufferReader(data2))
 			{
+				bw.ReadString();
 				DeserializeBinVersionSafe(bw);
 			}
 		}
@@ -656,6 +661,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -322,6 +322,7 @@ using System.IO;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -330,6 +331,7 @@ using System.IO;
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -393,6 +395,7 @@ using System.IO;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -534,6 +537,7 @@ using System.IO;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -543,6 +547,7 @@ using System.IO;
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -550,6 +555,7 @@ using System.IO;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

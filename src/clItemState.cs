@@ -383,6 +383,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -391,6 +392,7 @@ namespace LogicEngine
             byte[] data_unzip = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data_unzip, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -445,6 +447,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -522,6 +525,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -530,6 +534,7 @@ namespace LogicEngine
             byte[] data_unzip = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data_unzip, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -537,6 +542,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

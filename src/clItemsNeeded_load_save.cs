@@ -196,6 +196,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -205,6 +206,7 @@ namespace LogicEngine
 			var temp = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -255,6 +257,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -330,6 +333,7 @@ namespace LogicEngine
 		{
           			using(GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}		
@@ -339,6 +343,7 @@ namespace LogicEngine
 			var temp = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -347,6 +352,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -559,6 +559,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -567,6 +568,7 @@ namespace LogicEngine
             byte[] decomp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decomp))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -644,6 +646,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -733,6 +736,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -741,6 +745,7 @@ namespace LogicEngine
             byte[] decomp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decomp))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -754,6 +759,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

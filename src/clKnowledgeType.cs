@@ -931,6 +931,7 @@ public class clKnowledgeType : BaseObject, ISerializeBin {
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -939,6 +940,7 @@ public class clKnowledgeType : BaseObject, ISerializeBin {
         byte[] buf = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(buf, 0))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -1071,13 +1073,14 @@ this.NotResearchable = br.ReadBool();
     }
 
     /// <summary>
-    /// Creates a new instance and fills it from plain binary. The type-name header must already be
-    /// consumed from the reader.
+    /// Creates a new instance and fills it from plain binary, after skipping the type-name
+    /// header.
     /// </summary>
     public static clKnowledgeType DeserializeObject(byte[] data)
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -1158,6 +1161,7 @@ this.NotResearchable = br.ReadBool();
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -1166,6 +1170,7 @@ this.NotResearchable = br.ReadBool();
         byte[] buf = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(buf, 0))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -1173,6 +1178,7 @@ this.NotResearchable = br.ReadBool();
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }

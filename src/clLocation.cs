@@ -1486,6 +1486,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -1495,6 +1496,7 @@ namespace LogicEngine
       byte[] buf = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(buf, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -1801,12 +1803,13 @@ namespace LogicEngine
 
     /// <summary>
     /// Creates a new location, which runs OnObjectCreated, and fills it from compact binary that
-    /// starts directly with the ID.
+    /// follows the class name.
     /// </summary>
     public static clLocation DeserializeObject(byte[] data) 
     { 
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -2323,6 +2326,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -2332,6 +2336,7 @@ namespace LogicEngine
       byte[] buf = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(buf, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }    
@@ -2340,6 +2345,7 @@ namespace LogicEngine
     { 
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }

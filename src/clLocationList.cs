@@ -301,6 +301,7 @@ public class clLocationList:ISerializeBin
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -310,6 +311,7 @@ public class clLocationList:ISerializeBin
 			byte[] tempData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(tempData, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -357,6 +359,7 @@ public class clLocationList:ISerializeBin
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -427,6 +430,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -436,6 +440,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 			byte[] tempData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(tempData, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -444,6 +449,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}

@@ -1395,6 +1395,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1405,6 +1406,7 @@ namespace LogicEngine
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1781,6 +1783,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -2374,6 +2377,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -2384,6 +2388,7 @@ namespace LogicEngine
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -2397,6 +2402,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

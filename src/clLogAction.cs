@@ -184,6 +184,7 @@ namespace LogicEngine
 	{
 		using (GBufferReader br = new GBufferReader(data)) 
 		{
+		    br.ReadString();
 		    DeserializeBin(br);
 		}
 	}
@@ -193,6 +194,7 @@ namespace LogicEngine
 		byte[] uncompress = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(uncompress)) 
 		{
+		    br.ReadString();
 		    DeserializeBin(br);
 		}
 	}
@@ -206,6 +208,7 @@ namespace LogicEngine
 	{
 		using (GBufferReader br = new GBufferReader(data)) 
 		{
+		    br.ReadString();
 		    return DeserializeObject(br);
 		}
 	}
@@ -287,6 +290,7 @@ namespace LogicEngine
 	{
 		using (GBufferReader br = new GBufferReader(data)) 
 		{
+		    br.ReadString();
 		    DeserializeBinVersionSafe(br);
 		}
 	}
@@ -296,6 +300,7 @@ namespace LogicEngine
 		byte[] uncompress = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(uncompress)) 
 		{
+		    br.ReadString();
 		    DeserializeBinVersionSafe(br);
 		}
 	}
@@ -304,6 +309,7 @@ namespace LogicEngine
 	{
 		using (GBufferReader br = new GBufferReader(data)) 
 		{
+		    br.ReadString();
 		    return DeserializeObjectVersionSafe(br);
 		}
 	}

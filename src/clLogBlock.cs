@@ -470,6 +470,7 @@ namespace LogicEngine{
 
 		public static clLogBlock DeserializeObject(byte[] data){
 			using(GBufferReader br = new GBufferReader(data, 0)){
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -482,6 +483,7 @@ namespace LogicEngine{
 
 		public static clLogBlock DeserializeObjectVersionSafe(byte[] data){
 			using(GBufferReader br = new GBufferReader(data, 0)){
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -506,6 +508,7 @@ namespace LogicEngine{
 
 		public override void DeserializeBin(Byte[] data){
 			using(GBufferReader br = new GBufferReader(data, 0)){
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -513,6 +516,7 @@ namespace LogicEngine{
 		public override void DeserializeBinZip(Byte[] data){
 			Byte[] avdata = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(avdata, 0)){
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -709,6 +713,7 @@ namespace LogicEngine{
 
 		public override void DeserializeBinVersionSafe(Byte[] data){
 			using(GBufferReader br = new GBufferReader(data, 0)){
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -716,6 +721,7 @@ namespace LogicEngine{
 		public override void DeserializeBinVersionSafeZip(Byte[] data){
 			Byte[] avdata = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(avdata, 0)){
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}

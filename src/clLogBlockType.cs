@@ -504,6 +504,7 @@ namespace LogicEngine
 				{
 					using (GBufferReader br = new GBufferReader(data))
 				    {
+				      br.ReadString();
 				      DeserializeBin(br);
 				    }
 				}
@@ -513,6 +514,7 @@ namespace LogicEngine
 					byte[] lData = Utils.DecompressData(data);
 					using (GBufferReader br = new GBufferReader(lData))
 				    {
+				      br.ReadString();
 				      DeserializeBin(br);
 				    }
 				}
@@ -633,6 +635,7 @@ namespace LogicEngine
 				{
 					using (GBufferReader br = new GBufferReader(data))
 				    {
+				      br.ReadString();
 				      return DeserializeObject(br);
 				    }
 				}
@@ -881,6 +884,7 @@ namespace LogicEngine
 				{
 					using (GBufferReader br = new GBufferReader(data))
 				    {
+				      br.ReadString();
 				      DeserializeBinVersionSafe(br);
 				    }
 				}
@@ -890,6 +894,7 @@ namespace LogicEngine
 					byte[] lData = Utils.DecompressData(data);
 					using (GBufferReader br = new GBufferReader(lData))
 				    {
+				      br.ReadString();
 				      DeserializeBinVersionSafe(br);
 				    }
 				}
@@ -899,6 +904,7 @@ namespace LogicEngine
 				{
 					using (GBufferReader br = new GBufferReader(data))
 				    {
+				      br.ReadString();
 				      return DeserializeObjectVersionSafe(br);
 				    }
 				}

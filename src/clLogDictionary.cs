@@ -696,6 +696,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -705,6 +706,7 @@ namespace LogicEngine
 			byte[] data_1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data_1, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -839,6 +841,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -919,6 +922,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -928,6 +932,7 @@ namespace LogicEngine
 			byte[] data_1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data_1, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -936,6 +941,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

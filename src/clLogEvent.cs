@@ -908,6 +908,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -917,6 +918,7 @@ namespace LogicEngine
       byte[] uData = Utils.DecompressData(data);
       using(GBufferReader br = new GBufferReader(uData))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -1183,6 +1185,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -1596,6 +1599,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -1605,6 +1609,7 @@ namespace LogicEngine
       byte[] uData = Utils.DecompressData(data);
       using(GBufferReader br = new GBufferReader(uData))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -1613,6 +1618,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }

@@ -289,6 +289,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -297,6 +298,7 @@ namespace LogicEngine
 			var buff = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buff))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -355,6 +357,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -499,6 +502,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -507,6 +511,7 @@ namespace LogicEngine
 			var buff = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buff))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -514,6 +519,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

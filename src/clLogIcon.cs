@@ -404,6 +404,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 	{
 		using(GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -413,6 +414,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 		byte[] d = Utils.DecompressData(data);
 		using(GBufferReader br = new GBufferReader(d, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -465,6 +467,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 	{
 		using(GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -543,6 +546,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 	{
 		using(GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -552,6 +556,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 		byte[] d = Utils.DecompressData(data);
 		using(GBufferReader br = new GBufferReader(d, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -559,6 +564,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 	{
 		using(GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}

@@ -193,6 +193,7 @@ namespace LogicEngine {
 
         public void DeserializeBin(byte[] data) {
             using(GBufferReader br = new GBufferReader(data, 0)) {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -201,6 +202,7 @@ namespace LogicEngine {
             byte[] data2 = Utils.DecompressData(data);
 
             using(GBufferReader br = new GBufferReader(data2, 0)) {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -213,6 +215,7 @@ namespace LogicEngine {
 
         public static clLogItem DeserializeObject(byte[] data) {
             using(GBufferReader br = new GBufferReader(data, 0)) {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -279,6 +282,7 @@ namespace LogicEngine {
 
         public void DeserializeBinVersionSafe(byte[] data) {
             using(GBufferReader br = new GBufferReader(data, 0)) {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -287,12 +291,14 @@ namespace LogicEngine {
             byte[] data2 = Utils.DecompressData(data);
 
             using(GBufferReader br = new GBufferReader(data2, 0)) {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
 
         public static clLogItem DeserializeObjectVersionSafe(byte[] data) {
             using(GBufferReader br = new GBufferReader(data, 0)) {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -482,6 +482,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -491,6 +492,7 @@ namespace LogicEngine
             var data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -602,6 +604,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -886,6 +889,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -895,6 +899,7 @@ namespace LogicEngine
             var data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -903,6 +908,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

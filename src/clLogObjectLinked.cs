@@ -658,6 +658,7 @@ public partial class clLogObjectLinked
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -929,6 +930,7 @@ public partial class clLogObjectLinked
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -937,6 +939,7 @@ public partial class clLogObjectLinked
 		byte[] data1 = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(data1, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -944,6 +947,7 @@ public partial class clLogObjectLinked
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}

@@ -610,6 +610,7 @@ public partial class clLogObjectMerged
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -618,6 +619,7 @@ public partial class clLogObjectMerged
 		byte[] data1 = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(data1, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -758,6 +760,7 @@ public partial class clLogObjectMerged
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -1044,6 +1047,7 @@ public partial class clLogObjectMerged
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -1052,6 +1056,7 @@ public partial class clLogObjectMerged
 		byte[] data1 = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(data1, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -1059,6 +1064,7 @@ public partial class clLogObjectMerged
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}

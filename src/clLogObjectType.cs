@@ -345,6 +345,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -353,6 +354,7 @@ namespace LogicEngine
             byte[] originalData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(originalData, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -405,6 +407,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -480,6 +483,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -488,6 +492,7 @@ namespace LogicEngine
             byte[] originalData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(originalData, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -495,6 +500,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -782,13 +782,14 @@ else
         
 
         /// <summary>
-        /// The reader starts at offset 0, so the buffer must begin with this object's fields and
-        /// not with the class-name string written by SerializeBin(GBufferWriter).
+        /// The class-name string written by SerializeBin(GBufferWriter) is skipped before the
+        /// fields are read.
         /// </summary>
         public override void DeserializeBin(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -798,6 +799,7 @@ else
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -984,6 +986,7 @@ else
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1305,6 +1308,7 @@ Count = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1314,6 +1318,7 @@ Count = br.ReadInt32();
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1322,6 +1327,7 @@ Count = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

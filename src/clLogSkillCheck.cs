@@ -1005,7 +1005,10 @@ namespace LogicEngine
         public override void DeserializeBin(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data, 0))
+            {
+                br.ReadString();
                 this.DeserializeBin(br);
+            }
         }
 
         /// <summary>
@@ -1015,7 +1018,10 @@ namespace LogicEngine
         {
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
+            {
+                br.ReadString();
                 this.DeserializeBin(br);
+            }
         }
 
         // <summary>
@@ -1209,6 +1215,7 @@ namespace LogicEngine
         {
             using (GBufferReader ms = new GBufferReader(data, 0))
             {
+                ms.ReadString();
                 return DeserializeObject(ms);
             }
         }
@@ -1280,7 +1287,10 @@ namespace LogicEngine
         public override void DeserializeBinVersionSafe(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data, 0))
+            {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
+            }
         }
 
         /// <summary>
@@ -1290,7 +1300,10 @@ namespace LogicEngine
         {
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
+            {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
+            }
         }
 
         /// <summary>
@@ -1324,6 +1337,7 @@ namespace LogicEngine
         {
             using (GBufferReader ms = new GBufferReader(data, 0))
             {
+                ms.ReadString();
                 return DeserializeObjectVersionSafe(ms);
             }
         }

@@ -509,8 +509,8 @@ namespace LogicEngine {
 	
 		public override void DeserializeFromBinFile( string fileName ) { if( File.Exists( fileName ) ) { DeserializeBin( File.ReadAllBytes( fileName ) ); } }
 		public override void DeserializeFromBinFileZip( string fileName ) { if( File.Exists( fileName ) ) { DeserializeBin( Utils.DecompressData( File.ReadAllBytes( fileName ) ) ); } }
-		public override void DeserializeBin( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { DeserializeBin( br ); } }
-		public override void DeserializeBinZip( byte[] data ) { byte[] bData = Utils.DecompressData( data ); using( GBufferReader br = new GBufferReader( bData, 0 ) ) { DeserializeBin( br ); } }
+		public override void DeserializeBin( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { br.ReadString(); DeserializeBin( br ); } }
+		public override void DeserializeBinZip( byte[] data ) { byte[] bData = Utils.DecompressData( data ); using( GBufferReader br = new GBufferReader( bData, 0 ) ) { br.ReadString(); DeserializeBin( br ); } }
 		/// <summary>
 		/// This is the counterpart of SerializeBin(GBufferWriter) and reads the same fixed order.
 		/// The class name must already be consumed, because this begins with ID.
@@ -594,7 +594,7 @@ namespace LogicEngine {
 			Chance = br.ReadInt32();
 			Result = br.ReadBool();
 		}
-		public static clLogStatCheck DeserializeObject( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { return DeserializeObject( br ); } }
+		public static clLogStatCheck DeserializeObject( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { br.ReadString(); return DeserializeObject( br ); } }
 		/// <summary>
 		/// A new instance is created, which also fires OnObjectCreated, and then filled from the
 		/// reader.
@@ -641,11 +641,11 @@ namespace LogicEngine {
 	
 		public override void DeserializeFromBinFileVersionSafeZip( string fileName ) { if( File.Exists( fileName ) ) { DeserializeBinVersionSafe( Utils.DecompressData( File.ReadAllBytes( fileName ) ) ); } }
 		public override void DeserializeFromBinFileVersionSafe( string fileName ) { if( File.Exists( fileName ) ) { DeserializeBinVersionSafe( File.ReadAllBytes( fileName ) ); } }
-		public override void DeserializeBinVersionSafe( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { DeserializeBinVersionSafe( br ); } }
+		public override void DeserializeBinVersionSafe( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { br.ReadString(); DeserializeBinVersionSafe( br ); } }
 		public override void DeserializeBinVersionSafeZip( byte[] data ) { 
-			byte[] bData = Utils.DecompressData( data ); using( GBufferReader br = new GBufferReader( bData, 0 ) ) { DeserializeBinVersionSafe( br ); } 
+			byte[] bData = Utils.DecompressData( data ); using( GBufferReader br = new GBufferReader( bData, 0 ) ) { br.ReadString(); DeserializeBinVersionSafe( br ); } 
 		}
-		public static clLogStatCheck DeserializeObjectVersionSafe( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { return DeserializeObjectVersionSafe( br ); } }
+		public static clLogStatCheck DeserializeObjectVersionSafe( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { br.ReadString(); return DeserializeObjectVersionSafe( br ); } }
 		public static clLogStatCheck DeserializeObjectVersionSafe( GBufferReader br ) { clLogStatCheck vobj = new clLogStatCheck(); vobj.DeserializeBinVersionSafe( br ); return vobj; }
 	#endregion
 	

@@ -509,6 +509,7 @@ namespace LogicEngine
     {
       using (var m = new GBufferReader(data, 0))
       {
+        m.ReadString();
         DeserializeBin(m);
       }
     }
@@ -522,6 +523,7 @@ namespace LogicEngine
       var unzipData = Utils.DecompressData(data);
       using (var m = new GBufferReader(unzipData, 0))
       {
+        m.ReadString();
         DeserializeBin(m);
       }
     }
@@ -579,6 +581,7 @@ namespace LogicEngine
     {
       using (var m = new GBufferReader(data, 0))
       {
+        m.ReadString();
         return DeserializeObject(m);
       }
     }
@@ -680,6 +683,7 @@ namespace LogicEngine
     {
       using (var m = new GBufferReader(data, 0))
       {
+        m.ReadString();
         DeserializeBinVersionSafe(m);
       }
     }
@@ -693,6 +697,7 @@ namespace LogicEngine
       var unzipData = Utils.DecompressData(data);
       using (var m = new GBufferReader(unzipData, 0))
       {
+        m.ReadString();
         DeserializeBinVersionSafe(m);
       }
     }
@@ -705,6 +710,7 @@ namespace LogicEngine
     {
       using (var m = new GBufferReader(data, 0))
       {
+        m.ReadString();
         return DeserializeObjectVersionSafe(m);
       }
     }

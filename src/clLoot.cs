@@ -813,6 +813,7 @@ bw.Write((int)GoodQuality);
     {
         using (GBufferReader bw = new GBufferReader(data, 0))
         {
+            bw.ReadString();
             DeserializeBin(bw);
         }
     }
@@ -827,6 +828,7 @@ bw.Write((int)GoodQuality);
         byte[] uncompress = Utils.DecompressData(data);
         using (GBufferReader bw = new GBufferReader(uncompress, 0))
         {
+            bw.ReadString();
             DeserializeBin(bw);
         }
     }
@@ -924,6 +926,7 @@ bw.Write((int)GoodQuality);
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -1026,6 +1029,7 @@ bw.Write((int)GoodQuality);
     {
         using (GBufferReader bw = new GBufferReader(data, 0))
         {
+            bw.ReadString();
             DeserializeBinVersionSafe(bw);
         }
     }
@@ -1040,6 +1044,7 @@ bw.Write((int)GoodQuality);
         byte[] uncompress = Utils.DecompressData(data);
         using (GBufferReader bw = new GBufferReader(uncompress, 0))
         {
+            bw.ReadString();
             DeserializeBinVersionSafe(bw);
         }
     }
@@ -1052,6 +1057,7 @@ bw.Write((int)GoodQuality);
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }

@@ -371,6 +371,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -380,6 +381,7 @@ namespace LogicEngine
             byte[] deCompressedBytes = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(deCompressedBytes))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -447,6 +449,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -605,6 +608,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -614,6 +618,7 @@ namespace LogicEngine
             byte[] deCompressedBytes = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(deCompressedBytes))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -622,6 +627,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -830,6 +830,7 @@ namespace LogicEngine
 		/// </summary>
 		public void DeserializeBin(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
         }
@@ -837,6 +838,7 @@ namespace LogicEngine
 		public void DeserializeBinZip(byte[] data) {
 		    byte[] DestData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(DestData, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
         }
@@ -969,6 +971,7 @@ countSA = br.ReadInt32();
 		/// </summary>
 		public static clMap DeserializeObject(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObject(br);
 			}
         }
@@ -1037,6 +1040,7 @@ countSA = br.ReadInt32();
 		
 		public void DeserializeBinVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
         }
@@ -1044,12 +1048,14 @@ countSA = br.ReadInt32();
 		public void DeserializeBinVersionSafeZip(byte[] data) {
 		    byte[] DestData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(DestData, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
         }
 		
 		public static clMap DeserializeObjectVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
         }

@@ -572,6 +572,7 @@ namespace LogicEngine {
 		}
 		public void DeserializeBin(byte[] data) { 
 			using (GBufferReader br=new GBufferReader(data,0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -582,6 +583,7 @@ namespace LogicEngine {
 		public void DeserializeBinZip(byte[] data) {
 			var raw=Utils.DecompressData(data);
 			using (GBufferReader br=new GBufferReader(raw,0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -626,6 +628,7 @@ namespace LogicEngine {
 		/// </summary>
 		public static clMapSettings DeserializeObject(byte[] data) {
 			using (GBufferReader br=new GBufferReader(data,0)) {
+				br.ReadString();
 				return clMapSettings.DeserializeObject(br);
 			}
 		}
@@ -847,18 +850,21 @@ namespace LogicEngine {
 		/// </summary>
 		public void DeserializeBinVersionSafe(byte[] data) { 
 			using (GBufferReader br=new GBufferReader(data,0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 		public void DeserializeBinVersionSafeZip(byte[] data) {
 			var raw=Utils.DecompressData(data);
 			using (GBufferReader br=new GBufferReader(raw,0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 		
 		public static clMapSettings DeserializeObjectVersionSafe(byte[] data) {
 			using (GBufferReader br=new GBufferReader(data,0)) {
+				br.ReadString();
 				return clMapSettings.DeserializeObjectVersionSafe(br);
 			}
 		}

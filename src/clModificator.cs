@@ -684,6 +684,7 @@ namespace LogicEngine
     {
       using(var s = new GBufferReader(data, 0))
       {
+        s.ReadString();
         DeserializeBin(s);
       }
     }
@@ -692,6 +693,7 @@ namespace LogicEngine
       byte[] buff = Utils.DecompressData(data);
       using(var s = new GBufferReader(buff, 0))
       {
+        s.ReadString();
         DeserializeBin(s);
       }
     }
@@ -793,6 +795,7 @@ namespace LogicEngine
     {
       using(var s = new GBufferReader(data, 0))
       {
+        s.ReadString();
         return DeserializeObject(s);
       }
     }
@@ -870,6 +873,7 @@ namespace LogicEngine
     {
       using(var s = new GBufferReader(data, 0))
       {
+        s.ReadString();
         DeserializeBinVersionSafe(s);
       }
     }
@@ -878,6 +882,7 @@ namespace LogicEngine
       byte[] buff = Utils.DecompressData(data);
       using(var s = new GBufferReader(buff, 0))
       {
+        s.ReadString();
         DeserializeBinVersionSafe(s);
       }
     }
@@ -885,6 +890,7 @@ namespace LogicEngine
     {
       using(var s = new GBufferReader(data, 0))
       {
+        s.ReadString();
         return DeserializeObjectVersionSafe(s);
       }
     }

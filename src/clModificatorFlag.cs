@@ -206,6 +206,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -216,6 +217,7 @@ namespace LogicEngine
             byte[] array = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(array, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -231,6 +233,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -304,6 +307,7 @@ private void DeserializeFieldVersionSafe(GBufferReader br)
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -314,6 +318,7 @@ private void DeserializeFieldVersionSafe(GBufferReader br)
             byte[] array = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(array, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -322,6 +327,7 @@ private void DeserializeFieldVersionSafe(GBufferReader br)
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -313,6 +313,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -321,6 +322,7 @@ namespace LogicEngine
 			byte[] data1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data1, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -359,7 +361,7 @@ namespace LogicEngine
 
 		public static clMoodCondition DeserializeObject(byte[] data)
 		{
-			using (GBufferReader br = new GBufferReader(data, 0)) { return DeserializeObject(br); }
+			using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); return DeserializeObject(br); }
 		}
 		public static clMoodCondition DeserializeObject(GBufferReader br)
 		{
@@ -436,6 +438,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -444,13 +447,14 @@ namespace LogicEngine
 			byte[] data1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data1, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 
 		public static clMoodCondition DeserializeObjectVersionSafe(byte[] data)
 		{
-			using (GBufferReader br = new GBufferReader(data, 0)) return DeserializeObjectVersionSafe(br);
+			using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); return DeserializeObjectVersionSafe(br); }
 		}
 		public static clMoodCondition DeserializeObjectVersionSafe(GBufferReader br)
 		{

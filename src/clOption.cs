@@ -1006,6 +1006,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1014,6 +1015,7 @@ namespace LogicEngine {
             byte[] ar = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ar, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1162,6 +1164,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1243,6 +1246,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1251,6 +1255,7 @@ namespace LogicEngine {
             byte[] ar = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ar, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1258,6 +1263,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

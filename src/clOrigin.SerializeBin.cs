@@ -754,7 +754,10 @@ public partial class clOrigin : BaseObject, ISerializeBin {
 		// The reader starts at offset 0 of the buffer and is disposed once the overload that takes
 		// a reader returns, even if that overload throws.
 		using (GBufferReader br = new GBufferReader(data, 0))
+		{
+			br.ReadString();
 			DeserializeBin(br);
+		}
 	}
 
 	public override void DeserializeBinZip(byte[] data)
@@ -762,6 +765,9 @@ public partial class clOrigin : BaseObject, ISerializeBin {
 		// The whole payload is decompressed into memory first, then read like uncompressed data.
 		byte[] uncompressed = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(uncompressed, 0))
+		{
+			br.ReadString();
 			DeserializeBin(br);
+		}
 	}
 } }

@@ -198,13 +198,19 @@ namespace LogicEngine
         public void DeserializeBin(Byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
+            {
+                br.ReadString();
                 DeserializeBin(br);
+            }
         }
         public void DeserializeBinZip(Byte[] data)
         {
             Byte[] data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1))
+            {
+                br.ReadString();
                 DeserializeBin(br);
+            }
         }
         /// <summary>
         /// Десериализация объекта
@@ -217,7 +223,10 @@ namespace LogicEngine
         public static clParameterType DeserializeObject(Byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
+            {
+                br.ReadString();
                 return DeserializeObject(br);
+            }
         }
         public static clParameterType DeserializeObject(GBufferReader br)
         {
@@ -281,18 +290,27 @@ namespace LogicEngine
         public void DeserializeBinVersionSafe(Byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
+            {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
+            }
         }
         public void DeserializeBinVersionSafeZip(Byte[] data)
         {
             Byte[] data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1))
+            {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
+            }
         }
         public static clParameterType DeserializeObjectVersionSafe(Byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
+            {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
+            }
         }
         public static clParameterType DeserializeObjectVersionSafe(GBufferReader br)
         {

@@ -458,6 +458,7 @@ namespace LogicEngine {
         {
             using (GBufferReader bw = new GBufferReader(data))
             {
+                bw.ReadString();
                 DeserializeBin(bw);
             }
         }
@@ -466,6 +467,7 @@ namespace LogicEngine {
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader bw = new GBufferReader(data2))
             {
+                bw.ReadString();
                 DeserializeBin(bw);
             }
         }
@@ -574,6 +576,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -752,6 +755,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -760,6 +764,7 @@ namespace LogicEngine {
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -767,6 +772,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -264,6 +264,7 @@ namespace LogicEngine {
 		
 		public void DeserializeBin(byte[] data) {
 			using(var br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -271,6 +272,7 @@ namespace LogicEngine {
 		public void DeserializeBinZip(byte[] data) {
 			var data2 = Utils.DecompressData(data);
 			using(var br = new GBufferReader(data2, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -302,6 +304,7 @@ namespace LogicEngine {
 		
 		public static clPerkRelationsMod DeserializeObject(byte[] data) {
 			using(var br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -365,6 +368,7 @@ namespace LogicEngine {
 		
 		public void DeserializeBinVersionSafe(byte[] data) {
 			using(var br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -372,12 +376,14 @@ namespace LogicEngine {
 		public void DeserializeBinVersionSafeZip(byte[] data) {
 			var data2 = Utils.DecompressData(data);
 			using(var br = new GBufferReader(data2, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 		
 		public static clPerkRelationsMod DeserializeObjectVersionSafe(byte[] data) {
 			using(var br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

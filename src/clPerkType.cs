@@ -1480,6 +1480,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1489,6 +1490,7 @@ namespace LogicEngine
             byte[] dataOut = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dataOut))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1734,13 +1736,14 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// The buffer is read from ID onward, so it must not start with the class name written by
-        /// SerializeBin.
+        /// The class name written by SerializeBin is skipped, and the rest is read from ID
+        /// onward.
         /// </summary>
         public static clPerkType DeserializeObject(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1842,6 +1845,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1851,6 +1855,7 @@ namespace LogicEngine
             byte[] dataOut = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dataOut))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1859,6 +1864,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -473,6 +473,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -481,6 +482,7 @@ namespace LogicEngine
             byte[] unzipdata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unzipdata))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -559,6 +561,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -636,6 +639,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -644,6 +648,7 @@ namespace LogicEngine
             byte[] unzipdata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unzipdata))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -651,6 +656,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -329,6 +329,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader bw = new GBufferReader(data))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -338,6 +339,7 @@ namespace LogicEngine
 			byte[] data2 = Utils.DecompressData(data);
 			using (GBufferReader bw = new GBufferReader(data2))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -375,6 +377,7 @@ Quests = null;
 		{
 			using (GBufferReader bw = new GBufferReader(data))
 			{
+				bw.ReadString();
 				return DeserializeObject(bw);
 			}
 		}
@@ -457,6 +460,7 @@ Quests = null;
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -466,6 +470,7 @@ Quests = null;
 			byte[] data2 = Utils.DecompressData(data);
 			using (GBufferReader bw = new GBufferReader(data2))
 			{
+				bw.ReadString();
 				DeserializeBinVersionSafe(bw);
 			}
 		}
@@ -474,6 +479,7 @@ Quests = null;
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -1244,6 +1244,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1253,6 +1254,7 @@ namespace LogicEngine
 			byte[] temp = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1440,7 +1442,10 @@ namespace LogicEngine
 		public static clQuestEventType DeserializeObject(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObject(br);
+			}
 		}
 
 		public static clQuestEventType DeserializeObject(GBufferReader br)
@@ -1521,6 +1526,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1530,6 +1536,7 @@ namespace LogicEngine
 			byte[] temp = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1537,7 +1544,10 @@ namespace LogicEngine
 		public static clQuestEventType DeserializeObjectVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
+			}
 		}
 
 		public static clQuestEventType DeserializeObjectVersionSafe(GBufferReader br)

@@ -927,6 +927,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 DeserializeBin(reader);
             }
         }
@@ -936,6 +937,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader reader = new GBufferReader(unpacked, 0))
             {
+                reader.ReadString();
                 DeserializeBin(reader);
             }
         }
@@ -1078,6 +1080,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 return DeserializeObject(reader);
             }
         }
@@ -1162,6 +1165,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 DeserializeBinVersionSafe(reader);
             }
         }
@@ -1171,6 +1175,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader reader = new GBufferReader(unpacked, 0))
             {
+                reader.ReadString();
                 DeserializeBinVersionSafe(reader);
             }
         }
@@ -1179,6 +1184,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 return DeserializeObjectVersionSafe(reader);
             }
         }

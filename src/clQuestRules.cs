@@ -363,6 +363,7 @@ namespace LogicEngine
 		{
 			  using (GBufferReader br = new GBufferReader( data, 0)) 
 			  { 
+					br.ReadString();
 					DeserializeBin(br);
 			  }
 		}
@@ -372,6 +373,7 @@ namespace LogicEngine
             byte[] zip = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(zip, 0))
             {
+					br.ReadString();
 					DeserializeBin(br);
 			 }
         }
@@ -419,6 +421,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -493,6 +496,7 @@ namespace LogicEngine
 		{
 			  using (GBufferReader br = new GBufferReader( data, 0)) 
 			  { 
+					br.ReadString();
 					DeserializeBinVersionSafe(br); 
 			  }
 		}
@@ -502,6 +506,7 @@ namespace LogicEngine
             byte[] zip = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(zip, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -510,6 +515,7 @@ namespace LogicEngine
 		{
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -372,6 +372,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -405,6 +406,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -414,6 +416,7 @@ namespace LogicEngine
             byte[] data_unpacked = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data_unpacked))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -472,6 +475,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -554,6 +558,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -563,6 +568,7 @@ namespace LogicEngine
             byte[] data_unpacked = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data_unpacked))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }

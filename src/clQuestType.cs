@@ -1184,6 +1184,7 @@ namespace LogicEngine
 		{ 
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1197,6 +1198,7 @@ namespace LogicEngine
 			byte[] udata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(udata, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1402,6 +1404,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -1499,6 +1502,7 @@ namespace LogicEngine
 		{ 
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1512,6 +1516,7 @@ namespace LogicEngine
 			byte[] udata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(udata, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1524,6 +1529,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -497,6 +497,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
         public override void DeserializeBin(byte[] data)
         {
             using(GBufferReader br = new GBufferReader(data, 0)) {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -506,6 +507,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
             byte[] ddata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ddata, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -568,6 +570,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+               br.ReadString();
                return  DeserializeObject(br);
             }
         }
@@ -655,6 +658,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
         public override void DeserializeBinVersionSafe(byte[] data)
         {
             using(GBufferReader br = new GBufferReader(data, 0)) {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -664,6 +668,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
             byte[] ddata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ddata, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -677,6 +682,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+               br.ReadString();
                return  DeserializeObjectVersionSafe(br);
             }
         }

@@ -484,12 +484,12 @@ public override void DeserializeFromBinFileZip(string fileName)
 
 public override void DeserializeBin(byte[] data)
 {
-    using (GBufferReader br = new GBufferReader(data)) DeserializeBin(br);
+    using (GBufferReader br = new GBufferReader(data)) { br.ReadString(); DeserializeBin(br); }
 }
 
 public override void DeserializeBinZip(byte[] data)
 {
-    using (GBufferReader br = new GBufferReader(Utils.DecompressData(data))) DeserializeBin(br);
+    using (GBufferReader br = new GBufferReader(Utils.DecompressData(data))) { br.ReadString(); DeserializeBin(br); }
 }
 
 public override void DeserializeBin(GBufferReader br)
@@ -566,7 +566,7 @@ public override void DeserializeBin(GBufferReader br)
 
 public static clReactionStates DeserializeObject(byte[] data)
 {
-    using (GBufferReader br = new GBufferReader(data)) return DeserializeObject(br);
+    using (GBufferReader br = new GBufferReader(data)) { br.ReadString(); return DeserializeObject(br); }
 }
 
 public static clReactionStates DeserializeObject(GBufferReader br)
@@ -637,16 +637,16 @@ public override void DeserializeFromBinFileVersionSafe(string fileName)
 }
 public override void DeserializeBinVersionSafe(byte[] data)
 {
-    using (GBufferReader br = new GBufferReader(data)) DeserializeBinVersionSafe(br);
+    using (GBufferReader br = new GBufferReader(data)) { br.ReadString(); DeserializeBinVersionSafe(br); }
 }
 public override void DeserializeBinVersionSafeZip(byte[] data)
 {
-    using (GBufferReader br = new GBufferReader(Utils.DecompressData(data))) DeserializeBinVersionSafe(br);
+    using (GBufferReader br = new GBufferReader(Utils.DecompressData(data))) { br.ReadString(); DeserializeBinVersionSafe(br); }
 }
 
 public static clReactionStates DeserializeObjectVersionSafe(byte[] data)
 {
-    using (GBufferReader br = new GBufferReader(data)) return DeserializeObjectVersionSafe(br);
+    using (GBufferReader br = new GBufferReader(data)) { br.ReadString(); return DeserializeObjectVersionSafe(br); }
 }
 
 public static clReactionStates DeserializeObjectVersionSafe(GBufferReader br)

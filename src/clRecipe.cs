@@ -870,6 +870,7 @@ bw.Write(fieldIndexPos);
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -878,6 +879,7 @@ bw.Write(fieldIndexPos);
             byte[] ndata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ndata, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1042,6 +1044,7 @@ bw.Write(fieldIndexPos);
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1113,6 +1116,7 @@ bw.Write(fieldIndexPos);
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1121,6 +1125,7 @@ bw.Write(fieldIndexPos);
             byte[] ndata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ndata, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1128,6 +1133,7 @@ bw.Write(fieldIndexPos);
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

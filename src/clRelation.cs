@@ -470,12 +470,12 @@ namespace LogicEngine
 		}
 		public override void DeserializeBin(byte[] data)
 		{
-			using (GBufferReader br = new GBufferReader(data))  DeserializeBin(br);
+			using (GBufferReader br = new GBufferReader(data))  { br.ReadString(); DeserializeBin(br); }
 		}
 		public override void DeserializeBinZip(byte[] data)
 		{
 			byte[] data1 = Utils.DecompressData(data);
-			using (GBufferReader br = new GBufferReader(data1))  DeserializeBin(br);
+			using (GBufferReader br = new GBufferReader(data1))  { br.ReadString(); DeserializeBin(br); }
 		}
 		/// <summary>
 		/// Reads fields in the order SerializeBin writes them, starting just after the class name.
@@ -554,7 +554,10 @@ namespace LogicEngine
 		public static clRelation DeserializeObject(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data))
+			{
+				br.ReadString();
 				return DeserializeObject(br);
+			}
 		}
 		public static clRelation DeserializeObject(GBufferReader br)
 		{
@@ -630,18 +633,27 @@ namespace LogicEngine
 		public override void DeserializeBinVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 		public override void DeserializeBinVersionSafeZip(byte[] data)
 		{
 			byte[] data1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data1))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 		public static clRelation DeserializeObjectVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data))
+			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
+			}
 		}
 		public static clRelation DeserializeObjectVersionSafe(GBufferReader br)
 		{

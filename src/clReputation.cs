@@ -375,6 +375,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -383,6 +384,7 @@ namespace LogicEngine
             byte[] unData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unData))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -434,6 +436,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -512,6 +515,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -520,6 +524,7 @@ namespace LogicEngine
             byte[] unData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unData))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -527,6 +532,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

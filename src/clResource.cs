@@ -435,6 +435,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -445,6 +446,7 @@ namespace LogicEngine
             byte[] decomp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decomp, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -539,6 +541,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -618,6 +621,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -628,6 +632,7 @@ namespace LogicEngine
             byte[] decomp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decomp, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -636,6 +641,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

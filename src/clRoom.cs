@@ -450,6 +450,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -459,6 +460,7 @@ namespace LogicEngine
 		    byte[] dataUnZip = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(dataUnZip, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -550,6 +552,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -627,6 +630,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -636,6 +640,7 @@ namespace LogicEngine
 		    byte[] dataUnZip = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(dataUnZip, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -644,6 +649,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

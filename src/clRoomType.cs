@@ -493,6 +493,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -501,6 +502,7 @@ namespace LogicEngine
       var buf = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(buf, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -608,6 +610,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -868,6 +871,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -876,6 +880,7 @@ namespace LogicEngine
       var buf = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(buf, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -883,6 +888,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }

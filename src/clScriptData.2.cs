@@ -1579,6 +1579,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1592,6 +1593,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(newData, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }

@@ -765,6 +765,7 @@ public clSkill()
  {
   using (GBufferReader br=new GBufferReader(data))
   {
+   br.ReadString();
    DeserializeBin(br);
   }
  }
@@ -774,6 +775,7 @@ public clSkill()
   byte[] expdata = Utils.DecompressData(data);
   using (GBufferReader br=new GBufferReader(expdata))
   {
+   br.ReadString();
    DeserializeBin(br);
   }
  }
@@ -859,6 +861,7 @@ public clSkill()
  {
   using (GBufferReader br=new GBufferReader(data))
   {
+   br.ReadString();
    return DeserializeObject(br);
   }
  }
@@ -938,6 +941,7 @@ Error.AddError(E.Message, "");
  {
   using (GBufferReader br=new GBufferReader(data))
   {
+   br.ReadString();
    DeserializeBinVersionSafe(br);
   }
  }
@@ -947,6 +951,7 @@ Error.AddError(E.Message, "");
   byte[] expdata = Utils.DecompressData(data);
   using (GBufferReader br=new GBufferReader(expdata))
   {
+   br.ReadString();
    DeserializeBinVersionSafe(br);
   }
  }
@@ -955,6 +960,7 @@ Error.AddError(E.Message, "");
  {
   using (GBufferReader br=new GBufferReader(data))
   {
+   br.ReadString();
    return DeserializeObjectVersionSafe(br);
   }
  }

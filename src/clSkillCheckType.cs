@@ -571,6 +571,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			using (GBufferReader bw = new GBufferReader(data, 0))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -579,6 +580,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 			byte[] data0 = Utils.DecompressData(data);
 			using (GBufferReader bw = new GBufferReader(data0, 0))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -665,6 +667,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clSkillCheckType.DeserializeObject(br);
 			}
 		}
@@ -735,6 +738,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -744,6 +748,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 			byte[] data0 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data0, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -752,6 +757,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clSkillCheckType.DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -602,6 +602,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -615,6 +616,7 @@ namespace LogicEngine
             byte[] buff = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buff, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -747,6 +749,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -973,6 +976,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -983,6 +987,7 @@ namespace LogicEngine
             byte[] buff = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buff, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -992,6 +997,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

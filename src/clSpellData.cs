@@ -558,6 +558,7 @@ bw.Position = k;
     {
 using(GBufferReader br = new GBufferReader(data))
 {
+br.ReadString();
 DeserializeBin(br);
 }
     }
@@ -566,6 +567,7 @@ DeserializeBin(br);
 byte[] udata = Utils.DecompressData(data);
 using (GBufferReader br = new GBufferReader(udata))
 {
+    br.ReadString();
     DeserializeBin(br);
 }
 }
@@ -678,6 +680,7 @@ Duration = br.ReadInt32();
         using (GBufferReader br = new GBufferReader(data))
         {
 clSpellData obj = new clSpellData();
+br.ReadString();
 obj.DeserializeBin(br);return obj;
 }
 }
@@ -736,6 +739,7 @@ return result;
     {
 using(GBufferReader br = new GBufferReader(data))
 {
+br.ReadString();
 DeserializeBinVersionSafe(br);
 }
     }
@@ -744,6 +748,7 @@ DeserializeBinVersionSafe(br);
 byte[] udata = Utils.DecompressData(data);
 using (GBufferReader br = new GBufferReader(udata))
 {
+    br.ReadString();
     DeserializeBinVersionSafe(br);
 }
     }
@@ -753,6 +758,7 @@ using (GBufferReader br = new GBufferReader(udata))
         using (GBufferReader br = new GBufferReader(data))
         {
 clSpellData obj = new clSpellData();
+br.ReadString();
 obj.DeserializeBinVersionSafe(br);return obj;
 }
 }

@@ -840,6 +840,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -848,6 +849,7 @@ namespace LogicEngine
             var data_unzip = data.DecompressData();
             using (var br = new GBufferReader(data_unzip, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -980,6 +982,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1058,6 +1061,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1066,6 +1070,7 @@ namespace LogicEngine
             var data_unzip = data.DecompressData();
             using (var br = new GBufferReader(data_unzip, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1073,6 +1078,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -470,6 +470,7 @@ namespace LogicEngine
         {
     		using (GBufferReader br = new GBufferReader(data, 0))
 		    {		
+					 br.ReadString();
 					 DeserializeBin(br);
     		}
         }
@@ -478,6 +479,7 @@ namespace LogicEngine
             byte[] dataDecompressed=Utils.DecompressData(data);
     		using (GBufferReader br = new GBufferReader(dataDecompressed, 0))
 		    {		
+					 br.ReadString();
 					 DeserializeBin(br);
     		}
         }
@@ -543,6 +545,7 @@ namespace LogicEngine
      	{
 			using (GBufferReader br = new GBufferReader(data, 0))
 		   	{
+			   br.ReadString();
 			   return DeserializeObject(br);
             }
 		}
@@ -617,6 +620,7 @@ namespace LogicEngine
         {
     		using (GBufferReader br = new GBufferReader(data, 0))
 		    {		
+					 br.ReadString();
 					 DeserializeBinVersionSafe(br);
     		}
         }
@@ -625,6 +629,7 @@ namespace LogicEngine
             byte[] dataDecompressed=Utils.DecompressData(data);
     		using (GBufferReader br = new GBufferReader(dataDecompressed, 0))
 		    {		
+					 br.ReadString();
 					 DeserializeBinVersionSafe(br);
     		}
         }
@@ -632,6 +637,7 @@ namespace LogicEngine
     	{
 			using (GBufferReader br = new GBufferReader(data, 0))
 		    {
+			   br.ReadString();
 			   return  DeserializeObjectVersionSafe(br);
             }
 		}

@@ -453,6 +453,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+               br.ReadString();
                DeserializeBin(br);
             }
         }
@@ -462,6 +463,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);            
             using (GBufferReader br = new GBufferReader(data2))
             {
+               br.ReadString();
                DeserializeBin(br);
             }
         }
@@ -534,6 +536,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }  
@@ -619,6 +622,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+               br.ReadString();
                DeserializeBinVersionSafe(br);
             }
         }
@@ -628,6 +632,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);            
             using (GBufferReader br = new GBufferReader(data2))
             {
+               br.ReadString();
                DeserializeBinVersionSafe(br);
             }
         }
@@ -635,6 +640,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }  

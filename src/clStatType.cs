@@ -391,6 +391,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -399,6 +400,7 @@ namespace LogicEngine
 			byte[] data1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data1, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -460,6 +462,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -538,6 +541,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -546,6 +550,7 @@ namespace LogicEngine
 			byte[] data1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data1, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -553,6 +558,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -352,6 +352,7 @@ public void ChangeHealth(BaseObject Object, int Value)
 	{
 		using (var br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -361,6 +362,7 @@ public void ChangeHealth(BaseObject Object, int Value)
 		var data2 = Utils.DecompressData(data);
 		using (var br = new GBufferReader(data2, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -405,6 +407,7 @@ public void ChangeHealth(BaseObject Object, int Value)
 	{
 		using (var br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -477,6 +480,7 @@ public void ChangeHealth(BaseObject Object, int Value)
 	{
 		using (var br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -486,6 +490,7 @@ public void ChangeHealth(BaseObject Object, int Value)
 		var data2 = Utils.DecompressData(data);
 		using (var br = new GBufferReader(data2, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -494,6 +499,7 @@ public void ChangeHealth(BaseObject Object, int Value)
 	{
 		using (var br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}

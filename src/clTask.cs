@@ -441,6 +441,7 @@ public  class clTask:BaseObject, ISerializeBin
 	{
 		using (var br = new GBufferReader(data))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -449,6 +450,7 @@ public  class clTask:BaseObject, ISerializeBin
 		var bufZip=Utils.DecompressData(data);
         using (var br = new GBufferReader(bufZip))
         {
+			br.ReadString();
 			DeserializeBin(br);
         }
 	}
@@ -557,6 +559,7 @@ public  class clTask:BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -740,6 +743,7 @@ public  class clTask:BaseObject, ISerializeBin
 		using (var br = new GBufferReader(data))
 		{
 
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -749,6 +753,7 @@ public  class clTask:BaseObject, ISerializeBin
         using (var br = new GBufferReader(bufZip))
         {
 
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
         }
 	}
@@ -756,6 +761,7 @@ public  class clTask:BaseObject, ISerializeBin
 	{
 		using (var br = new GBufferReader(data))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}

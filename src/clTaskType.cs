@@ -235,6 +235,7 @@ public long Name_TagID = 1784250830719049479;   // 0x18C2EEAD5B345F07
 
    public override void DeserializeBin(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0)) {
+         br.ReadString();
          DeserializeBin(br);
       }
    }
@@ -242,6 +243,7 @@ public long Name_TagID = 1784250830719049479;   // 0x18C2EEAD5B345F07
    public override void DeserializeBinZip(byte[] data) {
       byte[] d1 = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(d1, 0)) {
+         br.ReadString();
          DeserializeBin(br);
       }
    }
@@ -287,6 +289,7 @@ public long Name_TagID = 1784250830719049479;   // 0x18C2EEAD5B345F07
 
    public static clTaskType DeserializeObject(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0)) {
+         br.ReadString();
          return DeserializeObject(br);
       }
    }
@@ -393,6 +396,7 @@ private delegate void DReadclTaskTypeField(GBufferReader br, clTaskType obj);
 
    public override void DeserializeBinVersionSafe(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0)) {
+         br.ReadString();
          DeserializeBinVersionSafe(br);
       }
    }
@@ -400,12 +404,14 @@ private delegate void DReadclTaskTypeField(GBufferReader br, clTaskType obj);
    public override void DeserializeBinVersionSafeZip(byte[] data) {
       byte[] d1 = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(d1, 0)) {
+         br.ReadString();
          DeserializeBinVersionSafe(br);
       }
    }
 
    public static clTaskType DeserializeObjectVersionSafe(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0)) {
+         br.ReadString();
          return DeserializeObjectVersionSafe(br);
       }
    }

@@ -340,6 +340,7 @@ namespace LogicEngine
 		{
 	        using (GBufferReader br = new GBufferReader(data, 0))
 	        {
+	            br.ReadString();
 	            DeserializeBin(br);
             }
 		}
@@ -349,6 +350,7 @@ namespace LogicEngine
             byte[] data1 = Utils.DecompressData(data);
 	        using (GBufferReader br = new GBufferReader(data1, 0))
 	        {
+	            br.ReadString();
 	            DeserializeBin(br);
             }
 		}
@@ -380,6 +382,7 @@ namespace LogicEngine
 		{
 	        using (GBufferReader br = new GBufferReader(data, 0))
 	        {
+			br.ReadString();
 			return	DeserializeObject(br);
             }
 		}
@@ -459,6 +462,7 @@ namespace LogicEngine
 		{
 	        using (GBufferReader br = new GBufferReader(data, 0))
 	        {
+	            br.ReadString();
 	            DeserializeBinVersionSafe(br);
             }
 		}
@@ -468,6 +472,7 @@ namespace LogicEngine
             byte[] dData = Utils.DecompressData(data);
 	        using (GBufferReader br = new GBufferReader(dData, 0))
 	        {
+	            br.ReadString();
 	            DeserializeBinVersionSafe(br);
             }
 		}
@@ -476,6 +481,7 @@ namespace LogicEngine
 		{
 	        using (GBufferReader br = new GBufferReader(data, 0))
 	        {
+			br.ReadString();
 			return	DeserializeObjectVersionSafe(br);
             }
 		}

@@ -381,6 +381,7 @@ namespace LogicEngine
         {
            using (GBufferReader br = new GBufferReader(data, 0))
            {
+            br.ReadString();
             this.DeserializeBin(br);
            }
         }
@@ -390,6 +391,7 @@ namespace LogicEngine
         	byte[] cmpdata = Utils.DecompressData(data);
            using (GBufferReader br = new GBufferReader(cmpdata, 0))
            {
+              br.ReadString();
               this.DeserializeBin(br);
            }
         }
@@ -436,6 +438,7 @@ namespace LogicEngine
 		{
            using (GBufferReader br = new GBufferReader(data, 0))
            {
+              br.ReadString();
               return clWoundTable.DeserializeObject(br);
            }
 		 }
@@ -513,6 +516,7 @@ namespace LogicEngine
         {
            using (GBufferReader br = new GBufferReader(data, 0))
            {
+           		br.ReadString();
            		DeserializeBinVersionSafe(br);
            }
         }
@@ -523,6 +527,7 @@ namespace LogicEngine
 		  	byte[] cmpdata=Utils.DecompressData(data);
 		   using (GBufferReader br = new GBufferReader(cmpdata, 0))
 		   {
+		      br.ReadString();
 		      this.DeserializeBinVersionSafe(br);
 		   }
 		}
@@ -531,6 +536,7 @@ namespace LogicEngine
         {
            using (GBufferReader br = new GBufferReader(data, 0))
            {
+              br.ReadString();
               return DeserializeObjectVersionSafe(br);
            }
         }
