@@ -496,7 +496,7 @@ CurrentCoordinate.Clear();
         
 public void SerializeToBinFile(string fileName)
             {
-           File.WriteAllBytes(fileName,SerializeBinZip());
+           File.WriteAllBytes(fileName,SerializeBin());
             }
 
         public void SerializeToBinFileZip(string fileName)
@@ -504,17 +504,12 @@ public void SerializeToBinFile(string fileName)
             File.WriteAllBytes(fileName, SerializeBin());
             }
 
-        /// <summary>
-        /// This returns compressed data, while SerializeBinZip returns raw bytes, which is the
-        /// reverse of the names. DeserializeBin reads the bytes directly without decompressing, so
-        /// each pairing needs checking before either side is changed.
-        /// </summary>
         public byte[] SerializeBin()
             {
             using (GBufferWriter bw = new GBufferWriter())
                 {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
                 }
             }
 
@@ -523,7 +518,7 @@ public void SerializeToBinFile(string fileName)
             using (GBufferWriter bw = new GBufferWriter())
                 {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
                 }
             }
 
@@ -877,6 +872,7 @@ public void SerializeToBinFile(string fileName)
         {
         using (GBufferReader br = new GBufferReader(data))
             {
+             br.ReadString();
              return DeserializeObject(br);
             }
         }

@@ -229,6 +229,7 @@ namespace LogicEngine
 			{
 				using (GBufferReader br = new GBufferReader(data, 0))
 				{
+					br.ReadString();
 					return DeserializeObject(br);
 				}
 			}
@@ -426,6 +427,7 @@ namespace LogicEngine
 			{
 				using (GBufferReader br = new GBufferReader(data, 0))
 				{
+					br.ReadString();
 					return DeserializeObjectVersionSafe(br);
 				}
 			}

@@ -794,6 +794,7 @@ namespace LogicEngine {
 		}
 		public static clBattleUnit DeserializeObject(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -832,17 +833,20 @@ namespace LogicEngine {
 		}
 		public override void DeserializeBinVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 		public override void DeserializeBinVersionSafeZip(byte[] data) {
 			byte[] decompdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(decompdata)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 		public static clBattleUnit DeserializeObjectVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

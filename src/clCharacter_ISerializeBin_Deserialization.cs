@@ -627,6 +627,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return clCharacter.DeserializeObject(br); 
             }
         }
@@ -731,6 +732,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br); 
             }
         }
@@ -744,6 +746,7 @@ namespace LogicEngine
             byte[] decompressedData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decompressedData))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br); 
             }
         }
@@ -756,6 +759,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return clCharacter.DeserializeObjectVersionSafe(br); 
             }
         }

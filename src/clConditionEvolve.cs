@@ -745,6 +745,7 @@ namespace LogicEngine
     public static clConditionEvolve DeserializeObject(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -825,6 +826,7 @@ namespace LogicEngine
     public void DeserializeBinVersionSafe(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -835,6 +837,7 @@ namespace LogicEngine
       byte[] decompdata = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(decompdata, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -844,6 +847,7 @@ namespace LogicEngine
     public static clConditionEvolve DeserializeObjectVersionSafe(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }

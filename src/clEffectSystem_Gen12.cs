@@ -27,9 +27,6 @@ namespace LogicEngine
 			// with no field tags, so reordering or adding fields breaks existing data.
 			using(GBufferWriter bw = new GBufferWriter())
 			{
-				// The inner overload writes the class name first. DeserializeBin(GBufferReader)
-				// does not read a name, so the bytes returned here are not in the layout that
-				// overload reads first.
 				SerializeBin(bw);
 				return bw.ToArray();
 			}
@@ -41,7 +38,7 @@ namespace LogicEngine
 			using(GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 

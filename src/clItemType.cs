@@ -565,11 +565,11 @@ public long clItemType_ObjectID;
         public override void DeserializeFromBinFileZip(string fileName) {if (File.Exists(fileName)) {DeserializeBin(Utils.DecompressData(File.ReadAllBytes(fileName))); } }
 
         //Deserialize from Bin memory     
-        public override void DeserializeBin(byte[] data) {using (GBufferReader br = new GBufferReader(data, 0)) {DeserializeBin(br);}}
-        public override void DeserializeBinZip(byte[] data) {byte[] buff = Utils.DecompressData(data);using (GBufferReader br = new GBufferReader(buff, 0)) {DeserializeBin(br);}}
+        public override void DeserializeBin(byte[] data) {using (GBufferReader br = new GBufferReader(data, 0)) {br.ReadString();DeserializeBin(br);}}
+        public override void DeserializeBinZip(byte[] data) {byte[] buff = Utils.DecompressData(data);using (GBufferReader br = new GBufferReader(buff, 0)) {br.ReadString();DeserializeBin(br);}}
 
         //From string
-        public static clItemType DeserializeObject(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { return DeserializeObject(br); } }
+        public static clItemType DeserializeObject(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); return DeserializeObject(br); } }
 
         //Convert
         public static clItemType DeserializeObject(GBufferReader br) {
@@ -1006,13 +1006,13 @@ public long clItemType_ObjectID;
         public override void DeserializeFromBinFileVersionSafe(string fileName) {if (System.IO.File.Exists(fileName)) {DeserializeBinVersionSafe(File.ReadAllBytes(fileName));}}
 
         //From stream     
-        public override void DeserializeBinVersionSafe(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { DeserializeBinVersionSafe(br); } }
-        public override void DeserializeBinVersionSafeZip(byte[] data) { byte[] buff = Utils.DecompressData(data);using (GBufferReader br = new GBufferReader(buff, 0)) { DeserializeBinVersionSafe(br); } }
+        public override void DeserializeBinVersionSafe(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); } }
+        public override void DeserializeBinVersionSafeZip(byte[] data) { byte[] buff = Utils.DecompressData(data);using (GBufferReader br = new GBufferReader(buff, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); } }
 
 
 
         //From string
-        public static clItemType DeserializeObjectVersionSafe(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { return DeserializeObjectVersionSafe(br); } }
+        public static clItemType DeserializeObjectVersionSafe(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); return DeserializeObjectVersionSafe(br); } }
 
         //Convert
         public static clItemType DeserializeObjectVersionSafe(GBufferReader br) {

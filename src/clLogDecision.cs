@@ -334,26 +334,20 @@ namespace LogicEngine
 
 		public override void SerializeToBinFile(string fileName)
 		{
-			File.WriteAllBytes(fileName, SerializeBinZip());
+			File.WriteAllBytes(fileName, SerializeBin());
 		}
 
 		public override void SerializeToBinFileZip(string fileName)
 		{
-			File.WriteAllBytes(fileName, SerializeBin());
+			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 
-		/// <summary>
-		/// This output is compressed, while SerializeBinZip returns it uncompressed. The names are
-		/// the other way round, and the readers DeserializeBin and DeserializeBinZip follow the
-		/// names. Round-tripping needs the matching pair, for example SerializeBin with
-		/// DeserializeBinZip.
-		/// </summary>
 		public override byte[] SerializeBin()
 		{
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
@@ -362,7 +356,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -789,7 +783,10 @@ namespace LogicEngine
 		public static clLogDecision DeserializeObject(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObject(br);
+			}
 		}
 
 		/// <summary>
@@ -871,20 +868,29 @@ namespace LogicEngine
 		public override void DeserializeBinVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 
 		public override void DeserializeBinVersionSafeZip(byte[] data)
 		{
 			byte[] buffer = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buffer, 0))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 
 		public static clLogDecision DeserializeObjectVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
+			}
 		}
 
 		public static clLogDecision DeserializeObjectVersionSafe(GBufferReader br)

@@ -317,9 +317,9 @@ DeserializeBin(Utils.DecompressData(File.ReadAllBytes(fileName)));
 }
 }
 
-public override void DeserializeBin(byte[] data) { using (var br = new GBufferReader(data) ) DeserializeBin(br); }
+public override void DeserializeBin(byte[] data) { using (var br = new GBufferReader(data) ) { br.ReadString(); DeserializeBin(br); } }
 public override void DeserializeBinZip(byte[] data)
-{ var data_ = Utils.DecompressData(data); using (var br = new GBufferReader(data_)) DeserializeBin(br); } 
+{ var data_ = Utils.DecompressData(data); using (var br = new GBufferReader(data_)) { br.ReadString(); DeserializeBin(br); } } 
 
 public override void DeserializeBin(GBufferReader br)
 {
@@ -363,7 +363,7 @@ FemaleText_TagID = br.ReadInt64();
 }
 }
 
-public static clLogText DeserializeObject(byte[] data) { using (var br = new GBufferReader(data)) return DeserializeObject(br); ;} 
+public static clLogText DeserializeObject(byte[] data) { using (var br = new GBufferReader(data)) { br.ReadString(); return DeserializeObject(br); } ;} 
 public static clLogText DeserializeObject(GBufferReader br) { clLogText t1 = new clLogText(); t1.DeserializeBin(br); return t1; }
 /// <summary>
 /// Any exception stops the read, is logged and turns into a false result; fields read before the
@@ -426,9 +426,9 @@ if (File.Exists(fileName))
 DeserializeBinVersionSafe(File.ReadAllBytes(fileName));
 }
 }
-public override void DeserializeBinVersionSafe(byte[] data) { using (var br = new GBufferReader(data)) DeserializeBinVersionSafe(br); }
-public override void DeserializeBinVersionSafeZip(byte[] data) { var data_ = Utils.DecompressData(data); using (var br = new GBufferReader(data_)) DeserializeBinVersionSafe(br);  }
-public static clLogText DeserializeObjectVersionSafe(byte[] data) { using (var br = new GBufferReader(data)) return DeserializeObjectVersionSafe(br);  }
+public override void DeserializeBinVersionSafe(byte[] data) { using (var br = new GBufferReader(data)) { br.ReadString(); DeserializeBinVersionSafe(br); } }
+public override void DeserializeBinVersionSafeZip(byte[] data) { var data_ = Utils.DecompressData(data); using (var br = new GBufferReader(data_)) { br.ReadString(); DeserializeBinVersionSafe(br); }  }
+public static clLogText DeserializeObjectVersionSafe(byte[] data) { using (var br = new GBufferReader(data)) { br.ReadString(); return DeserializeObjectVersionSafe(br); }  }
 
 public static clLogText DeserializeObjectVersionSafe(GBufferReader br)
 { clLogText val = new clLogText();

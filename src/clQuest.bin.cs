@@ -1187,6 +1187,7 @@ public partial class clQuest: BaseObject, LogicEngine.ISerializeBin
     // The reader starts at offset 0, so the byte array must begin with the class name header, with
     // no leading prefix. It is disposed once parsing ends, including when parsing throws.
     using (GBufferReader br = new GBufferReader(data, 0)) {
+      br.ReadString();
       DeserializeBin(br);
     }
 	}
@@ -1198,6 +1199,7 @@ public partial class clQuest: BaseObject, LogicEngine.ISerializeBin
     // compressed bytes to DeserializeBin fails at decompression or at the header.
     byte[] bytes = Utils.DecompressData(data);
     using (GBufferReader br = new GBufferReader(bytes, 0)) {
+      br.ReadString();
       DeserializeBin(br);
     }
   }

@@ -423,6 +423,7 @@ if (Parameters != null)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -498,6 +499,7 @@ if (Parameters != null)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -506,6 +508,7 @@ if (Parameters != null)
       byte[] obj = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(obj, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -514,6 +517,7 @@ if (Parameters != null)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }

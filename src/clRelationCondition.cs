@@ -322,6 +322,7 @@ using System.Collections.Generic;
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -415,6 +416,7 @@ using System.Collections.Generic;
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -427,6 +429,7 @@ using System.Collections.Generic;
             var ds = Utils.DecompressData(data);
             using (var br = new GBufferReader(ds, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -439,6 +442,7 @@ using System.Collections.Generic;
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
