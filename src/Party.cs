@@ -501,7 +501,7 @@ public void SerializeToBinFile(string fileName)
 
         public void SerializeToBinFileZip(string fileName)
             {
-            File.WriteAllBytes(fileName, SerializeBin());
+            File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
             }
 
         public byte[] SerializeBin()
