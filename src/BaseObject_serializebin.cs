@@ -229,6 +229,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -239,6 +240,7 @@ namespace LogicEngine
             byte[] ret=Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ret, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -293,6 +295,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -377,6 +380,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -387,6 +391,7 @@ namespace LogicEngine
             byte[] ret=Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ret, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -396,6 +401,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -639,11 +645,10 @@ if (item.ListType=="List" && item.FieldType=="Class" && item.ClassID=="3B59FE6DC
                         if (objID != 0)
                         {
                         clAbilityItem foundObject = null;
-                        // AbItems is assumed to be non-null with no null entries here, because
-                        // elements are dereferenced without a check.
+                        // AbItems is assumed to be non-null here.
                         foreach (clAbilityItem obj in AbItems)
                         {
-                          if (obj.Static_ObjectID == objID) {foundObject = obj; break;}
+                          if (obj != null && obj.Static_ObjectID == objID) {foundObject = obj; break;}
                         }
                         if (foundObject != null) {foundObject.LoadMod(data.Value);}
                         else
@@ -709,7 +714,7 @@ if (item.ListType=="List" && item.FieldType=="Class" && item.ClassID=="3B59FE6DC
                         clAbilityItem foundObject = null;
                         foreach (clAbilityItem obj in AbItems)
                         {
-                          if (obj.Static_ObjectID == objID) {foundObject = obj; break;}
+                          if (obj != null && obj.Static_ObjectID == objID) {foundObject = obj; break;}
                         }
                         if (foundObject != null) {foundObject.InitMod(data.Value);}
                         }
@@ -758,10 +763,10 @@ if (item.ListType=="List" && item.FieldType=="Class" && item.ClassID=="3B59FE6DC
                   sw.WriteField("AbItems" + "[" + i + "]" + ".Hash", AbItems[i].GetHashCode());
                        if (!sw.ObjSet.Contains(AbItems[i].GetHashCode()))
                           {// если еще не записан
-                           AbItems[i].Serialize(sw, "AbItems" + "[" + i +"]");
-                           // The hash is added after the body is written, so a reference back to
-                           // this item from inside its own body would write it a second time.
+                           // The hash is added before the body is written, so a reference back to
+                           // this item from inside its own body writes only the hash.
                            sw.ObjSet.Add(AbItems[i].GetHashCode());
+                           AbItems[i].Serialize(sw, "AbItems" + "[" + i +"]");
                           }
                   }
                 }

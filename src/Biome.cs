@@ -238,7 +238,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter()) 
       {
         SerializeBin(bw);
-        return Utils.CompressData(bw.ToArray());
+        return bw.ToArray();
       }
     }
 
@@ -247,7 +247,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter()) 
       {
         SerializeBin(bw);
-        return bw.ToArray();
+        return Utils.CompressData(bw.ToArray());
       }
     }
 
@@ -465,6 +465,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data)) 
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -474,6 +475,7 @@ namespace LogicEngine
       byte[] data2 = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(data2)) 
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -549,6 +551,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -634,6 +637,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data)) 
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -643,6 +647,7 @@ namespace LogicEngine
       byte[] data2 = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(data2))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -651,6 +656,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }
@@ -1065,7 +1071,7 @@ namespace LogicEngine
             // Поиск объекта в динамической коллекции
             foreach(var lsi in AbItems)
             {
-              if(lsi.Static_ObjectID == objID)
+              if(lsi != null && lsi.Static_ObjectID == objID)
               {
                 tmp = lsi;
                 break;
@@ -1110,7 +1116,7 @@ namespace LogicEngine
           }
           else
           {
-            Type.LoadMod(sr);
+            Type.LoadMod(o);
           }
         }
       }
@@ -1128,7 +1134,7 @@ namespace LogicEngine
       }
       if(sr.Exists("Coord"))
       {
-        Coord.LoadMod(sr);
+        Coord.LoadMod(sr.ReadObject("Coord"));
       }
     }
 
@@ -1186,7 +1192,7 @@ namespace LogicEngine
             // Поиск объекта в динамической коллекции
             foreach(var lsi in AbItems)
             {
-              if(lsi.Static_ObjectID == objID)
+              if(lsi != null && lsi.Static_ObjectID == objID)
               {
                 tmp = lsi;
                 break;

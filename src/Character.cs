@@ -191,7 +191,7 @@ public byte[] SerializeBin()
 using(GBufferWriter bw = new GBufferWriter())
 {
  SerializeBin(bw);
- return Utils.CompressData(bw.ToArray());
+ return bw.ToArray();
 }
 }
 
@@ -200,7 +200,7 @@ public byte[] SerializeBinZip()
 using(GBufferWriter bw = new GBufferWriter())
 {
  SerializeBin(bw);
- return bw.ToArray();
+ return Utils.CompressData(bw.ToArray());
 }
 }
 
@@ -389,6 +389,7 @@ public void DeserializeBin(byte[] data)
 {
 using(GBufferReader br = new GBufferReader(data, 0))
 {
+ br.ReadString();
  DeserializeBin(br);
 }
 }
@@ -398,6 +399,7 @@ public void DeserializeBinZip(byte[] data)
 byte[] decompressData = Utils.DecompressData(data);
 using(GBufferReader br = new GBufferReader(decompressData, 0))
 {
+ br.ReadString();
  DeserializeBin(br);
 }
 }
@@ -422,6 +424,7 @@ public static Character DeserializeObject(byte[] data)
 {
 using(GBufferReader br = new GBufferReader(data, 0))
 {
+ br.ReadString();
  return DeserializeObject(br);
 }
 }
@@ -505,6 +508,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 {
 using(GBufferReader br = new GBufferReader(data, 0))
 {
+ br.ReadString();
  DeserializeBinVersionSafe(br);
 }
 }
@@ -514,6 +518,7 @@ public void DeserializeBinVersionSafeZip(byte[] data)
 byte[] decompress = Utils.DecompressData(data);
 using(GBufferReader br = new GBufferReader(decompress, 0))
 {
+ br.ReadString();
  DeserializeBinVersionSafe(br);
 }
 }
@@ -522,6 +527,7 @@ public static Character DeserializeObjectVersionSafe(byte[] data)
 {
 using(GBufferReader br = new GBufferReader(data, 0))
 {
+ br.ReadString();
  return DeserializeObjectVersionSafe(br);
 }
 }
@@ -977,7 +983,7 @@ if(sr == null) return;
        }
        else
        {
-        s_Party.LoadMod(sr);
+        s_Party.LoadMod(tmpRIParent);
        }
      }
    }
@@ -993,7 +999,7 @@ if(sr == null) return;
        }
        else
        {
-        s_Inventory.LoadMod(sr);
+        s_Inventory.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1009,7 +1015,7 @@ if(sr == null) return;
        }
        else
        {
-        this.StatSystem.LoadMod(sr);
+        this.StatSystem.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1025,7 +1031,7 @@ if(sr == null) return;
        }
        else
        {
-        this.SkillSystem.LoadMod(sr);
+        this.SkillSystem.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1041,7 +1047,7 @@ if(sr == null) return;
        }
        else
        {
-        Dress.LoadMod(sr);
+        Dress.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1057,7 +1063,7 @@ if(sr == null) return;
        }
        else
        {
-        Face.LoadMod(sr);
+        Face.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1073,7 +1079,7 @@ if(sr == null) return;
        }
        else
        {
-        Gender.LoadMod(sr);
+        Gender.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1089,7 +1095,7 @@ if(sr == null) return;
        }
        else
        {
-        HomeLocation.LoadMod(sr);
+        HomeLocation.LoadMod(tmpRIParent);
        }
      }
    }
@@ -1109,7 +1115,7 @@ if(sr == null) return;
          clOrigin unitOrigin = null;
          // Matching stops at the first element with that static ID, so duplicate IDs in the list
          // patch only the earliest one.
-         foreach (var unit in Origin) if (unit.Static_ObjectID == tmpRIChildStaticID) { unitOrigin = unit; break; }
+         foreach (var unit in Origin) if (unit != null && unit.Static_ObjectID == tmpRIChildStaticID) { unitOrigin = unit; break; }
          if(unitOrigin != null) unitOrigin.LoadMod(tmpRIItem.Value);
          else
          {
@@ -1273,7 +1279,7 @@ if(sr == null) return;
        if (tmpRIChildStaticID != 0)
        {
          clOrigin unitOrigin = null;
-         foreach (var unit in Origin) if (unit.Static_ObjectID == tmpRIChildStaticID) { unitOrigin = unit; break; }
+         foreach (var unit in Origin) if (unit != null && unit.Static_ObjectID == tmpRIChildStaticID) { unitOrigin = unit; break; }
          if(unitOrigin != null) unitOrigin.InitMod(tmpRIItem.Value);
        }
      }

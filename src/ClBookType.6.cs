@@ -61,7 +61,7 @@ namespace LogicEngine
             // This is the pattern for single references. With a ValueID, the reference is replaced
             // only when the id is nonzero and already registered; zero or unknown ids keep the
             // current reference. Without a ValueID, the current object is patched in place from
-            // sr.
+            // its own entry.
             if (sr.Exists("Knowledge"))
                 {
                     fns = sr.ReadObject("Knowledge");
@@ -77,7 +77,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            Knowledge.LoadMod(sr);
+                            Knowledge.LoadMod(fns);
                         }
                     }
                 }
@@ -93,7 +93,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            Rarity.LoadMod(sr);
+                            Rarity.LoadMod(fns);
                         }
                     }
                 }
@@ -114,7 +114,7 @@ namespace LogicEngine
                             // the current list. For example, 50 incoming groups checked against 50
                             // existing ones take up to 2500 comparisons.
                             foreach(var dd in this.Groups)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 // A matching entry is patched in place. Its list position and its
@@ -159,7 +159,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            Legal.LoadMod(sr);
+                            Legal.LoadMod(fns);
                         }
                     }
                 }
@@ -177,7 +177,7 @@ namespace LogicEngine
                         {
                             clRarity jj = null;
                             foreach(var dd in this.IngredientRarity)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -214,7 +214,7 @@ namespace LogicEngine
                         }
                         else
                         {
-                            Slot.LoadMod(sr);
+                            Slot.LoadMod(fns);
                         }
                     }
                 }
@@ -232,7 +232,7 @@ namespace LogicEngine
                         {
                             clIngredientPropertyType jj = null;
                             foreach(var dd in this.StableIngredientProps)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -291,7 +291,7 @@ namespace LogicEngine
                         {
                             clBiomeType jj = null;
                             foreach(var dd in this.Biomes)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -327,7 +327,7 @@ namespace LogicEngine
                         {
                             clLocationType jj = null;
                             foreach(var dd in this.Locations)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -372,7 +372,7 @@ namespace LogicEngine
                         {
                             clFacePart jj = null;
                             foreach(var dd in this.FaceParts)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -427,7 +427,7 @@ namespace LogicEngine
                         {
                             clAbilityItem jj = null;
                             foreach(var dd in this.AbItems)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if(jj != null)
                             {
                                 jj.LoadMod(items.Value);
@@ -474,7 +474,7 @@ namespace LogicEngine
                             }
                             else
                             {
-                                this.Skill.LoadMod(sr);
+                                this.Skill.LoadMod(fns);
                             }
                         }
                     }
@@ -490,7 +490,7 @@ namespace LogicEngine
                             }
                             else
                             {
-                                Craft.LoadMod(sr);
+                                Craft.LoadMod(fns);
                             }
                         }
                     }
@@ -507,7 +507,7 @@ namespace LogicEngine
                             {
                                 clKnowledgeType jj = null;
                                 foreach(var dd in this.KnowledgeList)
-                                { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                                { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                                 if(jj != null)
                                 {
                                     jj.LoadMod(items.Value);
@@ -544,7 +544,7 @@ namespace LogicEngine
                             }
                             else
                             {
-                                NeedCraft.LoadMod(sr);
+                                NeedCraft.LoadMod(fns);
                             }
                         }
                     }
@@ -638,7 +638,7 @@ namespace LogicEngine
                     {
                         clItemGroup jj = null;
                         foreach (var dd in this.Groups)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -670,7 +670,7 @@ namespace LogicEngine
                     {
                         clRarity jj = null;
                         foreach (var dd in this.IngredientRarity)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -702,7 +702,7 @@ namespace LogicEngine
                     {
                         clIngredientPropertyType jj = null;
                         foreach (var dd in this.StableIngredientProps)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -722,7 +722,7 @@ namespace LogicEngine
                     {
                         clBiomeType jj = null;
                         foreach (var dd in this.Biomes)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -742,7 +742,7 @@ namespace LogicEngine
                     {
                         clLocationType jj = null;
                         foreach (var dd in this.Locations)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -762,7 +762,7 @@ namespace LogicEngine
                     {
                         clFacePart jj = null;
                         foreach (var dd in this.FaceParts)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -782,7 +782,7 @@ namespace LogicEngine
                     {
                         clAbilityItem jj = null;
                         foreach (var dd in this.AbItems)
-                        { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                        { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                         if (jj != null)
                         {
                             jj.InitMod(items.Value);
@@ -827,7 +827,7 @@ namespace LogicEngine
                         {
                             clKnowledgeType jj = null;
                             foreach (var dd in this.KnowledgeList)
-                            { if (dd.Static_ObjectID == j2) { jj = dd; break; } }
+                            { if (dd != null && dd.Static_ObjectID == j2) { jj = dd; break; } }
                             if (jj != null)
                             {
                                 jj.InitMod(items.Value);

@@ -169,7 +169,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
         using (var bw = new GBufferWriter())
         {
             SerializeBin(bw);
-            return Utils.CompressData(bw.ToArray());
+            return bw.ToArray();
         }
     }
     public byte[] SerializeBinZip()
@@ -177,7 +177,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
         using (var bw = new GBufferWriter())
         {
             SerializeBin(bw);
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
         }
     }
     public void SerializeBin(GBufferWriter bw)
@@ -310,6 +310,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -318,6 +319,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
         var data2 = Utils.DecompressData(data);
         using (var br = new GBufferReader(data2, 0))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -365,6 +367,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -438,6 +441,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -446,6 +450,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
         var data2 = Utils.DecompressData(data);
         using (var br = new GBufferReader(data2, 0))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -453,6 +458,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }
@@ -700,7 +706,7 @@ public virtual void GetAbilityFieldList(List<object> list, bool goInDeep = false
                 {
                     // This is a linear search. The first entry with the same static id receives
                     // the mod data.
-                    if (qq.Static_ObjectID == static_id)
+                    if (qq != null && qq.Static_ObjectID == static_id)
                     {
                         tcx_obj = qq;
                         break;
@@ -777,7 +783,7 @@ tcx_obj.LoadMod(fff.Value);
                 // that already exist.
                 foreach (clKnowledgeType qq in Knowledge)
                 {
-                    if (qq.Static_ObjectID == static_id)
+                    if (qq != null && qq.Static_ObjectID == static_id)
                     {
                         tcx_obj = qq;
                         break;

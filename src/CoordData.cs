@@ -470,6 +470,7 @@ bw.Position = checkPos2;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -480,6 +481,7 @@ bw.Position = checkPos2;
             byte[] decompressData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decompressData))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -549,6 +551,7 @@ liter = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return CoordData.DeserializeObject(br);
             }
         }
@@ -628,6 +631,7 @@ liter = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -638,6 +642,7 @@ liter = br.ReadInt32();
             byte[] decompressData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decompressData))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -647,6 +652,7 @@ liter = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return CoordData.DeserializeObjectVersionSafe(br);
             }
         }
@@ -979,7 +985,7 @@ Visibility = liter_;
 }
             if (sr.Exists("Coord"))
             {
-this.Coord.LoadMod(sr);
+this.Coord.LoadMod(sr.ReadObject("Coord"));
 }
             if (sr.Exists("Biome"))
             {
@@ -996,9 +1002,9 @@ this.Coord.LoadMod(sr);
      }
      else
      {
-      // This passes the whole sr, not element, into the existing Biome and changes that instance
-      // in place. If the Biome is shared, every holder sees the change.
-      this.Biome.LoadMod(sr);
+      // This changes the existing Biome in place. If the Biome is shared, every holder sees the
+      // change.
+      this.Biome.LoadMod(element);
      }
     }
             }
@@ -1015,7 +1021,7 @@ this.Coord.LoadMod(sr);
      }
      else
      {
-      this.Location.LoadMod(sr);
+      this.Location.LoadMod(element);
      }
     }
             }

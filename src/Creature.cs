@@ -305,7 +305,6 @@ namespace LogicEngine
 		
 		public override void SerializeToBinFileZip(string fileName)
 		{
-			// SerializeBin already returns compressed bytes, so this file is compressed twice.
 			System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 		
@@ -316,10 +315,6 @@ namespace LogicEngine
 			{
 				SerializeBin(bw);
 				data = bw.ToArray();
-				// This method compresses its output and SerializeBinZip below does not, the
-				// reverse of what their names suggest; DeserializeBin reads uncompressed bytes, so
-				// callers must pair these by behaviour, not by name.
-				data = Utils.CompressData(data);
 			}
 			return data;
 		}
@@ -331,6 +326,7 @@ namespace LogicEngine
 			{
 				SerializeBin(bw);
 				data = bw.ToArray();
+				data = Utils.CompressData(data);
 			}
 			return data;
 		}
@@ -600,6 +596,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -609,6 +606,7 @@ namespace LogicEngine
 			byte[] newdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(newdata))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -712,6 +710,7 @@ namespace LogicEngine
 			Creature obj = null;
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				obj = DeserializeObject(br);
 			}
 			return obj;
@@ -794,6 +793,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -803,6 +803,7 @@ namespace LogicEngine
 			byte[] newdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(newdata))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -812,6 +813,7 @@ namespace LogicEngine
 			Creature obj = null;
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				obj = DeserializeObjectVersionSafe(br);
 			}
 			return obj;
@@ -1270,13 +1272,13 @@ namespace LogicEngine
 					if (Static_ObjectID != 0)
 					{
 						clAbilityItem readObject = null;
-						// This throws if AbItems is null or contains null, and only elements
+						// This throws if AbItems is null, and only elements
 						// matching by Static_ObjectID are patched. New items are appended only
 						// when the mod has an AbItems entry, and are then registered as static
 						// objects under the id they carry.
 						foreach(clAbilityItem tmpObj in AbItems)
 						{
-							if (tmpObj.Static_ObjectID == Static_ObjectID)
+							if (tmpObj != null && tmpObj.Static_ObjectID == Static_ObjectID)
 							{
 								readObject = tmpObj;
 								break;
@@ -1316,9 +1318,9 @@ namespace LogicEngine
 					}
 					else
 					{
-						// If the link has no ValueID, the whole mod item sr, not staticClassLink,
-						// is applied to the existing Type; a null Type throws here.
-						Type.LoadMod(sr);
+						// If the link has no ValueID, staticClassLink is applied to the existing
+						// Type; a null Type throws here.
+						Type.LoadMod(staticClassLink);
 					}
 				}
 			}
@@ -1334,7 +1336,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						s_Party.LoadMod(sr);
+						s_Party.LoadMod(staticClassLink);
 					}
 				}
 			}
@@ -1389,7 +1391,7 @@ namespace LogicEngine
 						clAbilityItem readObject = null;
 						foreach(clAbilityItem tmpObj in AbItems)
 						{
-							if (tmpObj.Static_ObjectID == Static_ObjectID)
+							if (tmpObj != null && tmpObj.Static_ObjectID == Static_ObjectID)
 							{
 								readObject = tmpObj;
 								break;

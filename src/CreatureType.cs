@@ -1142,26 +1142,26 @@ namespace LogicEngine
 		}
 
 		/// <summary>
-		/// The bytes this returns are passed through Utils.CompressData before being returned.
+		/// The bytes this returns are the raw buffer, with no compression step applied.
 		/// </summary>
 		public override byte[] SerializeBin()
 		{
 			using (var bw = new GBufferWriter())
 			{
 				this.SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
 		/// <summary>
-		/// The bytes this returns are the raw buffer, with no compression step applied.
+		/// The bytes this returns are passed through Utils.CompressData before being returned.
 		/// </summary>
 		public override byte[] SerializeBinZip()
 		{
 			using (var bw = new GBufferWriter())
 			{
 				this.SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -2092,6 +2092,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -2101,6 +2102,7 @@ namespace LogicEngine
 			byte[] data_decomp = Utils.DecompressData(data);
 			using (var br = new GBufferReader(data_decomp, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -2520,6 +2522,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -2605,6 +2608,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -2614,6 +2618,7 @@ namespace LogicEngine
 			byte[] data_decomp = Utils.DecompressData(data);
 			using (var br = new GBufferReader(data_decomp, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -2622,6 +2627,7 @@ namespace LogicEngine
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -4244,11 +4250,11 @@ namespace LogicEngine
 					if (stid != 0)
 					{
 						clAbilityItem uv = null;
-						// The list is searched directly, so it must be non-null and free of null
-						// entries when a mod names this field.
+						// The list is searched directly, so it must be non-null when a mod names
+						// this field.
 						foreach (var obj in AbItems)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clAbilityItem)obj;
 								break;
@@ -4285,7 +4291,7 @@ namespace LogicEngine
 				{
 					// With a ValueID, the reference is switched to an existing registered object,
 					// and an unknown id leaves it unchanged. Without one, the current object is
-					// patched from the same reader.
+					// patched from its own entry.
 					if (rItem.Exists("ValueID"))
 					{
 						stid = rItem.ReadInt64("ValueID");
@@ -4295,7 +4301,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Knowledge.LoadMod(sr);
+						Knowledge.LoadMod(rItem);
 					}
 				}
 			}
@@ -4313,7 +4319,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Rarity.LoadMod(sr);
+						Rarity.LoadMod(rItem);
 					}
 				}
 			}
@@ -4329,7 +4335,7 @@ namespace LogicEngine
 						clLoot uv = null;
 						foreach (var obj in LootTable)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLoot)obj;
 								break;
@@ -4377,7 +4383,7 @@ namespace LogicEngine
 						clBiomeType uv = null;
 						foreach (var obj in Biomes)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clBiomeType)obj;
 								break;
@@ -4417,7 +4423,7 @@ namespace LogicEngine
 						clLocationType uv = null;
 						foreach (var obj in Locations)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLocationType)obj;
 								break;
@@ -4457,7 +4463,7 @@ namespace LogicEngine
 						clLoot uv = null;
 						foreach (var obj in TradeTable)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLoot)obj;
 								break;
@@ -4515,7 +4521,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						StartReputation.LoadMod(sr);
+						StartReputation.LoadMod(rItem);
 					}
 				}
 			}
@@ -4531,7 +4537,7 @@ namespace LogicEngine
 						clCreatureGroup uv = null;
 						foreach (var obj in Groups)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clCreatureGroup)obj;
 								break;
@@ -4587,7 +4593,7 @@ namespace LogicEngine
 						clBodyTarget uv = null;
 						foreach (var obj in BodyTargets)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clBodyTarget)obj;
 								break;
@@ -4633,7 +4639,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Event.LoadMod(sr);
+						Event.LoadMod(rItem);
 					}
 				}
 			}
@@ -4649,7 +4655,7 @@ namespace LogicEngine
 						EventType uv = null;
 						foreach (var obj in BaseEvents)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (EventType)obj;
 								break;
@@ -4730,7 +4736,7 @@ namespace LogicEngine
 						clAbilityItem uv = null;
 						foreach (var obj in AbItems)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clAbilityItem)obj;
 								break;
@@ -4783,7 +4789,7 @@ namespace LogicEngine
 						clLoot uv = null;
 						foreach (var obj in LootTable)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLoot)obj;
 								break;
@@ -4808,7 +4814,7 @@ namespace LogicEngine
 						clBiomeType uv = null;
 						foreach (var obj in Biomes)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clBiomeType)obj;
 								break;
@@ -4833,7 +4839,7 @@ namespace LogicEngine
 						clLocationType uv = null;
 						foreach (var obj in Locations)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLocationType)obj;
 								break;
@@ -4858,7 +4864,7 @@ namespace LogicEngine
 						clLoot uv = null;
 						foreach (var obj in TradeTable)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clLoot)obj;
 								break;
@@ -4897,7 +4903,7 @@ namespace LogicEngine
 						clCreatureGroup uv = null;
 						foreach (var obj in Groups)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clCreatureGroup)obj;
 								break;
@@ -4922,7 +4928,7 @@ namespace LogicEngine
 						clBodyTarget uv = null;
 						foreach (var obj in BodyTargets)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (clBodyTarget)obj;
 								break;
@@ -4961,7 +4967,7 @@ namespace LogicEngine
 						EventType uv = null;
 						foreach (var obj in BaseEvents)
 						{
-							if (obj.Static_ObjectID == stid)
+							if (obj != null && obj.Static_ObjectID == stid)
 							{
 								uv = (EventType)obj;
 								break;

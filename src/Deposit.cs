@@ -342,8 +342,6 @@ namespace LogicEngine
 		/// <param name="fileName">Имя файла</param>
 		public override void SerializeToBinFile(string fileName)
 		{
-			// SerializeBin returns data that is already compressed, so this file is compressed
-			// too.
 			File.WriteAllBytes(fileName, SerializeBin());
 		}
 		/// <summary>
@@ -352,7 +350,6 @@ namespace LogicEngine
 		/// <param name="fileName">Имя файла</param>
 		public override void SerializeToBinFileZip(string fileName)
 		{
-			// SerializeBin already compresses, so this writes data compressed twice.
 			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 
@@ -367,8 +364,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// This returns compressed bytes, while SerializeBinZip returns them uncompressed.
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		/// <summary>
@@ -380,8 +376,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// Uncompressed output, the opposite of what the method name suggests.
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -681,18 +676,20 @@ namespace LogicEngine
 		}
 		public override void DeserializeBin(Byte[] data)
 		{
-			// The reader starts at offset 0 and expects Type data first, with no class name before
-			// it.
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				DeserializeBin(br);
+			}
 		}
 		public override void DeserializeBinZip(Byte[] data)
 		{
-			// This decompresses its input, which matches SerializeBinZip only when that data was
-			// compressed elsewhere.
 			Byte[] arr = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(arr, 0))
+			{
+				br.ReadString();
 				DeserializeBin(br);
+			}
 		}
 		public override void DeserializeBin(GBufferReader br)
 		{
@@ -791,7 +788,10 @@ namespace LogicEngine
 		public static Deposit DeserializeObject(Byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObject(br);
+			}
 		}
 		/// <summary>
 		/// Создание нового экземпляра класса по массиву байт
@@ -883,14 +883,20 @@ namespace LogicEngine
 		public override void DeserializeBinVersionSafe(Byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 		public override void DeserializeBinVersionSafeZip(Byte[] data)
 		{
 			Byte[] arr = Utils.DecompressData(data);
 			// The input is decompressed here, which matches SerializeBinVersionSafeZip.
 			using (GBufferReader br = new GBufferReader(arr, 0))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 		/// <summary>
 		/// Создание нового экземпляра класса по массиву байт - безопасный
@@ -899,7 +905,10 @@ namespace LogicEngine
 		public static Deposit DeserializeObjectVersionSafe(Byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
+			}
 		}
 		/// <summary>
 		/// Создание нового экземпляра класса по массиву байт - безопасный
@@ -1444,16 +1453,14 @@ namespace LogicEngine
 					}
 					else
 					{
-						// This passes the parent reader, not the Type sub-item, and needs Type to
-						// be non-null.
-						Type.LoadMod(sr);
+						// This needs Type to be non-null.
+						Type.LoadMod(ri);
 					}
 				}
 			}
 			if (sr.Exists("Coord"))
 			{
-				// This also passes the whole deposit item to Coord.
-				Coord.LoadMod(sr);
+				Coord.LoadMod(sr.ReadObject("Coord"));
 			}
 			if (sr.Exists("Level"))
 			{
@@ -1485,11 +1492,11 @@ namespace LogicEngine
 					if (cid != 0)
 					{
 						clAbilityItem OBJ = null;
-						// Goes through AbItems without checking for null, so the list and its
-						// entries must be non-null here.
+						// Goes through AbItems without checking for null, so the list must be
+						// non-null here.
 						foreach (var obj in AbItems)
 						{
-							if (obj.Static_ObjectID == cid)
+							if (obj != null && obj.Static_ObjectID == cid)
 							{
 								OBJ = obj;
 								break;
@@ -1531,9 +1538,8 @@ namespace LogicEngine
 					}
 					else
 					{
-						// This edits the existing Resource using the parent reader and needs
-						// Resource to be non-null.
-						Resource.LoadMod(sr);
+						// This edits the existing Resource and needs Resource to be non-null.
+						Resource.LoadMod(ri);
 					}
 				}
 			}
@@ -1611,7 +1617,7 @@ namespace LogicEngine
 						clAbilityItem OBJ = null;
 						foreach (var obj in AbItems)
 						{
-							if (obj.Static_ObjectID == cid)
+							if (obj != null && obj.Static_ObjectID == cid)
 							{
 								OBJ = obj;
 								break;

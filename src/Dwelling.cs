@@ -398,7 +398,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
@@ -407,7 +407,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		/// <summary>
@@ -689,6 +689,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0)) 
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -698,6 +699,7 @@ namespace LogicEngine
 			byte[] ddata = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(ddata, 0)) 
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -831,6 +833,7 @@ namespace LogicEngine
 		{ 
 			using(GBufferReader br = new GBufferReader(data, 0)) 
 			{
+				br.ReadString();
 				return DeserializeObject(br); 
 			}
 		}
@@ -923,6 +926,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0)) 
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -932,6 +936,7 @@ namespace LogicEngine
 			byte[] ddata = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(ddata, 0)) 
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -941,6 +946,7 @@ namespace LogicEngine
 		{ 
 			using(GBufferReader br = new GBufferReader(data, 0)) 
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br); 
 			}
 		}
@@ -1466,7 +1472,7 @@ namespace LogicEngine
 		/// <summary>
 		/// Mod override: only keys that are present change anything. Object fields given with a
 		/// ValueID are swapped for the registered object from ClassCreator.AllStaticObjects.
-		/// Without a ValueID, the existing object is updated in place from this same item.
+		/// Without a ValueID, the existing object is updated in place from its own entry.
 		/// </summary>
 		public override void LoadMod(ReadItem sr)
 		{
@@ -1491,13 +1497,13 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.Type.LoadMod(sr);
+					this.Type.LoadMod(item);
 				}
 				}
 			}
 			if (sr.Exists("Coord"))
 			{
-					this.Coord.LoadMod(sr);
+					this.Coord.LoadMod(sr.ReadObject("Coord"));
 			}
 			if (sr.Exists("Level"))
 			{
@@ -1529,7 +1535,7 @@ namespace LogicEngine
 					if (static_id != 0) 
 					{
 						clAbilityItem item_i = null;
-						foreach (var my_item in AbItems) { if (my_item.Static_ObjectID == static_id) { item_i = my_item; break; } }
+						foreach (var my_item in AbItems) { if (my_item != null && my_item.Static_ObjectID == static_id) { item_i = my_item; break; } }
 						if (item_i != null)
 						{
 							item_i.LoadMod(kv.Value);
@@ -1564,7 +1570,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.Creature.LoadMod(sr);
+					this.Creature.LoadMod(item);
 				}
 				}
 			}
@@ -1584,7 +1590,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.BaseEvent.LoadMod(sr);
+					this.BaseEvent.LoadMod(item);
 				}
 				}
 			}
@@ -1654,7 +1660,7 @@ namespace LogicEngine
 					if (static_id != 0) 
 					{
 						clAbilityItem item_i = null;
-						foreach (var my_item in AbItems) { if (my_item.Static_ObjectID == static_id) { item_i = my_item; break; } }
+						foreach (var my_item in AbItems) { if (my_item != null && my_item.Static_ObjectID == static_id) { item_i = my_item; break; } }
 						if (item_i != null)
 						{
 							item_i.InitMod(kv.Value);

@@ -190,7 +190,7 @@ namespace LogicEngine
             using (GBufferWriter gbw = new GBufferWriter())
             {
                 SerializeBin(gbw);
-                return Utils.CompressData(gbw.ToArray());
+                return gbw.ToArray();
             }
         }
         /// <summary>
@@ -201,7 +201,7 @@ namespace LogicEngine
             using (GBufferWriter gbw = new GBufferWriter())
             {
                 SerializeBin(gbw);
-                return gbw.ToArray();
+                return Utils.CompressData(gbw.ToArray());
             }
         }
         /// <summary>
@@ -532,6 +532,7 @@ namespace LogicEngine
         {
             using (GBufferReader gbr = new GBufferReader(data))
             {
+                gbr.ReadString();
                 DeserializeBin(gbr);
             }
         }
@@ -543,6 +544,7 @@ namespace LogicEngine
             byte[] dst = Utils.DecompressData(data);
             using (GBufferReader gbr = new GBufferReader(dst))
             {
+                gbr.ReadString();
                 DeserializeBin(gbr);
             }
         }
@@ -683,6 +685,7 @@ namespace LogicEngine
         {
             using (GBufferReader gbr = new GBufferReader(data))
             {
+                gbr.ReadString();
                 return DeserializeObject(gbr);
             }
         }
@@ -919,6 +922,7 @@ namespace LogicEngine
         {
             using (GBufferReader gbr = new GBufferReader(data))
             {
+                gbr.ReadString();
                 DeserializeBinVersionSafe(gbr);
             }
         }
@@ -930,6 +934,7 @@ namespace LogicEngine
             byte[] dst = Utils.DecompressData(data);
             using (GBufferReader gbr = new GBufferReader(dst))
             {
+                gbr.ReadString();
                 DeserializeBinVersionSafe(gbr);
             }
         }
@@ -940,6 +945,7 @@ namespace LogicEngine
         {
             using (GBufferReader gbr = new GBufferReader(data))
             {
+                gbr.ReadString();
                 return DeserializeObjectVersionSafe(gbr);
             }
         }
@@ -1563,7 +1569,7 @@ namespace LogicEngine
                 }
                 else
                 {
-                    Map.LoadMod(sr);
+                    Map.LoadMod(fr);
                 }
             }
             }
@@ -1582,7 +1588,7 @@ namespace LogicEngine
                 }
                 else
                 {
-                    Spire.LoadMod(sr);
+                    Spire.LoadMod(fr);
                 }
             }
             }
@@ -1603,7 +1609,7 @@ namespace LogicEngine
                         Character item = null;
                         foreach (var field in Characters)
                         {
-                            if (field.Static_ObjectID == objID)
+                            if (field != null && field.Static_ObjectID == objID)
                             {
                                 item = field;
                                 break;
@@ -1651,7 +1657,7 @@ namespace LogicEngine
                         Character item = null;
                         foreach (var field in Dead)
                         {
-                            if (field.Static_ObjectID == objID)
+                            if (field != null && field.Static_ObjectID == objID)
                             {
                                 item = field;
                                 break;
@@ -1765,7 +1771,7 @@ namespace LogicEngine
                         Character item = null;
                         foreach (var field in Characters)
                         {
-                            if (field.Static_ObjectID == objID)
+                            if (field != null && field.Static_ObjectID == objID)
                             {
                                 item = field;
                                 break;
@@ -1794,7 +1800,7 @@ namespace LogicEngine
                         Character item = null;
                         foreach (var field in Dead)
                         {
-                            if (field.Static_ObjectID == objID)
+                            if (field != null && field.Static_ObjectID == objID)
                             {
                                 item = field;
                                 break;

@@ -241,21 +241,17 @@ namespace LogicEngine {
 			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 
-		/// <summary>
-		/// This non-zip overload returns compressed data, and SerializeBinZip below returns raw
-		/// data. Loaders must be paired to match that behaviour, not the method names.
-		/// </summary>
 		public byte[] SerializeBin() {
 			using (GBufferWriter bw = new GBufferWriter()) {
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
 		public byte[] SerializeBinZip() {
 			using (GBufferWriter bw = new GBufferWriter()) {
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -469,6 +465,7 @@ namespace LogicEngine {
 
 		public void DeserializeBin(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -476,6 +473,7 @@ namespace LogicEngine {
 		public void DeserializeBinZip(byte[] data) {
 			byte[] unpacked = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(unpacked, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -554,6 +552,7 @@ namespace LogicEngine {
 
 		public static HexMap DeserializeObject(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -614,6 +613,7 @@ namespace LogicEngine {
 
 		public void DeserializeBinVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -621,12 +621,14 @@ namespace LogicEngine {
 		public void DeserializeBinVersionSafeZip(byte[] data) {
 			byte[] unpacked = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(unpacked, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 
 		public static HexMap DeserializeObjectVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -980,10 +982,9 @@ namespace LogicEngine {
 					if (field.Value.Exists("StaticObjectID")) staticId = field.Value.ReadInt64("StaticObjectID");
 					if (staticId == 0) continue;
 					CoordData existing = null;
-					// Throws on a null list entry or a null list, because both are dereferenced
-					// without a check.
+					// Throws on a null list.
 					foreach (CoordData data in s_CoordDatas) {
-						if (data.Static_ObjectID == staticId) { existing = data; break; }
+						if (data != null && data.Static_ObjectID == staticId) { existing = data; break; }
 					}
 					if (existing != null) existing.LoadMod(field.Value);
 					else if (sr.Exists("s_CoordDatas")) {
@@ -1006,7 +1007,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					BiomeData existing = null;
 					foreach (BiomeData data in s_BiomeDatas) {
-						if (data.Static_ObjectID == staticId) { existing = data; break; }
+						if (data != null && data.Static_ObjectID == staticId) { existing = data; break; }
 					}
 					if (existing != null) existing.LoadMod(field.Value);
 					else if (sr.Exists("s_BiomeDatas")) {
@@ -1029,7 +1030,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					Party existing = null;
 					foreach (Party party in PlayerParties) {
-						if (party.Static_ObjectID == staticId) { existing = party; break; }
+						if (party != null && party.Static_ObjectID == staticId) { existing = party; break; }
 					}
 					if (existing != null) existing.LoadMod(field.Value);
 					else if (sr.Exists("PlayerParties")) {
@@ -1052,7 +1053,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					Party existing = null;
 					foreach (Party party in AIParties) {
-						if (party.Static_ObjectID == staticId) { existing = party; break; }
+						if (party != null && party.Static_ObjectID == staticId) { existing = party; break; }
 					}
 					if (existing != null) existing.LoadMod(field.Value);
 					else if (sr.Exists("AIParties")) {
@@ -1096,7 +1097,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					CoordData existing = null;
 					foreach (CoordData data in s_CoordDatas) {
-						if (data.Static_ObjectID == staticId) { existing = data; break; }
+						if (data != null && data.Static_ObjectID == staticId) { existing = data; break; }
 					}
 					if (existing != null) existing.InitMod(field.Value);
 				}
@@ -1109,7 +1110,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					BiomeData existing = null;
 					foreach (BiomeData data in s_BiomeDatas) {
-						if (data.Static_ObjectID == staticId) { existing = data; break; }
+						if (data != null && data.Static_ObjectID == staticId) { existing = data; break; }
 					}
 					if (existing != null) existing.InitMod(field.Value);
 				}
@@ -1122,7 +1123,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					Party existing = null;
 					foreach (Party party in PlayerParties) {
-						if (party.Static_ObjectID == staticId) { existing = party; break; }
+						if (party != null && party.Static_ObjectID == staticId) { existing = party; break; }
 					}
 					if (existing != null) existing.InitMod(field.Value);
 				}
@@ -1135,7 +1136,7 @@ namespace LogicEngine {
 					if (staticId == 0) continue;
 					Party existing = null;
 					foreach (Party party in AIParties) {
-						if (party.Static_ObjectID == staticId) { existing = party; break; }
+						if (party != null && party.Static_ObjectID == staticId) { existing = party; break; }
 					}
 					if (existing != null) existing.InitMod(field.Value);
 				}

@@ -97,10 +97,7 @@ public class Inventory : ISerializeBin
     using(GBufferWriter bw = new GBufferWriter())
     {
       SerializeBin(bw);
-      // The compressed bytes are what come back here, while SerializeBinZip below returns them
-      // uncompressed, so SerializeToBinFileZip compresses twice. Keep each reader paired with the
-      // writer that produced its bytes.
-      return Utils.CompressData(bw.ToArray());
+      return bw.ToArray();
     }
   }
   public byte[] SerializeBinZip()
@@ -108,9 +105,7 @@ public class Inventory : ISerializeBin
     using(GBufferWriter bw = new GBufferWriter())
     {
       SerializeBin(bw);
-      // The buffer comes back uncompressed here, so feed it to DeserializeBin, not to
-      // DeserializeBinZip.
-      return bw.ToArray();
+      return Utils.CompressData(bw.ToArray());
     }
   }
 
@@ -176,6 +171,7 @@ public class Inventory : ISerializeBin
   {
     using(GBufferReader br = new GBufferReader(data, 0))
     {
+      br.ReadString();
       DeserializeBin(br);
     }
   }
@@ -184,6 +180,7 @@ public class Inventory : ISerializeBin
     byte[] dataUncompress = Utils.DecompressData(data);
     using(GBufferReader br = new GBufferReader(dataUncompress, 0))
     {
+      br.ReadString();
       DeserializeBin(br);
     }
   }
@@ -196,6 +193,7 @@ public class Inventory : ISerializeBin
   {
     using(GBufferReader br = new GBufferReader(data, 0))
     {
+      br.ReadString();
       return DeserializeObject(br);
     }
   }
@@ -265,17 +263,20 @@ public class Inventory : ISerializeBin
   }
   public void DeserializeBinVersionSafe(byte[] data) {
     using(GBufferReader br = new GBufferReader(data, 0)) {
+      br.ReadString();
       DeserializeBinVersionSafe(br);
     }
   }
   public void DeserializeBinVersionSafeZip(byte[] data) {
     byte[] dataUncompress = Utils.DecompressData(data);
     using(GBufferReader br = new GBufferReader(dataUncompress, 0)) {
+      br.ReadString();
       DeserializeBinVersionSafe(br);
     }
   }
   public static Inventory DeserializeObjectVersionSafe(byte[] data) {
     using(GBufferReader br = new GBufferReader(data, 0)) {
+      br.ReadString();
       return DeserializeObjectVersionSafe(br);
     }
   }

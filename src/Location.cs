@@ -347,6 +347,7 @@ namespace LogicEngine
         {   // DESERIALIZE Location
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -355,6 +356,7 @@ namespace LogicEngine
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -442,6 +444,7 @@ namespace LogicEngine
         {   // DESERIALIZE Location
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -617,6 +620,7 @@ namespace LogicEngine
         {   // DESERIALIZE Location
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -625,6 +629,7 @@ namespace LogicEngine
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -632,6 +637,7 @@ namespace LogicEngine
         {   // DESERIALIZE Location
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1000,10 +1006,9 @@ namespace LogicEngine
                     if (StaticObjectID != 0)
                     {//Load elem in StaticObject
                         clAbilityItem temp = null;
-                        // AbItems must not be null and must hold no null entries when the patch
-                        // lists items, because each element's Static_ObjectID is read.
+                        // AbItems must not be null when the patch lists items.
                         foreach (clAbilityItem obj in this.AbItems)
-                            if (obj.Static_ObjectID == StaticObjectID) { temp = obj; break; }
+                            if (obj != null && obj.Static_ObjectID == StaticObjectID) { temp = obj; break; }
                         if (temp != null)
                         {
                             temp.LoadMod(elem.Value);
@@ -1036,8 +1041,7 @@ namespace LogicEngine
                 {
                     // ValueID swaps the reference for a registered static type, and an unknown ID
                     // leaves Type unchanged. Without ValueID the existing Type is patched in place
-                    // and must not be null. The whole patch node is passed down, not the Type
-                    // node.
+                    // and must not be null.
                     if (stid.Exists("ValueID")) 
                     {  
                         refID = stid.ReadInt64("ValueID"); if (refID != 0 && ClassCreator.AllStaticObjects.ContainsKey(refID))
@@ -1045,13 +1049,13 @@ namespace LogicEngine
                     }
                     else
                     { 
-                        this.Type.LoadMod(sr);
+                        this.Type.LoadMod(stid);
                     }
                 }
             }
             if (sr.Exists("Coord"))
             {
-                this.Coord.LoadMod(sr);
+                this.Coord.LoadMod(sr.ReadObject("Coord"));
             }
             if (sr.Exists("Level"))
             {
@@ -1113,7 +1117,7 @@ namespace LogicEngine
                     {//Load elem in StaticObject
                         clAbilityItem temp = null;
                         foreach (clAbilityItem obj in this.AbItems)
-                            if (obj.Static_ObjectID == StaticObjectID) { temp = obj; break; }
+                            if (obj != null && obj.Static_ObjectID == StaticObjectID) { temp = obj; break; }
                         if (temp != null)
                         {
                             temp.InitMod(elem.Value);

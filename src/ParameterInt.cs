@@ -134,31 +134,28 @@ namespace LogicEngine
 		}
 		public void SerializeToBinFileZip(string fileName)
 		{
-		    // Compression is applied on top of SerializeBin, which already compresses its output.
 		    File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 		/// <summary>
-		/// Serialize object to compressed GZipped byte[]
+		/// Serialize object to uncompressed data
 		/// </summary>
 		public byte[] SerializeBin()
 		{
-		    // This returns the compressed bytes and SerializeBinZip returns the raw ones, although
-		    // the names suggest the opposite. Callers must pick by the behaviour, not by the name.
 		    using(GBufferWriter bw = new GBufferWriter())
 		    {
 		        SerializeBin(bw);
-		        return Utils.CompressData(bw.ToArray());
+		        return bw.ToArray();
 		    }
 		}
 		/// <summary>
-		/// Serialize object to uncompressed data
+		/// Serialize object to compressed GZipped byte[]
 		/// </summary>
 		public byte[] SerializeBinZip()
 		{
 		    using(GBufferWriter bw = new GBufferWriter())
 		    {
 		        SerializeBin(bw);
-		        return bw.ToArray();
+		        return Utils.CompressData(bw.ToArray());
 		    }
 		}
 		public void SerializeBin(GBufferWriter bw)
@@ -294,6 +291,7 @@ namespace LogicEngine
 		{
 		    using(GBufferReader br = new GBufferReader(data))
 		    {
+		        br.ReadString();
 		        DeserializeBin(br);
 		    }
 		}
@@ -305,6 +303,7 @@ namespace LogicEngine
 		    byte [] outData = Utils.DecompressData(data);
 		    using(GBufferReader br = new GBufferReader(outData))
 		    {
+		        br.ReadString();
 		        DeserializeBin(br);
 		    }
 		}
@@ -349,6 +348,7 @@ namespace LogicEngine
 		{
 		    using(GBufferReader br = new GBufferReader(data))
 		    {
+		        br.ReadString();
 		        return DeserializeObject(br);
 		    }
 		}
@@ -469,6 +469,7 @@ namespace LogicEngine
 		{
 		    using(GBufferReader br = new GBufferReader(data))
 		    {
+		        br.ReadString();
 		        DeserializeBinVersionSafe(br);
 		    }
 		}
@@ -477,6 +478,7 @@ namespace LogicEngine
 		    byte [] outData = Utils.DecompressData(data);
 		    using(GBufferReader br = new GBufferReader(outData))
 		    {
+		        br.ReadString();
 		        DeserializeBinVersionSafe(br);
 		    }
 		}
@@ -484,6 +486,7 @@ namespace LogicEngine
 		{
 		    using(GBufferReader br = new GBufferReader(data))
 		    {
+		        br.ReadString();
 		        return DeserializeObjectVersionSafe(br);
 		    }
 		}
@@ -763,9 +766,8 @@ namespace LogicEngine
 						else
 						{
 							// A Type entry without ValueID is applied to the existing Type object,
-							// so Type must be non-null at this point. The whole mod item is passed
-							// here, not the Type sub-item.
-							Type.LoadMod(sr);
+							// so Type must be non-null at this point.
+							Type.LoadMod(OBJ);
 						}
 					}
 			}

@@ -86,7 +86,7 @@ public string EditorObjectName {get; set;}
 		using (var bw = new GBufferWriter())
 		{
             SerializeBin(bw);
-            return Utils.CompressData(bw.ToArray());
+            return bw.ToArray();
 		}
         }
         public byte[] SerializeBinZip()
@@ -94,7 +94,7 @@ public string EditorObjectName {get; set;}
 		using (var bw = new GBufferWriter())
 		{
             SerializeBin(bw);
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
 		}
         }
         public void SerializeBin(GBufferWriter bw)
@@ -153,6 +153,7 @@ public string EditorObjectName {get; set;}
         {
 		using (var br = new GBufferReader(data, 0))
 		{
+            br.ReadString();
             DeserializeBin(br);
 		}
         }
@@ -161,6 +162,7 @@ public string EditorObjectName {get; set;}
             var uzdata = Utils.DecompressData(data);
 		using (var br = new GBufferReader(uzdata, 0))
 		{
+            br.ReadString();
             DeserializeBin(br);
 		}
         }
@@ -171,6 +173,7 @@ public string EditorObjectName {get; set;}
         {
 		using (var br = new GBufferReader(data, 0))
 		{
+                 br.ReadString();
                  return DeserializeObject(br);
 		}
         }
@@ -245,6 +248,7 @@ public string EditorObjectName {get; set;}
             {
 		    using (var br = new GBufferReader(data, 0))
 		    {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
 		    }
             }
@@ -253,6 +257,7 @@ public string EditorObjectName {get; set;}
                 var uzdata = Utils.DecompressData(data);
 		    using (var br = new GBufferReader(uzdata, 0))
 		    {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
 		    }
             }
@@ -260,6 +265,7 @@ public string EditorObjectName {get; set;}
             {
 		        using (var br = new GBufferReader(data, 0))
                 {
+                    br.ReadString();
                     return DeserializeObjectVersionSafe(br);
 		        }
             }

@@ -132,10 +132,15 @@ public Inventory Inventory { get => s_Inventory; set => s_Inventory = value; }
             SpendMovePoints(MapLogic.GetMoveCost(target));
             CurrentCoordinate = target;
 
-            if (c_MoveTo != null)
-                await c_MoveTo();
-
-            isMoving = false;
+            try
+                {
+                if (c_MoveTo != null)
+                    await c_MoveTo();
+                }
+            finally
+                {
+                isMoving = false;
+                }
             }
         
         public void FormParty()
@@ -459,8 +464,7 @@ MovePointsLeft = obj.MovePointsLeft;
         
 
         /// <summary>
-        /// This calls Clear on s_Inventory and Base without null checks, so a party with either one
-        /// null will throw here.
+        /// This calls Clear on s_Inventory and Base only when they are not null.
         /// </summary>
         public void Clear()
         {
@@ -473,11 +477,11 @@ CurrentCoordinate.Clear();
 
             TargetCoordinate.Clear();
 
-            s_Inventory.Clear();
+            if (s_Inventory != null) s_Inventory.Clear();
 
             MovePointsLeft = 0;
 
-            Base.Clear();
+            if (Base != null) Base.Clear();
 
             
         }
@@ -500,17 +504,12 @@ public void SerializeToBinFile(string fileName)
             File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
             }
 
-        /// <summary>
-        /// This returns compressed data, while SerializeBinZip returns raw bytes, which is the
-        /// reverse of the names. DeserializeBin reads the bytes directly without decompressing, so
-        /// each pairing needs checking before either side is changed.
-        /// </summary>
         public byte[] SerializeBin()
             {
             using (GBufferWriter bw = new GBufferWriter())
                 {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
                 }
             }
 
@@ -519,7 +518,7 @@ public void SerializeToBinFile(string fileName)
             using (GBufferWriter bw = new GBufferWriter())
                 {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
                 }
             }
 
@@ -787,6 +786,7 @@ public void SerializeToBinFile(string fileName)
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+        br.ReadString();
         DeserializeBin(br);    
         }
     }
@@ -796,6 +796,7 @@ public void SerializeToBinFile(string fileName)
         byte[] data_unzip = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(data_unzip))
             {
+            br.ReadString();
             DeserializeBin(br);
             }
         }
@@ -871,6 +872,7 @@ public void SerializeToBinFile(string fileName)
         {
         using (GBufferReader br = new GBufferReader(data))
             {
+             br.ReadString();
              return DeserializeObject(br);
             }
         }
@@ -951,6 +953,7 @@ private void DeserializeFieldVersionSafe(GBufferReader br)
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+        br.ReadString();
         DeserializeBinVersionSafe(br);    
         }
     }
@@ -960,6 +963,7 @@ private void DeserializeFieldVersionSafe(GBufferReader br)
         byte[] data_unzip = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(data_unzip))
             {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
             }
         }
@@ -968,6 +972,7 @@ private void DeserializeFieldVersionSafe(GBufferReader br)
         {
         using (GBufferReader br = new GBufferReader(data))
             {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1363,14 +1368,14 @@ pc.MaxValue++;
         if (sr.Exists("CurrentCoordinate")) 
             {
             
-                        CurrentCoordinate.LoadMod(sr);
+                        CurrentCoordinate.LoadMod(sr.ReadObject("CurrentCoordinate"));
                     
         }
 
         if (sr.Exists("TargetCoordinate")) 
             {
             
-                        TargetCoordinate.LoadMod(sr);
+                        TargetCoordinate.LoadMod(sr.ReadObject("TargetCoordinate"));
                     
         }
 
@@ -1391,8 +1396,8 @@ pc.MaxValue++;
                 else
                     {
                     // This patches the existing inventory in place, so it needs s_Inventory to be
-                    // non-null. It passes the parent record sr, not nObj.
-                    s_Inventory.LoadMod(sr);
+                    // non-null. It passes the nested record nObj.
+                    s_Inventory.LoadMod(nObj);
                     }
                 
 
@@ -1422,7 +1427,7 @@ pc.MaxValue++;
                     } 
                 else
                     {
-                    Base.LoadMod(sr);
+                    Base.LoadMod(nObj);
                     }
                 
 

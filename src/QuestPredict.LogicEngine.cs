@@ -149,10 +149,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// SerializeBin returns the compressed buffer while SerializeBinZip returns the raw
-				// one, so the "Zip" names are swapped against what each body does;
-				// SerializeToBinFileZip therefore compresses twice.
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
@@ -161,7 +158,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -383,6 +380,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -392,6 +390,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 			byte[] data2 = Utils.DecompressData(data);
 			using (var br = new GBufferReader(data2, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -467,6 +466,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clQuestPredict.DeserializeObject(br);
 			}
 		}
@@ -678,6 +678,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -687,6 +688,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 			byte[] data2 = Utils.DecompressData(data);
 			using (var br = new GBufferReader(data2, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -697,6 +699,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clQuestPredict.DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1086,11 +1089,10 @@ public class clQuestPredict : BaseObject, ISerializeBin
 					if (StaticID != 0)
 					{
 						clAbilityItem objStatic = null;
-						// This loop assumes AbItems is not null and has no null entries;
-						// otherwise, reading Static_ObjectID throws.
+						// This loop assumes AbItems is not null.
 						foreach(var find in AbItems)
 						{
-							if (find.Static_ObjectID == StaticID)
+							if (find != null && find.Static_ObjectID == StaticID)
 							{
 								objStatic = find;
 								break;
@@ -1185,7 +1187,7 @@ public class clQuestPredict : BaseObject, ISerializeBin
 						clAbilityItem objStatic = null;
 						foreach(var find in AbItems)
 						{
-							if (find.Static_ObjectID == StaticID)
+							if (find != null && find.Static_ObjectID == StaticID)
 							{
 								objStatic = find;
 								break;

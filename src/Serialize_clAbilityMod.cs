@@ -240,13 +240,11 @@ namespace LogicEngine
 
     public void SerializeToBinFile(string fileName)
     {
-      // SerializeBin already compresses its result.
       File.WriteAllBytes(fileName, SerializeBin());
     }
 
     public void SerializeToBinFileZip(string fileName)
     {
-      // Compresses data that SerializeBin has already compressed.
       File.WriteAllBytes(fileName, SerializeBin().CompressData());
     }
 
@@ -255,9 +253,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        // Unlike its name suggests, this overload returns compressed bytes; SerializeBinZip
-        // returns them raw.
-        return bw.ToArray().CompressData();
+        return bw.ToArray();
       }
     }
 
@@ -266,7 +262,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        return bw.ToArray();
+        return bw.ToArray().CompressData();
       }
     }
 
@@ -505,14 +501,20 @@ namespace LogicEngine
     public void DeserializeBin(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
+      {
+        br.ReadString();
         DeserializeBin(br);
+      }
     }
 
     public void DeserializeBinZip(byte[] data)
     {
       byte[] data2 = data.DecompressData();
       using (GBufferReader br = new GBufferReader(data2, 0))
+      {
+        br.ReadString();
         DeserializeBin(br);
+      }
     }
 
     /// <summary>
@@ -595,14 +597,13 @@ namespace LogicEngine
      }
     }
 
-    /// <summary>
-    /// The bytes are read as-is, so data from SerializeBin, which is compressed, must be
-    /// decompressed first.
-    /// </summary>
     public static clAbilityMod DeserializeObject(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
+      {
+        br.ReadString();
         return DeserializeObject(br);
+      }
     }
 
     public static clAbilityMod DeserializeObject(GBufferReader br)
@@ -675,20 +676,29 @@ namespace LogicEngine
     public void DeserializeBinVersionSafe(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
+      {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
+      }
     }
 
     public void DeserializeBinVersionSafeZip(byte[] data)
     {
       byte[] data2 = data.DecompressData();
       using (GBufferReader br = new GBufferReader(data2, 0))
+      {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
+      }
     }
 
     public static clAbilityMod DeserializeObjectVersionSafe(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
+      {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
+      }
     }
 
     public static clAbilityMod DeserializeObjectVersionSafe(GBufferReader br)

@@ -103,12 +103,12 @@ namespace LogicEngine
 		/// <returns></returns>
 		public static bool RandomSkillCheck(List<clCharacter> People, clSkillType SkillType, int Value, out clCharacter Character, bool bGetFails, bool bWriteLog, IAbility Abilities)
 		{
-			if (People == null) 
+			if (People == null || People.Count == 0) 
 			{
 				Character = null;
 				return false;
 			}
-			// Only a null group is handled; an empty list still reaches the random pick. The
+			// A null or empty group gives no character. The
 			// result is true when the check outcome differs from bGetFails.
 			int Count = DM.RandomOut(People.Count);
 			Character = People[Count];
@@ -126,7 +126,7 @@ namespace LogicEngine
 		/// <returns></returns>
 		public static bool RandomSkillCheck(List<clCharacter> People, clSkillCheckType SkillCheck, int Value, out clCharacter Character, bool bGetFails)
 		{
-			if (People == null)
+			if (People == null || People.Count == 0)
 			{
 				Character = null;
 				return false;
@@ -216,7 +216,7 @@ namespace LogicEngine
 		/// <returns></returns>
 		public static bool RandomStatCheck(List<clCharacter> People, clStatType StatType, int Value, out clCharacter Character, bool bGetFails, bool bWriteLog, IAbility Abilities)
 		{
-			if (People == null)
+			if (People == null || People.Count == 0)
 			{
 				Character = null;
 				return false;
@@ -237,7 +237,7 @@ namespace LogicEngine
 		/// <returns></returns>
 		public static bool RandomStatCheck(List<clCharacter> People, clStatCheckType StatCheck, int Value, out clCharacter Character, bool bGetFails)
 		{
-			if (People == null)
+			if (People == null || People.Count == 0)
 			{
 				Character = null;
 				return false;
@@ -759,6 +759,7 @@ namespace LogicEngine
 		public static void SerializeBin(GBufferWriter bw)
 		{
 			if (OnBeforeSerialize != null) OnBeforeSerialize();
+			if (OnAfterSerialize != null) OnAfterSerialize();
 		}
 
 		public static void SerializeToBinFileVersionSafe(string fileName)
@@ -777,6 +778,7 @@ namespace LogicEngine
 
 		public static void SerializeBinVersionSafe(GBufferWriter bw)
 		{
+			if (OnBeforeSerialize != null) OnBeforeSerialize();
 			// The field count written is zero, so a version-safe reader loads no fields.
 			bw.Write(0);
 			if (OnAfterSerialize != null) OnAfterSerialize();

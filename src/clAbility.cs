@@ -408,16 +408,12 @@ namespace LogicEngine
     {
       File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
     }
-    /// <summary>
-    /// This path compresses the result. The one below returns raw bytes, and the matching readers
-    /// must be chosen to agree with that.
-    /// </summary>
     public override byte[] SerializeBin()
     {
       using (var bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        return Utils.CompressData(bw.ToArray());
+        return bw.ToArray();
       }
     }
     public override byte[] SerializeBinZip()
@@ -425,7 +421,7 @@ namespace LogicEngine
       using (var bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        return bw.ToArray();
+        return Utils.CompressData(bw.ToArray());
       }
     }
     public override void SerializeBin(GBufferWriter bw)
@@ -746,6 +742,7 @@ namespace LogicEngine
     {
       using (var br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -754,6 +751,7 @@ namespace LogicEngine
       byte[] array = Utils.DecompressData(data);
       using (var br = new GBufferReader(array, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -887,6 +885,7 @@ namespace LogicEngine
     {
       using (var br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -967,6 +966,7 @@ namespace LogicEngine
     {
       using (var br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -975,6 +975,7 @@ namespace LogicEngine
       byte[] array = Utils.DecompressData(data);
       using (var br = new GBufferReader(array, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -982,6 +983,7 @@ namespace LogicEngine
     {
       using (var br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }
@@ -1645,7 +1647,7 @@ namespace LogicEngine
             // element it reaches before a match.
             foreach (var io in this.AbItems)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;
@@ -1696,7 +1698,7 @@ namespace LogicEngine
             clModificatorFlag co = null;
             foreach (var io in this.ModFlagList)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;
@@ -1740,7 +1742,7 @@ namespace LogicEngine
             clEventType co = null;
             foreach (var io in this.EventTypes)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;
@@ -1788,7 +1790,7 @@ namespace LogicEngine
                 else
                 {
                   // только ссылка
-                  this.Counter.LoadMod(sr);
+                  this.Counter.LoadMod(o);
                 }
               }
             }
@@ -1870,7 +1872,7 @@ namespace LogicEngine
             clAbilityItem co = null;
             foreach (var io in this.AbItems)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;
@@ -1897,7 +1899,7 @@ namespace LogicEngine
             clModificatorFlag co = null;
             foreach (var io in this.ModFlagList)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;
@@ -1924,7 +1926,7 @@ namespace LogicEngine
             clEventType co = null;
             foreach (var io in this.EventTypes)
             {
-              if (io.Static_ObjectID == staticID)
+              if (io != null && io.Static_ObjectID == staticID)
               {
                 co = io;
                 break;

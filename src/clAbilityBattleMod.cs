@@ -545,6 +545,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -553,6 +554,7 @@ namespace LogicEngine
 			byte[] decompr = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(decompr, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -648,6 +650,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -714,6 +717,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -722,6 +726,7 @@ namespace LogicEngine
 			byte[] decompr = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(decompr, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -729,6 +734,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1198,7 +1204,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						AbilityMod.LoadMod(sr);
+						AbilityMod.LoadMod(el);
 					}
 				}
 			}
@@ -1215,7 +1221,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Target.LoadMod(sr);
+						Target.LoadMod(el);
 					}
 				}
 			}
@@ -1232,7 +1238,7 @@ namespace LogicEngine
 						clBattleUnit item = null;
 						foreach (var el2 in Targets)
 						{
-							if (el2.Static_ObjectID == staticID)
+							if (el2 != null && el2.Static_ObjectID == staticID)
 							{
 								item = el2;
 								break;
@@ -1348,7 +1354,7 @@ namespace LogicEngine
 						clBattleUnit item = null;
 						foreach (var el2 in Targets)
 						{
-							if (el2.Static_ObjectID == staticID)
+							if (el2 != null && el2.Static_ObjectID == staticID)
 							{
 								item = el2;
 								break;

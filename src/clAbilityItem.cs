@@ -515,6 +515,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -523,6 +524,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 		byte[] dat = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(dat))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -632,6 +634,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -834,6 +837,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -842,6 +846,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 		byte[] dat = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(dat))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -849,6 +854,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }
@@ -1459,7 +1465,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 					// Children are matched by static ID, and the first match wins.
 					foreach (var _obj3 in AbItems)
 					{
-						if (_obj3.Static_ObjectID == _StaticObjectID1)
+						if (_obj3 != null && _obj3.Static_ObjectID == _StaticObjectID1)
 						{
 							_clAbilityItem2 = _obj3;
 							break;
@@ -1508,7 +1514,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 				else
 				{
 					// Without a ValueID, the mod data is applied to the existing Ability instance.
-					Ability.LoadMod(sr);
+					Ability.LoadMod(_item);
 				}
 				
 			}
@@ -1552,7 +1558,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 				}
 				else
 				{
-					Obj.LoadMod(sr);
+					Obj.LoadMod(_item);
 				}
 				
 			}
@@ -1617,7 +1623,7 @@ public class clAbilityItem: BaseObject, ISerializeBin
 					clAbilityItem _clAbilityItem2 = null;
 					foreach (var _obj3 in AbItems)
 					{
-						if (_obj3.Static_ObjectID == _StaticObjectID1)
+						if (_obj3 != null && _obj3.Static_ObjectID == _StaticObjectID1)
 						{
 							_clAbilityItem2 = _obj3;
 							break;

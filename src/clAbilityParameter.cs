@@ -103,22 +103,17 @@ namespace LogicEngine {
 		
 		#endregion
 		#region save to memory
-		/// <summary>
-		/// This returns compressed bytes and SerializeBinZip returns raw bytes. DeserializeBin and
-		/// DeserializeBinZip expect them the other way round, so each pair must be checked before
-		/// they are matched.
-		/// </summary>
 		public byte[] SerializeBin() {
 			using( GBufferWriter bw = new GBufferWriter() ) {
 				SerializeBin( bw );
-				return Utils.CompressData( bw.ToArray() );
+				return bw.ToArray();
 			}
 		}
 
 		public byte[] SerializeBinZip() {
 			using( GBufferWriter bw = new GBufferWriter() ) {
 				SerializeBin( bw );
-				return bw.ToArray();
+				return Utils.CompressData( bw.ToArray() );
 			}
 		}
 		#endregion
@@ -261,6 +256,7 @@ namespace LogicEngine {
 		#region load from memory
 		public void DeserializeBin( byte[] data ) {
 			using( GBufferReader br = new GBufferReader( data, 0 ) ) {
+				br.ReadString();
 				DeserializeBin( br );
 			} 
 		}
@@ -268,6 +264,7 @@ namespace LogicEngine {
 		public void DeserializeBinZip( byte[] data ) {
 			byte[] decompressData = Utils.DecompressData( data );
 			using( GBufferReader br = new GBufferReader( decompressData, 0 ) ) {
+				br.ReadString();
 				DeserializeBin( br );
 			} 
 		}
@@ -304,6 +301,7 @@ namespace LogicEngine {
 
 		public static clAbilityParameter DeserializeObject( byte[] data ) {
 			using( GBufferReader br = new GBufferReader( data, 0 ) ) {
+				br.ReadString();
 				return DeserializeObject( br );
 			} 
 		}
@@ -416,6 +414,7 @@ namespace LogicEngine {
 		#region load from memory with version safe
 		public void DeserializeBinVersionSafe( byte[] data ) {
 			using( GBufferReader br = new GBufferReader( data, 0 ) ) {
+				br.ReadString();
 				DeserializeBinVersionSafe( br );
 			} 
 		}
@@ -423,6 +422,7 @@ namespace LogicEngine {
 		public void DeserializeBinVersionSafeZip( byte[] data ) {
 			byte[] decompressData = Utils.DecompressData( data );
 			using( GBufferReader br = new GBufferReader( decompressData, 0 ) ) {
+				br.ReadString();
 				DeserializeBinVersionSafe( br );
 			} 
 		}
@@ -431,6 +431,7 @@ namespace LogicEngine {
 
 		public static clAbilityParameter DeserializeObjectVersionSafe( byte[] data ) {
 			using( GBufferReader br = new GBufferReader( data, 0 ) ) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe( br );
 			} 
 		}

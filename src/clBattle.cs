@@ -1221,7 +1221,7 @@ namespace LogicEngine
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-                return Utils.CompressData(writer.ToArray());
+                return writer.ToArray();
             }
         }
 
@@ -1230,7 +1230,7 @@ namespace LogicEngine
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-                return writer.ToArray();
+                return Utils.CompressData(writer.ToArray());
             }
         }
 
@@ -1696,6 +1696,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 DeserializeBin(reader);
             }
         }
@@ -1705,6 +1706,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader reader = new GBufferReader(unpacked, 0))
             {
+                reader.ReadString();
                 DeserializeBin(reader);
             }
         }
@@ -1937,6 +1939,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 return DeserializeObject(reader);
             }
         }
@@ -2015,6 +2018,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 DeserializeBinVersionSafe(reader);
             }
         }
@@ -2024,6 +2028,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader reader = new GBufferReader(unpacked, 0))
             {
+                reader.ReadString();
                 DeserializeBinVersionSafe(reader);
             }
         }
@@ -2032,6 +2037,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 return DeserializeObjectVersionSafe(reader);
             }
         }
@@ -2796,7 +2802,7 @@ namespace LogicEngine
                         clAbilityItem found = null;
                         foreach (clAbilityItem existing in AbItems)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -2833,7 +2839,7 @@ namespace LogicEngine
                         clCharacter found = null;
                         foreach (clCharacter existing in Friends)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -2870,7 +2876,7 @@ namespace LogicEngine
                         CreatureType found = null;
                         foreach (CreatureType existing in Enemies)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -2907,7 +2913,7 @@ namespace LogicEngine
                         clBattleUnit found = null;
                         foreach (clBattleUnit existing in BattleGroup)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -2944,7 +2950,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        BattleLog.LoadMod(sr);
+                        BattleLog.LoadMod(node);
                     }
                 }
             }
@@ -2967,7 +2973,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        ResultText.LoadMod(sr);
+                        ResultText.LoadMod(node);
                     }
                 }
             }
@@ -3019,7 +3025,7 @@ namespace LogicEngine
                         clAbilityItem found = null;
                         foreach (clAbilityItem existing in AbItems)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -3044,7 +3050,7 @@ namespace LogicEngine
                         clCharacter found = null;
                         foreach (clCharacter existing in Friends)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -3069,7 +3075,7 @@ namespace LogicEngine
                         CreatureType found = null;
                         foreach (CreatureType existing in Enemies)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;
@@ -3094,7 +3100,7 @@ namespace LogicEngine
                         clBattleUnit found = null;
                         foreach (clBattleUnit existing in BattleGroup)
                         {
-                            if (existing.Static_ObjectID == staticId)
+                            if (existing != null && existing.Static_ObjectID == staticId)
                             {
                                 found = existing;
                                 break;

@@ -705,12 +705,14 @@ namespace LogicEngine {
 		}
 		public override void DeserializeBin(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
 		public override void DeserializeBinZip(byte[] data) {
 			byte[] decompdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(decompdata)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -792,6 +794,7 @@ namespace LogicEngine {
 		}
 		public static clBattleUnit DeserializeObject(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -830,17 +833,20 @@ namespace LogicEngine {
 		}
 		public override void DeserializeBinVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 		public override void DeserializeBinVersionSafeZip(byte[] data) {
 			byte[] decompdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(decompdata)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 		public static clBattleUnit DeserializeObjectVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1302,7 +1308,7 @@ namespace LogicEngine {
 		/// <summary>
 		/// Applies mod data on top of the existing state. Only list entries with a nonzero
 		/// StaticObjectID are merged or added, and other entries are ignored. AbItems and Effects
-		/// must not be null, and must hold no null entries, when the mod contains those lists.
+		/// must not be null when the mod contains those lists.
 		/// </summary>
 		public override void LoadMod(ReadItem sr) {
 			if (sr == null) return;
@@ -1320,7 +1326,7 @@ namespace LogicEngine {
 					if (objectID != 0) {
 						clAbilityItem obj = null;
 						foreach (clAbilityItem item1 in AbItems) {
-							if (item1.Static_ObjectID == objectID) {
+							if (item1 != null && item1.Static_ObjectID == objectID) {
 								obj = item1;
 								break;
 							}
@@ -1355,7 +1361,7 @@ namespace LogicEngine {
  						if (objectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(objectID)) Unit = (BaseObject)ClassCreator.AllStaticObjects[objectID];
  					}
 					else {
-						Unit.LoadMod(sr);
+						Unit.LoadMod(sr2);
 					}
 				}
 			}
@@ -1367,7 +1373,7 @@ namespace LogicEngine {
 					if (objectID != 0) {
 						clEffect obj = null;
 						foreach (clEffect item1 in Effects) {
-							if (item1.Static_ObjectID == objectID) {
+							if (item1 != null && item1.Static_ObjectID == objectID) {
 								obj = item1;
 								break;
 							}
@@ -1441,7 +1447,7 @@ namespace LogicEngine {
 					if (objectID != 0) {
 						clAbilityItem obj = null;
 						foreach (clAbilityItem item1 in AbItems) {
-							if (item1.Static_ObjectID == objectID) {
+							if (item1 != null && item1.Static_ObjectID == objectID) {
 								obj = item1;
 								break;
 							}
@@ -1469,7 +1475,7 @@ namespace LogicEngine {
 					if (objectID != 0) {
 						clEffect obj = null;
 						foreach (clEffect item1 in Effects) {
-							if (item1.Static_ObjectID == objectID) {
+							if (item1 != null && item1.Static_ObjectID == objectID) {
 								obj = item1;
 								break;
 							}

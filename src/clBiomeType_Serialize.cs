@@ -26,7 +26,7 @@ public partial class clBiomeType
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return Utils.CompressData(bw.ToArray());
+			return bw.ToArray();
 		}
 	}
 
@@ -35,7 +35,7 @@ public partial class clBiomeType
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return bw.ToArray();
+			return Utils.CompressData(bw.ToArray());
 		}
 	}
 
@@ -410,6 +410,7 @@ public partial class clBiomeType
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -419,6 +420,7 @@ public partial class clBiomeType
 		byte[] decompressData = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(decompressData, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -533,6 +535,7 @@ public partial class clBiomeType
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -809,6 +812,7 @@ public partial class clBiomeType
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -818,6 +822,7 @@ public partial class clBiomeType
 		byte[] decompressData = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(decompressData, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -826,6 +831,7 @@ public partial class clBiomeType
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}

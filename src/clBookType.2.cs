@@ -312,16 +312,15 @@ namespace LogicEngine
        }
 
        /// <summary>
-       /// Skill, Craft and NeedCraft are dereferenced without a null check, unlike KnowledgeList.
        /// The book-specific fields are reset before base.Clear resets the inherited ones.
        /// </summary>
        public override void Clear()
        {
-           this.Skill.Clear();
-           this.Craft.Clear();
+           if (this.Skill != null) this.Skill.Clear();
+           if (this.Craft != null) this.Craft.Clear();
             if (this.KnowledgeList != null)
                 this.KnowledgeList.Clear();
-            this.NeedCraft.Clear();
+            if (this.NeedCraft != null) this.NeedCraft.Clear();
            this.Level = 0;
            this.IsFiction = false;
            base.Clear();
@@ -353,7 +352,7 @@ namespace LogicEngine
        }
 
        /// <summary>
-       /// Returns the result of Utils.CompressData applied to the written buffer.
+       /// Returns the written buffer as is, without calling Utils.CompressData.
        /// </summary>
        public override byte[] SerializeBin()
        {
@@ -363,11 +362,11 @@ namespace LogicEngine
            {
                SerializeBin(bw);
                byte[] Res = bw.ToArray();
-               return Utils.CompressData(Res);
+               return Res;
            }
        }
        /// <summary>
-       /// Returns the written buffer as is, without calling Utils.CompressData.
+       /// Returns the result of Utils.CompressData applied to the written buffer.
        /// </summary>
        public override byte[] SerializeBinZip()
        {
@@ -375,7 +374,7 @@ namespace LogicEngine
            {
                SerializeBin(bw);
                byte[] Res = bw.ToArray();
-               return Res;
+               return Utils.CompressData(Res);
            }
        }
 

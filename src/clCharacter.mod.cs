@@ -80,7 +80,7 @@ namespace LogicEngine
                         // one is ever modded.
                         foreach (clAbilityItem reffile2 in AbItems)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -144,9 +144,8 @@ namespace LogicEngine
                     else
                     {
                         // With no ValueID the existing Activity object is modded in place, so the
-                        // reference itself is kept. It is handed the whole character record sr,
-                        // not the Activity sub-object.
-                        Activity.LoadMod(sr);
+                        // reference itself is kept. It is handed the Activity sub-object.
+                        Activity.LoadMod(refitem);
                     }
                 }
             }
@@ -170,7 +169,7 @@ namespace LogicEngine
                         clFlavourText reffile1 = null;
                         foreach (clFlavourText reffile2 in Comments)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -212,7 +211,7 @@ namespace LogicEngine
                         clCondition reffile1 = null;
                         foreach (clCondition reffile2 in Conditions)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -257,7 +256,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Dress.LoadMod(sr);
+                        Dress.LoadMod(refitem);
                     }
                 }
             }
@@ -283,7 +282,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Face.LoadMod(sr);
+                        Face.LoadMod(refitem);
                     }
                 }
             }
@@ -302,7 +301,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Gender.LoadMod(sr);
+                        Gender.LoadMod(refitem);
                     }
                 }
             }
@@ -345,7 +344,7 @@ namespace LogicEngine
                         // AbItems. Unmatched ones are appended and registered under that id.
                         foreach (clHealthItem reffile2 in HealthHistory)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -387,7 +386,7 @@ namespace LogicEngine
                         clCharacterHistory reffile1 = null;
                         foreach (clCharacterHistory reffile2 in History)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -431,9 +430,9 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // The in-place branch passes sr, the whole character record, to the
+                        // The in-place branch passes the HomeLocation sub-object to the
                         // location's LoadMod.
-                        HomeLocation.LoadMod(sr);
+                        HomeLocation.LoadMod(refitem);
                     }
                 }
             }
@@ -463,7 +462,7 @@ namespace LogicEngine
                         clItemEffect reffile1 = null;
                         foreach (clItemEffect reffile2 in ItemEffects)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -507,7 +506,7 @@ namespace LogicEngine
                         // can be referenced by Dress in a later LoadMod call through its ValueID.
                         foreach (clItem reffile2 in Items)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -549,7 +548,7 @@ namespace LogicEngine
                         clSpell reffile1 = null;
                         foreach (clSpell reffile2 in KnownSpells)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -615,7 +614,7 @@ namespace LogicEngine
                         // match-or-append pattern.
                         foreach (clOrigin reffile2 in Origin)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -657,7 +656,7 @@ namespace LogicEngine
                         clPerk reffile1 = null;
                         foreach (clPerk reffile2 in Perks)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -701,7 +700,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Quest.LoadMod(sr);
+                        Quest.LoadMod(refitem);
                     }
                 }
             }
@@ -721,7 +720,7 @@ namespace LogicEngine
                         // are left in the list untouched.
                         foreach (clRelation reffile2 in Relations)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -763,7 +762,7 @@ namespace LogicEngine
                         clSkill reffile1 = null;
                         foreach (clSkill reffile2 in Skills)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -817,7 +816,7 @@ namespace LogicEngine
                         clSpellData reffile1 = null;
                         foreach (clSpellData reffile2 in Spells)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -867,7 +866,7 @@ namespace LogicEngine
                         // under the same id it was matched with.
                         foreach (clStat reffile2 in Stats)
                         {
-                            if (reffile2.Static_ObjectID == refid1)
+                            if (reffile2 != null && reffile2.Static_ObjectID == refid1)
                             {
                                 reffile1 = reffile2;
                                 break;
@@ -911,7 +910,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        StatusLog.LoadMod(sr);
+                        StatusLog.LoadMod(refitem);
                     }
                 }
             }
@@ -929,7 +928,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        TravelLocation.LoadMod(sr);
+                        TravelLocation.LoadMod(refitem);
                     }
                 }
             }
@@ -950,7 +949,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        TrueName.LoadMod(sr);
+                        TrueName.LoadMod(refitem);
                     }
                 }
             }
@@ -970,7 +969,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        EffectSystem.LoadMod(sr);
+                        EffectSystem.LoadMod(refitem);
                     }
                 }
             }
@@ -988,7 +987,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        ConditionSystem.LoadMod(sr);
+                        ConditionSystem.LoadMod(refitem);
                     }
                 }
             }

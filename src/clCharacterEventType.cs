@@ -122,17 +122,12 @@ namespace LogicEngine
    {
      File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
    }
-   /// <summary>
-   /// This variant compresses its output, and SerializeBinZip does not. SerializeToBinFileZip
-   /// therefore compresses twice. DeserializeBin reads uncompressed bytes, so its output does not
-   /// load here as it stands.
-   /// </summary>
    public byte[] SerializeBin()
    {
      using (GBufferWriter bw = new GBufferWriter())
      {
        SerializeBin(bw);
-       return Utils.CompressData(bw.ToArray());
+       return bw.ToArray();
      }
    }
    public byte[] SerializeBinZip()
@@ -140,7 +135,7 @@ namespace LogicEngine
      using (GBufferWriter bw = new GBufferWriter())
      {
        SerializeBin(bw);
-       return bw.ToArray();
+       return Utils.CompressData(bw.ToArray());
      }
    }
    /// <summary>
@@ -228,6 +223,7 @@ namespace LogicEngine
    {
      using (GBufferReader br = new GBufferReader(data))
      {
+       br.ReadString();
        DeserializeBin(br);
      }
    }
@@ -236,6 +232,7 @@ namespace LogicEngine
      var newdata = Utils.DecompressData(data);
      using (GBufferReader br = new GBufferReader(newdata))
      {
+       br.ReadString();
        DeserializeBin(br);
      }
    }
@@ -251,6 +248,7 @@ namespace LogicEngine
    {
      using (GBufferReader br = new GBufferReader(data))
      {
+       br.ReadString();
        return DeserializeObject(br);
      }
    }
@@ -328,6 +326,7 @@ namespace LogicEngine
    {
      using (GBufferReader br = new GBufferReader(data))
      {
+       br.ReadString();
        DeserializeBinVersionSafe(br);
      }
    }
@@ -336,6 +335,7 @@ namespace LogicEngine
      var newdata = Utils.DecompressData(data);
      using (GBufferReader br = new GBufferReader(newdata))
      {
+       br.ReadString();
        DeserializeBinVersionSafe(br);
      }
    }
@@ -343,6 +343,7 @@ namespace LogicEngine
    {
      using (GBufferReader br = new GBufferReader(data))
      {
+       br.ReadString();
        return DeserializeObjectVersionSafe(br);
      }
    }

@@ -697,6 +697,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -704,6 +705,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(Utils.DecompressData(data)))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -845,6 +847,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -936,6 +939,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -944,6 +948,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(Utils.DecompressData(data)))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -952,6 +957,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1580,11 +1586,10 @@ if(collectionItem != null)             {
                     if (staticID != 0)
                     {
             clAbilityItem item = null;
-                        // Assumes AbItems is non-null and holds no null entries, since
-                        // f.Static_ObjectID is read for every item.
+                        // Assumes AbItems is non-null.
                         foreach (clAbilityItem f in AbItems)
                         {
-                            if (f.Static_ObjectID == staticID)
+                            if (f != null && f.Static_ObjectID == staticID)
                             {
                                 item = f;
                                 break;
@@ -1636,7 +1641,7 @@ Time = sr.ReadInt32("Time");
                     {
                         // Without a ValueID, the mod data is applied to the current object in
                         // place, which requires EventType to be non-null.
-                        EventType.LoadMod(sr);
+                        EventType.LoadMod(objectItem);
                     }
                 }
             }
@@ -1654,7 +1659,7 @@ Time = sr.ReadInt32("Time");
                     }
                     else
                     {
-                        Location.LoadMod(sr);
+                        Location.LoadMod(objectItem);
                     }
                 }
             }
@@ -1672,7 +1677,7 @@ Time = sr.ReadInt32("Time");
                     }
                     else
                     {
-                        Quest.LoadMod(sr);
+                        Quest.LoadMod(objectItem);
                     }
                 }
             }
@@ -1689,7 +1694,7 @@ if(collectionItem != null)             {
             clCharacter item = null;
                         foreach (clCharacter f in Characters)
                         {
-                            if (f.Static_ObjectID == staticID)
+                            if (f != null && f.Static_ObjectID == staticID)
                             {
                                 item = f;
                                 break;
@@ -1773,7 +1778,7 @@ if(collectionItem != null)             {
             clAbilityItem item = null;
                         foreach (clAbilityItem f in AbItems)
                         {
-                            if (f.Static_ObjectID == staticID)
+                            if (f != null && f.Static_ObjectID == staticID)
                             {
                                 item = f;
                                 break;
@@ -1841,7 +1846,7 @@ if(collectionItem != null)             {
             clCharacter item = null;
                         foreach (clCharacter f in Characters)
                         {
-                            if (f.Static_ObjectID == staticID)
+                            if (f != null && f.Static_ObjectID == staticID)
                             {
                                 item = f;
                                 break;

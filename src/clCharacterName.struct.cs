@@ -202,7 +202,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
@@ -211,7 +211,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -476,6 +476,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -485,6 +486,7 @@ namespace LogicEngine
             var dd = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dd))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -584,6 +586,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -786,6 +789,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -795,6 +799,7 @@ namespace LogicEngine
             var dd = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dd))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -803,6 +808,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1327,11 +1333,9 @@ namespace LogicEngine
                     if (StaticID != 0)
                     {
                         clAbilityItem Obj = null;
-                        // Assumes AbItems holds no null entries, because each element's
-                        // Static_ObjectID is read directly.
                         foreach (clAbilityItem el in this.AbItems)
                         {
-                            if (el.Static_ObjectID == StaticID)
+                            if (el != null && el.Static_ObjectID == StaticID)
                             {
                                 Obj = el;
                                 break;
@@ -1380,7 +1384,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Gender.LoadMod(sr);
+                        Gender.LoadMod(SerObj);
                     }
                 }
             }
@@ -1396,7 +1400,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Origin.LoadMod(sr);
+                        Origin.LoadMod(SerObj);
                     }
                 }
             }
@@ -1456,7 +1460,7 @@ namespace LogicEngine
                         clAbilityItem Obj = null;
                         foreach (clAbilityItem el in this.AbItems)
                         {
-                            if (el.Static_ObjectID == StaticID)
+                            if (el != null && el.Static_ObjectID == StaticID)
                             {
                                 Obj = el;
                                 break;

@@ -553,12 +553,14 @@ namespace LogicEngine {
         }
         public void DeserializeBin(byte[] data) {
             using (GBufferReader br = new GBufferReader(data)) {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
         public void DeserializeBinZip(byte[] data) {
             byte[] buffer = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buffer)) {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -644,6 +646,7 @@ namespace LogicEngine {
 
         public static clCharacterStatus DeserializeObject(byte[] data) {
             using (GBufferReader br = new GBufferReader(data)) {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -710,17 +713,20 @@ namespace LogicEngine {
 
         public void DeserializeBinVersionSafe(byte[] data) {
             using (GBufferReader br = new GBufferReader(data)) {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
         public void DeserializeBinVersionSafeZip(byte[] data) {
             byte[] buffer = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buffer)) {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
         public static clCharacterStatus DeserializeObjectVersionSafe(byte[] data) {
             using (GBufferReader br = new GBufferReader(data)) {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1174,7 +1180,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in HealthImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1206,7 +1212,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in StaminaImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1235,7 +1241,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in EnergyImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1294,7 +1300,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in HealthImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1313,7 +1319,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in StaminaImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }
@@ -1332,7 +1338,7 @@ namespace LogicEngine {
                     if (ObjectID != 0) {
                         clLogObject o = null;
                         foreach (clLogObject lo in EnergyImpact) {
-                            if (lo.Static_ObjectID == ObjectID) {
+                            if (lo != null && lo.Static_ObjectID == ObjectID) {
                                 o = lo;
                                 break;
                             }

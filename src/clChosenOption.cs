@@ -187,7 +187,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public byte[] SerializeBinZip()
@@ -195,7 +195,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         /// <summary>
@@ -644,6 +644,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -652,6 +653,7 @@ namespace LogicEngine
             byte[] dec = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dec, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -790,6 +792,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -865,6 +868,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -874,6 +878,7 @@ namespace LogicEngine
             byte[] dec = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dec, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -882,6 +887,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1485,9 +1491,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                    	// Passes this object's whole mod item, not the "Character" sub-item, to
-                    	// the nested LoadMod.
-                    	this.Character.LoadMod(sr);
+                    	this.Character.LoadMod(_obj);
                 	}
                 }
             }
@@ -1505,7 +1509,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                    	Option.LoadMod(sr);
+                    	Option.LoadMod(_obj);
                 	}
                 }
             }
@@ -1527,7 +1531,7 @@ namespace LogicEngine
             {
                 // Each mod entry is matched to an existing perk by static object ID and updated in
                 // place. Entries without a StaticObjectID, or with zero, are ignored. The loop
-                // assumes PositivePerks is non-null and has no null entries.
+                // assumes PositivePerks is non-null.
                 foreach(KeyValuePair<string, ReadItem> kvp_PositivePerks in arr.Fields)
                 {
                 	long objStaticID = 0;
@@ -1537,7 +1541,7 @@ namespace LogicEngine
                         clPerkType obj = null;
                         foreach(clPerkType tobj in this.PositivePerks)
                         {
-                            if (tobj.Static_ObjectID == objStaticID)
+                            if (tobj != null && tobj.Static_ObjectID == objStaticID)
                             {
                                 obj = tobj;
                                 break;
@@ -1581,7 +1585,7 @@ namespace LogicEngine
                         clPerkType obj = null;
                         foreach(clPerkType tobj in this.NegativePerks)
                         {
-                            if (tobj.Static_ObjectID == objStaticID)
+                            if (tobj != null && tobj.Static_ObjectID == objStaticID)
                             {
                                 obj = tobj;
                                 break;
@@ -1688,7 +1692,7 @@ namespace LogicEngine
                         clPerkType obj = null;
                         foreach(clPerkType tobj in this.PositivePerks)
                         {
-                            if (tobj.Static_ObjectID == objStaticID)
+                            if (tobj != null && tobj.Static_ObjectID == objStaticID)
                             {
                                 obj = tobj;
                                 break;
@@ -1714,7 +1718,7 @@ namespace LogicEngine
                         clPerkType obj = null;
                         foreach(clPerkType tobj in this.NegativePerks)
                         {
-                            if (tobj.Static_ObjectID == objStaticID)
+                            if (tobj != null && tobj.Static_ObjectID == objStaticID)
                             {
                                 obj = tobj;
                                 break;

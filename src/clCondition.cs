@@ -269,26 +269,26 @@ namespace LogicEngine
         }
         
         /// <summary>
-        /// Writes the compact layout through a GBufferWriter and returns the bytes compressed with
+        /// Writes the compact layout and returns the bytes without passing them through
         /// Utils.CompressData.
         /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {   SerializeBin(bw); 
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         
         /// <summary>
-        /// Writes the compact layout and returns the bytes without passing them through
+        /// Writes the compact layout through a GBufferWriter and returns the bytes compressed with
         /// Utils.CompressData.
         /// </summary>
         public override byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {   SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         
@@ -711,6 +711,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -723,6 +724,7 @@ namespace LogicEngine
             byte[] zipBin = Utils.DecompressData(data);            
             using (GBufferReader br = new GBufferReader(zipBin))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -866,12 +868,13 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// Reads a compact-layout body, starting at ID, into a new condition.
+        /// Reads a compact-layout body, after the class name, into a new condition.
         /// </summary>
         public static clCondition DeserializeObject(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }            
         }
@@ -962,6 +965,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }        
@@ -971,18 +975,20 @@ namespace LogicEngine
             byte[] zipBin = Utils.DecompressData(data);            
             using (GBufferReader br = new GBufferReader(zipBin))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }        
         
         /// <summary>
-        /// Reads a version-safe body, starting at the field count, into a new condition; read
+        /// Reads a version-safe body, after the class name, into a new condition; read
         /// errors are logged and the partly filled object is still returned.
         /// </summary>
         public static clCondition DeserializeObjectVersionSafe(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }            
         }
@@ -1767,7 +1773,7 @@ namespace LogicEngine
                         clAbilityItem tsfligo = null;
                         foreach (var obj in AbItems)
                         {
-                            if (obj.Static_ObjectID == bic_varname)
+                            if (obj != null && obj.Static_ObjectID == bic_varname)
                             {
                                 tsfligo = obj;
                                 break;
@@ -1834,7 +1840,7 @@ namespace LogicEngine
                         clCondition tsfligo = null;
                         foreach (var obj in ChildCond)
                         {
-                            if (obj.Static_ObjectID == bic_varname)
+                            if (obj != null && obj.Static_ObjectID == bic_varname)
                             {
                                 tsfligo = obj;
                                 break;
@@ -1974,7 +1980,7 @@ namespace LogicEngine
                         clAbilityItem tsfligo = null;
                         foreach (var obj in AbItems)
                         {
-                            if (obj.Static_ObjectID == bic_varname)
+                            if (obj != null && obj.Static_ObjectID == bic_varname)
                             {
                                 tsfligo = obj;
                                 break;
@@ -2016,7 +2022,7 @@ namespace LogicEngine
                         clCondition tsfligo = null;
                         foreach (var obj in ChildCond)
                         {
-                            if (obj.Static_ObjectID == bic_varname)
+                            if (obj != null && obj.Static_ObjectID == bic_varname)
                             {
                                 tsfligo = obj;
                                 break;

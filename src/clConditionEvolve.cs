@@ -381,14 +381,14 @@ namespace LogicEngine
     #region SerializeBin return byte[]
     
     /// <summary>
-    /// This one returns compressed bytes, while SerializeBinZip returns uncompressed bytes. Pair
+    /// This one returns uncompressed bytes, and SerializeBinZip returns compressed bytes. Pair
     /// each with the matching reader.
     /// </summary>
     public byte[] SerializeBin() {
       using (GBufferWriter bw = new GBufferWriter())
       {
         this.SerializeBin(bw);
-        return Utils.CompressData(bw.ToArray());
+        return bw.ToArray();
       }
     }
     #endregion
@@ -398,7 +398,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         this.SerializeBin(bw);
-        return bw.ToArray();
+        return Utils.CompressData(bw.ToArray());
       }
     }
     #endregion
@@ -411,8 +411,8 @@ namespace LogicEngine
     /// objects are written once.
     /// </summary>
     public void SerializeBin(GBufferWriter bw) {
-      // DeserializeBin does not read this name back. A caller reading through DeserializeBin has
-      // to consume it before calling.
+      // DeserializeBin(GBufferReader) does not read this name back. A caller reading through it
+      // has to consume it before calling.
       bw.Write("clConditionEvolve");
       #region List clConditionType
       if ((Progression == null)) {
@@ -636,6 +636,7 @@ namespace LogicEngine
     public void DeserializeBin(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -646,6 +647,7 @@ namespace LogicEngine
       byte[] decompdata = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(decompdata, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -743,6 +745,7 @@ namespace LogicEngine
     public static clConditionEvolve DeserializeObject(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -823,6 +826,7 @@ namespace LogicEngine
     public void DeserializeBinVersionSafe(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -833,6 +837,7 @@ namespace LogicEngine
       byte[] decompdata = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(decompdata, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -842,6 +847,7 @@ namespace LogicEngine
     public static clConditionEvolve DeserializeObjectVersionSafe(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }
@@ -1282,10 +1288,10 @@ namespace LogicEngine
             }
             if ((staticID != 0)) {
               clConditionType findedObj = null;
-              // Throws if Progression is null or holds null entries.
+              // Throws if Progression is null.
               foreach (var item in Progression)
                 {
-                  if ((item.Static_ObjectID == staticID)) {
+                  if ((item != null && item.Static_ObjectID == staticID)) {
                     findedObj = item;
                     break;
                   }
@@ -1324,8 +1330,7 @@ namespace LogicEngine
       }
       #endregion
       #region ability AddBonus
-      // Without a ValueID the mod is applied to the current AddBonus, which must not be null. The
-      // whole item sr is passed on, not objSR.
+      // Without a ValueID the mod is applied to the current AddBonus, which must not be null.
       if (sr.Exists("AddBonus")) {
         objSR = sr.ReadObject("AddBonus");
         if ((objSR != null)) {
@@ -1338,7 +1343,7 @@ namespace LogicEngine
           }
           else {
             // LoadMod property
-            AddBonus.LoadMod(sr);
+            AddBonus.LoadMod(objSR);
           }
         }
       }
@@ -1398,7 +1403,7 @@ namespace LogicEngine
               clConditionType findedObj = null;
               foreach (var item in Progression)
                 {
-                  if ((item.Static_ObjectID == staticID)) {
+                  if ((item != null && item.Static_ObjectID == staticID)) {
                     findedObj = item;
                     break;
                   }

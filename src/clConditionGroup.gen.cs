@@ -428,6 +428,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
 
@@ -438,6 +439,7 @@ namespace LogicEngine
             Byte[] data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
 
@@ -500,6 +502,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return clConditionGroup.DeserializeObject(br);
             }
 
@@ -678,6 +681,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
 
@@ -688,6 +692,7 @@ namespace LogicEngine
             Byte[] data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
 
@@ -697,6 +702,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return clConditionGroup.DeserializeObjectVersionSafe(br);
             }
 
@@ -1111,7 +1117,7 @@ namespace LogicEngine
                     {
                         // Items are matched by static ID. The first match gets the mod values and
                         // keeps its place in the list.
-                        var objT = (from x in this.AbItems where x.Static_ObjectID == stat_id select x).FirstOrDefault();
+                        var objT = (from x in this.AbItems where x != null && x.Static_ObjectID == stat_id select x).FirstOrDefault();
                         if (objT != null)
                         {
                             objT.LoadMod(item.Value);
@@ -1203,7 +1209,7 @@ namespace LogicEngine
                     long stat_id = 0; if (item.Value.Exists("StaticObjectID")) stat_id = item.Value.ReadInt64("StaticObjectID");
                     if (stat_id != 0)
                     {
-                        var objT = (from x in this.AbItems where x.Static_ObjectID == stat_id select x).FirstOrDefault();
+                        var objT = (from x in this.AbItems where x != null && x.Static_ObjectID == stat_id select x).FirstOrDefault();
                         if (objT != null)
                         {
                             objT.InitMod(item.Value);

@@ -911,6 +911,7 @@ namespace LogicEngine
 		{
 			using(var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -921,6 +922,7 @@ namespace LogicEngine
 					
 			using(var br = new GBufferReader(bytes, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1007,6 +1009,7 @@ namespace LogicEngine
 		{
 			using(var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -1090,6 +1093,7 @@ namespace LogicEngine
 		{
 			using(var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1100,6 +1104,7 @@ namespace LogicEngine
 					
 			using(var br = new GBufferReader(bytes, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1108,6 +1113,7 @@ namespace LogicEngine
 		{
 			using(var br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1507,7 +1513,7 @@ namespace LogicEngine
 						
 						foreach (var fi in AbItems)
 						{
-							if (fi.Static_ObjectID == StaticObjectID)
+							if (fi != null && fi.Static_ObjectID == StaticObjectID)
 							{
 								obj = fi;
 								break;
@@ -1553,7 +1559,7 @@ namespace LogicEngine
 						
 						foreach (var fi in Healed)
 						{
-							if (fi.Static_ObjectID == StaticObjectID)
+							if (fi != null && fi.Static_ObjectID == StaticObjectID)
 							{
 								obj = fi;
 								break;
@@ -1637,7 +1643,7 @@ namespace LogicEngine
 						
 						foreach (var fi in AbItems)
 						{
-							if (fi.Static_ObjectID == StaticObjectID)
+							if (fi != null && fi.Static_ObjectID == StaticObjectID)
 							{
 								obj = fi;
 								break;
@@ -1665,7 +1671,7 @@ namespace LogicEngine
 						
 						foreach (var fi in Healed)
 						{
-							if (fi.Static_ObjectID == StaticObjectID)
+							if (fi != null && fi.Static_ObjectID == StaticObjectID)
 							{
 								obj = fi;
 								break;

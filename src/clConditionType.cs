@@ -430,7 +430,7 @@ namespace LogicEngine
 		}
 
 		/// <summary>
-		/// Сериализация объекта в бинарный массив со сжатием
+		/// Сериализация объекта в бинарный массив без сжатия
 		/// </summary>
 		/// <returns></returns>
 		public override byte[] SerializeBin()
@@ -438,12 +438,12 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
 		/// <summary>
-		/// Сериализация объекта в бинарный массив без сжатия
+		/// Сериализация объекта в бинарный массив со сжатием
 		/// </summary>
 		/// <returns></returns>
 		public override byte[] SerializeBinZip()
@@ -451,7 +451,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -1095,19 +1095,21 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
 
 		/// <summary>
 		/// Decompresses once and then reads the plain layout. It is the reader for the output of
-		/// SerializeBin().
+		/// SerializeBinZip().
 		/// </summary>
 		public override void DeserializeBinZip(byte[] data)
 		{
             byte[] a = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(a, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1394,6 +1396,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data,0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -1862,6 +1865,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1871,6 +1875,7 @@ namespace LogicEngine
             byte[] a = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(a, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1884,6 +1889,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data,0)) 
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -3155,7 +3161,7 @@ namespace LogicEngine
 								{
 									// Elements are matched by Static_ObjectID, so elements created
 									// at runtime (ID 0) can never be the target of a mod entry.
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3213,7 +3219,7 @@ namespace LogicEngine
 								clStat readModObjValueObj = null;
 								foreach (var i in StatChange)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3258,7 +3264,7 @@ namespace LogicEngine
 						}
 						else
 						{
-							ConditionGroup.LoadMod(sr);
+							ConditionGroup.LoadMod(readObj);
 						}
 					}
 				}
@@ -3273,7 +3279,7 @@ namespace LogicEngine
 								clConditionProgression readModObjValueObj = null;
 								foreach (var i in Symptoms)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3330,7 +3336,7 @@ namespace LogicEngine
 						}
 						else
 						{
-							Knowledge.LoadMod(sr);
+							Knowledge.LoadMod(readObj);
 						}
 					}
 				}
@@ -3345,7 +3351,7 @@ namespace LogicEngine
 								clAbility readModObjValueObj = null;
 								foreach (var i in HealMethods)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3384,7 +3390,7 @@ namespace LogicEngine
 								clAbility readModObjValueObj = null;
 								foreach (var i in ImmuneMethods)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3429,7 +3435,7 @@ namespace LogicEngine
 						}
 						else
 						{
-							Evolve.LoadMod(sr);
+							Evolve.LoadMod(readObj);
 						}
 					}
 				}
@@ -3485,7 +3491,7 @@ namespace LogicEngine
 								clAbilityItem readModObjValueObj = null;
 								foreach (var i in AbItems)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3509,7 +3515,7 @@ namespace LogicEngine
 								clStat readModObjValueObj = null;
 								foreach (var i in StatChange)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3546,7 +3552,7 @@ namespace LogicEngine
 								clConditionProgression readModObjValueObj = null;
 								foreach (var i in Symptoms)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3583,7 +3589,7 @@ namespace LogicEngine
 								clAbility readModObjValueObj = null;
 								foreach (var i in HealMethods)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;
@@ -3607,7 +3613,7 @@ namespace LogicEngine
 								clAbility readModObjValueObj = null;
 								foreach (var i in ImmuneMethods)
 								{
-									if (i.Static_ObjectID == readModObjValueStaticID)
+									if (i != null && i.Static_ObjectID == readModObjValueStaticID)
 									{
 										readModObjValueObj = i;
 										break;

@@ -179,7 +179,7 @@ public byte[] SerializeBin()
    using (GBufferWriter bw = new GBufferWriter())
    {
        SerializeBin(bw);
-       byte[] res = Utils.CompressData(bw.ToArray());
+       byte[] res = bw.ToArray();
        return res;
    }
 }
@@ -191,7 +191,7 @@ public byte[] SerializeBinZip()
    using (GBufferWriter bw = new GBufferWriter())
    {
        SerializeBin(bw);
-       return bw.ToArray();
+       return Utils.CompressData(bw.ToArray());
    }
 }
 #endregion
@@ -303,6 +303,7 @@ public void DeserializeBin(byte[] data)
 {
     using(GBufferReader br = new GBufferReader(data))
     {
+        br.ReadString();
         DeserializeBin(br);
     }
 }
@@ -314,6 +315,7 @@ public void DeserializeBinZip(byte[] data)
     byte[] dataD = Utils.DecompressData(data);
     using(GBufferReader br = new GBufferReader(dataD))
     {
+        br.ReadString();
         DeserializeBin(br);
     }
 }
@@ -343,6 +345,7 @@ public static clCoordinates DeserializeObject(byte[] data)
 {
     using(GBufferReader br = new GBufferReader(data))
     {
+        br.ReadString();
         return DeserializeObject(br);
     }
 }
@@ -429,6 +432,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 {
     using(GBufferReader br = new GBufferReader(data))
     {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
     }
 }
@@ -440,6 +444,7 @@ public void DeserializeBinVersionSafeZip(byte[] data)
     byte[] dataD = Utils.DecompressData(data);
     using(GBufferReader br = new GBufferReader(dataD))
     {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
     }
 }
@@ -450,6 +455,7 @@ public static clCoordinates DeserializeObjectVersionSafe(byte[] data)
 {
     using(GBufferReader br = new GBufferReader(data))
     {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
     }
 }

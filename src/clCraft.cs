@@ -210,7 +210,7 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// Serialize all properties to binary data and compress.
+        /// Serialize all properties to binary data.
         /// </summary>
         /// <returns>Byte array.</returns>
         public override byte[] SerializeBin()
@@ -218,12 +218,12 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 this.SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         
         /// <summary>
-        /// Serialize all properties to binary data.
+        /// Serialize all properties to binary data and compress.
         /// </summary>
         /// <returns>Byte array.</returns>
         public override byte[] SerializeBinZip()
@@ -231,7 +231,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 this.SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -507,6 +507,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -520,6 +521,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -613,6 +615,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -824,6 +827,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -837,6 +841,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -850,6 +855,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1296,7 +1302,7 @@ namespace LogicEngine
                     clAbilityItem item = null;
                     foreach (var obj1 in this.AbItems)
                     {
-                        if (obj1.Static_ObjectID == id)
+                        if (obj1 != null && obj1.Static_ObjectID == id)
                         {
                             item = obj1;
                             break;
@@ -1335,9 +1341,8 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // Without a ValueID the existing CraftType is updated in place and is
-                        // handed the whole craft record, not the CraftType sub-object.
-                        this.CraftType.LoadMod(sr);
+                        // Without a ValueID the existing CraftType is updated in place.
+                        this.CraftType.LoadMod(root);
                     }
                 }
                 }
@@ -1416,7 +1421,7 @@ namespace LogicEngine
                     clAbilityItem item = null;
                     foreach (var obj1 in this.AbItems)
                     {
-                        if (obj1.Static_ObjectID == id)
+                        if (obj1 != null && obj1.Static_ObjectID == id)
                         {
                             item = obj1;
                             break;

@@ -442,7 +442,7 @@ namespace LogicEngine
 			using (GBufferWriter gBufferWriter = new GBufferWriter())
 			{
 				SerializeBin(gBufferWriter);
-				return Utils.CompressData(gBufferWriter.ToArray());
+				return gBufferWriter.ToArray();
 			}
 		}
 
@@ -451,7 +451,7 @@ namespace LogicEngine
 			using (GBufferWriter gBufferWriter = new GBufferWriter())
 			{
 				SerializeBin(gBufferWriter);
-				return gBufferWriter.ToArray();
+				return Utils.CompressData(gBufferWriter.ToArray());
 			}
 		}
 
@@ -740,6 +740,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -748,6 +749,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(Utils.DecompressData(data)))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -878,6 +880,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -960,6 +963,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -968,6 +972,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(Utils.DecompressData(data)))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -976,6 +981,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1740,7 +1746,7 @@ namespace LogicEngine
 						clAbilityItem clAbilityItem = null;
 						foreach (clAbilityItem abItem in AbItems)
 						{
-							if (abItem.Static_ObjectID == num3)
+							if (abItem != null && abItem.Static_ObjectID == num3)
 							{
 								clAbilityItem = abItem;
 								break;
@@ -1791,7 +1797,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						SkillType.LoadMod(sr);
+						SkillType.LoadMod(readItem);
 					}
 				}
 			}
@@ -1820,7 +1826,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					QuestType.LoadMod(sr);
+					QuestType.LoadMod(readItem);
 				}
 			}
 		}
@@ -1879,7 +1885,7 @@ namespace LogicEngine
 						clAbilityItem clAbilityItem = null;
 						foreach (clAbilityItem abItem in AbItems)
 						{
-							if (abItem.Static_ObjectID == num3)
+							if (abItem != null && abItem.Static_ObjectID == num3)
 							{
 								clAbilityItem = abItem;
 								break;

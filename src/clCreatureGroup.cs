@@ -49,6 +49,8 @@ namespace LogicEngine
           if (obj == null) return;
           ID = obj.ID;
           AbItems = obj.AbItems;
+          Name_TagID = obj.Name_TagID;
+          Description_TagID = obj.Description_TagID;
           MainGroup = obj.MainGroup;
         }
         //=================================================================
@@ -357,6 +359,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -368,6 +371,7 @@ namespace LogicEngine
             byte[] w = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(w))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -459,6 +463,7 @@ namespace LogicEngine
       {
           using (GBufferReader br = new GBufferReader(data))
           {
+              br.ReadString();
               return DeserializeObject(br);
           }
       }
@@ -640,6 +645,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -649,6 +655,7 @@ namespace LogicEngine
             byte[] w = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(w))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -657,6 +664,7 @@ namespace LogicEngine
       {
           using (GBufferReader br = new GBufferReader(data))
           {
+              br.ReadString();
               return DeserializeObjectVersionSafe(br);
           }
       }
@@ -1073,7 +1081,7 @@ namespace LogicEngine
               //find child static object
               for(int i2 = 0; i2 < AbItems.Count; i2++)
               {
-                if(AbItems[i2].Static_ObjectID == static_item_id)
+                if(AbItems[i2] != null && AbItems[i2].Static_ObjectID == static_item_id)
                 {
                   refObj = AbItems[i2];
                   break;
@@ -1124,7 +1132,7 @@ namespace LogicEngine
             }
             else
             {
-              MainGroup.LoadMod(sr);
+              MainGroup.LoadMod(item);
             }
           }
         }
@@ -1179,7 +1187,7 @@ namespace LogicEngine
               clAbilityItem refObj = null;
               for(int i2 = 0; i2 < AbItems.Count; i2++)
               {
-                if(AbItems[i2].Static_ObjectID == static_item_id)
+                if(AbItems[i2] != null && AbItems[i2].Static_ObjectID == static_item_id)
                 {
                   refObj = AbItems[i2];
                   break;

@@ -369,6 +369,7 @@ namespace LogicEngine
             using (var br = new GBufferReader(data))
             {
 
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -379,6 +380,7 @@ namespace LogicEngine
             var __data = Utils.DecompressData(data);
             using (var br = new GBufferReader(__data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -440,6 +442,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -525,6 +528,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -535,6 +539,7 @@ namespace LogicEngine
             var __data = Utils.DecompressData(data);
             using (var br = new GBufferReader(__data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -544,6 +549,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -831,10 +837,10 @@ namespace LogicEngine
                     {
                         //looking for static object by id
                         clOption obj = null;
-                        // A null entry in Options throws here when its Static_ObjectID is read.
+                        // Null entries in Options are skipped when looking up the static id.
                         foreach (clOption item_obj in this.Options)
                         {
-                            if (item_obj.Static_ObjectID == objID_)
+                            if (item_obj != null && item_obj.Static_ObjectID == objID_)
                             {
                                 obj = item_obj;
                                 break;
@@ -922,7 +928,7 @@ namespace LogicEngine
                         clOption obj = null;
                         foreach (clOption item_obj in this.Options)
                         {
-                            if (item_obj.Static_ObjectID == objID_)
+                            if (item_obj != null && item_obj.Static_ObjectID == objID_)
                             {
                                 obj = item_obj;
                                 break;

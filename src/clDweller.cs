@@ -314,8 +314,8 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// Returns the buffer after passing it through Utils.CompressData.
-				return Utils.CompressData(bw.ToArray());
+				// Returns the uncompressed buffer.
+				return bw.ToArray();
 			}
 		}
 		//somment clDweller.SerializeToBin System.byte[]
@@ -324,8 +324,8 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// Returns the uncompressed buffer.
-				return bw.ToArray();
+				// Returns the buffer after passing it through Utils.CompressData.
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		//somment clDweller.SerializeToBin System.byte[]
@@ -596,6 +596,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -604,6 +605,7 @@ namespace LogicEngine
 			byte[] uncompressedData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(uncompressedData, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -707,6 +709,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clDweller.DeserializeObject(br);
 			}
 		}
@@ -782,6 +785,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -790,6 +794,7 @@ namespace LogicEngine
 			byte[] uncompressedData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(uncompressedData, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -802,6 +807,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clDweller.DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1341,10 +1347,10 @@ namespace LogicEngine
 					if (initID != 0)
 					{
 						clAbilityItem obj = null;
-						// Assumes AbItems is non-null and that its entries are non-null.
+						// Assumes AbItems is non-null.
 						foreach (clAbilityItem s in AbItems)
 						{
-							if (s.Static_ObjectID == initID)
+							if (s != null && s.Static_ObjectID == initID)
 							{
 								obj = s;
 								break;
@@ -1382,7 +1388,7 @@ namespace LogicEngine
 				{
 					// ValueID replaces the reference with a registered static object. An unknown
 					// ID leaves the current Creature. Without ValueID, the existing Creature is
-					// modified in place from this dweller's tag.
+					// modified in place from its own tag.
 					if (tagObj.Exists("ValueID"))
 					{
 						staticID = tagObj.ReadInt64("ValueID");
@@ -1391,7 +1397,7 @@ namespace LogicEngine
 					else
 					{
 						//switch for LogicEngine.CreatureType Creature;
-						Creature.LoadMod(sr);
+						Creature.LoadMod(tagObj);
 					}
 				}
 			}
@@ -1413,7 +1419,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Reputation.LoadMod(sr);
+						Reputation.LoadMod(tagObj);
 					}
 				}
 			}
@@ -1471,7 +1477,7 @@ namespace LogicEngine
 						clAbilityItem obj = null;
 						foreach (clAbilityItem s in AbItems)
 						{
-							if (s.Static_ObjectID == initID)
+							if (s != null && s.Static_ObjectID == initID)
 							{
 								obj = s;
 								break;

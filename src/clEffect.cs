@@ -410,6 +410,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -418,6 +419,7 @@ namespace LogicEngine
 			byte[] dbuf = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(dbuf, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -489,6 +491,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clEffect.DeserializeObject(br);
 			}
 		}
@@ -565,6 +568,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -573,6 +577,7 @@ namespace LogicEngine
 			byte[] dbuf = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(dbuf, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -580,6 +585,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clEffect.DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -925,7 +931,7 @@ namespace LogicEngine
 					if (sid != 0) {
 						clAbilityItem objOld = null;
 						foreach(var ov in AbItems) {
-							if (ov.Static_ObjectID == sid) 
+							if (ov != null && ov.Static_ObjectID == sid) 
 							{
 								objOld = ov;
 								break;
@@ -964,7 +970,7 @@ namespace LogicEngine
 						sid = objNew.ReadInt64("ValueID");
 						if (sid != 0 && ClassCreator.AllStaticObjects.ContainsKey(sid)) Object = (BaseObject)ClassCreator.AllStaticObjects[sid];
 					} else {
-						Object.LoadMod(sr);
+						Object.LoadMod(objNew);
 					}
 				}
 			}
@@ -1017,7 +1023,7 @@ namespace LogicEngine
 					if (sid != 0) {
 						clAbilityItem objOld = null;
 						foreach(var ov in AbItems) {
-							if (ov.Static_ObjectID == sid) 
+							if (ov != null && ov.Static_ObjectID == sid) 
 							{
 								objOld = ov;
 								break;

@@ -512,11 +512,11 @@ namespace LogicEngine
 					{
 						//Объект присутствел в списке
 						clAbilityItem tmpAbilityItem = null;
-						// Matching is by static id. This throws if AbItems is null or holds a null
-						// element.
+						// Matching is by static id. Null elements are skipped. This throws if
+						// AbItems is null.
 						foreach(var addict in AbItems)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpAbilityItem = addict;
 								break;
@@ -578,7 +578,7 @@ namespace LogicEngine
 						clEffect tmpEffect = null;
 						foreach(var addict in AlchemyEffects)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpEffect = addict;
 								break;
@@ -635,7 +635,7 @@ namespace LogicEngine
 						clEffect tmpEffect = null;
 						foreach(var addict in SpellEffects)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpEffect = addict;
 								break;
@@ -736,7 +736,7 @@ namespace LogicEngine
 						clAbilityItem tmpAbilityItem = null;
 						foreach(var addict in AbItems)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpAbilityItem = addict;
 								break;
@@ -769,7 +769,7 @@ namespace LogicEngine
 						clEffect tmpEffect = null;
 						foreach(var addict in AlchemyEffects)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpEffect = addict;
 								break;
@@ -802,7 +802,7 @@ namespace LogicEngine
 						clEffect tmpEffect = null;
 						foreach(var addict in SpellEffects)
 						{
-							if(addict.Static_ObjectID == ObjID)
+							if(addict != null && addict.Static_ObjectID == ObjID)
 							{
 								tmpEffect = addict;
 								break;

@@ -168,7 +168,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
@@ -177,7 +177,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -434,6 +434,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -444,6 +445,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -539,6 +541,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -704,6 +707,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -714,6 +718,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -722,6 +727,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         } 
@@ -1242,7 +1248,7 @@ namespace LogicEngine
                     	clAbilityItem item = null;
 
                     	foreach (var p in AbItems)
-                    	if (p.Static_ObjectID == dsoID)
+                    	if (p != null && p.Static_ObjectID == dsoID)
                     	{
                         	item = p;
                         	break;
@@ -1290,7 +1296,7 @@ namespace LogicEngine
         		}
         		else
         		{
-            		Creature.LoadMod(sr);
+            		Creature.LoadMod(temp);
         		}
     		}
             }
@@ -1369,7 +1375,7 @@ namespace LogicEngine
                     	clAbilityItem item = null;
 
                     	foreach (var p in AbItems)
-                    	if (p.Static_ObjectID == dsoID)
+                    	if (p != null && p.Static_ObjectID == dsoID)
                     	{
                         	item = p;
                         	break;

@@ -390,6 +390,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -399,6 +400,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
         byte[] buf = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(buf))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -479,6 +481,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -554,6 +557,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -563,6 +567,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
         byte[] buf = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(buf))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -571,6 +576,7 @@ public class clEnemyGroup: BaseObject, ISerializeBin
     {
         using (GBufferReader br = new GBufferReader(data))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }
@@ -891,11 +897,11 @@ public class clEnemyGroup: BaseObject, ISerializeBin
         if (sr.Exists("ID")) { ID = sr.ReadInt64("ID"); }
         ri2=sr.ReadObject("AbItems");
         if (ri2!=null){ foreach(KeyValuePair<string, ReadItem> pair in ri2.Fields) { long getobjid2=0; if (pair.Value.Exists("StaticObjectID")) getobjid2=pair.Value.ReadInt64("StaticObjectID");
-                    if (getobjid2!=0){ clAbilityItem obj=null; foreach(clAbilityItem lobj in AbItems) { if (lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
+                    if (getobjid2!=0){ clAbilityItem obj=null; foreach(clAbilityItem lobj in AbItems) { if (lobj != null && lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
                         if (obj != null) { obj.LoadMod(pair.Value); } else { if (sr.Exists("AbItems")) { obj = new clAbilityItem(); obj.LoadMod(pair.Value); AbItems.Add(obj); if (pair.Value.Exists("StaticObjectID")) { obj.clAbilityItem_ObjectID = pair.Value.ReadInt64("StaticObjectID"); ClassCreator.StaticObjects[obj.clAbilityItem_ObjectID] = obj; ClassCreator.AllStaticObjects[obj.clAbilityItem_ObjectID] = obj; } } } } } }
         ri2=sr.ReadObject("Enemies");
         if (ri2!=null){ foreach(KeyValuePair<string, ReadItem> pair in ri2.Fields) { long getobjid2=0; if (pair.Value.Exists("StaticObjectID")) getobjid2=pair.Value.ReadInt64("StaticObjectID");
-                    if (getobjid2!=0){ clEnemy obj=null; foreach(clEnemy lobj in Enemies) { if (lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
+                    if (getobjid2!=0){ clEnemy obj=null; foreach(clEnemy lobj in Enemies) { if (lobj != null && lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
                         if (obj != null) { obj.LoadMod(pair.Value); } else { if (sr.Exists("Enemies")) { obj = new clEnemy(); obj.LoadMod(pair.Value); Enemies.Add(obj); if (pair.Value.Exists("StaticObjectID")) { obj.clEnemy_ObjectID = pair.Value.ReadInt64("StaticObjectID"); ClassCreator.StaticObjects[obj.clEnemy_ObjectID] = obj; ClassCreator.AllStaticObjects[obj.clEnemy_ObjectID] = obj; } } } } } }
     }
     // --------   Init Mod File/Stream
@@ -933,11 +939,11 @@ public class clEnemyGroup: BaseObject, ISerializeBin
         ReadItem ri2=null;
         ri2=sr.ReadObject("AbItems");
         if (ri2!=null){ foreach(KeyValuePair<string, ReadItem> pair in ri2.Fields) { long getobjid2=0; if (pair.Value.Exists("StaticObjectID")) getobjid2=pair.Value.ReadInt64("StaticObjectID");
-                    if (getobjid2!=0){ clAbilityItem obj=null; foreach(clAbilityItem lobj in AbItems) { if (lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
+                    if (getobjid2!=0){ clAbilityItem obj=null; foreach(clAbilityItem lobj in AbItems) { if (lobj != null && lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
                         if (obj != null) { obj.InitMod(pair.Value); } } } }
         ri2=sr.ReadObject("Enemies");
         if (ri2!=null){ foreach(KeyValuePair<string, ReadItem> pair in ri2.Fields) { long getobjid2=0; if (pair.Value.Exists("StaticObjectID")) getobjid2=pair.Value.ReadInt64("StaticObjectID");
-                    if (getobjid2!=0){ clEnemy obj=null; foreach(clEnemy lobj in Enemies) { if (lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
+                    if (getobjid2!=0){ clEnemy obj=null; foreach(clEnemy lobj in Enemies) { if (lobj != null && lobj.Static_ObjectID==getobjid2) { obj=lobj; break; } }
                         if (obj != null) { obj.InitMod(pair.Value); } } } }
     }
 

@@ -159,7 +159,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -167,7 +167,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -387,6 +387,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -396,6 +397,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(unz, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -484,6 +486,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -624,6 +627,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -632,6 +636,7 @@ namespace LogicEngine
             Byte[] unz = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unz, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -639,6 +644,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -946,7 +952,7 @@ namespace LogicEngine
                         // Изменен статичный объект
                         clAbilityItem newVal = null;
                         foreach (var cl in AbItems)
-                            if (cl.Static_ObjectID == objectStaticObjectID)
+                            if (cl != null && cl.Static_ObjectID == objectStaticObjectID)
                             {
                                 newVal = cl;
                                 break;
@@ -998,7 +1004,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Alternative.LoadMod(sr);
+                        Alternative.LoadMod(propObj);
                     }
                 }
             }
@@ -1052,7 +1058,7 @@ namespace LogicEngine
                         // InitMod only updates items that are already present. Unlike LoadMod, it
                         // never creates or registers new ones.
                         foreach (var cl in AbItems)
-                            if (cl.Static_ObjectID == objectStaticObjectID)
+                            if (cl != null && cl.Static_ObjectID == objectStaticObjectID)
                             {
                                 newVal = cl;
                                 break;

@@ -190,7 +190,7 @@ namespace LogicEngine
             using (var gbw = new GBufferWriter())
             {
                 SerializeBin(gbw);
-                return Utils.CompressData(gbw.ToArray());
+                return gbw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -198,7 +198,7 @@ namespace LogicEngine
             using (var gbw = new GBufferWriter())
             {
                 SerializeBin(gbw);
-                return gbw.ToArray();
+                return Utils.CompressData(gbw.ToArray());
             }
         }
         public override void SerializeBin(GBufferWriter bw)
@@ -347,6 +347,7 @@ namespace LogicEngine
         {
             using (var gbr = new GBufferReader(data, 0))
             {
+                gbr.ReadString();
                 DeserializeBin(gbr);
             }
         }
@@ -355,6 +356,7 @@ namespace LogicEngine
             byte[] data_zip = Utils.DecompressData(data);
             using (var gbr = new GBufferReader(data_zip, 0))
             {
+                gbr.ReadString();
                 DeserializeBin(gbr);
             }
         }
@@ -407,6 +409,7 @@ namespace LogicEngine
         {
             using (var gbr = new GBufferReader(data, 0))
             {
+                gbr.ReadString();
                 return DeserializeObject(gbr);
             }
         }
@@ -486,6 +489,7 @@ namespace LogicEngine
         {
             using (var gbr = new GBufferReader(data, 0))
             {
+                gbr.ReadString();
                 DeserializeBinVersionSafe(gbr);
             }
         }
@@ -494,6 +498,7 @@ namespace LogicEngine
             byte[] data_zip = Utils.DecompressData(data);
             using (var gbr = new GBufferReader(data_zip, 0))
             {
+                gbr.ReadString();
                 DeserializeBinVersionSafe(gbr);
             }
         }
@@ -501,6 +506,7 @@ namespace LogicEngine
         {
             using (var gbr = new GBufferReader(data, 0))
             {
+                gbr.ReadString();
                 return DeserializeObjectVersionSafe(gbr);
             }
         }
@@ -828,7 +834,7 @@ namespace LogicEngine
                         // so later lookups find it.
                         foreach (clAbilityItem obj in AbItems)
                         {
-                            if (obj.Static_ObjectID == key_value)
+                            if (obj != null && obj.Static_ObjectID == key_value)
                             {
                                 currObj = obj;
                                 break;
@@ -910,7 +916,7 @@ namespace LogicEngine
                         clAbilityItem currObj = null;
                         foreach (clAbilityItem obj in AbItems)
                         {
-                            if (obj.Static_ObjectID == key_value)
+                            if (obj != null && obj.Static_ObjectID == key_value)
                             {
                                 currObj = obj;
                                 break;

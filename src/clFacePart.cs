@@ -919,6 +919,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -928,6 +929,7 @@ namespace LogicEngine
       var Newdata = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(Newdata))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -1124,13 +1126,13 @@ namespace LogicEngine
       }
     }
     /// <summary>
-    /// Reads the plain binary layout starting at ID. No class name is read, so the data must be
-    /// positioned past the name.
+    /// Skips the class name, then reads the plain binary layout starting at ID.
     /// </summary>
     public static clFacePart DeserializeObject(byte[] data)
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -1218,6 +1220,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -1227,6 +1230,7 @@ namespace LogicEngine
       var Newdata = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(Newdata))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -1234,6 +1238,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }
@@ -2127,8 +2132,7 @@ ReadItem objectRead = null;
       }
       if (sr.Exists("PreviewImage"))
       {
-        // The whole patch item is passed on, not a nested PreviewImage object.
-        PreviewImage.LoadMod(sr);
+        PreviewImage.LoadMod(sr.ReadObject("PreviewImage"));
       }
       if (sr.Exists("Group"))
       {
@@ -2145,7 +2149,7 @@ ReadItem objectRead = null;
               Group = (clFaceGroup)ClassCreator.AllStaticObjects[objectID];
           }
           else
-            Group.LoadMod(sr);
+            Group.LoadMod(sri);
         }
       }
       if (sr.Exists("Subgroup"))
@@ -2160,7 +2164,7 @@ ReadItem objectRead = null;
               Subgroup = (clFaceSubgroup)ClassCreator.AllStaticObjects[objectID];
           }
           else
-            Subgroup.LoadMod(sr);
+            Subgroup.LoadMod(sri);
         }
       }
       if (sr.Exists("Gender"))
@@ -2175,7 +2179,7 @@ ReadItem objectRead = null;
               Gender = (clGender)ClassCreator.AllStaticObjects[objectID];
           }
           else
-            Gender.LoadMod(sr);
+            Gender.LoadMod(sri);
         }
       }
       if (sr.Exists("Possibility"))
@@ -2206,7 +2210,7 @@ ReadItem objectRead = null;
             clFacePart buf = null;
             foreach (var v in RestrictedParts)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2249,7 +2253,7 @@ ReadItem objectRead = null;
             clStat buf = null;
             foreach (var v in MinStats)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2290,7 +2294,7 @@ ReadItem objectRead = null;
             clStat buf = null;
             foreach (var v in MaxStats)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2409,7 +2413,7 @@ ReadItem objectRead = null;
             clFacePart buf = null;
             foreach (var v in RestrictedParts)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2435,7 +2439,7 @@ ReadItem objectRead = null;
             clStat buf = null;
             foreach (var v in MinStats)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;
@@ -2461,7 +2465,7 @@ ReadItem objectRead = null;
             clStat buf = null;
             foreach (var v in MaxStats)
             {
-              if (v.Static_ObjectID == objectID)
+              if (v != null && v.Static_ObjectID == objectID)
               {
                 buf = v;
                 break;

@@ -162,7 +162,7 @@ namespace LogicEngine
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return Utils.CompressData(bw.ToArray());
+			return bw.ToArray();
 		}
 	}
 	public override byte[] SerializeBinZip()
@@ -170,7 +170,7 @@ namespace LogicEngine
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return bw.ToArray();
+			return Utils.CompressData(bw.ToArray());
 		}
 	}
 	/// <summary>
@@ -405,6 +405,7 @@ namespace LogicEngine
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -413,6 +414,7 @@ namespace LogicEngine
 		byte[] buf = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(buf, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -513,6 +515,7 @@ namespace LogicEngine
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -672,17 +675,18 @@ namespace LogicEngine
 	}
 	public override void DeserializeBinVersionSafe(byte[] data)
 	{
-		using (GBufferReader br = new GBufferReader(data, 0)) DeserializeBinVersionSafe(br);
+		using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); }
 	}
 	public override void DeserializeBinVersionSafeZip(byte[] data)
 	{
 		byte[] buf = Utils.DecompressData(data);
-		using (GBufferReader br = new GBufferReader(buf, 0)) DeserializeBinVersionSafe(br);
+		using (GBufferReader br = new GBufferReader(buf, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); }
 	}
 	public static clFlavourSpeech DeserializeObjectVersionSafe(byte[] data)
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}
@@ -1130,7 +1134,7 @@ namespace LogicEngine
 					clAbilityItem fa = null;
 					foreach (clAbilityItem els in AbItems)
 					{
-						if (els.Static_ObjectID == id3)
+						if (els != null && els.Static_ObjectID == id3)
 						{
 							fa = els;
 							break;
@@ -1171,8 +1175,7 @@ namespace LogicEngine
 			if (xrec != null)
 			{
 				// With a ValueID, the reference is swapped for the registered object. Without one,
-				// the current Speech is updated in place, and it is handed the parent record sr
-				// rather than xrec.
+				// the current Speech is updated in place.
 				if (xrec.Exists("ValueID"))
 				{
 					id = xrec.ReadInt64("ValueID");
@@ -1181,7 +1184,7 @@ namespace LogicEngine
 						Speech = (clFlavourText)ClassCreator.AllStaticObjects[id];
 				} else
 				{
-					Speech.LoadMod(sr);
+					Speech.LoadMod(xrec);
 				}
 			}
 		}
@@ -1199,7 +1202,7 @@ namespace LogicEngine
 						Speaker = (clCharacter)ClassCreator.AllStaticObjects[id];
 				} else
 				{
-					Speaker.LoadMod(sr);
+					Speaker.LoadMod(xrec);
 				}
 			}
 		}
@@ -1257,7 +1260,7 @@ namespace LogicEngine
 					clAbilityItem fa = null;
 					foreach (clAbilityItem els in AbItems)
 					{
-						if (els.Static_ObjectID == id3)
+						if (els != null && els.Static_ObjectID == id3)
 						{
 							fa = els;
 							break;

@@ -901,6 +901,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -913,6 +914,7 @@ namespace LogicEngine
             byte[] dd = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dd))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -1116,6 +1118,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return clFlavourText.DeserializeObject(br);
             }
         }
@@ -1457,6 +1460,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -1469,6 +1473,7 @@ namespace LogicEngine
             byte[] dd = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dd))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -1480,6 +1485,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return clFlavourText.DeserializeObjectVersionSafe(br);
             }
         }
@@ -2376,7 +2382,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clAbilityItem obj = null;
-                        foreach (clAbilityItem o in this.AbItems) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clAbilityItem o in this.AbItems) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             // A matching existing item is patched in place.
@@ -2421,9 +2427,8 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // Without ValueID the current gender object is patched in place, from this
-                        // record's own tag (sr), not from the Gender sub-tag.
-                        this.Gender.LoadMod(sr);
+                        // Without ValueID the current gender object is patched in place.
+                        this.Gender.LoadMod(sri);
                     }
                 }
             }
@@ -2439,7 +2444,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.MinStats.LoadMod(sr);
+                        this.MinStats.LoadMod(sri);
                     }
                 }
             }
@@ -2455,7 +2460,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.MaxStats.LoadMod(sr);
+                        this.MaxStats.LoadMod(sri);
                     }
                 }
             }
@@ -2469,7 +2474,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clPerkType obj = null;
-                        foreach (clPerkType o in this.Perks) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clPerkType o in this.Perks) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             obj.LoadMod(ffri.Value);
@@ -2502,7 +2507,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clConditionType obj = null;
-                        foreach (clConditionType o in this.Conditions) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clConditionType o in this.Conditions) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             obj.LoadMod(ffri.Value);
@@ -2541,7 +2546,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.MageGender.LoadMod(sr);
+                        this.MageGender.LoadMod(sri);
                     }
                 }
             }
@@ -2612,7 +2617,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clAbilityItem obj = null;
-                        foreach (clAbilityItem o in this.AbItems) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clAbilityItem o in this.AbItems) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             // Only existing items matched by StaticObjectID are updated; unmatched
@@ -2668,7 +2673,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clPerkType obj = null;
-                        foreach (clPerkType o in this.Perks) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clPerkType o in this.Perks) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             obj.InitMod(ffri.Value);
@@ -2686,7 +2691,7 @@ namespace LogicEngine
                     if (objId != 0)
                     {
                         clConditionType obj = null;
-                        foreach (clConditionType o in this.Conditions) { if (o.Static_ObjectID == objId) { obj = o; break; } }
+                        foreach (clConditionType o in this.Conditions) { if (o != null && o.Static_ObjectID == objId) { obj = o; break; } }
                         if (obj != null)
                         {
                             obj.InitMod(ffri.Value);

@@ -155,11 +155,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // Despite the name, this overload compresses its output while SerializeBinZip
-                // returns the raw bytes, so SerializeToBinFile writes compressed data and
-                // SerializeToBinFileZip compresses it a second time. DeserializeBin(byte[]) does
-                // not decompress, so data from this method must go through DeserializeBinZip.
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public byte[] SerializeBinZip()
@@ -167,7 +163,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -293,6 +289,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -301,6 +298,7 @@ namespace LogicEngine
             byte[] dataU = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dataU, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -339,6 +337,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -415,6 +414,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -423,6 +423,7 @@ namespace LogicEngine
             byte[] dataU = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dataU, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -430,6 +431,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }

@@ -206,7 +206,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 	
@@ -215,7 +215,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 	
@@ -386,6 +386,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -395,6 +396,7 @@ namespace LogicEngine
 			byte[] newData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(newData, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -447,6 +449,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clFoodReport.DeserializeObject(br);
 			}
 		}
@@ -556,6 +559,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -570,6 +574,7 @@ namespace LogicEngine
 			byte[] newData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(newData, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -578,6 +583,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clFoodReport.DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -901,9 +907,8 @@ namespace LogicEngine
 					}
 					else
 					{
-						// Without a ValueID, the nested fields are applied to the existing object,
-						// and they are read from this report's item rather than from ritem.
-						this.Character.LoadMod(sr);
+						// Without a ValueID, the nested fields are applied to the existing object.
+						this.Character.LoadMod(ritem);
 					}
 				}
 			}
@@ -920,7 +925,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						this.Food.LoadMod(sr);
+						this.Food.LoadMod(ritem);
 					}
 				}
 			}

@@ -240,7 +240,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -248,7 +248,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         public override void SerializeBin(GBufferWriter bw)
@@ -458,6 +458,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -466,6 +467,7 @@ namespace LogicEngine
             var decomp = Utils.DecompressData(data);
             using (var br = new GBufferReader(decomp))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -542,6 +544,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -619,6 +622,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -627,6 +631,7 @@ namespace LogicEngine
             var decomp = Utils.DecompressData(data);
             using (var br = new GBufferReader(decomp))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -636,6 +641,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1019,11 +1025,10 @@ namespace LogicEngine
                     if (structID != 0)
                     {
                         clAbilityItem listObj = null;
-                        // AbItems must not be null, and none of its items may be null, or this
-                        // loop throws.
+                        // AbItems must not be null, or this loop throws.
                         foreach (var c in this.AbItems)
                         {
-                            if (c.Static_ObjectID == structID)
+                            if (c != null && c.Static_ObjectID == structID)
                             {
                                 listObj = c;
                                 break;
@@ -1114,7 +1119,7 @@ namespace LogicEngine
                         clAbilityItem listObj = null;
                         foreach (var c in this.AbItems)
                         {
-                            if (c.Static_ObjectID == structID)
+                            if (c != null && c.Static_ObjectID == structID)
                             {
                                 listObj = c;
                                 break;

@@ -660,7 +660,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
@@ -669,7 +669,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -907,6 +907,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -916,6 +917,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unpacked, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1036,6 +1038,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1109,6 +1112,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1118,6 +1122,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unpacked, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1126,6 +1131,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1526,7 +1532,7 @@ namespace LogicEngine
                     clLogEvent logEvent = null;
                     foreach (clLogEvent ev in List)
                     {
-                        if (ev.Static_ObjectID == staticID)
+                        if (ev != null && ev.Static_ObjectID == staticID)
                         {
                             logEvent = ev;
                             break;
@@ -1562,7 +1568,7 @@ namespace LogicEngine
                     clLogBlockType blockType = null;
                     foreach (clLogBlockType type in Banned)
                     {
-                        if (type.Static_ObjectID == staticID)
+                        if (type != null && type.Static_ObjectID == staticID)
                         {
                             blockType = type;
                             break;
@@ -1601,7 +1607,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        CurrentQuest.LoadMod(sr);
+                        CurrentQuest.LoadMod(item);
                     }
                 }
             }
@@ -1650,7 +1656,7 @@ namespace LogicEngine
                     clLogEvent logEvent = null;
                     foreach (clLogEvent ev in List)
                     {
-                        if (ev.Static_ObjectID == staticID)
+                        if (ev != null && ev.Static_ObjectID == staticID)
                         {
                             logEvent = ev;
                             break;
@@ -1672,7 +1678,7 @@ namespace LogicEngine
                     clLogBlockType blockType = null;
                     foreach (clLogBlockType type in Banned)
                     {
-                        if (type.Static_ObjectID == staticID)
+                        if (type != null && type.Static_ObjectID == staticID)
                         {
                             blockType = type;
                             break;

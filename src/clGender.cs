@@ -211,7 +211,7 @@ namespace LogicEngine
         using (var bw = new GBufferWriter())
         {
          this.SerializeBin(bw);
-         return Utils.CompressData(bw.ToArray());
+         return bw.ToArray();
         }
     }
 
@@ -221,7 +221,7 @@ namespace LogicEngine
         using (var bw = new GBufferWriter())
         {
          this.SerializeBin(bw);
-         return bw.ToArray();
+         return Utils.CompressData(bw.ToArray());
         }
     }
 
@@ -392,6 +392,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -401,6 +402,7 @@ namespace LogicEngine
             byte[] _data = Utils.DecompressData(data);
             using (var br = new GBufferReader(_data, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -458,6 +460,7 @@ namespace LogicEngine
     {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
      }
@@ -536,6 +539,7 @@ namespace LogicEngine
     {
         using (var br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             this.DeserializeBinVersionSafe(br);
         }
     }
@@ -545,6 +549,7 @@ namespace LogicEngine
             byte[] _data = Utils.DecompressData(data);
             using (var br = new GBufferReader(_data, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -555,6 +560,7 @@ namespace LogicEngine
             using (var br = new GBufferReader(data, 0))
             {
             
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
      }
@@ -840,11 +846,10 @@ namespace LogicEngine
             if (staticID != 0)
             {
                  clAbilityItem tempObj = null;
-                 // This search needs AbItems and each of its items to be non-null whenever the mod
-                 // contains an ID.
+                 // This search needs AbItems to be non-null whenever the mod contains an ID.
                  foreach (var el in this.AbItems)
                  {
-                     if (el.Static_ObjectID == staticID)
+                     if (el != null && el.Static_ObjectID == staticID)
                      {
                               tempObj = el;
                               break;
@@ -941,7 +946,7 @@ namespace LogicEngine
                  clAbilityItem tempObj = null;
                  foreach (var el in this.AbItems)
                  {
-                     if (el.Static_ObjectID == staticID)
+                     if (el != null && el.Static_ObjectID == staticID)
                      {
                               tempObj = el;
                               break;

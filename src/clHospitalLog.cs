@@ -756,6 +756,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -764,6 +765,7 @@ namespace LogicEngine
 			byte[] temp = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -896,6 +898,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -911,6 +914,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -986,6 +990,7 @@ namespace LogicEngine
 			byte[] temp = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -993,6 +998,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1690,7 +1696,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Patient.LoadMod(sr);
+						Patient.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1710,7 +1716,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Illness.LoadMod(sr);
+						Illness.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1726,7 +1732,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Action.LoadMod(sr);
+						Action.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1742,7 +1748,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Doctor.LoadMod(sr);
+						Doctor.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1758,7 +1764,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						UsedItem.LoadMod(sr);
+						UsedItem.LoadMod(tempReadItem);
 					}
 				}
 			}
@@ -1774,7 +1780,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						NeedItem.LoadMod(sr);
+						NeedItem.LoadMod(tempReadItem);
 					}
 				}
 			}

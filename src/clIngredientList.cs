@@ -128,7 +128,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
@@ -137,7 +137,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -274,6 +274,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -283,6 +284,7 @@ namespace LogicEngine
 			var unpackedData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(unpackedData))
             {
+				br.ReadString();
 				DeserializeBin(br);
 			}
         }
@@ -333,6 +335,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -447,6 +450,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -456,6 +460,7 @@ namespace LogicEngine
 			var unpackedData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(unpackedData))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -464,6 +469,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -707,7 +713,7 @@ namespace LogicEngine
 						// updated in place.
 						foreach(var IngredientsSubValue in Ingredients)
 						{
-							if (IngredientsSubValue.Static_ObjectID == IngredientsStaticID) 
+							if (IngredientsSubValue != null && IngredientsSubValue.Static_ObjectID == IngredientsStaticID) 
 							{
 								IngredientsObj = IngredientsSubValue;
 								break;
@@ -782,7 +788,7 @@ namespace LogicEngine
 						clIngredientPropertyType IngredientsObj = null;
 						foreach(var IngredientsSubValue in Ingredients)
 						{
-							if (IngredientsSubValue.Static_ObjectID == IngredientsStaticID) 
+							if (IngredientsSubValue != null && IngredientsSubValue.Static_ObjectID == IngredientsStaticID) 
 							{
 								IngredientsObj = IngredientsSubValue;
 								break;

@@ -159,10 +159,7 @@ Image = obj.Image;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // SerializeBin returns the compressed buffer and SerializeBinZip the raw one, so
-                // the names are the reverse of what the bytes hold. SerializeToBinFileZip
-                // compresses this result a second time.
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -170,9 +167,7 @@ Image = obj.Image;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // This returns the uncompressed buffer even though the method name says Zip.
-                // DeserializeBinZip decompresses its input, so the two are not a matching pair.
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         public override void SerializeBin(GBufferWriter bw)
@@ -290,6 +285,7 @@ bw.Write(pos); //points to fieldpos
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -298,6 +294,7 @@ bw.Write(pos); //points to fieldpos
             byte[] b = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(b, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -316,6 +313,7 @@ if (id == -1) Rarity = null; else if (id == -2) { long vid = br.ReadInt64(); if 
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -388,6 +386,7 @@ if (id == -1) Rarity = null; else if (id == -2) { long vid = br.ReadInt64(); if 
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -396,6 +395,7 @@ if (id == -1) Rarity = null; else if (id == -2) { long vid = br.ReadInt64(); if 
             byte[] b = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(b, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -403,6 +403,7 @@ if (id == -1) Rarity = null; else if (id == -2) { long vid = br.ReadInt64(); if 
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -642,7 +643,7 @@ clAbilityItem finded_obj = null;
 // list appends a new item and registers it globally under that ID.
 foreach(clAbilityItem itm1 in AbItems)
 {
-	if(itm1.Static_ObjectID == staticid)
+	if(itm1 != null && itm1.Static_ObjectID == staticid)
 	{
 		finded_obj = itm1;
 		break;
@@ -689,9 +690,9 @@ if (objid != 0 && ClassCreator.AllStaticObjects.ContainsKey(objid)) Rarity = (cl
 }
 else
 {
-// Without a ValueID the current Rarity instance is updated from the parent record, which changes
-// that shared object for every holder of it.
-Rarity.LoadMod(sr);
+// Without a ValueID the current Rarity instance is updated in place, which changes that shared
+// object for every holder of it.
+Rarity.LoadMod(itemobj);
 }
 }
 }
@@ -753,7 +754,7 @@ if(staticid != 0)
 clAbilityItem finded_obj = null;
 foreach(clAbilityItem itm1 in AbItems)
 {
-	if(itm1.Static_ObjectID == staticid)
+	if(itm1 != null && itm1.Static_ObjectID == staticid)
 	{
 		finded_obj = itm1;
 		break;

@@ -539,6 +539,7 @@ bw.Position = endPosition;
 		public override void DeserializeBin(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -546,6 +547,7 @@ bw.Position = endPosition;
 		public override void DeserializeBinZip(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(Utils.DecompressData(data))) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}		
@@ -640,6 +642,7 @@ if(hashAbItems == -2) {
 		public static clItem DeserializeObject(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -711,6 +714,7 @@ if(hashAbItems == -2) {
 		public override void DeserializeBinVersionSafe(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -718,6 +722,7 @@ if(hashAbItems == -2) {
 		public override void DeserializeBinVersionSafeZip(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(Utils.DecompressData(data))) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -725,6 +730,7 @@ if(hashAbItems == -2) {
 		public static clItem DeserializeObjectVersionSafe(byte[] data)
 		{
 			using(GBufferReader br = new GBufferReader(data)) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1151,7 +1157,7 @@ var osClassID_AbItems = sr.ReadObject("AbItems");
 					if(staticID != 0) {
 						clAbilityItem obj = null;
 						foreach(var item in AbItems) {
-							if(item.Static_ObjectID == staticID) { obj = item; break; }
+							if(item != null && item.Static_ObjectID == staticID) { obj = item; break; }
 						}
 						
 						if(obj != null)
@@ -1181,7 +1187,7 @@ if(o != null) {
 			ItemType = (clItemType)ClassCreator.AllStaticObjects[staticID];
 	}
 	else {
-		ItemType.LoadMod(sr);
+		ItemType.LoadMod(o);
 	}
 }
 }
@@ -1197,7 +1203,7 @@ if(o != null) {
 			State = (clItemState)ClassCreator.AllStaticObjects[staticID];
 	}
 	else {
-		State.LoadMod(sr);
+		State.LoadMod(o);
 	}
 }
 }
@@ -1219,7 +1225,7 @@ if(o != null) {
 			InUse = (clCharacter)ClassCreator.AllStaticObjects[staticID];
 	}
 	else {
-		InUse.LoadMod(sr);
+		InUse.LoadMod(o);
 	}
 }
 }
@@ -1264,7 +1270,7 @@ var osClassID_AbItems = sr.ReadObject("AbItems");
 					if(staticID != 0) {
 						clAbilityItem obj = null;
 						foreach(var item in AbItems) {
-							if(item.Static_ObjectID == staticID) { obj = item; break; }
+							if(item != null && item.Static_ObjectID == staticID) { obj = item; break; }
 						}
 						
 						if(obj != null)

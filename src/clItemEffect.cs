@@ -364,6 +364,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -372,6 +373,7 @@ namespace LogicEngine
             byte[] buf = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buf, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -465,6 +467,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -659,6 +662,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -667,6 +671,7 @@ namespace LogicEngine
             byte[] buf = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buf, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -677,6 +682,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1126,7 +1132,7 @@ namespace LogicEngine
                         clAbilityItem nfItem = null;
                         foreach (clAbilityItem item in this.AbItems)
                         {
-                            if (item.Static_ObjectID == StatID)
+                            if (item != null && item.Static_ObjectID == StatID)
                             {
                                 nfItem = item;
                                 break;
@@ -1176,7 +1182,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Item.LoadMod(sr);
+                        this.Item.LoadMod(ri);
                     }
                 }
             }
@@ -1246,7 +1252,7 @@ namespace LogicEngine
                         clAbilityItem nfItem = null;
                         foreach (clAbilityItem item in this.AbItems)
                         {
-                            if (item.Static_ObjectID == StatID)
+                            if (item != null && item.Static_ObjectID == StatID)
                             {
                                 nfItem = item;
                                 break;

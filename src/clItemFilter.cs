@@ -208,7 +208,7 @@ namespace LogicEngine
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				result = Utils.CompressData(bw.ToArray());
+				result = bw.ToArray();
 			}
 			return result;
 		}
@@ -219,7 +219,7 @@ namespace LogicEngine
 			using (var bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				result = bw.ToArray();
+				result = Utils.CompressData(bw.ToArray());
 			}
 			return result;
 		}
@@ -413,6 +413,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -422,6 +423,7 @@ namespace LogicEngine
 			var bdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(bdata))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -479,6 +481,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -560,6 +563,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -569,6 +573,7 @@ namespace LogicEngine
 			var bdata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(bdata))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -577,6 +582,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1081,7 +1087,7 @@ namespace LogicEngine
 						clItemGroup li = null;
 						foreach (var i in ItemGroup)
 						{
-							if (i.Static_ObjectID == lsid) { li = i; break; }
+							if (i != null && i.Static_ObjectID == lsid) { li = i; break; }
 						}
 
 						if (li != null)
@@ -1162,7 +1168,7 @@ namespace LogicEngine
 						clItemGroup li = null;
 						foreach (var i in ItemGroup)
 						{
-							if (i.Static_ObjectID == lsid) { li = i; break; }
+							if (i != null && i.Static_ObjectID == lsid) { li = i; break; }
 						}
 
 						if (li != null)

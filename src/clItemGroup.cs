@@ -101,6 +101,8 @@ namespace LogicEngine
 			if(obj==null)return;
 			ID = obj.ID;
 			AbItems=obj.AbItems;
+			Name_TagID=obj.Name_TagID;
+			Description_TagID=obj.Description_TagID;
 			GatherSkill=obj.GatherSkill;
 			MainGroup=obj.MainGroup;
 		}
@@ -397,6 +399,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader bw = new GBufferReader(data))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -405,6 +408,7 @@ namespace LogicEngine
 			byte[] data2 = Utils.DecompressData(data);
 			using(GBufferReader bw = new GBufferReader(data2))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -496,6 +500,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -639,6 +644,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader bw = new GBufferReader(data))
 			{
+				bw.ReadString();
 				DeserializeBinVersionSafe(bw);
 			}
 		}
@@ -647,6 +653,7 @@ namespace LogicEngine
 			byte[] data2 = Utils.DecompressData(data);
 			using (GBufferReader bw = new GBufferReader(data2))
 			{
+				bw.ReadString();
 				DeserializeBinVersionSafe(bw);
 			}
 		}
@@ -654,6 +661,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1075,7 +1083,7 @@ namespace LogicEngine
 			clAbilityItem p_AbItems=null;
 			foreach(clAbilityItem item2 in this.AbItems)
 			{
-				if(item2.Static_ObjectID==staticInListID){p_AbItems=item2;break;}
+				if(item2!=null && item2.Static_ObjectID==staticInListID){p_AbItems=item2;break;}
 			}
 			if(p_AbItems!=null)
 			{
@@ -1124,7 +1132,7 @@ namespace LogicEngine
 			}
 			else
 			{
-				this.GatherSkill.LoadMod(sr);
+				if(this.GatherSkill!=null)this.GatherSkill.LoadMod(item);
 			}
 			}
 		}
@@ -1141,7 +1149,7 @@ namespace LogicEngine
 			}
 			else
 			{
-				this.MainGroup.LoadMod(sr);
+				if(this.MainGroup!=null)this.MainGroup.LoadMod(item);
 			}
 			}
 		}
@@ -1193,7 +1201,7 @@ namespace LogicEngine
 			clAbilityItem p_AbItems=null;
 			foreach(clAbilityItem item2 in this.AbItems)
 			{
-				if(item2.Static_ObjectID==staticInListID){p_AbItems=item2;break;}
+				if(item2!=null && item2.Static_ObjectID==staticInListID){p_AbItems=item2;break;}
 			}
 			if(p_AbItems!=null)
 			{

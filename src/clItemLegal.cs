@@ -141,7 +141,7 @@ using System.IO;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -149,7 +149,7 @@ using System.IO;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         public override void SerializeBin(GBufferWriter bw)
@@ -322,6 +322,7 @@ using System.IO;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -330,6 +331,7 @@ using System.IO;
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -393,6 +395,7 @@ using System.IO;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -534,6 +537,7 @@ using System.IO;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -543,6 +547,7 @@ using System.IO;
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -550,6 +555,7 @@ using System.IO;
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -928,11 +934,11 @@ using System.IO;
                         if (tempStaticID != 0)
                         {
                             clAbilityItem tempOb = null;
-                            // Assumes AbItems is not null and holds no null entries whenever the
-                            // mod contains id-bearing entries.
+                            // Assumes AbItems is not null whenever the mod contains id-bearing
+                            // entries.
                             foreach (clAbilityItem tb in AbItems)
                             {
-                                if (tb.Static_ObjectID == tempStaticID)
+                                if (tb != null && tb.Static_ObjectID == tempStaticID)
                                 {
                                     tempOb = tb;
                                     break;
@@ -1030,7 +1036,7 @@ using System.IO;
                             clAbilityItem tempOb = null;
                             foreach (clAbilityItem tb in AbItems)
                             {
-                                if (tb.Static_ObjectID == tempStaticID)
+                                if (tb != null && tb.Static_ObjectID == tempStaticID)
                                 {
                                     tempOb = tb;
                                     break;

@@ -213,7 +213,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -221,7 +221,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         public override void SerializeBin(GBufferWriter bw)
@@ -383,6 +383,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -391,6 +392,7 @@ namespace LogicEngine
             byte[] data_unzip = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data_unzip, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -445,6 +447,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -522,6 +525,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -530,6 +534,7 @@ namespace LogicEngine
             byte[] data_unzip = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data_unzip, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -537,6 +542,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -823,7 +829,7 @@ namespace LogicEngine
                         clAbilityItem item_AbItems = null;
                         foreach (clAbilityItem it2 in AbItems)
                         {
-                            if (it2.Static_ObjectID == static_id)
+                            if (it2 != null && it2.Static_ObjectID == static_id)
                             {
                                 item_AbItems = it2;
                                 break;
@@ -911,7 +917,7 @@ namespace LogicEngine
                         clAbilityItem item_AbItems = null;
                         foreach (clAbilityItem it2 in AbItems)
                         {
-                            if (it2.Static_ObjectID == static_id)
+                            if (it2 != null && it2.Static_ObjectID == static_id)
                             {
                                 item_AbItems = it2;
                                 break;

@@ -197,12 +197,12 @@ public long clItemType_ObjectID;
     /// well.
     /// </summary>
     public override void Clear(){
-        Knowledge.Clear();
-        Rarity.Clear();
+        if(Knowledge!=null){Knowledge.Clear();}
+        if(Rarity!=null){Rarity.Clear();}
         if(Groups!=null){Groups.Clear();}
-        Legal.Clear();
+        if(Legal!=null){Legal.Clear();}
         if(IngredientRarity!=null){IngredientRarity.Clear();}
-        Slot.Clear();
+        if(Slot!=null){Slot.Clear();}
         if(StableIngredientProps!=null){StableIngredientProps.Clear();}
         // After Clear, StorageSpace is 0, not the initializer default of 1.
         StorageSpace=0f ;
@@ -233,8 +233,8 @@ public long clItemType_ObjectID;
         public override void SerializeToBinFileZip(string fileName) { byte[] data = Utils.CompressData(SerializeBin());File.WriteAllBytes(fileName, data);}
 
         //Serialize to Bin Memory
-        public override byte[] SerializeBin() {using (GBufferWriter bw = new GBufferWriter()) {SerializeBin(bw);return Utils.CompressData(bw.ToArray()); } }
-        public override byte[] SerializeBinZip() {using (GBufferWriter bw = new GBufferWriter()) {SerializeBin(bw);return bw.ToArray(); } }
+        public override byte[] SerializeBin() {using (GBufferWriter bw = new GBufferWriter()) {SerializeBin(bw);return bw.ToArray(); } }
+        public override byte[] SerializeBinZip() {using (GBufferWriter bw = new GBufferWriter()) {SerializeBin(bw);return Utils.CompressData(bw.ToArray()); } }
 
         //For override
         //Exactly serialize
@@ -565,11 +565,11 @@ public long clItemType_ObjectID;
         public override void DeserializeFromBinFileZip(string fileName) {if (File.Exists(fileName)) {DeserializeBin(Utils.DecompressData(File.ReadAllBytes(fileName))); } }
 
         //Deserialize from Bin memory     
-        public override void DeserializeBin(byte[] data) {using (GBufferReader br = new GBufferReader(data, 0)) {DeserializeBin(br);}}
-        public override void DeserializeBinZip(byte[] data) {byte[] buff = Utils.DecompressData(data);using (GBufferReader br = new GBufferReader(buff, 0)) {DeserializeBin(br);}}
+        public override void DeserializeBin(byte[] data) {using (GBufferReader br = new GBufferReader(data, 0)) {br.ReadString();DeserializeBin(br);}}
+        public override void DeserializeBinZip(byte[] data) {byte[] buff = Utils.DecompressData(data);using (GBufferReader br = new GBufferReader(buff, 0)) {br.ReadString();DeserializeBin(br);}}
 
         //From string
-        public static clItemType DeserializeObject(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { return DeserializeObject(br); } }
+        public static clItemType DeserializeObject(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); return DeserializeObject(br); } }
 
         //Convert
         public static clItemType DeserializeObject(GBufferReader br) {
@@ -1006,13 +1006,13 @@ public long clItemType_ObjectID;
         public override void DeserializeFromBinFileVersionSafe(string fileName) {if (System.IO.File.Exists(fileName)) {DeserializeBinVersionSafe(File.ReadAllBytes(fileName));}}
 
         //From stream     
-        public override void DeserializeBinVersionSafe(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { DeserializeBinVersionSafe(br); } }
-        public override void DeserializeBinVersionSafeZip(byte[] data) { byte[] buff = Utils.DecompressData(data);using (GBufferReader br = new GBufferReader(buff, 0)) { DeserializeBinVersionSafe(br); } }
+        public override void DeserializeBinVersionSafe(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); } }
+        public override void DeserializeBinVersionSafeZip(byte[] data) { byte[] buff = Utils.DecompressData(data);using (GBufferReader br = new GBufferReader(buff, 0)) { br.ReadString(); DeserializeBinVersionSafe(br); } }
 
 
 
         //From string
-        public static clItemType DeserializeObjectVersionSafe(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { return DeserializeObjectVersionSafe(br); } }
+        public static clItemType DeserializeObjectVersionSafe(byte[] data) { using (GBufferReader br = new GBufferReader(data, 0)) { br.ReadString(); return DeserializeObjectVersionSafe(br); } }
 
         //Convert
         public static clItemType DeserializeObjectVersionSafe(GBufferReader br) {
@@ -1658,10 +1658,8 @@ public long clItemType_ObjectID;
         l=0;if(rObj.Value.Exists("StaticObjectID")) l = rObj.Value.ReadInt64("StaticObjectID");
         if(l !=0){
         clAbilityItem a = null;
-        // Only non-null elements can be matched, because the loop reads e.Static_ObjectID on every
-        // entry.
         foreach(clAbilityItem e in AbItems){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         // A matching element is updated in place, so every object sharing it sees the mod change.
         if(a!=null) {
@@ -1685,14 +1683,14 @@ public long clItemType_ObjectID;
         if(xx.Exists("ValueID")) {
         l = xx.ReadInt64("ValueID");
         if(l != 0 && ClassCreator.AllStaticObjects.ContainsKey(l))Knowledge = (clKnowledgeType)ClassCreator.AllStaticObjects[l];  }  else {
-        Knowledge.LoadMod(sr);}}}
+        Knowledge.LoadMod(xx);}}}
         if(sr.Exists("Rarity")){
         xx = sr.ReadObject("Rarity");
         if(xx != null) { 
         if(xx.Exists("ValueID")) {
         l = xx.ReadInt64("ValueID");
         if(l != 0 && ClassCreator.AllStaticObjects.ContainsKey(l))Rarity = (clRarity)ClassCreator.AllStaticObjects[l];  }  else {
-        Rarity.LoadMod(sr);}}}
+        Rarity.LoadMod(xx);}}}
         fieldObj = sr.ReadObject("Groups");
         if (fieldObj != null) { // Loading dictionary data _private
         foreach(KeyValuePair<string,ReadItem> rObj in fieldObj.Fields) { 
@@ -1700,7 +1698,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clItemGroup a = null;
         foreach(clItemGroup e in Groups){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1720,7 +1718,7 @@ public long clItemType_ObjectID;
         if(xx.Exists("ValueID")) {
         l = xx.ReadInt64("ValueID");
         if(l != 0 && ClassCreator.AllStaticObjects.ContainsKey(l))Legal = (clItemLegal)ClassCreator.AllStaticObjects[l];  }  else {
-        Legal.LoadMod(sr);}}}
+        Legal.LoadMod(xx);}}}
         fieldObj = sr.ReadObject("IngredientRarity");
         if (fieldObj != null) { // Loading dictionary data _private
         foreach(KeyValuePair<string,ReadItem> rObj in fieldObj.Fields) { 
@@ -1728,7 +1726,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clRarity a = null;
         foreach(clRarity e in IngredientRarity){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1748,7 +1746,7 @@ public long clItemType_ObjectID;
         if(xx.Exists("ValueID")) {
         l = xx.ReadInt64("ValueID");
         if(l != 0 && ClassCreator.AllStaticObjects.ContainsKey(l))Slot = (clEquipmentSlot)ClassCreator.AllStaticObjects[l];  }  else {
-        Slot.LoadMod(sr);}}}
+        Slot.LoadMod(xx);}}}
         fieldObj = sr.ReadObject("StableIngredientProps");
         if (fieldObj != null) { // Loading dictionary data _private
         foreach(KeyValuePair<string,ReadItem> rObj in fieldObj.Fields) { 
@@ -1756,7 +1754,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clIngredientPropertyType a = null;
         foreach(clIngredientPropertyType e in StableIngredientProps){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1792,7 +1790,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clBiomeType a = null;
         foreach(clBiomeType e in Biomes){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1813,7 +1811,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clLocationType a = null;
         foreach(clLocationType e in Locations){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1840,7 +1838,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clFacePart a = null;
         foreach(clFacePart e in FaceParts){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.LoadMod(rObj.Value); } else {
@@ -1896,7 +1894,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clAbilityItem a = null;
         foreach(clAbilityItem e in AbItems){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1919,7 +1917,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clItemGroup a = null;
         foreach(clItemGroup e in Groups){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1936,7 +1934,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clRarity a = null;
         foreach(clRarity e in IngredientRarity){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1953,7 +1951,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clIngredientPropertyType a = null;
         foreach(clIngredientPropertyType e in StableIngredientProps){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1964,7 +1962,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clBiomeType a = null;
         foreach(clBiomeType e in Biomes){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1975,7 +1973,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clLocationType a = null;
         foreach(clLocationType e in Locations){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -1986,7 +1984,7 @@ public long clItemType_ObjectID;
         if(l !=0){
         clFacePart a = null;
         foreach(clFacePart e in FaceParts){
-        if(e.Static_ObjectID==l) { 
+        if(e != null && e.Static_ObjectID==l) { 
         a = e; break; }}
         if(a!=null) {
         a.InitMod(rObj.Value); } else {}}}}
@@ -2447,7 +2445,7 @@ public long clItemType_ObjectID;
                 // A Damage of 1 or more wears the item by the rounded-up amount, for example 2.3
                 // gives 3.
                 if(Data.AbilityItem.Damage>=1){ItemLogic.DamageItem(Data.Item, 0, DM.CeilToInt(Data.AbilityItem.Damage), Data.CharacterMain, Data.Inventory, Data.GameLog);}
-                else {if(Math.Abs(Data.AbilityItem.Damage) > 0.00001f)if(DM.RandomOut(100) <= DM.CeilToInt(1/Data.AbilityItem.Damage)) {ItemLogic.DamageItem(Data.Item, 0, 1, Data.CharacterMain, Data.Inventory, Data.GameLog); }}
+                else {if(Math.Abs(Data.AbilityItem.Damage) > 0.00001f)if(DM.RandomOut(100) <= DM.CeilToInt(Data.AbilityItem.Damage*100)) {ItemLogic.DamageItem(Data.Item, 0, 1, Data.CharacterMain, Data.Inventory, Data.GameLog); }}
                 return true;    // This means not to delete items
             }
             // Food logs an eating entry, and every other item logs a generic use entry.
@@ -2519,6 +2517,8 @@ public long clItemType_ObjectID;
                             // 3 turns gives 3 + 10*4/5 = 11. With a new power of 0, the duration
                             // is left as it is.
                             duration = duration + oldAbility.Power * effect.Duration/newAbility.Power;
+                            effect.Duration = duration;
+                            effect.AbItems[0] = newAbility;
                         }
                         break;
                     default:

@@ -14,16 +14,12 @@ namespace LogicEngine
 			System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}		
 		
-		/// <summary>
-		/// This variant compresses even though it has no Zip suffix, while SerializeBinZip below
-		/// returns raw bytes; callers must pair them by behaviour, not by name.
-		/// </summary>
 		public byte[] SerializeBin()
 		{
 			using(GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		
@@ -32,7 +28,7 @@ namespace LogicEngine
 			using(GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		
@@ -200,6 +196,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -209,6 +206,7 @@ namespace LogicEngine
 			var temp = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -259,6 +257,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -334,6 +333,7 @@ namespace LogicEngine
 		{
           			using(GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}		
@@ -343,6 +343,7 @@ namespace LogicEngine
 			var temp = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -351,6 +352,7 @@ namespace LogicEngine
 		{
 			using(GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}

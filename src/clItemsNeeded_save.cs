@@ -280,9 +280,8 @@ namespace LogicEngine
 						if(staticObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(staticObjectID)) ItemType = (clItemType)ClassCreator.AllStaticObjects[staticObjectID];
 					}else
 					{
-						// Passes the parent ReadItem, not itemSubClass, and throws if ItemType is
-						// null.
-						ItemType.LoadMod(sr);
+						// Throws if ItemType is null.
+						ItemType.LoadMod(itemSubClass);
 					}					
 				}
 			}
@@ -305,7 +304,7 @@ namespace LogicEngine
 						if(staticObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(staticObjectID)) Property = (clIngredientPropertyType)ClassCreator.AllStaticObjects[staticObjectID];
 					}else
 					{
-						Property.LoadMod(sr);
+						Property.LoadMod(itemSubClass);
 					}					
 				}
 			}

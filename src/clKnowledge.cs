@@ -302,26 +302,25 @@ namespace LogicEngine
             File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
         }
         /// <summary>
-        /// Сериализует объект и его зависимости в сжатый набор байт
+        /// Returns the uncompressed buffer.
         /// </summary>
         public override byte[] SerializeBin()
         {
-            // The result of this method is already compressed.
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());// Compress Result!
+                return bw.ToArray();
             }
         }
         /// <summary>
-        /// Returns the uncompressed buffer.
+        /// Сериализует объект и его зависимости в сжатый набор байт
         /// </summary>
         public override byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -560,6 +559,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -568,6 +568,7 @@ namespace LogicEngine
             byte[] decomp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decomp))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -645,6 +646,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -734,6 +736,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -742,6 +745,7 @@ namespace LogicEngine
             byte[] decomp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decomp))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -755,6 +759,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1277,7 +1282,7 @@ namespace LogicEngine
                         clAbilityItem f = null;
                         foreach (var struc in AbItems)
                         {
-                            if (struc.Static_ObjectID == StaticObjectID)
+                            if (struc != null && struc.Static_ObjectID == StaticObjectID)
                             {
                                 f = struc;
                                 break;
@@ -1383,7 +1388,7 @@ namespace LogicEngine
                         clAbilityItem f = null;
                         foreach (var struc in AbItems)
                         {
-                            if (struc.Static_ObjectID == StaticObjectID)
+                            if (struc != null && struc.Static_ObjectID == StaticObjectID)
                             {
                                 f = struc;
                                 break;

@@ -931,6 +931,7 @@ public class clKnowledgeType : BaseObject, ISerializeBin {
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -939,6 +940,7 @@ public class clKnowledgeType : BaseObject, ISerializeBin {
         byte[] buf = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(buf, 0))
         {
+            br.ReadString();
             DeserializeBin(br);
         }
     }
@@ -1071,13 +1073,14 @@ this.NotResearchable = br.ReadBool();
     }
 
     /// <summary>
-    /// Creates a new instance and fills it from plain binary. The type-name header must already be
-    /// consumed from the reader.
+    /// Creates a new instance and fills it from plain binary, after skipping the type-name
+    /// header.
     /// </summary>
     public static clKnowledgeType DeserializeObject(byte[] data)
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -1158,6 +1161,7 @@ this.NotResearchable = br.ReadBool();
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -1166,6 +1170,7 @@ this.NotResearchable = br.ReadBool();
         byte[] buf = Utils.DecompressData(data);
         using (GBufferReader br = new GBufferReader(buf, 0))
         {
+            br.ReadString();
             DeserializeBinVersionSafe(br);
         }
     }
@@ -1173,6 +1178,7 @@ this.NotResearchable = br.ReadBool();
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }
@@ -2046,7 +2052,7 @@ this.NotResearchable = br.ReadBool();
     /// Merges mod data into this object. List entries are matched by StaticObjectID against
     /// existing elements; unmatched entries create new objects and register them globally, and
     /// entries without an ID are ignored. Iterating over AbItems or NeedKnowledge assumes the list
-    /// is non-null and holds no null elements.
+    /// is non-null.
     /// </summary>
     public override void LoadMod(ReadItem sr)
     {
@@ -2077,7 +2083,7 @@ this.NotResearchable = br.ReadBool();
                     clAbilityItem obj = null;
                     foreach (var item in AbItems)
                     {
-                        if (item.Static_ObjectID == objectID)
+                        if (item != null && item.Static_ObjectID == objectID)
                         {
                             obj = item;
                             break;
@@ -2140,8 +2146,8 @@ this.NotResearchable = br.ReadBool();
             if (rdItem != null)
             {
                 // A ValueID switches the reference to another registered static object; without
-                // it, the existing object is modified in place. Note that sr, not rdItem, is
-                // passed to the nested LoadMod, and SkillType must already be non-null.
+                // it, the existing object is modified in place, and SkillType must already be
+                // non-null.
                 if (rdItem.Exists("ValueID"))
                 {
                     classID = rdItem.ReadInt64("ValueID");
@@ -2150,7 +2156,7 @@ this.NotResearchable = br.ReadBool();
                 }
                 else
                 {
-                    this.SkillType.LoadMod(sr);
+                    this.SkillType.LoadMod(rdItem);
                 }
             }
         }
@@ -2175,7 +2181,7 @@ this.NotResearchable = br.ReadBool();
                 }
                 else
                 {
-                    this.CraftType.LoadMod(sr);
+                    this.CraftType.LoadMod(rdItem);
                 }
             }
         }
@@ -2194,7 +2200,7 @@ this.NotResearchable = br.ReadBool();
                     clKnowledgeType obj = null;
                     foreach (var item in NeedKnowledge)
                     {
-                        if (item.Static_ObjectID == objectID)
+                        if (item != null && item.Static_ObjectID == objectID)
                         {
                             obj = item;
                             break;
@@ -2292,7 +2298,7 @@ this.NotResearchable = br.ReadBool();
                     clAbilityItem obj = null;
                     foreach (var item in AbItems)
                     {
-                        if (item.Static_ObjectID == objectID)
+                        if (item != null && item.Static_ObjectID == objectID)
                         {
                             obj = item;
                             break;
@@ -2350,7 +2356,7 @@ this.NotResearchable = br.ReadBool();
                     clKnowledgeType obj = null;
                     foreach (var item in NeedKnowledge)
                     {
-                        if (item.Static_ObjectID == objectID)
+                        if (item != null && item.Static_ObjectID == objectID)
                         {
                             obj = item;
                             break;

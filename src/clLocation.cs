@@ -1486,6 +1486,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -1495,6 +1496,7 @@ namespace LogicEngine
       byte[] buf = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(buf, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -1801,12 +1803,13 @@ namespace LogicEngine
 
     /// <summary>
     /// Creates a new location, which runs OnObjectCreated, and fills it from compact binary that
-    /// starts directly with the ID.
+    /// follows the class name.
     /// </summary>
     public static clLocation DeserializeObject(byte[] data) 
     { 
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -2323,6 +2326,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -2332,6 +2336,7 @@ namespace LogicEngine
       byte[] buf = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(buf, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }    
@@ -2340,6 +2345,7 @@ namespace LogicEngine
     { 
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }
@@ -3763,14 +3769,12 @@ namespace LogicEngine
 			          staticID = 0;
 				        if (kvp.Value.Exists("StaticObjectID"))
 				          staticID = kvp.Value.ReadInt64("StaticObjectID");
-				        // The search compares Static_ObjectID of every element, so the list must
-				        // not hold null entries when a mod names an element by ID.
 				        if (staticID != 0)
 				        {
 			            clAbilityItem existItem = null;
 			            foreach (clAbilityItem exItem in this.AbItems)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -3816,9 +3820,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	// The whole current mod item is passed to the referenced object, not just the
-                	// LocationType sub-item. It is this same sr data that gets applied.
-                	this.LocationType.LoadMod(sr);
+                	this.LocationType.LoadMod(item);
 								}
               }
             }
@@ -3852,7 +3854,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.Room.LoadMod(sr);
+                	this.Room.LoadMod(item);
 								}
               }
             }
@@ -3878,7 +3880,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.Resource.LoadMod(sr);
+                	this.Resource.LoadMod(item);
 								}
               }
             }
@@ -3905,7 +3907,7 @@ namespace LogicEngine
 			            clLocation existItem = null;
 			            foreach (clLocation exItem in this.InnerLocations)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -3947,7 +3949,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.InnerOf.LoadMod(sr);
+                	this.InnerOf.LoadMod(item);
 								}
               }
             }
@@ -3969,7 +3971,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.BiomeType.LoadMod(sr);
+                	this.BiomeType.LoadMod(item);
 								}
               }
             }
@@ -3987,7 +3989,7 @@ namespace LogicEngine
                 }
                 else
 					      {
-                	this.Dweller.LoadMod(sr);
+                	this.Dweller.LoadMod(item);
 								}
               }
             }
@@ -4004,7 +4006,7 @@ namespace LogicEngine
 			            clLocation existItem = null;
 			            foreach (clLocation exItem in this.Satellites)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4045,7 +4047,7 @@ namespace LogicEngine
 			            clItem existItem = null;
 			            foreach (clItem exItem in this.Loot)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4137,7 +4139,7 @@ namespace LogicEngine
 			            clAbilityItem existItem = null;
 			            foreach (clAbilityItem exItem in this.AbItems)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4205,7 +4207,7 @@ namespace LogicEngine
 			            clLocation existItem = null;
 			            foreach (clLocation exItem in this.InnerLocations)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4273,7 +4275,7 @@ namespace LogicEngine
 			            clLocation existItem = null;
 			            foreach (clLocation exItem in this.Satellites)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;
@@ -4299,7 +4301,7 @@ namespace LogicEngine
 			            clItem existItem = null;
 			            foreach (clItem exItem in this.Loot)
 			            {
-				            if (exItem.Static_ObjectID == staticID)
+				            if (exItem != null && exItem.Static_ObjectID == staticID)
 				            {
 					            existItem = exItem;
 					            break;

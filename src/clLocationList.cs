@@ -158,9 +158,7 @@ public class clLocationList:ISerializeBin
 		using (GBufferWriter fs = new GBufferWriter())
 		{
 			SerializeBin(fs);
-			// The result is compressed here, while SerializeBinZip further below returns it
-			// uncompressed.
-			return Utils.CompressData(fs.ToArray());
+			return fs.ToArray();
 		}
 	}
 
@@ -169,8 +167,7 @@ public class clLocationList:ISerializeBin
 			using (GBufferWriter fs = new GBufferWriter())
 			{
 				SerializeBin(fs);
-				// Returns raw bytes with no compression, the reverse of SerializeBin above.
-				return fs.ToArray();
+				return Utils.CompressData(fs.ToArray());
 			}
 		}
 
@@ -304,6 +301,7 @@ public class clLocationList:ISerializeBin
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -313,6 +311,7 @@ public class clLocationList:ISerializeBin
 			byte[] tempData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(tempData, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -360,6 +359,7 @@ public class clLocationList:ISerializeBin
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -430,6 +430,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -439,6 +440,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 			byte[] tempData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(tempData, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -447,6 +449,7 @@ public void DeserializeBinVersionSafe(byte[] data)
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}
@@ -701,11 +704,10 @@ for (int i = 0; i < this.Location.Count; i++)
 				if(staticIDLoad != 0)
 				{
 					clLocation loadListObj = null;
-					// Entries are matched by Static_ObjectID; a null entry in Location would throw
-					// here.
+					// Entries are matched by Static_ObjectID.
 					foreach(var loadlistItem in this.Location)
 					{
-						if(loadlistItem.Static_ObjectID == staticIDLoad)
+						if(loadlistItem != null && loadlistItem.Static_ObjectID == staticIDLoad)
 						{
 							loadListObj = loadlistItem;
 							break;
@@ -780,7 +782,7 @@ for (int i = 0; i < this.Location.Count; i++)
 					clLocation loadListObj = null;
 					foreach(var loadlistItem in this.Location)
 					{
-						if(loadlistItem.Static_ObjectID == staticIDLoad)
+						if(loadlistItem != null && loadlistItem.Static_ObjectID == staticIDLoad)
 						{
 							loadListObj = loadlistItem;
 							break;

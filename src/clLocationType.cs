@@ -437,7 +437,7 @@ namespace LogicEngine
         #region Serialize
         #region SerializeToBinFile
         /// <summary>
-        /// The file receives the already compressed output of SerializeBin.
+        /// The file receives the uncompressed output of SerializeBin.
         /// </summary>
         public override void SerializeToBinFile(string fileName)
         {
@@ -446,7 +446,7 @@ namespace LogicEngine
         #endregion
         #region SerializeToBinFileZipZip
         /// <summary>
-        /// The bytes written here are the compressed output of SerializeBin, compressed once more.
+        /// The bytes written here are the output of SerializeBin, compressed.
         /// </summary>
         public override void SerializeToBinFileZip(string fileName)
         {
@@ -455,28 +455,27 @@ namespace LogicEngine
         #endregion
         #region SerializeBin
         /// <summary>
-        /// The result of this method is compressed. Callers that compress again, such as
-        /// SerializeToBinFileZip, compress it twice.
+        /// The result of this method is not compressed.
         /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         #endregion
         #region SerializeBinZip
         /// <summary>
-        /// The result of this method is not compressed.
+        /// The result of this method is compressed.
         /// </summary>
         public override byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         #endregion
@@ -1396,6 +1395,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1406,6 +1406,7 @@ namespace LogicEngine
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1782,6 +1783,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -2375,6 +2377,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -2385,6 +2388,7 @@ namespace LogicEngine
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -2398,6 +2402,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -3993,7 +3998,7 @@ namespace LogicEngine
                         clAbilityItem obj = null;
                         foreach (var item2 in AbItems)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4048,7 +4053,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Group.LoadMod(sr);
+                        Group.LoadMod(ZALLELOR_container);
                     }
                 }
 
@@ -4065,7 +4070,7 @@ namespace LogicEngine
                         clBiomeType obj = null;
                         foreach (var item2 in Biomes)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4139,7 +4144,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        BiomeGen.LoadMod(sr);
+                        BiomeGen.LoadMod(ZALLELOR_container);
                     }
                 }
 
@@ -4164,7 +4169,7 @@ namespace LogicEngine
                         clLocationType obj = null;
                         foreach (var item2 in SatelliteOf)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4217,7 +4222,7 @@ namespace LogicEngine
                         clLocationType obj = null;
                         foreach (var item2 in InnerOf)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4271,7 +4276,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        FinalInnerSite.LoadMod(sr);
+                        FinalInnerSite.LoadMod(ZALLELOR_container);
                     }
                 }
 
@@ -4296,7 +4301,7 @@ namespace LogicEngine
                         clQuestType obj = null;
                         foreach (var item2 in QuestTypes)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4354,7 +4359,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Event.LoadMod(sr);
+                        Event.LoadMod(ZALLELOR_container);
                     }
                 }
 
@@ -4416,7 +4421,7 @@ namespace LogicEngine
                         clAbilityItem obj = null;
                         foreach (var item2 in AbItems)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4456,7 +4461,7 @@ namespace LogicEngine
                         clBiomeType obj = null;
                         foreach (var item2 in Biomes)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4496,7 +4501,7 @@ namespace LogicEngine
                         clLocationType obj = null;
                         foreach (var item2 in SatelliteOf)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4522,7 +4527,7 @@ namespace LogicEngine
                         clLocationType obj = null;
                         foreach (var item2 in InnerOf)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;
@@ -4562,7 +4567,7 @@ namespace LogicEngine
                         clQuestType obj = null;
                         foreach (var item2 in QuestTypes)
                         {
-                            if (item2.Static_ObjectID == objID)
+                            if (item2 != null && item2.Static_ObjectID == objID)
                             {
                                 obj = item2;
                                 break;

@@ -184,14 +184,14 @@ namespace LogicEngine{
 		public override Byte[] SerializeBin(){		
 			using(GBufferWriter bw = new GBufferWriter()){
 				this.SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
 		public override Byte[] SerializeBinZip(){		
 			using(GBufferWriter bw = new GBufferWriter()){
 				this.SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -470,6 +470,7 @@ namespace LogicEngine{
 
 		public static clLogBlock DeserializeObject(byte[] data){
 			using(GBufferReader br = new GBufferReader(data, 0)){
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -482,6 +483,7 @@ namespace LogicEngine{
 
 		public static clLogBlock DeserializeObjectVersionSafe(byte[] data){
 			using(GBufferReader br = new GBufferReader(data, 0)){
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -506,6 +508,7 @@ namespace LogicEngine{
 
 		public override void DeserializeBin(Byte[] data){
 			using(GBufferReader br = new GBufferReader(data, 0)){
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -513,6 +516,7 @@ namespace LogicEngine{
 		public override void DeserializeBinZip(Byte[] data){
 			Byte[] avdata = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(avdata, 0)){
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -709,6 +713,7 @@ namespace LogicEngine{
 
 		public override void DeserializeBinVersionSafe(Byte[] data){
 			using(GBufferReader br = new GBufferReader(data, 0)){
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -716,6 +721,7 @@ namespace LogicEngine{
 		public override void DeserializeBinVersionSafeZip(Byte[] data){
 			Byte[] avdata = Utils.DecompressData(data);
 			using(GBufferReader br = new GBufferReader(avdata, 0)){
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1453,7 +1459,7 @@ namespace LogicEngine{
 					if(static_ObjectID != 0){
 						clAbilityItem tempObj = null;
 						foreach(var o in AbItems){
-							if(o.Static_ObjectID == static_ObjectID){
+							if(o != null && o.Static_ObjectID == static_ObjectID){
 								tempObj = o;
 								break;
 							}
@@ -1487,7 +1493,7 @@ namespace LogicEngine{
 					if(static_ObjectID != 0){
 						clLogObject tempObj = null;
 						foreach(var o in ObjList){
-							if(o.Static_ObjectID == static_ObjectID){
+							if(o != null && o.Static_ObjectID == static_ObjectID){
 								tempObj = o;
 								break;
 							}
@@ -1514,14 +1520,13 @@ namespace LogicEngine{
 				readObj = sr.ReadObject("Character");
 				if(readObj != null) {				
 					// ValueID swaps in a different registered object, and an unknown ID leaves the
-					// field unchanged. Without ValueID, the current object is patched, and it
-					// receives the whole block node sr rather than readObj.
+					// field unchanged. Without ValueID, the current object is patched from readObj.
 					if(readObj.Exists("ValueID")){
 						static_ObjectID = readObj.ReadInt64("ValueID");
 						if(static_ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(static_ObjectID))
 							Character = (clCharacter)ClassCreator.AllStaticObjects[static_ObjectID];
 					} else {
-						Character.LoadMod(sr);
+						Character.LoadMod(readObj);
 		
 					}
 				}
@@ -1535,7 +1540,7 @@ namespace LogicEngine{
 						if(static_ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(static_ObjectID))
 							Type = (clLogBlockType)ClassCreator.AllStaticObjects[static_ObjectID];
 					} else {
-						Type.LoadMod(sr);
+						Type.LoadMod(readObj);
 		
 					}
 				}
@@ -1553,7 +1558,7 @@ namespace LogicEngine{
 						if(static_ObjectID != 0 && ClassCreator.AllStaticObjects.ContainsKey(static_ObjectID))
 							Room = (clRoomType)ClassCreator.AllStaticObjects[static_ObjectID];
 					} else {
-						Room.LoadMod(sr);
+						Room.LoadMod(readObj);
 		
 					}
 				}
@@ -1601,7 +1606,7 @@ namespace LogicEngine{
 					if(static_ObjectID != 0){
 						clAbilityItem tempObj = null;
 						foreach(var o in AbItems){
-							if(o.Static_ObjectID == static_ObjectID){
+							if(o != null && o.Static_ObjectID == static_ObjectID){
 								tempObj = o;
 								break;
 							}
@@ -1622,7 +1627,7 @@ namespace LogicEngine{
 					if(static_ObjectID != 0){
 						clLogObject tempObj = null;
 						foreach(var o in ObjList){
-							if(o.Static_ObjectID == static_ObjectID){
+							if(o != null && o.Static_ObjectID == static_ObjectID){
 								tempObj = o;
 								break;
 							}

@@ -178,17 +178,13 @@ namespace LogicEngine
 					File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 				}
 		
-		/// <summary>
-		/// This method compresses its output, while SerializeBinZip below does not; callers must
-		/// pick the matching Deserialize variant.
-		/// </summary>
 		public override byte[] SerializeBin()
 				{
 					using (GBufferWriter bw = new GBufferWriter())
 						{
 							SerializeBin(bw);
 							
-							return Utils.CompressData(bw.ToArray());
+							return bw.ToArray();
 						}
 				}
 		
@@ -198,7 +194,7 @@ namespace LogicEngine
 						{
 							SerializeBin(bw);
 							
-							return bw.ToArray();
+							return Utils.CompressData(bw.ToArray());
 						}
 				}
 		
@@ -508,6 +504,7 @@ namespace LogicEngine
 				{
 					using (GBufferReader br = new GBufferReader(data))
 				    {
+				      br.ReadString();
 				      DeserializeBin(br);
 				    }
 				}
@@ -517,6 +514,7 @@ namespace LogicEngine
 					byte[] lData = Utils.DecompressData(data);
 					using (GBufferReader br = new GBufferReader(lData))
 				    {
+				      br.ReadString();
 				      DeserializeBin(br);
 				    }
 				}
@@ -637,6 +635,7 @@ namespace LogicEngine
 				{
 					using (GBufferReader br = new GBufferReader(data))
 				    {
+				      br.ReadString();
 				      return DeserializeObject(br);
 				    }
 				}
@@ -885,6 +884,7 @@ namespace LogicEngine
 				{
 					using (GBufferReader br = new GBufferReader(data))
 				    {
+				      br.ReadString();
 				      DeserializeBinVersionSafe(br);
 				    }
 				}
@@ -894,6 +894,7 @@ namespace LogicEngine
 					byte[] lData = Utils.DecompressData(data);
 					using (GBufferReader br = new GBufferReader(lData))
 				    {
+				      br.ReadString();
 				      DeserializeBinVersionSafe(br);
 				    }
 				}
@@ -903,6 +904,7 @@ namespace LogicEngine
 				{
 					using (GBufferReader br = new GBufferReader(data))
 				    {
+				      br.ReadString();
 				      return DeserializeObjectVersionSafe(br);
 				    }
 				}
@@ -1435,7 +1437,7 @@ namespace LogicEngine
 									// no StaticObjectID or with 0 is ignored.
 									foreach (var _2module_items in AbItems)
 										{
-											if (_2module_items.Static_ObjectID == AbItems_ID)
+											if (_2module_items != null && _2module_items.Static_ObjectID == AbItems_ID)
 												{
 													AbItems_Obj = _2module_items;
 													break;
@@ -1490,9 +1492,9 @@ namespace LogicEngine
 								}
 							else
 								{
-								// When ValueID is absent, the whole parent item sr is passed to
-								// the existing ReactionType, not the nested obj.
-								ReactionType.LoadMod(sr);
+								// When ValueID is absent, the nested obj is passed to the existing
+								// ReactionType.
+								ReactionType.LoadMod(obj);
 								}
 						}
 				}
@@ -1526,7 +1528,7 @@ namespace LogicEngine
 								}
 							else
 								{
-								NewEvent.LoadMod(sr);
+								NewEvent.LoadMod(obj);
 								}
 						}
 				}
@@ -1582,7 +1584,7 @@ namespace LogicEngine
 									clAbilityItem AbItems_Obj = null;
 									foreach (var _3module_items in AbItems)
 										{
-											if (_3module_items.Static_ObjectID == AbItems_ID)
+											if (_3module_items != null && _3module_items.Static_ObjectID == AbItems_ID)
 												{
 													AbItems_Obj = _3module_items;
 													break;

@@ -342,18 +342,12 @@ namespace LogicEngine
 			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 
-		/// <summary>
-		/// This output is compressed, while SerializeBinZip returns it uncompressed. The names are
-		/// the other way round, and the readers DeserializeBin and DeserializeBinZip follow the
-		/// names. Round-tripping needs the matching pair, for example SerializeBin with
-		/// DeserializeBinZip.
-		/// </summary>
 		public override byte[] SerializeBin()
 		{
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
@@ -362,7 +356,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -658,14 +652,20 @@ namespace LogicEngine
 		public override void DeserializeBin(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				DeserializeBin(br);
+			}
 		}
 
 		public override void DeserializeBinZip(byte[] data)
 		{
 			byte[] buffer = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buffer, 0))
+			{
+				br.ReadString();
 				DeserializeBin(br);
+			}
 		}
 
 		/// <summary>
@@ -783,7 +783,10 @@ namespace LogicEngine
 		public static clLogDecision DeserializeObject(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObject(br);
+			}
 		}
 
 		/// <summary>
@@ -865,20 +868,29 @@ namespace LogicEngine
 		public override void DeserializeBinVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 
 		public override void DeserializeBinVersionSafeZip(byte[] data)
 		{
 			byte[] buffer = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buffer, 0))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 
 		public static clLogDecision DeserializeObjectVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
+			}
 		}
 
 		public static clLogDecision DeserializeObjectVersionSafe(GBufferReader br)
@@ -1530,8 +1542,8 @@ namespace LogicEngine
 
 		/// <summary>
 		/// Merges mod data into the existing object. Entries are matched by StaticObjectID, and
-		/// entries without one are ignored. AbItems and Options must be non-null, and their items
-		/// non-null, whenever the mod lists them.
+		/// entries without one are ignored. AbItems and Options must be non-null whenever the mod
+		/// lists them.
 		/// </summary>
 		public override void LoadMod(ReadItem sr)
 		{
@@ -1553,7 +1565,7 @@ namespace LogicEngine
 					{
 						clAbilityItem obj = null;
 						foreach (clAbilityItem item in AbItems)
-							if (item.Static_ObjectID == soID)
+							if (item != null && item.Static_ObjectID == soID)
 							{
 								obj = item;
 								break;
@@ -1586,7 +1598,7 @@ namespace LogicEngine
 					{
 						clChosenOption obj = null;
 						foreach (clChosenOption item in Options)
-							if (item.Static_ObjectID == soID)
+							if (item != null && item.Static_ObjectID == soID)
 							{
 								obj = item;
 								break;
@@ -1621,9 +1633,9 @@ namespace LogicEngine
 					}
 					else
 					{
-						// Passes the parent reader sr, not srb, to Decision.LoadMod. It throws if
+						// Passes the Decision block srb to Decision.LoadMod. It throws if
 						// Decision is null.
-						Decision.LoadMod(sr);
+						Decision.LoadMod(srb);
 					}
 				}
 			}
@@ -1679,7 +1691,7 @@ namespace LogicEngine
 					{
 						clAbilityItem obj = null;
 						foreach (clAbilityItem item in AbItems)
-							if (item.Static_ObjectID == soID)
+							if (item != null && item.Static_ObjectID == soID)
 							{
 								obj = item;
 								break;
@@ -1699,7 +1711,7 @@ namespace LogicEngine
 					{
 						clChosenOption obj = null;
 						foreach (clChosenOption item in Options)
-							if (item.Static_ObjectID == soID)
+							if (item != null && item.Static_ObjectID == soID)
 							{
 								obj = item;
 								break;

@@ -335,16 +335,12 @@ namespace LogicEngine
 			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 
-		/// <summary>
-		/// The returned bytes are passed through Utils.CompressData, while SerializeBinZip returns
-		/// them uncompressed. Callers must pair these with the matching reader.
-		/// </summary>
 		public override byte[] SerializeBin()
 		{
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		public override byte[] SerializeBinZip()
@@ -352,7 +348,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -700,6 +696,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -709,6 +706,7 @@ namespace LogicEngine
 			byte[] data_1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data_1, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -843,6 +841,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -923,6 +922,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -932,6 +932,7 @@ namespace LogicEngine
 			byte[] data_1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data_1, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -940,6 +941,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1518,9 +1520,8 @@ namespace LogicEngine
 					}
 					else
 					{
-						// This branch hands the enclosing item sr, not the nested obj, to
-						// Obj.LoadMod, and it calls through Obj without a null check.
-						Obj.LoadMod(sr);
+						// This branch calls through Obj without a null check.
+						Obj.LoadMod(obj);
 					}
 				}
 			}
@@ -1545,7 +1546,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Gender.LoadMod(sr);
+						Gender.LoadMod(obj);
 					}
 				}
 			}
@@ -1570,11 +1571,10 @@ namespace LogicEngine
 				if (objectID != 0 )
 				{
 					clAbilityItem item_1 = null;
-					// Enumerates the current AbItems, which must be non-null here; the loop reads
-					// Static_ObjectID on every element.
+					// Enumerates the current AbItems, which must be non-null here.
 					foreach (clAbilityItem item in AbItems)
 					{					
-						if (item.Static_ObjectID == objectID)
+						if (item != null && item.Static_ObjectID == objectID)
 						{
 							item_1 = item;
 							break;
@@ -1683,7 +1683,7 @@ namespace LogicEngine
 					clAbilityItem item_1 = null;
 					foreach (clAbilityItem item in AbItems)
 					{					
-						if (item.Static_ObjectID == objectID)
+						if (item != null && item.Static_ObjectID == objectID)
 						{
 							item_1 = item;
 							break;

@@ -908,6 +908,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -917,6 +918,7 @@ namespace LogicEngine
       byte[] uData = Utils.DecompressData(data);
       using(GBufferReader br = new GBufferReader(uData))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -1183,6 +1185,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -1596,6 +1599,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -1605,6 +1609,7 @@ namespace LogicEngine
       byte[] uData = Utils.DecompressData(data);
       using(GBufferReader br = new GBufferReader(uData))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -1613,6 +1618,7 @@ namespace LogicEngine
     {
       using(GBufferReader br = new GBufferReader(data))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }
@@ -2607,11 +2613,10 @@ namespace LogicEngine
           if (staticObjectID != 0)
           {
             clAbilityItem obj = null;
-            // Matching assumes the existing list and its elements are non-null, since every
-            // element's Static_ObjectID is read.
+            // Matching assumes the existing list is non-null.
             foreach (clAbilityItem li in this.AbItems)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;
@@ -2659,9 +2664,8 @@ namespace LogicEngine
             else
             {
               // Without a ValueID the override is applied in place to the current object, which
-              // then must be non-null. The call passes sr, this event's own item, rather than
-              // riObj.
-              this.Biome.LoadMod(sr);
+              // then must be non-null.
+              this.Biome.LoadMod(riObj);
             }
           }
       }
@@ -2677,7 +2681,7 @@ namespace LogicEngine
             clLogBlock obj = null;
             foreach (clLogBlock li in this.BlockList)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;
@@ -2718,7 +2722,7 @@ namespace LogicEngine
             }
             else
             {
-              this.Location.LoadMod(sr);
+              this.Location.LoadMod(riObj);
             }
           }
       }
@@ -2735,14 +2739,14 @@ namespace LogicEngine
             }
             else
             {
-              this.Object.LoadMod(sr);
+              this.Object.LoadMod(riObj);
             }
           }
       }
-      // Position is overridden in place from this event's item.
+      // Position is overridden in place.
       if(sr.Exists("Position"))
       {
-        this.Position.LoadMod(sr);
+        this.Position.LoadMod(sr.ReadObject("Position"));
       }
       riList = sr.ReadObject("Reactions");
       if (riList != null)
@@ -2756,7 +2760,7 @@ namespace LogicEngine
             clFlavourSpeech obj = null;
             foreach (clFlavourSpeech li in this.Reactions)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;
@@ -2801,7 +2805,7 @@ namespace LogicEngine
             }
             else
             {
-              this.Type.LoadMod(sr);
+              this.Type.LoadMod(riObj);
             }
           }
       }
@@ -2818,7 +2822,7 @@ namespace LogicEngine
             }
             else
             {
-              this.QuestEvent.LoadMod(sr);
+              this.QuestEvent.LoadMod(riObj);
             }
           }
       }
@@ -2879,7 +2883,7 @@ namespace LogicEngine
             clAbilityItem obj = null;
             foreach (clAbilityItem li in this.AbItems)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;
@@ -2917,7 +2921,7 @@ namespace LogicEngine
             clLogBlock obj = null;
             foreach (clLogBlock li in this.BlockList)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;
@@ -2968,7 +2972,7 @@ namespace LogicEngine
             clFlavourSpeech obj = null;
             foreach (clFlavourSpeech li in this.Reactions)
             {
-              if (li.Static_ObjectID == staticObjectID)
+              if (li != null && li.Static_ObjectID == staticObjectID)
               {
                 obj = li;
                 break;

@@ -122,9 +122,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// Compresses the output, so the result of this method is compressed data, not raw
-				// bytes.
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		public override byte[] SerializeBinZip()
@@ -132,8 +130,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// Returns the raw buffer with no compression.
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		public override void SerializeBin(GBufferWriter bw)
@@ -292,6 +289,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -300,6 +298,7 @@ namespace LogicEngine
 			var buff = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buff))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -358,6 +357,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -502,6 +502,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -510,6 +511,7 @@ namespace LogicEngine
 			var buff = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buff))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -517,6 +519,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -817,10 +820,10 @@ namespace LogicEngine
 					if (obj_ID != 0)
 					{
 						clAbilityItem obj = null;
-						// Iterating AbItems throws if the list is null or holds a null item.
+						// Iterating AbItems throws if the list is null.
 						foreach (clAbilityItem o in AbItems)
 						{
-							if (o.Static_ObjectID == obj_ID)
+							if (o != null && o.Static_ObjectID == obj_ID)
 							{
 								obj = o;
 								break;
@@ -900,7 +903,7 @@ namespace LogicEngine
 						clAbilityItem obj = null;
 						foreach (clAbilityItem o in AbItems)
 						{
-							if (o.Static_ObjectID == obj_ID)
+							if (o != null && o.Static_ObjectID == obj_ID)
 							{
 								obj = o;
 								break;

@@ -214,8 +214,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 		using(GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			// Despite the name, this overload compresses and SerializeBinZip below does not.
-			ret_data = Utils.CompressData(bw.ToArray());
+			ret_data = bw.ToArray();
 		}
 		return ret_data;
 	}
@@ -226,7 +225,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 		using(GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			ret_data = bw.ToArray();
+			ret_data = Utils.CompressData(bw.ToArray());
 		}
 		return ret_data;
 	}
@@ -405,6 +404,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 	{
 		using(GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -414,6 +414,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 		byte[] d = Utils.DecompressData(data);
 		using(GBufferReader br = new GBufferReader(d, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -466,6 +467,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 	{
 		using(GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -544,6 +546,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 	{
 		using(GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -553,6 +556,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 		byte[] d = Utils.DecompressData(data);
 		using(GBufferReader br = new GBufferReader(d, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -560,6 +564,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 	{
 		using(GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}
@@ -840,10 +845,9 @@ public class clLogIcon : BaseObject, ISerializeBin
 			if(static_id!=0)
 			{
 				clAbilityItem field = null;
-				// This loop needs AbItems to be non-null and free of null items, since it reads
-				// Static_ObjectID from every element.
+				// This loop needs AbItems to be non-null.
 				foreach(clAbilityItem ao in AbItems)
-				if(ao.Static_ObjectID == static_id)
+				if(ao != null && ao.Static_ObjectID == static_id)
 				{
 					field = ao;
 					break;
@@ -919,7 +923,7 @@ public class clLogIcon : BaseObject, ISerializeBin
 				clAbilityItem field = null;
 				// InitMod only updates existing matches and never adds items.
 				foreach(clAbilityItem ao in AbItems)
-				if(ao.Static_ObjectID == static_id)
+				if(ao != null && ao.Static_ObjectID == static_id)
 				{
 					field = ao;
 					break;

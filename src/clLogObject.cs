@@ -179,7 +179,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -187,7 +187,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         /// <summary>
@@ -482,6 +482,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -491,6 +492,7 @@ namespace LogicEngine
             var data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -602,6 +604,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -886,6 +889,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -895,6 +899,7 @@ namespace LogicEngine
             var data1 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data1))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -903,6 +908,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1571,7 +1577,7 @@ namespace LogicEngine
                         clAbilityItem foundedObj = null;
                         foreach (clAbilityItem o in AbItems)
                         {
-                            if (o.Static_ObjectID == objID)
+                            if (o != null && o.Static_ObjectID == objID)
                             {
                                 foundedObj = o;
                                 break;
@@ -1619,7 +1625,7 @@ namespace LogicEngine
                     {
                         // Without a ValueID, the mod record is applied to the existing referenced
                         // object in place.
-                        this.Obj.LoadMod(sr);
+                        this.Obj.LoadMod(objItem);
                     }
                 }
             }
@@ -1644,7 +1650,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Gender.LoadMod(sr);
+                        this.Gender.LoadMod(objItem);
                     }
                 }
             }
@@ -1704,7 +1710,7 @@ namespace LogicEngine
                         clAbilityItem foundedObj = null;
                         foreach (clAbilityItem o in AbItems)
                         {
-                            if (o.Static_ObjectID == objID)
+                            if (o != null && o.Static_ObjectID == objID)
                             {
                                 foundedObj = o;
                                 break;

@@ -658,6 +658,7 @@ public partial class clLogObjectLinked
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -929,6 +930,7 @@ public partial class clLogObjectLinked
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -937,6 +939,7 @@ public partial class clLogObjectLinked
 		byte[] data1 = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(data1, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -944,6 +947,7 @@ public partial class clLogObjectLinked
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}
@@ -1502,8 +1506,8 @@ public partial class clLogObjectLinked
 	/// <summary>
 	/// LoadMod merges onto the current state. List entries are matched to existing items by static
 	/// ID and updated in place. Entries without a nonzero StaticObjectID are ignored. Scalars
-	/// change only when present in the mod. The loops read Static_ObjectID from every current
-	/// entry, so both lists must be non-null with non-null entries whenever the mod lists items.
+	/// change only when present in the mod. Both lists must be non-null whenever the mod lists
+	/// items.
 	/// </summary>
 	public override void LoadMod(ReadItem sr)
 	{
@@ -1523,7 +1527,7 @@ public partial class clLogObjectLinked
 					clLogBlock objSub = null;
 					foreach (clLogBlock subObj in EventBlocks)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;
@@ -1569,7 +1573,7 @@ public partial class clLogObjectLinked
 				}
 				else
 				{
-					Obj.LoadMod(sr);
+					Obj.LoadMod(rootObj);
 				}
 			}
 		}
@@ -1596,7 +1600,7 @@ public partial class clLogObjectLinked
 				}
 				else
 				{
-					Gender.LoadMod(sr);
+					Gender.LoadMod(rootObj);
 				}
 			}
 		}
@@ -1623,7 +1627,7 @@ public partial class clLogObjectLinked
 					clAbilityItem objSub = null;
 					foreach (clAbilityItem subObj in AbItems)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;
@@ -1705,7 +1709,7 @@ public partial class clLogObjectLinked
 					clLogBlock objSub = null;
 					foreach (clLogBlock subObj in EventBlocks)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;
@@ -1757,7 +1761,7 @@ public partial class clLogObjectLinked
 					clAbilityItem objSub = null;
 					foreach (clAbilityItem subObj in AbItems)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;

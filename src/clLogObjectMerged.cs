@@ -236,7 +236,7 @@ public partial class clLogObjectMerged
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return Utils.CompressData(bw.ToArray());
+			return bw.ToArray();
 		}
 	}
 	public override byte[] SerializeBinZip()
@@ -244,7 +244,7 @@ public partial class clLogObjectMerged
 		using (GBufferWriter bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return bw.ToArray();
+			return Utils.CompressData(bw.ToArray());
 		}
 	}
 	/// <summary>
@@ -610,6 +610,7 @@ public partial class clLogObjectMerged
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -618,6 +619,7 @@ public partial class clLogObjectMerged
 		byte[] data1 = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(data1, 0))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -758,6 +760,7 @@ public partial class clLogObjectMerged
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObject(br);
 		}
 	}
@@ -1044,6 +1047,7 @@ public partial class clLogObjectMerged
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -1052,6 +1056,7 @@ public partial class clLogObjectMerged
 		byte[] data1 = Utils.DecompressData(data);
 		using (GBufferReader br = new GBufferReader(data1, 0))
 		{
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -1059,6 +1064,7 @@ public partial class clLogObjectMerged
 	{
 		using (GBufferReader br = new GBufferReader(data, 0))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}
@@ -1671,8 +1677,8 @@ public partial class clLogObjectMerged
 	/// <summary>
 	/// LoadMod merges onto the current state. List entries are matched to existing items by static
 	/// ID and updated in place. Entries without a nonzero StaticObjectID are ignored. Scalars
-	/// change only when present in the mod. The loops read Static_ObjectID from every current
-	/// entry, so both lists must be non-null with non-null entries whenever the mod lists items.
+	/// change only when present in the mod. Both lists must be non-null whenever the mod lists
+	/// items.
 	/// </summary>
 	public override void LoadMod(ReadItem sr)
 	{
@@ -1692,7 +1698,7 @@ public partial class clLogObjectMerged
 					clLogBlock objSub = null;
 					foreach (clLogBlock subObj in EventBlocks)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;
@@ -1738,7 +1744,7 @@ public partial class clLogObjectMerged
 				}
 				else
 				{
-					Obj.LoadMod(sr);
+					Obj.LoadMod(rootObj);
 				}
 			}
 		}
@@ -1765,7 +1771,7 @@ public partial class clLogObjectMerged
 				}
 				else
 				{
-					Gender.LoadMod(sr);
+					Gender.LoadMod(rootObj);
 				}
 			}
 		}
@@ -1792,7 +1798,7 @@ public partial class clLogObjectMerged
 					clAbilityItem objSub = null;
 					foreach (clAbilityItem subObj in AbItems)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;
@@ -1889,7 +1895,7 @@ public partial class clLogObjectMerged
 					clLogBlock objSub = null;
 					foreach (clLogBlock subObj in EventBlocks)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;
@@ -1941,7 +1947,7 @@ public partial class clLogObjectMerged
 					clAbilityItem objSub = null;
 					foreach (clAbilityItem subObj in AbItems)
 					{
-						if (subObj.Static_ObjectID == staticID)
+						if (subObj != null && subObj.Static_ObjectID == staticID)
 						{
 							objSub = subObj;
 							break;

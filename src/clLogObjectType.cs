@@ -345,6 +345,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -353,6 +354,7 @@ namespace LogicEngine
             byte[] originalData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(originalData, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -405,6 +407,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -480,6 +483,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -488,6 +492,7 @@ namespace LogicEngine
             byte[] originalData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(originalData, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -495,6 +500,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -825,10 +831,10 @@ namespace LogicEngine
                     if(staticID != 0)
                     {
                         clAbilityItem readAItem = null;
-                        // Assumes AbItems is not null and holds no null elements.
+                        // Assumes AbItems is not null.
                         foreach (clAbilityItem ai in AbItems)  // Типы способностей, влияющие на объект
                         {
-                            if (ai.Static_ObjectID == staticID)
+                            if (ai != null && ai.Static_ObjectID == staticID)
                             {
                                 readAItem = ai; break;
                             }
@@ -916,7 +922,7 @@ namespace LogicEngine
                         clAbilityItem readAItem = null;
                         foreach (clAbilityItem ai in AbItems)  // Типы способностей, влияющие на объект
                         {
-                            if (ai.Static_ObjectID == staticID)
+                            if (ai != null && ai.Static_ObjectID == staticID)
                             {
                                 readAItem = ai; break;
                             }

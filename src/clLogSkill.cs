@@ -268,9 +268,7 @@ base.Clear();
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // This overload compresses the bytes with Utils.CompressData before returning
-                // them.
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
@@ -279,8 +277,7 @@ base.Clear();
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                // This overload returns the bytes uncompressed.
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -785,13 +782,14 @@ else
         
 
         /// <summary>
-        /// The reader starts at offset 0, so the buffer must begin with this object's fields and
-        /// not with the class-name string written by SerializeBin(GBufferWriter).
+        /// The class-name string written by SerializeBin(GBufferWriter) is skipped before the
+        /// fields are read.
         /// </summary>
         public override void DeserializeBin(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -801,6 +799,7 @@ else
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -987,6 +986,7 @@ else
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1308,6 +1308,7 @@ Count = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1317,6 +1318,7 @@ Count = br.ReadInt32();
             byte[] udata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(udata, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1325,6 +1327,7 @@ Count = br.ReadInt32();
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -2645,7 +2648,7 @@ obEl = sr.ReadObject("EventBlocks");
                           // updated in place rather than duplicated.
                           foreach (clLogBlock dobj in EventBlocks)
                           {
-                              if (dobj.Static_ObjectID == Static_ID1)
+                              if (dobj != null && dobj.Static_ObjectID == Static_ID1)
                               {
                                   obj = dobj;
                                   break;
@@ -2697,7 +2700,7 @@ obEl = sr.ReadObject("EventBlocks");
                          }
                          else
                          {
-                            Obj.LoadMod(sr);
+                            Obj.LoadMod(el);
                          }
                      }
 
@@ -2727,7 +2730,7 @@ obEl = sr.ReadObject("EventBlocks");
                          }
                          else
                          {
-                            Gender.LoadMod(sr);
+                            Gender.LoadMod(el);
                          }
                      }
 
@@ -2755,7 +2758,7 @@ obEl = sr.ReadObject("EventBlocks");
                           
                           foreach (clAbilityItem dobj in AbItems)
                           {
-                              if (dobj.Static_ObjectID == Static_ID1)
+                              if (dobj != null && dobj.Static_ObjectID == Static_ID1)
                               {
                                   obj = dobj;
                                   break;
@@ -2876,7 +2879,7 @@ obEl = sr.ReadObject("EventBlocks");
                           
                           foreach (clLogBlock dobj in EventBlocks)
                           {
-                              if (dobj.Static_ObjectID == Static_ID1)
+                              if (dobj != null && dobj.Static_ObjectID == Static_ID1)
                               {
                                   obj = dobj;
                                   break;
@@ -2939,7 +2942,7 @@ obEl = sr.ReadObject("EventBlocks");
                           
                           foreach (clAbilityItem dobj in AbItems)
                           {
-                              if (dobj.Static_ObjectID == Static_ID1)
+                              if (dobj != null && dobj.Static_ObjectID == Static_ID1)
                               {
                                   obj = dobj;
                                   break;

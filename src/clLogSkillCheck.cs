@@ -488,7 +488,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         /// <summary>
@@ -499,7 +499,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -1005,7 +1005,10 @@ namespace LogicEngine
         public override void DeserializeBin(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data, 0))
+            {
+                br.ReadString();
                 this.DeserializeBin(br);
+            }
         }
 
         /// <summary>
@@ -1015,7 +1018,10 @@ namespace LogicEngine
         {
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
+            {
+                br.ReadString();
                 this.DeserializeBin(br);
+            }
         }
 
         // <summary>
@@ -1209,6 +1215,7 @@ namespace LogicEngine
         {
             using (GBufferReader ms = new GBufferReader(data, 0))
             {
+                ms.ReadString();
                 return DeserializeObject(ms);
             }
         }
@@ -1280,7 +1287,10 @@ namespace LogicEngine
         public override void DeserializeBinVersionSafe(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data, 0))
+            {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
+            }
         }
 
         /// <summary>
@@ -1290,7 +1300,10 @@ namespace LogicEngine
         {
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
+            {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
+            }
         }
 
         /// <summary>
@@ -1324,6 +1337,7 @@ namespace LogicEngine
         {
             using (GBufferReader ms = new GBufferReader(data, 0))
             {
+                ms.ReadString();
                 return DeserializeObjectVersionSafe(ms);
             }
         }
@@ -2168,11 +2182,10 @@ namespace LogicEngine
                     if (pid != 0)
                     {
                         clAbilityItem find = null;
-                        // The loop reads every element's Static_ObjectID, so the list must exist
-                        // and hold no null items.
+                        // The list must exist here.
                         foreach (clAbilityItem o in AbItems)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;
@@ -2210,7 +2223,7 @@ namespace LogicEngine
                 {
                     // With a ValueID, the reference is replaced by a registered static object, and
                     // an unknown id leaves it unchanged. Without one, the current SkillType is
-                    // updated from sr, which requires it to be non-null.
+                    // updated in place, which requires it to be non-null.
                     if (ri.Exists("ValueID"))
                     {
                         id = ri.ReadInt64("ValueID");
@@ -2219,7 +2232,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        SkillType.LoadMod(sr);
+                        SkillType.LoadMod(ri);
                     }
                 }
             }
@@ -2236,7 +2249,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        SkillCheck.LoadMod(sr);
+                        SkillCheck.LoadMod(ri);
                     }
                 }
             }
@@ -2260,7 +2273,7 @@ namespace LogicEngine
                         clLogObject find = null;
                         foreach (clLogObject o in PracticeImpact)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;
@@ -2304,7 +2317,7 @@ namespace LogicEngine
                         clLogObject find = null;
                         foreach (clLogObject o in EfficiencyImpact)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;
@@ -2394,7 +2407,7 @@ namespace LogicEngine
                         clAbilityItem find = null;
                         foreach (clAbilityItem o in AbItems)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;
@@ -2445,7 +2458,7 @@ namespace LogicEngine
                         clLogObject find = null;
                         foreach (clLogObject o in PracticeImpact)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;
@@ -2470,7 +2483,7 @@ namespace LogicEngine
                         clLogObject find = null;
                         foreach (clLogObject o in EfficiencyImpact)
                         {
-                            if (o.Static_ObjectID == pid)
+                            if (o != null && o.Static_ObjectID == pid)
                             {
                                 find = o;
                                 break;

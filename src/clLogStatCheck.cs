@@ -285,8 +285,8 @@ namespace LogicEngine {
 	#region Serialize BIN
 		public override void SerializeToBinFile( string fileName ) { File.WriteAllBytes( fileName, SerializeBin() ); }
 		public override void SerializeToBinFileZip( string fileName ) { File.WriteAllBytes( fileName, Utils.CompressData( SerializeBin() ) ); }
-		public override byte[] SerializeBin() { using( GBufferWriter bw = new GBufferWriter() ) { SerializeBin( bw ); return Utils.CompressData( bw.ToArray() ); } }
-		public override byte[] SerializeBinZip() { using( GBufferWriter bw = new GBufferWriter() ) { SerializeBin( bw ); return bw.ToArray(); } }
+		public override byte[] SerializeBin() { using( GBufferWriter bw = new GBufferWriter() ) { SerializeBin( bw ); return bw.ToArray(); } }
+		public override byte[] SerializeBinZip() { using( GBufferWriter bw = new GBufferWriter() ) { SerializeBin( bw ); return Utils.CompressData( bw.ToArray() ); } }
 	
 		public override void SerializeBin( GBufferWriter bw ) { 
 			// The class name goes first so a reader can pick the type with ClassCreator.Create.
@@ -509,8 +509,8 @@ namespace LogicEngine {
 	
 		public override void DeserializeFromBinFile( string fileName ) { if( File.Exists( fileName ) ) { DeserializeBin( File.ReadAllBytes( fileName ) ); } }
 		public override void DeserializeFromBinFileZip( string fileName ) { if( File.Exists( fileName ) ) { DeserializeBin( Utils.DecompressData( File.ReadAllBytes( fileName ) ) ); } }
-		public override void DeserializeBin( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { DeserializeBin( br ); } }
-		public override void DeserializeBinZip( byte[] data ) { byte[] bData = Utils.DecompressData( data ); using( GBufferReader br = new GBufferReader( bData, 0 ) ) { DeserializeBin( br ); } }
+		public override void DeserializeBin( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { br.ReadString(); DeserializeBin( br ); } }
+		public override void DeserializeBinZip( byte[] data ) { byte[] bData = Utils.DecompressData( data ); using( GBufferReader br = new GBufferReader( bData, 0 ) ) { br.ReadString(); DeserializeBin( br ); } }
 		/// <summary>
 		/// This is the counterpart of SerializeBin(GBufferWriter) and reads the same fixed order.
 		/// The class name must already be consumed, because this begins with ID.
@@ -594,7 +594,7 @@ namespace LogicEngine {
 			Chance = br.ReadInt32();
 			Result = br.ReadBool();
 		}
-		public static clLogStatCheck DeserializeObject( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { return DeserializeObject( br ); } }
+		public static clLogStatCheck DeserializeObject( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { br.ReadString(); return DeserializeObject( br ); } }
 		/// <summary>
 		/// A new instance is created, which also fires OnObjectCreated, and then filled from the
 		/// reader.
@@ -641,11 +641,11 @@ namespace LogicEngine {
 	
 		public override void DeserializeFromBinFileVersionSafeZip( string fileName ) { if( File.Exists( fileName ) ) { DeserializeBinVersionSafe( Utils.DecompressData( File.ReadAllBytes( fileName ) ) ); } }
 		public override void DeserializeFromBinFileVersionSafe( string fileName ) { if( File.Exists( fileName ) ) { DeserializeBinVersionSafe( File.ReadAllBytes( fileName ) ); } }
-		public override void DeserializeBinVersionSafe( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { DeserializeBinVersionSafe( br ); } }
+		public override void DeserializeBinVersionSafe( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { br.ReadString(); DeserializeBinVersionSafe( br ); } }
 		public override void DeserializeBinVersionSafeZip( byte[] data ) { 
-			byte[] bData = Utils.DecompressData( data ); using( GBufferReader br = new GBufferReader( bData, 0 ) ) { DeserializeBinVersionSafe( br ); } 
+			byte[] bData = Utils.DecompressData( data ); using( GBufferReader br = new GBufferReader( bData, 0 ) ) { br.ReadString(); DeserializeBinVersionSafe( br ); } 
 		}
-		public static clLogStatCheck DeserializeObjectVersionSafe( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { return DeserializeObjectVersionSafe( br ); } }
+		public static clLogStatCheck DeserializeObjectVersionSafe( byte[] data ) { using( GBufferReader br = new GBufferReader( data, 0 ) ) { br.ReadString(); return DeserializeObjectVersionSafe( br ); } }
 		public static clLogStatCheck DeserializeObjectVersionSafe( GBufferReader br ) { clLogStatCheck vobj = new clLogStatCheck(); vobj.DeserializeBinVersionSafe( br ); return vobj; }
 	#endregion
 	
@@ -1156,7 +1156,7 @@ namespace LogicEngine {
 					if (pair.Value.Exists("StaticObjectID")) StaticObjectID = pair.Value.ReadInt64("StaticObjectID");
 					if (StaticObjectID != 0) {
 						clAbilityItem obj = null;
-						foreach (clAbilityItem aObj in AbItems) { if (aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
+						foreach (clAbilityItem aObj in AbItems) { if (aObj != null && aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
 						if (obj != null) {
 							obj.LoadMod(pair.Value);
 						} else {
@@ -1190,7 +1190,7 @@ namespace LogicEngine {
 					} else { 
 						// Without a ValueID, the mod is applied to the instance already
 						// referenced.
-						StatType.LoadMod(sr);
+						StatType.LoadMod(itemLink);
 					}
 				}
 			}
@@ -1202,7 +1202,7 @@ namespace LogicEngine {
 						vid = itemLink.ReadInt64("ValueID");
 						if (vid != 0 && ClassCreator.AllStaticObjects.ContainsKey(vid)) StatCheck = (clStatCheckType)ClassCreator.AllStaticObjects[vid];
 					} else { 
-						StatCheck.LoadMod(sr);
+						StatCheck.LoadMod(itemLink);
 					}
 				}
 			}
@@ -1218,7 +1218,7 @@ namespace LogicEngine {
 					if (pair.Value.Exists("StaticObjectID")) StaticObjectID = pair.Value.ReadInt64("StaticObjectID");
 					if (StaticObjectID != 0) {
 						clLogObject obj = null;
-						foreach (clLogObject aObj in StatImpact) { if (aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
+						foreach (clLogObject aObj in StatImpact) { if (aObj != null && aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
 						if (obj != null) {
 							obj.LoadMod(pair.Value);
 						} else {
@@ -1288,7 +1288,7 @@ namespace LogicEngine {
 					if (pair.Value.Exists("StaticObjectID")) StaticObjectID = pair.Value.ReadInt64("StaticObjectID");
 					if (StaticObjectID != 0) {
 						clAbilityItem obj = null;
-						foreach (clAbilityItem aObj in AbItems) { if (aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
+						foreach (clAbilityItem aObj in AbItems) { if (aObj != null && aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
 						if (obj != null) {
 							obj.InitMod(pair.Value);
 						}
@@ -1322,7 +1322,7 @@ namespace LogicEngine {
 					if (pair.Value.Exists("StaticObjectID")) StaticObjectID = pair.Value.ReadInt64("StaticObjectID");
 					if (StaticObjectID != 0) {
 						clLogObject obj = null;
-						foreach (clLogObject aObj in StatImpact) { if (aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
+						foreach (clLogObject aObj in StatImpact) { if (aObj != null && aObj.Static_ObjectID == StaticObjectID) { obj = aObj; break; } }
 						if (obj != null) {
 							obj.InitMod(pair.Value);
 						}

@@ -509,6 +509,7 @@ namespace LogicEngine
     {
       using (var m = new GBufferReader(data, 0))
       {
+        m.ReadString();
         DeserializeBin(m);
       }
     }
@@ -522,6 +523,7 @@ namespace LogicEngine
       var unzipData = Utils.DecompressData(data);
       using (var m = new GBufferReader(unzipData, 0))
       {
+        m.ReadString();
         DeserializeBin(m);
       }
     }
@@ -579,6 +581,7 @@ namespace LogicEngine
     {
       using (var m = new GBufferReader(data, 0))
       {
+        m.ReadString();
         return DeserializeObject(m);
       }
     }
@@ -680,6 +683,7 @@ namespace LogicEngine
     {
       using (var m = new GBufferReader(data, 0))
       {
+        m.ReadString();
         DeserializeBinVersionSafe(m);
       }
     }
@@ -693,6 +697,7 @@ namespace LogicEngine
       var unzipData = Utils.DecompressData(data);
       using (var m = new GBufferReader(unzipData, 0))
       {
+        m.ReadString();
         DeserializeBinVersionSafe(m);
       }
     }
@@ -705,6 +710,7 @@ namespace LogicEngine
     {
       using (var m = new GBufferReader(data, 0))
       {
+        m.ReadString();
         return DeserializeObjectVersionSafe(m);
       }
     }
@@ -997,7 +1003,7 @@ namespace LogicEngine
             clLogItem item = null;
             // Static items are looked up in the current Log, so Log must be non-null here.
             foreach (var itm in Log)
-              if (itm.Static_ObjectID == statObjID)
+              if (itm != null && itm.Static_ObjectID == statObjID)
               { item = itm; break; }
             if (item != null)
             {
@@ -1074,7 +1080,7 @@ namespace LogicEngine
           {
             clLogItem item = null;
             foreach (var itm in Log)
-              if (itm.Static_ObjectID == statObjID)
+              if (itm != null && itm.Static_ObjectID == statObjID)
               { item = itm; break; }
             if (item != null)
             {

@@ -476,7 +476,6 @@ public long clLoot_ObjectID;
 
     /// <summary>
     /// Сериализация объекта(класса) в виде массива байтов.
-    /// Массив будет сжат.
     /// </summary>
     public byte[] SerializeBin()
     {
@@ -484,14 +483,13 @@ public long clLoot_ObjectID;
         {
             SerializeBin(bw);
 
-            // This method compresses while SerializeBinZip does not, despite the names. Callers
-            // must pair each writer with the matching reader.
-            return Utils.CompressData(bw.ToArray());
+            return bw.ToArray();
         }
     }
         
     /// <summary>
     /// Сериализация объекта(класса) в виде массива байтов.
+    /// Массив будет сжат.
     /// </summary>
     public byte[] SerializeBinZip()
     {
@@ -499,7 +497,7 @@ public long clLoot_ObjectID;
         {
             SerializeBin(bw);
 
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
         }
     }
 
@@ -815,6 +813,7 @@ bw.Write((int)GoodQuality);
     {
         using (GBufferReader bw = new GBufferReader(data, 0))
         {
+            bw.ReadString();
             DeserializeBin(bw);
         }
     }
@@ -829,6 +828,7 @@ bw.Write((int)GoodQuality);
         byte[] uncompress = Utils.DecompressData(data);
         using (GBufferReader bw = new GBufferReader(uncompress, 0))
         {
+            bw.ReadString();
             DeserializeBin(bw);
         }
     }
@@ -926,6 +926,7 @@ bw.Write((int)GoodQuality);
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObject(br);
         }
     }
@@ -1028,6 +1029,7 @@ bw.Write((int)GoodQuality);
     {
         using (GBufferReader bw = new GBufferReader(data, 0))
         {
+            bw.ReadString();
             DeserializeBinVersionSafe(bw);
         }
     }
@@ -1042,6 +1044,7 @@ bw.Write((int)GoodQuality);
         byte[] uncompress = Utils.DecompressData(data);
         using (GBufferReader bw = new GBufferReader(uncompress, 0))
         {
+            bw.ReadString();
             DeserializeBinVersionSafe(bw);
         }
     }
@@ -1054,6 +1057,7 @@ bw.Write((int)GoodQuality);
     {
         using (GBufferReader br = new GBufferReader(data, 0))
         {
+            br.ReadString();
             return DeserializeObjectVersionSafe(br);
         }
     }
@@ -1678,9 +1682,8 @@ bw.Write((int)GoodQuality);
                     else
                     {
                             // When no ValueID is present, the existing nested object is updated in
-                            // place from this same reader, not from the list. This requires the
-                            // field to be non-null already.
-                            Item.LoadMod(sr);
+                            // place. This requires the field to be non-null already.
+                            Item.LoadMod(list);
                     }
                 }
             }
@@ -1697,7 +1700,7 @@ bw.Write((int)GoodQuality);
                     }
                     else
                     {
-                            ItemGroup.LoadMod(sr);
+                            ItemGroup.LoadMod(list);
                     }
                 }
             }
@@ -1722,7 +1725,7 @@ bw.Write((int)GoodQuality);
                     }
                     else
                     {
-                            MaxRarity.LoadMod(sr);
+                            MaxRarity.LoadMod(list);
                     }
                 }
             }

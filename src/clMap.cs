@@ -444,14 +444,14 @@ namespace LogicEngine
         {
 			using (GBufferWriter bw = new GBufferWriter()) {
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		
 		public byte[] SerializeBinZip() {
 			using (GBufferWriter bw = new GBufferWriter()){
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		
@@ -830,6 +830,7 @@ namespace LogicEngine
 		/// </summary>
 		public void DeserializeBin(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
         }
@@ -837,6 +838,7 @@ namespace LogicEngine
 		public void DeserializeBinZip(byte[] data) {
 		    byte[] DestData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(DestData, 0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
         }
@@ -969,6 +971,7 @@ countSA = br.ReadInt32();
 		/// </summary>
 		public static clMap DeserializeObject(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObject(br);
 			}
         }
@@ -1037,6 +1040,7 @@ countSA = br.ReadInt32();
 		
 		public void DeserializeBinVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
         }
@@ -1044,12 +1048,14 @@ countSA = br.ReadInt32();
 		public void DeserializeBinVersionSafeZip(byte[] data) {
 		    byte[] DestData = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(DestData, 0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
         }
 		
 		public static clMap DeserializeObjectVersionSafe(byte[] data) {
 			using (GBufferReader br = new GBufferReader(data, 0)) {
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
         }
@@ -1707,9 +1713,8 @@ countSA = br.ReadInt32();
                             Settings = (clMapSettings)ClassCreator.AllStaticObjects[LongVal];
                     }else{
                         // Without a ValueID the existing object is updated in place. Settings must
-                        // already be non-null here, and it is passed the whole map item, not
-                        // readObject.
-                        Settings.LoadMod(sr); 
+                        // already be non-null here.
+                        Settings.LoadMod(readObject); 
                     }
                 } 
             }
@@ -1725,7 +1730,7 @@ countSA = br.ReadInt32();
                          if (LongVal != 0) if(ClassCreator.AllStaticObjects.ContainsKey(LongVal))
                             Noise = (clStaticRandom)ClassCreator.AllStaticObjects[LongVal];
                     }else{
-                        Noise.LoadMod(sr); 
+                        Noise.LoadMod(readObject); 
                     }
                 } 
             }
@@ -1738,9 +1743,8 @@ countSA = br.ReadInt32();
                         if (LongVal != 0L) {
 							clLocation Obj = null;
 			        // Linear search by static id, so this costs list length times mod entries.
-			        // Every entry in Biomes must be non-null.
 			        foreach(var obj in Biomes) {
-                            if (obj.Static_ObjectID == LongVal) {Obj = obj; break;}
+                            if (obj != null && obj.Static_ObjectID == LongVal) {Obj = obj; break;}
 						}
 						if (Obj != null) {
 							Obj.LoadMod(pair.Value);
@@ -1772,7 +1776,7 @@ countSA = br.ReadInt32();
                         if (LongVal != 0L) {
 							clLocation Obj = null;
 			        foreach(var obj in Locations) {
-                            if (obj.Static_ObjectID == LongVal) {Obj = obj; break;}
+                            if (obj != null && obj.Static_ObjectID == LongVal) {Obj = obj; break;}
 						}
 						if (Obj != null) {
 							Obj.LoadMod(pair.Value);
@@ -1804,7 +1808,7 @@ countSA = br.ReadInt32();
                          if (LongVal != 0) if(ClassCreator.AllStaticObjects.ContainsKey(LongVal))
                             Rivers = (clBiomePoints)ClassCreator.AllStaticObjects[LongVal];
                     }else{
-                        Rivers.LoadMod(sr); 
+                        Rivers.LoadMod(readObject); 
                     }
                 } 
             }
@@ -1820,7 +1824,7 @@ countSA = br.ReadInt32();
                          if (LongVal != 0) if(ClassCreator.AllStaticObjects.ContainsKey(LongVal))
                             Roads = (clBiomePoints)ClassCreator.AllStaticObjects[LongVal];
                     }else{
-                        Roads.LoadMod(sr); 
+                        Roads.LoadMod(readObject); 
                     }
                 } 
             }
@@ -1894,7 +1898,7 @@ countSA = br.ReadInt32();
                         if (LongVal != 0L) {
 							clLocation Obj = null;
 			        foreach(var obj in Biomes) {
-                            if (obj.Static_ObjectID == LongVal) {Obj = obj; break;}
+                            if (obj != null && obj.Static_ObjectID == LongVal) {Obj = obj; break;}
 						}
 						if (Obj != null) {
 							Obj.InitMod(pair.Value);
@@ -1911,7 +1915,7 @@ countSA = br.ReadInt32();
                         if (LongVal != 0L) {
 							clLocation Obj = null;
 			        foreach(var obj in Locations) {
-                            if (obj.Static_ObjectID == LongVal) {Obj = obj; break;}
+                            if (obj != null && obj.Static_ObjectID == LongVal) {Obj = obj; break;}
 						}
 						if (Obj != null) {
 							Obj.InitMod(pair.Value);

@@ -207,10 +207,6 @@ namespace LogicEngine {
 			return new clMapSettings(this);
 		}
 		
-		/// <summary>
-		/// The bytes written come from SerializeBin(), which compresses its buffer. The file can
-		/// therefore only be read back by a reader that decompresses first.
-		/// </summary>
 		public void SerializeToBinFile(string fileName) {
 			File.WriteAllBytes (fileName, SerializeBin());
 		}
@@ -218,22 +214,22 @@ namespace LogicEngine {
 			File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
 		/// <summary>
-		/// Returns the positional layout from SerializeBin(GBufferWriter) passed through
-		/// Utils.CompressData.
+		/// Returns the positional layout from SerializeBin(GBufferWriter) with no compression
+		/// applied.
 		/// </summary>
 		public byte[] SerializeBin() {
 			using (GBufferWriter bw = new GBufferWriter()) {
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		/// <summary>
-		/// Returns the positional layout with no compression applied.
+		/// Returns the positional layout passed through Utils.CompressData.
 		/// </summary>
 		public byte[] SerializeBinZip() {
 			using (GBufferWriter bw = new GBufferWriter()) {
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		/// <summary>
@@ -576,6 +572,7 @@ namespace LogicEngine {
 		}
 		public void DeserializeBin(byte[] data) { 
 			using (GBufferReader br=new GBufferReader(data,0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -586,6 +583,7 @@ namespace LogicEngine {
 		public void DeserializeBinZip(byte[] data) {
 			var raw=Utils.DecompressData(data);
 			using (GBufferReader br=new GBufferReader(raw,0)) {
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -630,6 +628,7 @@ namespace LogicEngine {
 		/// </summary>
 		public static clMapSettings DeserializeObject(byte[] data) {
 			using (GBufferReader br=new GBufferReader(data,0)) {
+				br.ReadString();
 				return clMapSettings.DeserializeObject(br);
 			}
 		}
@@ -851,18 +850,21 @@ namespace LogicEngine {
 		/// </summary>
 		public void DeserializeBinVersionSafe(byte[] data) { 
 			using (GBufferReader br=new GBufferReader(data,0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 		public void DeserializeBinVersionSafeZip(byte[] data) {
 			var raw=Utils.DecompressData(data);
 			using (GBufferReader br=new GBufferReader(raw,0)) {
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
 		
 		public static clMapSettings DeserializeObjectVersionSafe(byte[] data) {
 			using (GBufferReader br=new GBufferReader(data,0)) {
+				br.ReadString();
 				return clMapSettings.DeserializeObjectVersionSafe(br);
 			}
 		}

@@ -387,7 +387,7 @@ namespace LogicEngine
       using(var s = new GBufferWriter())
       {
         SerializeBin(s);
-        return Utils.CompressData(s.ToArray());
+        return s.ToArray();
       }
     }
     public byte[] SerializeBinZip()
@@ -395,7 +395,7 @@ namespace LogicEngine
       using(var s = new GBufferWriter())
       {
         SerializeBin(s);
-        return s.ToArray();
+        return Utils.CompressData(s.ToArray());
       }
     }
     /// <summary>
@@ -684,6 +684,7 @@ namespace LogicEngine
     {
       using(var s = new GBufferReader(data, 0))
       {
+        s.ReadString();
         DeserializeBin(s);
       }
     }
@@ -692,6 +693,7 @@ namespace LogicEngine
       byte[] buff = Utils.DecompressData(data);
       using(var s = new GBufferReader(buff, 0))
       {
+        s.ReadString();
         DeserializeBin(s);
       }
     }
@@ -793,6 +795,7 @@ namespace LogicEngine
     {
       using(var s = new GBufferReader(data, 0))
       {
+        s.ReadString();
         return DeserializeObject(s);
       }
     }
@@ -870,6 +873,7 @@ namespace LogicEngine
     {
       using(var s = new GBufferReader(data, 0))
       {
+        s.ReadString();
         DeserializeBinVersionSafe(s);
       }
     }
@@ -878,6 +882,7 @@ namespace LogicEngine
       byte[] buff = Utils.DecompressData(data);
       using(var s = new GBufferReader(buff, 0))
       {
+        s.ReadString();
         DeserializeBinVersionSafe(s);
       }
     }
@@ -885,6 +890,7 @@ namespace LogicEngine
     {
       using(var s = new GBufferReader(data, 0))
       {
+        s.ReadString();
         return DeserializeObjectVersionSafe(s);
       }
     }
@@ -1431,7 +1437,7 @@ namespace LogicEngine
           }
           else
           {
-            EventType.LoadMod(sr);
+            EventType.LoadMod(srItem);
           }
         }
       }
@@ -1455,7 +1461,7 @@ namespace LogicEngine
           }
           else
           {
-            Owner.LoadMod(sr);
+            Owner.LoadMod(srItem);
           }
         }
       }
@@ -1472,7 +1478,7 @@ namespace LogicEngine
               // Looks for the entry among the existing items by static id; the first match wins.
               foreach (var obj in ModFlagList)
               {
-                if(obj.Static_ObjectID == idStatic)
+                if(obj != null && obj.Static_ObjectID == idStatic)
                 {
                   objToEdit = obj;
                   break;
@@ -1592,7 +1598,7 @@ namespace LogicEngine
               clModificatorFlag objToEdit = null;
               foreach (var obj in ModFlagList)
               {
-                if(obj.Static_ObjectID == idStatic)
+                if(obj != null && obj.Static_ObjectID == idStatic)
                 {
                   objToEdit = obj;
                   break;

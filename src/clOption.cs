@@ -594,25 +594,25 @@ namespace LogicEngine {
             System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()) );
         }
         /// <summary>
-        /// Returns the writer output run through Utils.CompressData.
+        /// Returns the raw writer output without compression.
         /// </summary>
         public byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray() );
+                return bw.ToArray();
             }
         }
         /// <summary>
-        /// Returns the raw writer output without compression.
+        /// Returns the writer output run through Utils.CompressData.
         /// </summary>
         public byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray() );
             }
         }
 
@@ -1006,6 +1006,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1014,6 +1015,7 @@ namespace LogicEngine {
             byte[] ar = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ar, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1162,6 +1164,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1243,6 +1246,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1251,6 +1255,7 @@ namespace LogicEngine {
             byte[] ar = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ar, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1258,6 +1263,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -2002,11 +2008,9 @@ namespace LogicEngine {
                     if (id2 != 0)
                     {
                         clAbility newObj = null;
-                        // This loop reads Static_ObjectID from every element, so the list must not
-                        // contain null entries at this point.
                         foreach (clAbility item in Archetypes)
                         {
-                            if (item.Static_ObjectID == id2)
+                            if (item != null && item.Static_ObjectID == id2)
                             {
                                 newObj = item;
                                 break;
@@ -2050,7 +2054,7 @@ namespace LogicEngine {
                         clAbility newObj = null;
                         foreach (clAbility item in Antitypes)
                         {
-                            if (item.Static_ObjectID == id2)
+                            if (item != null && item.Static_ObjectID == id2)
                             {
                                 newObj = item;
                                 break;
@@ -2094,8 +2098,7 @@ namespace LogicEngine {
                 {
                     // A ValueID swaps in another static object. An id that is 0 or unknown leaves
                     // the current value. Without a ValueID, the existing object is modded in
-                    // place, so it must not be null. It is given this option's item, not the
-                    // nested one.
+                    // place, so it must not be null.
                     if (ri.Exists("ValueID"))
                     {
                         id = ri.ReadInt64("ValueID");
@@ -2104,7 +2107,7 @@ namespace LogicEngine {
                     }
                     else
                     {
-                        this.SkillCheckType.LoadMod(sr);
+                        this.SkillCheckType.LoadMod(ri);
                     }
                 }
             }
@@ -2129,7 +2132,7 @@ namespace LogicEngine {
                     }
                     else
                     {
-                        this.LogText.LoadMod(sr);
+                        this.LogText.LoadMod(ri);
                     }
                 }
             }
@@ -2208,7 +2211,7 @@ namespace LogicEngine {
                         clAbility newObj = null;
                         foreach (clAbility item in Archetypes)
                         {
-                            if (item.Static_ObjectID == id2)
+                            if (item != null && item.Static_ObjectID == id2)
                             {
                                 newObj = item;
                                 break;
@@ -2234,7 +2237,7 @@ namespace LogicEngine {
                         clAbility newObj = null;
                         foreach (clAbility item in Antitypes)
                         {
-                            if (item.Static_ObjectID == id2)
+                            if (item != null && item.Static_ObjectID == id2)
                             {
                                 newObj = item;
                                 break;

@@ -186,7 +186,7 @@ namespace LogicEngine {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -194,7 +194,7 @@ namespace LogicEngine {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         /// <summary>
@@ -458,6 +458,7 @@ namespace LogicEngine {
         {
             using (GBufferReader bw = new GBufferReader(data))
             {
+                bw.ReadString();
                 DeserializeBin(bw);
             }
         }
@@ -466,6 +467,7 @@ namespace LogicEngine {
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader bw = new GBufferReader(data2))
             {
+                bw.ReadString();
                 DeserializeBin(bw);
             }
         }
@@ -574,6 +576,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -752,6 +755,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -760,6 +764,7 @@ namespace LogicEngine {
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -767,6 +772,7 @@ namespace LogicEngine {
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1330,7 +1336,7 @@ namespace LogicEngine {
 						clAbilityItem found1 = null;
 						// A match is found by comparing Static_ObjectID. A matching item is
 						// updated in place.
-						foreach (var item1 in AbItems) if (item1.Static_ObjectID == staticObjectID) { found1 = item1; break; }
+						foreach (var item1 in AbItems) if (item1 != null && item1.Static_ObjectID == staticObjectID) { found1 = item1; break; }
 						if (found1 != null)
 						{
 							// + Обновление статического объекта
@@ -1377,7 +1383,7 @@ namespace LogicEngine {
 					else
 					{
 						// + Либо сам объект
-						PerkType.LoadMod(sr);
+						PerkType.LoadMod(subObj);
 					}
 				}
 			}
@@ -1456,7 +1462,7 @@ namespace LogicEngine {
 					if (staticObjectID != 0)
 					{
 						clAbilityItem found1 = null;
-						foreach (var item1 in AbItems) if (item1.Static_ObjectID == staticObjectID) { found1 = item1; break; }
+						foreach (var item1 in AbItems) if (item1 != null && item1.Static_ObjectID == staticObjectID) { found1 = item1; break; }
 						if (found1 != null)
 						{
 							// + Обновление статического объекта

@@ -771,17 +771,12 @@ namespace LogicEngine
             File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
         }
 
-        /// <summary>
-        /// This method returns compressed bytes, while SerializeBinZip returns the raw buffer.
-        /// SerializeToBinFileZip compresses the result of this method again. A reader has to match
-        /// whichever call produced the data.
-        /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
@@ -790,7 +785,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -1485,6 +1480,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1494,6 +1490,7 @@ namespace LogicEngine
             byte[] dataOut = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dataOut))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1739,13 +1736,14 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// The buffer is read from ID onward, so it must not start with the class name written by
-        /// SerializeBin.
+        /// The class name written by SerializeBin is skipped, and the rest is read from ID
+        /// onward.
         /// </summary>
         public static clPerkType DeserializeObject(byte[] data)
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1847,6 +1845,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1856,6 +1855,7 @@ namespace LogicEngine
             byte[] dataOut = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(dataOut))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1864,6 +1864,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -2946,11 +2947,10 @@ namespace LogicEngine
                     if (staticID != 0)
                     {
                         clAbilityItem findObj = null;
-                        // This search walks the current list and reads Static_ObjectID on each
-                        // element. A null list or a null element would throw here.
+                        // This search walks the current list. A null list would throw here.
                         foreach (clAbilityItem obj in this.AbItems)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3016,7 +3016,7 @@ namespace LogicEngine
                         clStat findObj = null;
                         foreach (clStat obj in this.MinStats)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3060,7 +3060,7 @@ namespace LogicEngine
                         clStat findObj = null;
                         foreach (clStat obj in this.MaxStats)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3124,7 +3124,7 @@ namespace LogicEngine
                         clFacePartProbability findObj = null;
                         foreach (clFacePartProbability obj in this.FaceParts)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3168,7 +3168,7 @@ namespace LogicEngine
                         clPerkRelationsMod findObj = null;
                         foreach (clPerkRelationsMod obj in this.Relations)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3212,7 +3212,7 @@ namespace LogicEngine
                         clPerkType findObj = null;
                         foreach (clPerkType obj in this.Antiperks)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3302,7 +3302,7 @@ namespace LogicEngine
                         clAbilityItem findObj = null;
                         foreach (clAbilityItem obj in this.AbItems)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3328,7 +3328,7 @@ namespace LogicEngine
                         clStat findObj = null;
                         foreach (clStat obj in this.MinStats)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3354,7 +3354,7 @@ namespace LogicEngine
                         clStat findObj = null;
                         foreach (clStat obj in this.MaxStats)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3380,7 +3380,7 @@ namespace LogicEngine
                         clFacePartProbability findObj = null;
                         foreach (clFacePartProbability obj in this.FaceParts)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3406,7 +3406,7 @@ namespace LogicEngine
                         clPerkRelationsMod findObj = null;
                         foreach (clPerkRelationsMod obj in this.Relations)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;
@@ -3432,7 +3432,7 @@ namespace LogicEngine
                         clPerkType findObj = null;
                         foreach (clPerkType obj in this.Antiperks)
                         {
-                            if (obj.Static_ObjectID == staticID)
+                            if (obj != null && obj.Static_ObjectID == staticID)
                             {
                                 findObj = obj;
                                 break;

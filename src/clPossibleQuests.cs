@@ -228,7 +228,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -236,7 +236,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         public override void SerializeBin(GBufferWriter bw)
@@ -473,6 +473,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -481,6 +482,7 @@ namespace LogicEngine
             byte[] unzipdata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unzipdata))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -559,6 +561,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -636,6 +639,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -644,6 +648,7 @@ namespace LogicEngine
             byte[] unzipdata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unzipdata))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -651,6 +656,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1077,7 +1083,7 @@ namespace LogicEngine
                         clAbilityItem el = null;
                         foreach (clAbilityItem i in AbItems)
                         {
-                            if (i.Static_ObjectID == staticID)
+                            if (i != null && i.Static_ObjectID == staticID)
                             {
                                 el = i;
                                 break;
@@ -1121,7 +1127,7 @@ namespace LogicEngine
                         BaseObject el = null;
                         foreach (BaseObject i in Objects)
                         {
-                            if (i.Static_ObjectID == staticID)
+                            if (i != null && i.Static_ObjectID == staticID)
                             {
                                 el = i;
                                 break;
@@ -1194,7 +1200,7 @@ namespace LogicEngine
                         clAbilityItem el = null;
                         foreach (clAbilityItem i in AbItems)
                         {
-                            if (i.Static_ObjectID == staticID)
+                            if (i != null && i.Static_ObjectID == staticID)
                             {
                                 el = i;
                                 break;
@@ -1219,7 +1225,7 @@ namespace LogicEngine
                         BaseObject el = null;
                         foreach (BaseObject i in Objects)
                         {
-                            if (i.Static_ObjectID == staticID)
+                            if (i != null && i.Static_ObjectID == staticID)
                             {
                                 el = i;
                                 break;

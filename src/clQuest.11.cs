@@ -80,7 +80,7 @@ namespace LogicEngine
                     // found is updated.
                     foreach (clAbilityItem Candidate in AbItems)
                     {
-                        if (Candidate.Static_ObjectID == EntryID)
+                        if (Candidate != null && Candidate.Static_ObjectID == EntryID)
                         {
                             Existing = Candidate;
                             break;
@@ -136,7 +136,7 @@ namespace LogicEngine
                     {
                         // Without a ValueID, the current QuestType object is loaded in place
                         // rather than replaced, so it must already exist at this point.
-                        QuestType.LoadMod(sr);
+                        QuestType.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -155,7 +155,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        State.LoadMod(sr);
+                        State.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -174,7 +174,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Location.LoadMod(sr);
+                        this.Location.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -193,7 +193,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Goal.LoadMod(sr);
+                        Goal.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -232,7 +232,7 @@ namespace LogicEngine
                     clCharacter Existing = null;
                     foreach (clCharacter Member in Group1)
                     {
-                        if (Member.Static_ObjectID == EntryID)
+                        if (Member != null && Member.Static_ObjectID == EntryID)
                         {
                             Existing = Member;
                             break;
@@ -274,7 +274,7 @@ namespace LogicEngine
                     clCharacter Existing = null;
                     foreach (clCharacter Member in Group2)
                     {
-                        if (Member.Static_ObjectID == EntryID)
+                        if (Member != null && Member.Static_ObjectID == EntryID)
                         {
                             Existing = Member;
                             break;
@@ -314,7 +314,7 @@ namespace LogicEngine
                     clCharacter Existing = null;
                     foreach (clCharacter Member in StartGroup)
                     {
-                        if (Member.Static_ObjectID == EntryID)
+                        if (Member != null && Member.Static_ObjectID == EntryID)
                         {
                             Existing = Member;
                             break;
@@ -371,7 +371,7 @@ namespace LogicEngine
                     clItem Existing = null;
                     foreach (clItem CurrentItem in Items)
                     {
-                        if (CurrentItem.Static_ObjectID == EntryID)
+                        if (CurrentItem != null && CurrentItem.Static_ObjectID == EntryID)
                         {
                             Existing = CurrentItem;
                             break;
@@ -413,7 +413,7 @@ namespace LogicEngine
                     clItemsNeeded Existing = null;
                     foreach (clItemsNeeded Need in StartItems)
                     {
-                        if (Need.Static_ObjectID == EntryID)
+                        if (Need != null && Need.Static_ObjectID == EntryID)
                         {
                             Existing = Need;
                             break;
@@ -442,9 +442,10 @@ namespace LogicEngine
 
             if (sr.Exists("CurrentPosition"))
             {
-                // CurrentPosition is loaded in place from this quest's whole item, not only from
-                // the "CurrentPosition" field, so it must already exist before the load.
-                CurrentPosition.LoadMod(sr);
+                // CurrentPosition is loaded in place from its own "CurrentPosition" object, so it
+                // must already exist before the load.
+                ReferenceItem = sr.ReadObject("CurrentPosition");
+                if (ReferenceItem != null) CurrentPosition.LoadMod(ReferenceItem);
             }
 
             if (sr.Exists("Progress"))
@@ -498,7 +499,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Aggro.LoadMod(sr);
+                        Aggro.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -515,7 +516,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Pathfinding.LoadMod(sr);
+                        Pathfinding.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -546,7 +547,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        GameLog.LoadMod(sr);
+                        GameLog.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -563,7 +564,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        QuestReport.LoadMod(sr);
+                        QuestReport.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -591,7 +592,7 @@ namespace LogicEngine
                     clSpellData Existing = null;
                     foreach (clSpellData Spell in Spells)
                     {
-                        if (Spell.Static_ObjectID == EntryID)
+                        if (Spell != null && Spell.Static_ObjectID == EntryID)
                         {
                             Existing = Spell;
                             break;
@@ -631,7 +632,7 @@ namespace LogicEngine
                     clItemEffect Existing = null;
                     foreach (clItemEffect Effect in ItemEffects)
                     {
-                        if (Effect.Static_ObjectID == EntryID)
+                        if (Effect != null && Effect.Static_ObjectID == EntryID)
                         {
                             Existing = Effect;
                             break;
@@ -674,7 +675,7 @@ namespace LogicEngine
                     clLocation Existing = null;
                     foreach (clLocation Place in LocationList)
                     {
-                        if (Place.Static_ObjectID == EntryID)
+                        if (Place != null && Place.Static_ObjectID == EntryID)
                         {
                             Existing = Place;
                             break;
@@ -733,7 +734,7 @@ namespace LogicEngine
                     clTimeSkip Existing = null;
                     foreach (clTimeSkip Skip in TimeSkip)
                     {
-                        if (Skip.Static_ObjectID == EntryID)
+                        if (Skip != null && Skip.Static_ObjectID == EntryID)
                         {
                             Existing = Skip;
                             break;
@@ -775,7 +776,7 @@ namespace LogicEngine
                     else
                     {
                         // The current battle object must exist to receive inline data.
-                        CurrentBattle.LoadMod(sr);
+                        CurrentBattle.LoadMod(ReferenceItem);
                     }
                 }
             }
@@ -793,7 +794,7 @@ namespace LogicEngine
                     clKnowledgeType Existing = null;
                     foreach (clKnowledgeType Known in Knowledge)
                     {
-                        if (Known.Static_ObjectID == EntryID)
+                        if (Known != null && Known.Static_ObjectID == EntryID)
                         {
                             Existing = Known;
                             break;
@@ -833,7 +834,7 @@ namespace LogicEngine
                     clLocation Existing = null;
                     foreach (clLocation Place in DiscoveredLocations)
                     {
-                        if (Place.Static_ObjectID == EntryID)
+                        if (Place != null && Place.Static_ObjectID == EntryID)
                         {
                             Existing = Place;
                             break;
@@ -882,7 +883,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        EffectSystem.LoadMod(sr);
+                        EffectSystem.LoadMod(ReferenceItem);
                     }
                 }
             }

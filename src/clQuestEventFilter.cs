@@ -158,8 +158,8 @@ if (Parameters != null)
     ///</summary>
     public void SerializeToBinFile(string fileName)
     {
-      // The bytes come from SerializeBin and are already compressed, so reading this file back
-      // needs DeserializeFromBinFileZip, not DeserializeFromBinFile.
+      // The bytes come from SerializeBin and are not compressed, so reading this file back
+      // needs DeserializeFromBinFile, not DeserializeFromBinFileZip.
       File.WriteAllBytes(fileName, SerializeBin());
     }
     public void SerializeToBinFileZip(string fileName)
@@ -174,10 +174,10 @@ if (Parameters != null)
       using (GBufferWriter bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        // SerializeBin returns compressed bytes while SerializeBinZip returns raw bytes, so each
+        // SerializeBin returns raw bytes while SerializeBinZip returns compressed bytes, so each
         // must be paired with the matching reader: DeserializeBin expects uncompressed data and
         // DeserializeBinZip decompresses first.
-        return Utils.CompressData(bw.ToArray());
+        return bw.ToArray();
       }
     }
     public byte[] SerializeBinZip()
@@ -185,7 +185,7 @@ if (Parameters != null)
       using (GBufferWriter bw = new GBufferWriter())
       {
         SerializeBin(bw);
-        return bw.ToArray();
+        return Utils.CompressData(bw.ToArray());
       }
     }
     ///<summary>
@@ -347,6 +347,7 @@ if (Parameters != null)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -355,6 +356,7 @@ if (Parameters != null)
       byte[] obj = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(obj, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -421,6 +423,7 @@ if (Parameters != null)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -496,6 +499,7 @@ if (Parameters != null)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -504,6 +508,7 @@ if (Parameters != null)
       byte[] obj = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(obj, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -512,6 +517,7 @@ if (Parameters != null)
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }
@@ -788,11 +794,10 @@ if (Parameters != null)
           if (link_id != 0)
           {
             clFilterParameter find_val = null;
-            // Elements are compared without a null check, and the loop requires Parameters to be
-            // non-null.
+            // The loop requires Parameters to be non-null.
             foreach (clFilterParameter l in Parameters)
             {
-              if (l.Static_ObjectID == link_id)
+              if (l != null && l.Static_ObjectID == link_id)
               {
                 find_val = l;
                 break;
@@ -872,7 +877,7 @@ if (Parameters != null)
             clFilterParameter find_val = null;
             foreach (clFilterParameter l in Parameters)
             {
-              if (l.Static_ObjectID == link_id)
+              if (l != null && l.Static_ObjectID == link_id)
               {
                 find_val = l;
                 break;

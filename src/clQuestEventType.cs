@@ -715,7 +715,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 
@@ -724,7 +724,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 
@@ -1244,6 +1244,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1253,6 +1254,7 @@ namespace LogicEngine
 			byte[] temp = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1440,7 +1442,10 @@ namespace LogicEngine
 		public static clQuestEventType DeserializeObject(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObject(br);
+			}
 		}
 
 		public static clQuestEventType DeserializeObject(GBufferReader br)
@@ -1521,6 +1526,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1530,6 +1536,7 @@ namespace LogicEngine
 			byte[] temp = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(temp, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1537,7 +1544,10 @@ namespace LogicEngine
 		public static clQuestEventType DeserializeObjectVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
+			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
+			}
 		}
 
 		public static clQuestEventType DeserializeObjectVersionSafe(GBufferReader br)
@@ -2537,11 +2547,10 @@ namespace LogicEngine
 					if (static_id != 0)
 					{
 						clModificatorFlag itObj = null;
-						// The list is walked without a null check, so a null element, or a null
-						// list, throws here as soon as any entry has a static ID.
+						// A null list throws here as soon as any entry has a static ID.
 						foreach (clModificatorFlag litem in ModFlagList)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2585,7 +2594,7 @@ namespace LogicEngine
 						clEventType itObj = null;
 						foreach (clEventType litem in EventTypes)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2619,8 +2628,8 @@ namespace LogicEngine
 				if (item != null)
 				{
 					// ValueID swaps the reference to a registered object. When ValueID is absent,
-					// the whole mod item sr, not the Counter sub-item, is applied to the existing
-					// Counter, which must not be null.
+					// the Counter sub-item is applied to the existing Counter, which must not be
+					// null.
 					if (item.Exists("ValueID"))
 					{
 						staticID = item.ReadInt64("ValueID");
@@ -2631,7 +2640,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						Counter.LoadMod(sr);
+						Counter.LoadMod(item);
 					}
 				}
 			}
@@ -2671,7 +2680,7 @@ namespace LogicEngine
 						clAbilityItem itObj = null;
 						foreach (clAbilityItem litem in AbItems)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2712,7 +2721,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						LogEventType.LoadMod(sr);
+						LogEventType.LoadMod(item);
 					}
 				}
 			}
@@ -2744,7 +2753,7 @@ namespace LogicEngine
 						clQuestEventFilter itObj = null;
 						foreach (clQuestEventFilter litem in Filters)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2828,7 +2837,7 @@ namespace LogicEngine
 						clModificatorFlag itObj = null;
 						foreach (clModificatorFlag litem in ModFlagList)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2853,7 +2862,7 @@ namespace LogicEngine
 						clEventType itObj = null;
 						foreach (clEventType litem in EventTypes)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2891,7 +2900,7 @@ namespace LogicEngine
 						clAbilityItem itObj = null;
 						foreach (clAbilityItem litem in AbItems)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;
@@ -2929,7 +2938,7 @@ namespace LogicEngine
 						clQuestEventFilter itObj = null;
 						foreach (clQuestEventFilter litem in Filters)
 						{
-							if (litem.Static_ObjectID == static_id)
+							if (litem != null && litem.Static_ObjectID == static_id)
 							{
 								itObj = litem;
 								break;

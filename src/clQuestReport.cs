@@ -664,16 +664,12 @@ namespace LogicEngine
             File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
         }
 
-        /// <summary>
-        /// This variant passes its output through Utils.CompressData, while SerializeBinZip returns
-        /// the raw buffer.
-        /// </summary>
         public byte[] SerializeBin()
         {
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-                return Utils.CompressData(writer.ToArray());
+                return writer.ToArray();
             }
         }
 
@@ -682,7 +678,7 @@ namespace LogicEngine
             using (GBufferWriter writer = new GBufferWriter())
             {
                 SerializeBin(writer);
-                return writer.ToArray();
+                return Utils.CompressData(writer.ToArray());
             }
         }
 
@@ -931,6 +927,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 DeserializeBin(reader);
             }
         }
@@ -940,6 +937,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader reader = new GBufferReader(unpacked, 0))
             {
+                reader.ReadString();
                 DeserializeBin(reader);
             }
         }
@@ -1082,6 +1080,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 return DeserializeObject(reader);
             }
         }
@@ -1166,6 +1165,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 DeserializeBinVersionSafe(reader);
             }
         }
@@ -1175,6 +1175,7 @@ namespace LogicEngine
             byte[] unpacked = Utils.DecompressData(data);
             using (GBufferReader reader = new GBufferReader(unpacked, 0))
             {
+                reader.ReadString();
                 DeserializeBinVersionSafe(reader);
             }
         }
@@ -1183,6 +1184,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 return DeserializeObjectVersionSafe(reader);
             }
         }
@@ -1686,7 +1688,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        CurrentQuest.LoadMod(sr);
+                        CurrentQuest.LoadMod(item);
                     }
                 }
             }
@@ -1702,7 +1704,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        EventReport.LoadMod(sr);
+                        EventReport.LoadMod(item);
                     }
                 }
             }

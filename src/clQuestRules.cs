@@ -363,6 +363,7 @@ namespace LogicEngine
 		{
 			  using (GBufferReader br = new GBufferReader( data, 0)) 
 			  { 
+					br.ReadString();
 					DeserializeBin(br);
 			  }
 		}
@@ -372,6 +373,7 @@ namespace LogicEngine
             byte[] zip = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(zip, 0))
             {
+					br.ReadString();
 					DeserializeBin(br);
 			 }
         }
@@ -419,6 +421,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -493,6 +496,7 @@ namespace LogicEngine
 		{
 			  using (GBufferReader br = new GBufferReader( data, 0)) 
 			  { 
+					br.ReadString();
 					DeserializeBinVersionSafe(br); 
 			  }
 		}
@@ -502,6 +506,7 @@ namespace LogicEngine
             byte[] zip = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(zip, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -510,6 +515,7 @@ namespace LogicEngine
 		{
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -779,10 +785,10 @@ namespace LogicEngine
 					if(StaticObjectID != 0)
 					{
 						clAbilityItem obj = null;
-						// The loop throws if AbItems is null or holds a null item.
+						// The loop throws if AbItems is null.
 						foreach( var itm in AbItems)
 						{
-							if(itm.Static_ObjectID == StaticObjectID)
+							if(itm != null && itm.Static_ObjectID == StaticObjectID)
 							{
 								obj = itm;
 								break;
@@ -860,7 +866,7 @@ namespace LogicEngine
 						clAbilityItem obj = null;
 						foreach( var itm in AbItems)
 						{
-							if(itm.Static_ObjectID == StaticObjectID)
+							if(itm != null && itm.Static_ObjectID == StaticObjectID)
 							{
 								obj = itm;
 								break;

@@ -151,7 +151,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);                
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }            
         }
 
@@ -160,7 +160,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -372,6 +372,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -405,6 +406,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -414,6 +416,7 @@ namespace LogicEngine
             byte[] data_unpacked = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data_unpacked))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -472,6 +475,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -554,6 +558,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -563,6 +568,7 @@ namespace LogicEngine
             byte[] data_unpacked = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data_unpacked))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -881,7 +887,7 @@ namespace LogicEngine
                         clAbilityItem objAbItem = null;
                         foreach (var AbItem in AbItems)
                         {
-                            if (AbItem.Static_ObjectID == abItemObjID)
+                            if (AbItem != null && AbItem.Static_ObjectID == abItemObjID)
                             {
                                 objAbItem = AbItem;
                                 break;
@@ -964,7 +970,7 @@ namespace LogicEngine
                         clAbilityItem objAbItem = null;
                         foreach (var AbItem in AbItems)
                         {
-                            if (AbItem.Static_ObjectID == abItemObjID)
+                            if (AbItem != null && AbItem.Static_ObjectID == abItemObjID)
                             {
                                 objAbItem = AbItem;
                                 break;

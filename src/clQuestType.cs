@@ -612,8 +612,6 @@ namespace LogicEngine
 		*/
 		public override void SerializeToBinFile(string fileName)
 		{ 
-			// SerializeBin already returns compressed bytes, so this plain-named file is
-			// compressed once.
 			File.WriteAllBytes(fileName, this.SerializeBin());
 		}
 		
@@ -623,8 +621,6 @@ namespace LogicEngine
 		*/
 		public override void SerializeToBinFileZip(string fileName)
 		{ 
-			// SerializeBin already compresses, so this file is compressed twice. Reading it back
-			// needs two decompressions.
 			File.WriteAllBytes(fileName, Utils.CompressData(this.SerializeBin()));
 		}
 		
@@ -637,7 +633,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		
@@ -650,7 +646,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		
@@ -1176,8 +1172,6 @@ namespace LogicEngine
 		{
 			if (File.Exists(fileName))
 			{
-				// Decompresses once, so this reads files from SerializeToBinFile but not the
-				// double-compressed SerializeToBinFileZip output.
 				DeserializeBin(Utils.DecompressData(File.ReadAllBytes(fileName)));
 			}
 		}
@@ -1190,6 +1184,7 @@ namespace LogicEngine
 		{ 
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1203,6 +1198,7 @@ namespace LogicEngine
 			byte[] udata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(udata, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1408,6 +1404,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -1505,6 +1502,7 @@ namespace LogicEngine
 		{ 
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1518,6 +1516,7 @@ namespace LogicEngine
 			byte[] udata = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(udata, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1530,6 +1529,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -2512,11 +2512,11 @@ namespace LogicEngine
 					if (subSubItem2_staticObjectID != 0)
 					{
 						clAbilityItem staticSubSubItem2 = null;
-						// Requires AbItems to be non-null with no null items. Static ids are
-						// compared through Static_ObjectID.
+						// Requires AbItems to be non-null. Static ids are compared through
+						// Static_ObjectID.
 						foreach (clAbilityItem sr2 in this.AbItems)
 						{
-							if (sr2.Static_ObjectID == subSubItem2_staticObjectID)
+							if (sr2 != null && sr2.Static_ObjectID == subSubItem2_staticObjectID)
 							{
 								staticSubSubItem2 = sr2;
 								break;
@@ -2572,9 +2572,9 @@ namespace LogicEngine
 				}
 				else
 				{
-					// Without a ValueID, the existing object is patched with this object's own mod
-					// node, not with the "Skill" sub-node. A null Skill throws here.
-					this.Skill.LoadMod(sr);
+					// Without a ValueID, the existing object is patched with the "Skill" sub-node.
+					// A null Skill throws here.
+					this.Skill.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2591,7 +2591,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.Craft.LoadMod(sr);
+					this.Craft.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2608,7 +2608,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.RoomType.LoadMod(sr);
+					this.RoomType.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2625,7 +2625,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.EventType.LoadMod(sr);
+					this.EventType.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2642,7 +2642,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.LogIcon.LoadMod(sr);
+					this.LogIcon.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2659,7 +2659,7 @@ namespace LogicEngine
 				}
 				else
 				{
-					this.SkillCheck.LoadMod(sr);
+					this.SkillCheck.LoadMod(subItem);
 				}
 				}//if (subItem != null)
 			}
@@ -2737,7 +2737,7 @@ namespace LogicEngine
 						// Unlike LoadMod, an unmatched static id here is ignored.
 						foreach (clAbilityItem sr2 in this.AbItems)
 						{
-							if (sr2.Static_ObjectID == subSubItem2_staticObjectID)
+							if (sr2 != null && sr2.Static_ObjectID == subSubItem2_staticObjectID)
 							{
 								staticSubSubItem2 = sr2;
 								break;

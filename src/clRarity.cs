@@ -269,7 +269,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
             {
                 SerializeBin(bw);
 
-                byte[] data = Utils.CompressData(bw.ToArray());
+                byte[] data = bw.ToArray();
 
 
                 return data;
@@ -281,7 +281,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -497,6 +497,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
         public override void DeserializeBin(byte[] data)
         {
             using(GBufferReader br = new GBufferReader(data, 0)) {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -506,6 +507,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
             byte[] ddata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ddata, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -568,6 +570,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+               br.ReadString();
                return  DeserializeObject(br);
             }
         }
@@ -655,6 +658,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
         public override void DeserializeBinVersionSafe(byte[] data)
         {
             using(GBufferReader br = new GBufferReader(data, 0)) {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -664,6 +668,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
             byte[] ddata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ddata, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -677,6 +682,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+               br.ReadString();
                return  DeserializeObjectVersionSafe(br);
             }
         }
@@ -1095,7 +1101,7 @@ FSItem tmp = fs;
                         // scan stops at the first match.
                         foreach(clAbilityItem existingAbilityItem in AbItems)
                         {
-                            if(existingAbilityItem.Static_ObjectID == objectID)
+                            if(existingAbilityItem != null && existingAbilityItem.Static_ObjectID == objectID)
                             {
                                 AbilityItem = existingAbilityItem;
                                 break;
@@ -1199,7 +1205,7 @@ FSItem tmp = fs;
                         clAbilityItem AbilityItem = null;
                         foreach(clAbilityItem existingAbilityItem in AbItems)
                         {
-                            if(existingAbilityItem.Static_ObjectID == objectID)
+                            if(existingAbilityItem != null && existingAbilityItem.Static_ObjectID == objectID)
                             {
                                 AbilityItem = existingAbilityItem;
                                 break;

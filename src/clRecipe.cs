@@ -870,6 +870,7 @@ bw.Write(fieldIndexPos);
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -878,6 +879,7 @@ bw.Write(fieldIndexPos);
             byte[] ndata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ndata, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -1042,6 +1044,7 @@ bw.Write(fieldIndexPos);
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1113,6 +1116,7 @@ bw.Write(fieldIndexPos);
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1121,6 +1125,7 @@ bw.Write(fieldIndexPos);
             byte[] ndata = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(ndata, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1128,6 +1133,7 @@ bw.Write(fieldIndexPos);
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1848,7 +1854,7 @@ bw.Write(fieldIndexPos);
 						// An existing entry with the same static id is updated in place, not
 						// replaced.
 						foreach (var pp2 in this.AbItems) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}
@@ -1884,7 +1890,7 @@ bw.Write(fieldIndexPos);
 						if (objID != 0 && ClassCreator.AllStaticObjects.ContainsKey(objID)) 
 							this.Item = (clItemType)ClassCreator.AllStaticObjects[objID];
 					} else
-					this.Item.LoadMod(sr);
+					this.Item.LoadMod(rrr);
 				}
 			}
 			if (sr.Exists("WrongItem")) {
@@ -1895,7 +1901,7 @@ bw.Write(fieldIndexPos);
 						if (objID != 0 && ClassCreator.AllStaticObjects.ContainsKey(objID)) 
 							this.WrongItem = (clItemType)ClassCreator.AllStaticObjects[objID];
 					} else
-					this.WrongItem.LoadMod(sr);
+					this.WrongItem.LoadMod(rrr);
 				}
 			}
 			if (sr.Exists("Output")) {
@@ -1912,7 +1918,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clItemsNeeded obj = null;
 						foreach (var pp2 in this.Ingredients) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}
@@ -1941,7 +1947,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clIngredientPropertyType obj = null;
 						foreach (var pp2 in this.IngredientProperties) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}
@@ -2014,7 +2020,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clAbilityItem obj = null;
 						foreach (var pp2 in this.AbItems) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}
@@ -2053,7 +2059,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clItemsNeeded obj = null;
 						foreach (var pp2 in this.Ingredients) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}
@@ -2072,7 +2078,7 @@ bw.Write(fieldIndexPos);
 					if (objID != 0) {
 						clIngredientPropertyType obj = null;
 						foreach (var pp2 in this.IngredientProperties) {
-							if (pp2.Static_ObjectID == objID) {
+							if (pp2 != null && pp2.Static_ObjectID == objID) {
 								obj = pp2;
 								break;
 							}

@@ -256,16 +256,12 @@ namespace LogicEngine
 		{
 			System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
 		}
-		/// <summary>
-		/// Output is run through Utils.CompressData, while SerializeBinZip below returns the raw
-		/// buffer. Readers must pick the matching Deserialize variant.
-		/// </summary>
 		public override byte[] SerializeBin()
 		{
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}
 		}
 		public override byte[] SerializeBinZip()
@@ -273,7 +269,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		/// <summary>
@@ -474,12 +470,12 @@ namespace LogicEngine
 		}
 		public override void DeserializeBin(byte[] data)
 		{
-			using (GBufferReader br = new GBufferReader(data))  DeserializeBin(br);
+			using (GBufferReader br = new GBufferReader(data))  { br.ReadString(); DeserializeBin(br); }
 		}
 		public override void DeserializeBinZip(byte[] data)
 		{
 			byte[] data1 = Utils.DecompressData(data);
-			using (GBufferReader br = new GBufferReader(data1))  DeserializeBin(br);
+			using (GBufferReader br = new GBufferReader(data1))  { br.ReadString(); DeserializeBin(br); }
 		}
 		/// <summary>
 		/// Reads fields in the order SerializeBin writes them, starting just after the class name.
@@ -558,7 +554,10 @@ namespace LogicEngine
 		public static clRelation DeserializeObject(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data))
+			{
+				br.ReadString();
 				return DeserializeObject(br);
+			}
 		}
 		public static clRelation DeserializeObject(GBufferReader br)
 		{
@@ -634,18 +633,27 @@ namespace LogicEngine
 		public override void DeserializeBinVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 		public override void DeserializeBinVersionSafeZip(byte[] data)
 		{
 			byte[] data1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data1))
+			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
+			}
 		}
 		public static clRelation DeserializeObjectVersionSafe(byte[] data)
 		{
 			using (GBufferReader br = new GBufferReader(data))
+			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
+			}
 		}
 		public static clRelation DeserializeObjectVersionSafe(GBufferReader br)
 		{
@@ -1016,9 +1024,8 @@ if (sr == null) return;
 				// under that ID.
 				if (st_id != 0)
 				{
-					// This scans AbItems, so it expects the list to be non-null and to hold no
-					// null entries.
-					var obj = (from itm in AbItems where itm.Static_ObjectID == st_id select itm).FirstOrDefault();
+					// This scans AbItems, so it expects the list to be non-null.
+					var obj = (from itm in AbItems where itm != null && itm.Static_ObjectID == st_id select itm).FirstOrDefault();
 					if (obj != null) obj.LoadMod(item.Value);
 					else
 					{
@@ -1052,7 +1059,7 @@ if (sr == null) return;
 					}
 					else
 					{
-						this.Character.LoadMod(sr);
+						this.Character.LoadMod(obj_class);
 					}
 				}
 			}
@@ -1109,7 +1116,7 @@ if (sr == null) return;
 				if (item.Value.Exists("StaticObjectID")) st_id = item.Value.ReadInt64("StaticObjectID");
 				if (st_id != 0)
 				{
-					var obj = (from itm in AbItems where itm.Static_ObjectID == st_id select itm).FirstOrDefault();
+					var obj = (from itm in AbItems where itm != null && itm.Static_ObjectID == st_id select itm).FirstOrDefault();
 					if (obj != null) obj.InitMod(item.Value);
 				}
 			}

@@ -201,17 +201,13 @@ namespace LogicEngine
         {
             System.IO.File.WriteAllBytes(fileName, Utils.CompressData(this.SerializeBin()));
         }
-        /// <summary>
-        /// The result of this method is compressed while SerializeBinZip returns the raw bytes;
-        /// DeserializeBin expects raw bytes, so the output here must go through DeserializeBinZip.
-        /// </summary>
         public override byte[] SerializeBin()
         {
             byte[] result;
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                result = Utils.CompressData(bw.ToArray());
+                result = bw.ToArray();
             }
             return result;
         }
@@ -221,7 +217,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                result = bw.ToArray();
+                result = Utils.CompressData(bw.ToArray());
             }
             return result;
 
@@ -379,6 +375,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -387,6 +384,7 @@ namespace LogicEngine
             byte[] unData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unData))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -438,6 +436,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -516,6 +515,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -524,6 +524,7 @@ namespace LogicEngine
             byte[] unData = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(unData))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -531,6 +532,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -819,11 +821,10 @@ namespace LogicEngine
                     if (objID2 != 0)
                     {
                         clAbilityItem ObjClass = null;
-                        // AbItems must not be null and must not hold null entries here, since each
-                        // element is dereferenced.
+                        // AbItems must not be null here.
                         foreach (clAbilityItem ObjClassTmp in AbItems)
                         {
-                            if (ObjClassTmp.Static_ObjectID == objID2)
+                            if (ObjClassTmp != null && ObjClassTmp.Static_ObjectID == objID2)
                             { ObjClass = ObjClassTmp; break; }
                         }
                         if (ObjClass != null)
@@ -902,7 +903,7 @@ namespace LogicEngine
                         clAbilityItem ObjClass = null;
                         foreach (clAbilityItem ObjClassTmp in AbItems)
                         {
-                            if (ObjClassTmp.Static_ObjectID == objID2)
+                            if (ObjClassTmp != null && ObjClassTmp.Static_ObjectID == objID2)
                             { ObjClass = ObjClassTmp; break; }
                         }
                         if (ObjClass != null)

@@ -435,6 +435,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -445,6 +446,7 @@ namespace LogicEngine
             byte[] decomp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decomp, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -539,6 +541,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -618,6 +621,7 @@ namespace LogicEngine
 
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -628,6 +632,7 @@ namespace LogicEngine
             byte[] decomp = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(decomp, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -636,6 +641,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1097,10 +1103,10 @@ namespace LogicEngine
                     if (StaticID != 0)
                     {
                         clAbilityItem tmp2 = null;
-                        // This loop expects AbItems to be non-null and to contain no null entries.
+                        // This loop expects AbItems to be non-null.
                         foreach (clAbilityItem item in AbItems)
                         {
-                            if (item.Static_ObjectID == StaticID)
+                            if (item != null && item.Static_ObjectID == StaticID)
                             {
                                 tmp2 = item;
                                 break;
@@ -1146,7 +1152,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Item.LoadMod(sr);
+                        this.Item.LoadMod(tmp);
                     };
                 }
             }
@@ -1215,7 +1221,7 @@ namespace LogicEngine
                         clAbilityItem tmp2 = null;
                         foreach (clAbilityItem item in AbItems)
                         {
-                            if (item.Static_ObjectID == StaticID)
+                            if (item != null && item.Static_ObjectID == StaticID)
                             {
                                 tmp2 = item;
                                 break;

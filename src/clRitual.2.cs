@@ -166,26 +166,26 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// Сохраняет в сжатом виде в массив байт
+        /// Сохраняет бинарно в массив байт
         /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
         /// <summary>
-        /// Сохраняет бинарно в массив байт
+        /// Сохраняет в сжатом виде в массив байт
         /// </summary>
         public override byte[] SerializeBinZip()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -524,6 +524,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -536,6 +537,7 @@ namespace LogicEngine
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -686,6 +688,7 @@ namespace LogicEngine
         {
             using (GBufferReader reader = new GBufferReader(data, 0))
             {
+                reader.ReadString();
                 return DeserializeObject(reader);
             }
         }
@@ -939,6 +942,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -950,6 +954,7 @@ namespace LogicEngine
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -961,6 +966,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1517,10 +1523,9 @@ namespace LogicEngine
                     if (staticID != 0)
                     {
                         clAbilityItem newItem = null;
-                        // AbItems must be non-null here, and every element non-null, because each
-                        // one's Static_ObjectID is read without a check.
+                        // AbItems must be non-null here.
                         foreach (clAbilityItem OffItem in AbItems)
-                            if (OffItem.Static_ObjectID == staticID)
+                            if (OffItem != null && OffItem.Static_ObjectID == staticID)
                             {
                                 newItem = OffItem;
                                 break;
@@ -1565,9 +1570,8 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // Passes the whole ritual's ReadItem, not offItem, and expects Spell to be
-                        // non-null.
-                        Spell.LoadMod(sr);
+                        // Expects Spell to be non-null.
+                        Spell.LoadMod(offItem);
                     }
                 }
             }
@@ -1584,7 +1588,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Character.LoadMod(sr);
+                        Character.LoadMod(offItem);
                     }
                 }
             }
@@ -1601,7 +1605,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        Location.LoadMod(sr);
+                        Location.LoadMod(offItem);
                     }
                 }
             }
@@ -1659,7 +1663,7 @@ namespace LogicEngine
                     {
                         clAbilityItem newItem = null;
                         foreach (clAbilityItem OffItem in AbItems)
-                            if (OffItem.Static_ObjectID == staticID)
+                            if (OffItem != null && OffItem.Static_ObjectID == staticID)
                             {
                                 newItem = OffItem;
                                 break;

@@ -229,7 +229,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return Utils.CompressData(bw.ToArray());
+				return bw.ToArray();
 			}	
 		}
 		
@@ -238,7 +238,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				return bw.ToArray();
+				return Utils.CompressData(bw.ToArray());
 			}
 		}
 		
@@ -450,6 +450,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -459,6 +460,7 @@ namespace LogicEngine
 		    byte[] dataUnZip = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(dataUnZip, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -550,6 +552,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -627,6 +630,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -636,6 +640,7 @@ namespace LogicEngine
 		    byte[] dataUnZip = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(dataUnZip, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -644,6 +649,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1024,7 +1030,7 @@ namespace LogicEngine
 						clAbilityItem _o_AbItems_ = null;
 						foreach(clAbilityItem _o_2 in AbItems)
 						{
-							if (_o_2.Static_ObjectID == _objid_)
+							if (_o_2 != null && _o_2.Static_ObjectID == _objid_)
 							{
 								_o_AbItems_ = _o_2;
 								break;
@@ -1068,7 +1074,7 @@ namespace LogicEngine
 					}
 				    else
 				    {
-                        Type.LoadMod(sr);
+                        Type.LoadMod(_subObject_);
 				    }
 				}
 			}
@@ -1124,7 +1130,7 @@ namespace LogicEngine
 						clAbilityItem _o_AbItems_ = null;
 						foreach(clAbilityItem _o_2 in AbItems)
 						{
-							if (_o_2.Static_ObjectID == _objid_)
+							if (_o_2 != null && _o_2.Static_ObjectID == _objid_)
 							{
 								_o_AbItems_ = _o_2;
 								break;

@@ -171,7 +171,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         this.SerializeBin(bw);
-        return Utils.CompressData(bw.ToArray());
+        return bw.ToArray();
       }
     }
     public override byte[] SerializeBinZip()
@@ -179,7 +179,7 @@ namespace LogicEngine
       using (GBufferWriter bw = new GBufferWriter())
       {
         this.SerializeBin(bw);
-        return bw.ToArray();
+        return Utils.CompressData(bw.ToArray());
       }
     }
     public override void SerializeBin(GBufferWriter bw)
@@ -493,6 +493,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -501,6 +502,7 @@ namespace LogicEngine
       var buf = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(buf, 0))
       {
+        br.ReadString();
         DeserializeBin(br);
       }
     }
@@ -608,6 +610,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObject(br);
       }
     }
@@ -868,6 +871,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -876,6 +880,7 @@ namespace LogicEngine
       var buf = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(buf, 0))
       {
+        br.ReadString();
         DeserializeBinVersionSafe(br);
       }
     }
@@ -883,6 +888,7 @@ namespace LogicEngine
     {
       using (GBufferReader br = new GBufferReader(data, 0))
       {
+        br.ReadString();
         return DeserializeObjectVersionSafe(br);
       }
     }
@@ -1350,7 +1356,7 @@ namespace LogicEngine
             // values in place, so every holder of that shared static object sees the change.
             foreach (clAbilityItem abItem in this.AbItems)
             {
-              if (abItem.Static_ObjectID == path_id)
+              if (abItem != null && abItem.Static_ObjectID == path_id)
               {
                 path_obj = abItem;
                 break;
@@ -1416,7 +1422,7 @@ namespace LogicEngine
             // element is patched in place.
             foreach (clItemsNeeded resource in this.Resources)
             {
-              if (resource.Static_ObjectID == path_id)
+              if (resource != null && resource.Static_ObjectID == path_id)
               {
                 path_obj = resource;
                 break;
@@ -1497,7 +1503,7 @@ namespace LogicEngine
             clAbilityItem path_obj = null;
             foreach (clAbilityItem abItem in this.AbItems)
             {
-              if (abItem.Static_ObjectID == path_id)
+              if (abItem != null && abItem.Static_ObjectID == path_id)
               {
                 path_obj = abItem;
                 break;
@@ -1523,7 +1529,7 @@ namespace LogicEngine
             clItemsNeeded path_obj = null;
             foreach (clItemsNeeded resource in this.Resources)
             {
-              if (resource.Static_ObjectID == path_id)
+              if (resource != null && resource.Static_ObjectID == path_id)
               {
                 path_obj = resource;
                 break;

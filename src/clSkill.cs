@@ -765,6 +765,7 @@ public clSkill()
  {
   using (GBufferReader br=new GBufferReader(data))
   {
+   br.ReadString();
    DeserializeBin(br);
   }
  }
@@ -774,6 +775,7 @@ public clSkill()
   byte[] expdata = Utils.DecompressData(data);
   using (GBufferReader br=new GBufferReader(expdata))
   {
+   br.ReadString();
    DeserializeBin(br);
   }
  }
@@ -859,6 +861,7 @@ public clSkill()
  {
   using (GBufferReader br=new GBufferReader(data))
   {
+   br.ReadString();
    return DeserializeObject(br);
   }
  }
@@ -938,6 +941,7 @@ Error.AddError(E.Message, "");
  {
   using (GBufferReader br=new GBufferReader(data))
   {
+   br.ReadString();
    DeserializeBinVersionSafe(br);
   }
  }
@@ -947,6 +951,7 @@ Error.AddError(E.Message, "");
   byte[] expdata = Utils.DecompressData(data);
   using (GBufferReader br=new GBufferReader(expdata))
   {
+   br.ReadString();
    DeserializeBinVersionSafe(br);
   }
  }
@@ -955,6 +960,7 @@ Error.AddError(E.Message, "");
  {
   using (GBufferReader br=new GBufferReader(data))
   {
+   br.ReadString();
    return DeserializeObjectVersionSafe(br);
   }
  }
@@ -1535,7 +1541,7 @@ Error.AddError(E.Message, "");
       clAbilityItem obj2 = null;
       foreach (clAbilityItem sobj in AbItems)
       {
-       if (sobj.Static_ObjectID == objID2) {obj2 = sobj; break;}
+       if (sobj != null && sobj.Static_ObjectID == objID2) {obj2 = sobj; break;}
       }
       if (obj2!=null)
       { // узел репликации создан, надо его обновить
@@ -1573,8 +1579,8 @@ Error.AddError(E.Message, "");
     }
     else
     {
-     // Without ValueID, the whole mod node is passed to the current SkillType.
-     SkillType.LoadMod(sr);
+     // Without ValueID, the SkillType node is passed to the current SkillType.
+     SkillType.LoadMod(tu);
     }
    }
 
@@ -1664,7 +1670,7 @@ Error.AddError(E.Message, "");
       clAbilityItem obj2 = null;
       foreach (clAbilityItem sobj in AbItems)
       {
-       if (sobj.Static_ObjectID == objID2) {obj2 = sobj; break;}
+       if (sobj != null && sobj.Static_ObjectID == objID2) {obj2 = sobj; break;}
       }
       if (obj2!=null)
       { // узел репликации создан, надо его обновить

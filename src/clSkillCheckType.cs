@@ -208,11 +208,12 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			if (obj == null) return;
 			// Only references are copied, so the list and nested objects are shared with the
-			// source. Text_TagID is not copied here.
+			// source.
 			ID = obj.ID;
 			AbItems = obj.AbItems;
 			SkillType = obj.SkillType;
 			CraftType = obj.CraftType;
+			Text_TagID = obj.Text_TagID;
 			Ability = obj.Ability;
 		}
 		/// <summary>
@@ -280,8 +281,8 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		/// </summary>
 		public override void Clear()
 		{
-			SkillType.Clear();
-			CraftType.Clear();
+			SkillType?.Clear();
+			CraftType?.Clear();
 			base.Clear();
 		}
 		/// <summary>
@@ -570,6 +571,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			using (GBufferReader bw = new GBufferReader(data, 0))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -578,6 +580,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 			byte[] data0 = Utils.DecompressData(data);
 			using (GBufferReader bw = new GBufferReader(data0, 0))
 			{
+				bw.ReadString();
 				DeserializeBin(bw);
 			}
 		}
@@ -664,6 +667,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clSkillCheckType.DeserializeObject(br);
 			}
 		}
@@ -734,6 +738,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -743,6 +748,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 			byte[] data0 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data0, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -751,6 +757,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return clSkillCheckType.DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -1239,9 +1246,9 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 					if (uid != 0)
 					{
 						clAbilityItem item = null;
-						foreach (clAbilityItem _item in AbItems)
+						foreach (clAbilityItem _item in AbItems ?? Enumerable.Empty<clAbilityItem>())
 						{
-							if (_item.Static_ObjectID == uid)
+							if (_item != null && _item.Static_ObjectID == uid)
 							{
 								item = _item;
 								break;
@@ -1257,6 +1264,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 							{
 								item = new clAbilityItem();
 								item.LoadMod(x.Value);
+								if (AbItems == null) AbItems = new List<clAbilityItem>();
 								AbItems.Add(item);
 							
 								// A new item added by a mod is registered in both static tables
@@ -1285,7 +1293,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 					}
 				else
 					{
-						SkillType.LoadMod(sr);
+						SkillType?.LoadMod(sri);
 					}
 				}
 			}
@@ -1300,7 +1308,7 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 					}
 				else
 					{
-						CraftType.LoadMod(sr);
+						CraftType?.LoadMod(sri);
 					}
 				}
 			}
@@ -1363,9 +1371,9 @@ ReadField[Utils.GetHash(8645443545379284259L, 8L)] = ReadField[Utils.GetHash("Te
 					if (uid != 0)
 					{
 						clAbilityItem item = null;
-						foreach (clAbilityItem _item in AbItems)
+						foreach (clAbilityItem _item in AbItems ?? Enumerable.Empty<clAbilityItem>())
 						{
-							if (_item.Static_ObjectID == uid)
+							if (_item != null && _item.Static_ObjectID == uid)
 							{
 								item = _item;
 								break;

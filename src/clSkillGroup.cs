@@ -498,6 +498,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -510,6 +511,7 @@ namespace LogicEngine
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -644,6 +646,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -890,6 +893,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -902,6 +906,7 @@ namespace LogicEngine
             byte[] data2 = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(data2))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -915,6 +920,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1359,7 +1365,7 @@ namespace LogicEngine
                         {
                             // An element that already exists with the same static id is updated in
                             // place, not replaced.
-                            if (fo.Static_ObjectID == staticObjectID)
+                            if (fo != null && fo.Static_ObjectID == staticObjectID)
                             {
                                 newVal = fo;
                                 break;
@@ -1407,7 +1413,7 @@ namespace LogicEngine
                         clSkillType newVal = null;
                         foreach (clSkillType fo in Skills)
                         {
-                            if (fo.Static_ObjectID == staticObjectID)
+                            if (fo != null && fo.Static_ObjectID == staticObjectID)
                             {
                                 newVal = fo;
                                 break;
@@ -1496,7 +1502,7 @@ namespace LogicEngine
                         clAbilityItem newVal = null;
                         foreach (clAbilityItem fo in AbItems)
                         {
-                            if (fo.Static_ObjectID == staticObjectID)
+                            if (fo != null && fo.Static_ObjectID == staticObjectID)
                             {
                                 newVal = fo;
                                 break;
@@ -1521,7 +1527,7 @@ namespace LogicEngine
                         clSkillType newVal = null;
                         foreach (clSkillType fo in Skills)
                         {
-                            if (fo.Static_ObjectID == staticObjectID)
+                            if (fo != null && fo.Static_ObjectID == staticObjectID)
                             {
                                 newVal = fo;
                                 break;

@@ -219,8 +219,6 @@ namespace LogicEngine
         /// <param name="fileName"></param>
         public override void SerializeToBinFile(string fileName)
         {
-            // Writes whatever SerializeBin returns. Compare with SerializeBin, which already
-            // compresses its result, before pairing this with a reader.
             File.WriteAllBytes(fileName, this.SerializeBin());
         }
 
@@ -242,15 +240,12 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 this.SerializeBin(bw);
-                // This output is compressed, while SerializeBinZip returns the raw buffer. Callers
-                // should pick the deserializer that matches the bytes actually produced, not the
-                // method name.
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
 
         /// <summary>
-        /// SerializeBin shortcut function without compress
+        /// SerializeBin shortcut function with compress
         /// </summary>
         /// <returns></returns>
         public override byte[] SerializeBinZip()
@@ -258,7 +253,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 this.SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -607,6 +602,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -620,6 +616,7 @@ namespace LogicEngine
             byte[] buff = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buff, 0))
             {
+                br.ReadString();
                 this.DeserializeBin(br);
             }
         }
@@ -752,6 +749,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -978,6 +976,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -988,6 +987,7 @@ namespace LogicEngine
             byte[] buff = Utils.DecompressData(data);
             using (GBufferReader br = new GBufferReader(buff, 0))
             {
+                br.ReadString();
                 this.DeserializeBinVersionSafe(br);
             }
         }
@@ -997,6 +997,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1681,10 +1682,9 @@ namespace LogicEngine
                     {
                         clAbilityItem obj1 = null;
 
-                        // This loop reads every existing item's Static_ObjectID, so it expects a
-                        // non-null list with no null entries.
+                        // This loop expects a non-null list.
                         foreach (clAbilityItem item2 in this.AbItems)
-                            if (item2.Static_ObjectID == staticObj_Id)
+                            if (item2 != null && item2.Static_ObjectID == staticObj_Id)
                             {
                                 obj1 = item2;
                                 break;
@@ -1744,9 +1744,8 @@ namespace LogicEngine
                     }
                     else
                     {
-                        // Without ValueID, the existing MainStat is updated in place. It is passed
-                        // the whole skill-type item, not the nested MainStat object.
-                        this.MainStat.LoadMod(sr);
+                        // Without ValueID, the existing MainStat is updated in place.
+                        this.MainStat.LoadMod(obj);
                     }
                 }
             }
@@ -1764,7 +1763,7 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.SecondaryStat.LoadMod(sr);
+                        this.SecondaryStat.LoadMod(obj);
                     }
                 }
             }
@@ -1834,7 +1833,7 @@ namespace LogicEngine
                         clAbilityItem obj1 = null;
 
                         foreach (clAbilityItem item2 in this.AbItems)
-                            if (item2.Static_ObjectID == staticObj_Id)
+                            if (item2 != null && item2.Static_ObjectID == staticObj_Id)
                             {
                                 obj1 = item2;
                                 break;

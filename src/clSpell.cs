@@ -113,9 +113,8 @@ namespace LogicEngine
 					{
 						List<clEffect> effects;
 						// Group effects go to the quest's effect system so they apply to the whole
-						// party. This path reads CharacterMain.Quest without a null test, so a
-						// group item needs a quest.
-						if (abItem.GroupEffect)
+						// party. Without a quest, a group item uses the character's own effects.
+						if (abItem.GroupEffect && Data.CharacterMain.Quest != null)
 						{
 							effects = Data.CharacterMain.Quest.EffectSystem.SpellEffects;
 						}
@@ -705,9 +704,9 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				// This overload compresses its output, while SerializeBinZip below returns the
-				// buffer as it is; callers pick by the bytes they need, not by the name.
-				buf = Utils.CompressData(bw.ToArray());
+				// This overload returns the buffer as it is, while SerializeBinZip below
+				// compresses it.
+				buf = bw.ToArray();
 			}
 			return buf;
 		}
@@ -722,7 +721,7 @@ namespace LogicEngine
 			using (GBufferWriter bw = new GBufferWriter())
 			{
 				SerializeBin(bw);
-				buf = bw.ToArray();
+				buf = Utils.CompressData(bw.ToArray());
 			}
 			return buf;
 		}
@@ -1204,6 +1203,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1216,6 +1216,7 @@ namespace LogicEngine
 			Byte[] buffUnZip = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buffUnZip, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -1405,6 +1406,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -1501,6 +1503,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1513,6 +1516,7 @@ namespace LogicEngine
 			byte[] buffRead = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(buffRead, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -1524,6 +1528,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -2381,7 +2386,7 @@ namespace LogicEngine
 						// without a static ID, or with 0, are ignored.
 						foreach (var o in AbItems)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;
@@ -2426,7 +2431,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						this.Knowledge.LoadMod(sr);
+						this.Knowledge.LoadMod(obj);
 					}
 				}
 			}
@@ -2458,7 +2463,7 @@ namespace LogicEngine
 						clIngredientPropertyType readObject = null;
 						foreach (var o in Ingredients)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;
@@ -2499,7 +2504,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						this.Item.LoadMod(sr);
+						this.Item.LoadMod(obj);
 					}
 				}
 			}
@@ -2516,7 +2521,7 @@ namespace LogicEngine
 					}
 					else
 					{
-						this.Creature.LoadMod(sr);
+						this.Creature.LoadMod(obj);
 					}
 				}
 			}
@@ -2533,7 +2538,7 @@ namespace LogicEngine
 						clEventType readObject = null;
 						foreach (var o in Events)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;
@@ -2611,7 +2616,7 @@ namespace LogicEngine
 						clAbilityItem readObject = null;
 						foreach (var o in AbItems)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;
@@ -2650,7 +2655,7 @@ namespace LogicEngine
 						clIngredientPropertyType readObject = null;
 						foreach (var o in Ingredients)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;
@@ -2702,7 +2707,7 @@ namespace LogicEngine
 						clEventType readObject = null;
 						foreach (var o in Events)
 						{
-							if (o.Static_ObjectID == staticID)
+							if (o != null && o.Static_ObjectID == staticID)
 							{
 								readObject = o;
 								break;

@@ -297,35 +297,25 @@ base.Clear();
  return new clSpellData(this); 
 }
 
-    /// <summary>
-    /// SerializeBin() already compresses, so this file holds compressed bytes. The Zip variant
-    /// compresses them a second time.
-    /// </summary>
     public override void SerializeToBinFile(string fileName)
 {File.WriteAllBytes(fileName, SerializeBin()); }
     public override void SerializeToBinFileZip(string fileName)
 {File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin())); }
 
-    /// <summary>
-    /// This overload compresses its output, while SerializeBinZip does not.
-    /// </summary>
     public override byte[] SerializeBin()
     { 
         using (GBufferWriter bw = new GBufferWriter())
         {
             SerializeBin(bw);
-            return Utils.CompressData(bw.ToArray()); 
+            return bw.ToArray(); 
         }
 }
-/// <summary>
-/// Returns the raw buffer with no compression.
-/// </summary>
 public override byte[] SerializeBinZip()
     {
         using (GBufferWriter bw = new GBufferWriter())
         {
             SerializeBin(bw);
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
         }
 }
 /// <summary>
@@ -568,6 +558,7 @@ bw.Position = k;
     {
 using(GBufferReader br = new GBufferReader(data))
 {
+br.ReadString();
 DeserializeBin(br);
 }
     }
@@ -576,6 +567,7 @@ DeserializeBin(br);
 byte[] udata = Utils.DecompressData(data);
 using (GBufferReader br = new GBufferReader(udata))
 {
+    br.ReadString();
     DeserializeBin(br);
 }
 }
@@ -688,6 +680,7 @@ Duration = br.ReadInt32();
         using (GBufferReader br = new GBufferReader(data))
         {
 clSpellData obj = new clSpellData();
+br.ReadString();
 obj.DeserializeBin(br);return obj;
 }
 }
@@ -746,6 +739,7 @@ return result;
     {
 using(GBufferReader br = new GBufferReader(data))
 {
+br.ReadString();
 DeserializeBinVersionSafe(br);
 }
     }
@@ -754,6 +748,7 @@ DeserializeBinVersionSafe(br);
 byte[] udata = Utils.DecompressData(data);
 using (GBufferReader br = new GBufferReader(udata))
 {
+    br.ReadString();
     DeserializeBinVersionSafe(br);
 }
     }
@@ -763,6 +758,7 @@ using (GBufferReader br = new GBufferReader(udata))
         using (GBufferReader br = new GBufferReader(data))
         {
 clSpellData obj = new clSpellData();
+br.ReadString();
 obj.DeserializeBinVersionSafe(br);return obj;
 }
 }
@@ -1252,11 +1248,10 @@ foreach (var item in r1.Fields)
   if (StaticObjectID != 0)
   {
     clAbilityItem f = null;
-    // AbItems and each of its entries must be non-null here, because entries are compared by
-    // Static_ObjectID.
+    // AbItems must be non-null here.
     foreach (var ff in AbItems)
     {
-        if (ff.Static_ObjectID == StaticObjectID)
+        if (ff != null && ff.Static_ObjectID == StaticObjectID)
         {
             f = ff;
             break;
@@ -1287,7 +1282,7 @@ r0 = sr.ReadObject("Spell");
 if (r0 != null)
 {
 // A ValueID swaps the reference to a registered object. Without it, the mod is applied to the
-// current object using this object's whole mod node, and that object must already exist.
+// current object, and that object must already exist.
 if (r0.Exists("ValueID")) 
 {
     l = r0.ReadInt64("ValueID");
@@ -1295,7 +1290,7 @@ if (r0.Exists("ValueID"))
 }
 else 
 { 
-Spell.LoadMod(sr);
+Spell.LoadMod(r0);
 }
 }
 }
@@ -1311,7 +1306,7 @@ if (r0.Exists("ValueID"))
 }
 else 
 { 
-Caster.LoadMod(sr);
+Caster.LoadMod(r0);
 }
 }
 }
@@ -1327,7 +1322,7 @@ if (r0.Exists("ValueID"))
 }
 else 
 { 
-Target.LoadMod(sr);
+Target.LoadMod(r0);
 }
 }
 }
@@ -1385,7 +1380,7 @@ foreach (var item in r1.Fields)
     clAbilityItem f = null;
     foreach (var ff in AbItems)
     {
-        if (ff.Static_ObjectID == StaticObjectID)
+        if (ff != null && ff.Static_ObjectID == StaticObjectID)
         {
             f = ff;
             break;

@@ -503,7 +503,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray().CompressData();
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -511,7 +511,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return bw.ToArray().CompressData();
             }
         }
         /// <summary>
@@ -840,6 +840,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -848,6 +849,7 @@ namespace LogicEngine
             var data_unzip = data.DecompressData();
             using (var br = new GBufferReader(data_unzip, 0))
             {
+                br.ReadString();
                 DeserializeBin(br);
             }
         }
@@ -980,6 +982,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }
@@ -1058,6 +1061,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1066,6 +1070,7 @@ namespace LogicEngine
             var data_unzip = data.DecompressData();
             using (var br = new GBufferReader(data_unzip, 0))
             {
+                br.ReadString();
                 DeserializeBinVersionSafe(br);
             }
         }
@@ -1073,6 +1078,7 @@ namespace LogicEngine
         {
             using (var br = new GBufferReader(data, 0))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }
@@ -1667,13 +1673,13 @@ namespace LogicEngine
                     }
                     else
                     {
-                        this.Type.LoadMod(sr);
+                        this.Type.LoadMod(item_cl);
                     }
                 }
             }
             if (sr.Exists("Coord"))
             {
-                this.Coord.LoadMod(sr);
+                this.Coord.LoadMod(sr.ReadObject("Coord"));
             }
             if (sr.Exists("Level"))
             {
@@ -1702,7 +1708,7 @@ namespace LogicEngine
                         clAbilityItem tmpObj = null;
                         foreach (var item in this.AbItems)
                         {
-                            if (item.Static_ObjectID == tmpStaticID)
+                            if (item != null && item.Static_ObjectID == tmpStaticID)
                             {
                                 tmpObj = item;
                                 break;
@@ -1750,7 +1756,7 @@ namespace LogicEngine
                         clSpellData tmpObj = null;
                         foreach (var item in this.Spells)
                         {
-                            if (item.Static_ObjectID == tmpStaticID)
+                            if (item != null && item.Static_ObjectID == tmpStaticID)
                             {
                                 tmpObj = item;
                                 break;
@@ -1838,7 +1844,7 @@ namespace LogicEngine
                         clAbilityItem tmpObj = null;
                         foreach (var item in this.AbItems)
                         {
-                            if (item.Static_ObjectID == tmpStaticID)
+                            if (item != null && item.Static_ObjectID == tmpStaticID)
                             {
                                 tmpObj = item;
                                 break;
@@ -1863,7 +1869,7 @@ namespace LogicEngine
                         clSpellData tmpObj = null;
                         foreach (var item in this.Spells)
                         {
-                            if (item.Static_ObjectID == tmpStaticID)
+                            if (item != null && item.Static_ObjectID == tmpStaticID)
                             {
                                 tmpObj = item;
                                 break;

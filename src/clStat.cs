@@ -130,17 +130,12 @@ namespace LogicEngine
         {
             File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
         }
-        /// <summary>
-        /// SerializeBin returns compressed bytes while SerializeBinZip returns raw bytes, the
-        /// reverse of what the names suggest. SerializeToBinFileZip therefore compresses twice.
-        /// Readers must undo exactly the layers that were written.
-        /// </summary>
         public override byte[] SerializeBin()
         {
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return Utils.CompressData(bw.ToArray());
+                return bw.ToArray();
             }
         }
         public override byte[] SerializeBinZip()
@@ -148,7 +143,7 @@ namespace LogicEngine
             using (GBufferWriter bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                return bw.ToArray();
+                return Utils.CompressData(bw.ToArray());
             }
         }
         /// <summary>
@@ -475,6 +470,7 @@ namespace LogicEngine
         {
     		using (GBufferReader br = new GBufferReader(data, 0))
 		    {		
+					 br.ReadString();
 					 DeserializeBin(br);
     		}
         }
@@ -483,6 +479,7 @@ namespace LogicEngine
             byte[] dataDecompressed=Utils.DecompressData(data);
     		using (GBufferReader br = new GBufferReader(dataDecompressed, 0))
 		    {		
+					 br.ReadString();
 					 DeserializeBin(br);
     		}
         }
@@ -548,6 +545,7 @@ namespace LogicEngine
      	{
 			using (GBufferReader br = new GBufferReader(data, 0))
 		   	{
+			   br.ReadString();
 			   return DeserializeObject(br);
             }
 		}
@@ -622,6 +620,7 @@ namespace LogicEngine
         {
     		using (GBufferReader br = new GBufferReader(data, 0))
 		    {		
+					 br.ReadString();
 					 DeserializeBinVersionSafe(br);
     		}
         }
@@ -630,6 +629,7 @@ namespace LogicEngine
             byte[] dataDecompressed=Utils.DecompressData(data);
     		using (GBufferReader br = new GBufferReader(dataDecompressed, 0))
 		    {		
+					 br.ReadString();
 					 DeserializeBinVersionSafe(br);
     		}
         }
@@ -637,6 +637,7 @@ namespace LogicEngine
     	{
 			using (GBufferReader br = new GBufferReader(data, 0))
 		    {
+			   br.ReadString();
 			   return  DeserializeObjectVersionSafe(br);
             }
 		}
@@ -1110,11 +1111,11 @@ namespace LogicEngine
                 if (propObjID!=0)
                 {
                     clAbilityItem obj=null;
-                    // The loop dereferences every item, so AbItems must be non-null and contain no
-                    // nulls here. Only entries with a non-zero StaticObjectID are merged.
+                    // AbItems must be non-null here. Only entries with a non-zero StaticObjectID
+                    // are merged.
                     foreach(clAbilityItem item in AbItems)
                     {
-                        if (item.Static_ObjectID==propObjID)
+                        if (item!=null && item.Static_ObjectID==propObjID)
                         {
                             obj=item;
                             break;
@@ -1159,9 +1160,9 @@ namespace LogicEngine
             }
             else
             {
-                            // Without a ValueID, the whole parent record is passed to the existing
+                            // Without a ValueID, the StatType record is passed to the existing
                             // StatType, which must be non-null.
-                            StatType.LoadMod(sr);
+                            StatType.LoadMod(ri);
             }
         }
         }
@@ -1239,7 +1240,7 @@ namespace LogicEngine
                     clAbilityItem obj=null;
                     foreach(clAbilityItem item in AbItems)
                     {
-                        if (item.Static_ObjectID==propObjID)
+                        if (item!=null && item.Static_ObjectID==propObjID)
                         {
                             obj=item;
                             break;

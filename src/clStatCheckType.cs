@@ -168,6 +168,7 @@ namespace LogicEngine
             this.ID = obj.ID;
             this.AbItems = obj.AbItems;
             this.StatType = obj.StatType;
+            this.Text_TagID = obj.Text_TagID;
             this.Ability = obj.Ability;
         }
         /// <summary>
@@ -219,8 +220,8 @@ namespace LogicEngine
 
         public override void Clear()
         {
-                // Throws when StatType is null; callers must make sure it is set before clearing.
-                StatType.Clear();
+                // StatType is cleared only when it is set.
+                if (StatType != null) StatType.Clear();
                 base.Clear();
         }
         public clStatCheckType Clone()
@@ -236,24 +237,16 @@ namespace LogicEngine
         {
             System.IO.File.WriteAllBytes(fileName, this.SerializeBin());
         }
-        /// <summary>
-        /// SerializeBin already compresses, so this file is compressed twice.
-        /// </summary>
         public override void SerializeToBinFileZip(string fileName)
         {
             System.IO.File.WriteAllBytes(fileName, Utils.CompressData(this.SerializeBin()));
         }
-        /// <summary>
-        /// This method compresses its output, while SerializeBinZip returns the raw bytes, which is
-        /// the reverse of what the names suggest. DeserializeBin does not decompress, so its input
-        /// must come from the writer and not from this method.
-        /// </summary>
         public override byte[] SerializeBin()
         {
            using(GBufferWriter bw = new GBufferWriter())
            {
              SerializeBin(bw);
-             return Utils.CompressData(bw.ToArray());
+             return bw.ToArray();
 			}
         }
 
@@ -262,7 +255,7 @@ namespace LogicEngine
            using(GBufferWriter bw = new GBufferWriter())
            {
              SerializeBin(bw);
-             return bw.ToArray();
+             return Utils.CompressData(bw.ToArray());
            }
         }
 #region SerializeBin
@@ -460,6 +453,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+               br.ReadString();
                DeserializeBin(br);
             }
         }
@@ -469,6 +463,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);            
             using (GBufferReader br = new GBufferReader(data2))
             {
+               br.ReadString();
                DeserializeBin(br);
             }
         }
@@ -541,6 +536,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObject(br);
             }
         }  
@@ -626,6 +622,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+               br.ReadString();
                DeserializeBinVersionSafe(br);
             }
         }
@@ -635,6 +632,7 @@ namespace LogicEngine
             var data2 = Utils.DecompressData(data);            
             using (GBufferReader br = new GBufferReader(data2))
             {
+               br.ReadString();
                DeserializeBinVersionSafe(br);
             }
         }
@@ -642,6 +640,7 @@ namespace LogicEngine
         {
             using (GBufferReader br = new GBufferReader(data))
             {
+                br.ReadString();
                 return DeserializeObjectVersionSafe(br);
             }
         }  
@@ -940,11 +939,11 @@ continue;
 				        if (_Id_Static_2 != 0)
 				        {
 			           clAbilityItem _fld = null;
-			           // Throws when AbItems is null or contains a null element. Only the first
+			           // Throws when AbItems is null. Only the first
 			           // item with the matching static id is patched.
 			           foreach (var item2 in AbItems)
 			           {
-			             if (item2.Static_ObjectID == _Id_Static_2)
+			             if (item2 != null && item2.Static_ObjectID == _Id_Static_2)
 			             {
 			               _fld = item2;
 			               break;
@@ -981,9 +980,8 @@ continue;
                                }
                              else
                                {
-                                // Passes the parent item, not the StatType item, and throws when
-                                // StatType is null.
-                                StatType.LoadMod(sr);
+                                // Patches the existing StatType from the StatType item, if one is set.
+                                if (StatType != null) StatType.LoadMod(_gRdItStatType);
                                }
                          }
                    }
@@ -1043,7 +1041,7 @@ continue;
 			           clAbilityItem _fld = null;
 			           foreach (var item2 in AbItems)
 			           {
-			             if (item2.Static_ObjectID == _Id_Static_2)
+			             if (item2 != null && item2.Static_ObjectID == _Id_Static_2)
 			             {
 			               _fld = item2;
 			               break;

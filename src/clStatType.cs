@@ -391,6 +391,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -399,6 +400,7 @@ namespace LogicEngine
 			byte[] data1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data1, 0))
 			{
+				br.ReadString();
 				DeserializeBin(br);
 			}
 		}
@@ -460,6 +462,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -538,6 +541,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -546,6 +550,7 @@ namespace LogicEngine
 			byte[] data1 = Utils.DecompressData(data);
 			using (GBufferReader br = new GBufferReader(data1, 0))
 			{
+				br.ReadString();
 				DeserializeBinVersionSafe(br);
 			}
 		}
@@ -553,6 +558,7 @@ namespace LogicEngine
 		{
 			using (GBufferReader br = new GBufferReader(data, 0))
 			{
+				br.ReadString();
 				return DeserializeObjectVersionSafe(br);
 			}
 		}
@@ -841,11 +847,11 @@ namespace LogicEngine
 						if (static_id != 0) {
 							// static object
 							clAbilityItem value = null;
-							// This loop assumes AbItems and all its items are non-null when a mod
-							// names a static item.
+							// This loop assumes AbItems is non-null when a mod names a static
+							// item.
 							foreach (clAbilityItem o in this.AbItems)
 							{
-								if (o.Static_ObjectID == static_id)
+								if (o != null && o.Static_ObjectID == static_id)
 								{
 									value = o;
 									break;
@@ -920,7 +926,7 @@ namespace LogicEngine
 							clAbilityItem value = null;
 							foreach (clAbilityItem o in this.AbItems)
 							{
-								if (o.Static_ObjectID == static_id)
+								if (o != null && o.Static_ObjectID == static_id)
 								{
 									value = o;
 									break;

@@ -163,7 +163,7 @@ public  class clTask:BaseObject, ISerializeBin
 		using (var bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return Utils.CompressData(bw.ToArray());
+			return bw.ToArray();
 		}
 	}
 	public override byte[] SerializeBinZip()
@@ -171,7 +171,7 @@ public  class clTask:BaseObject, ISerializeBin
 		using (var bw = new GBufferWriter())
 		{
 			SerializeBin(bw);
-			return bw.ToArray();
+			return Utils.CompressData(bw.ToArray());
 		}
 	}
 	/// <summary>
@@ -441,6 +441,7 @@ public  class clTask:BaseObject, ISerializeBin
 	{
 		using (var br = new GBufferReader(data))
 		{
+			br.ReadString();
 			DeserializeBin(br);
 		}
 	}
@@ -449,6 +450,7 @@ public  class clTask:BaseObject, ISerializeBin
 		var bufZip=Utils.DecompressData(data);
         using (var br = new GBufferReader(bufZip))
         {
+			br.ReadString();
 			DeserializeBin(br);
         }
 	}
@@ -557,6 +559,7 @@ public  class clTask:BaseObject, ISerializeBin
 		{
 			using (var br = new GBufferReader(data))
 			{
+				br.ReadString();
 				return DeserializeObject(br);
 			}
 		}
@@ -740,6 +743,7 @@ public  class clTask:BaseObject, ISerializeBin
 		using (var br = new GBufferReader(data))
 		{
 
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
 		}
 	}
@@ -749,6 +753,7 @@ public  class clTask:BaseObject, ISerializeBin
         using (var br = new GBufferReader(bufZip))
         {
 
+			br.ReadString();
 			DeserializeBinVersionSafe(br);
         }
 	}
@@ -756,6 +761,7 @@ public  class clTask:BaseObject, ISerializeBin
 	{
 		using (var br = new GBufferReader(data))
 		{
+			br.ReadString();
 			return DeserializeObjectVersionSafe(br);
 		}
 	}
@@ -1260,7 +1266,7 @@ public  class clTask:BaseObject, ISerializeBin
 					LogicEngine.clAbilityItem obja0 = null;
 					foreach( LogicEngine.clAbilityItem va0 in AbItems)
 					{
-						if (va0.Static_ObjectID == staticID)
+						if (va0 != null && va0.Static_ObjectID == staticID)
 						{
 							obja0=va0;
 							break;
@@ -1303,7 +1309,7 @@ public  class clTask:BaseObject, ISerializeBin
 			staticID=sItem.ReadInt64("ValueID");
 			if(staticID!=0 && ClassCreator.AllStaticObjects.ContainsKey(staticID)) Type = (clTaskType)ClassCreator.AllStaticObjects[staticID];
 		} else {
-			Type.LoadMod(sr);
+			Type.LoadMod(sItem);
 		}
 		}
 		}
@@ -1316,7 +1322,7 @@ public  class clTask:BaseObject, ISerializeBin
 			staticID=sItem.ReadInt64("ValueID");
 			if(staticID!=0 && ClassCreator.AllStaticObjects.ContainsKey(staticID)) Activity = (clActivity)ClassCreator.AllStaticObjects[staticID];
 		} else {
-			Activity.LoadMod(sr);
+			Activity.LoadMod(sItem);
 		}
 		}
 		}
@@ -1329,7 +1335,7 @@ public  class clTask:BaseObject, ISerializeBin
 			staticID=sItem.ReadInt64("ValueID");
 			if(staticID!=0 && ClassCreator.AllStaticObjects.ContainsKey(staticID)) Quest = (clQuest)ClassCreator.AllStaticObjects[staticID];
 		} else {
-			Quest.LoadMod(sr);
+			Quest.LoadMod(sItem);
 		}
 		}
 		}
@@ -1392,7 +1398,7 @@ public  class clTask:BaseObject, ISerializeBin
 					LogicEngine.clAbilityItem obja0 = null;
 					foreach( LogicEngine.clAbilityItem va0 in AbItems)
 					{
-						if (va0.Static_ObjectID == staticID)
+						if (va0 != null && va0.Static_ObjectID == staticID)
 						{
 							obja0=va0;
 							break;

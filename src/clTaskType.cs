@@ -235,6 +235,7 @@ public long Name_TagID = 1784250830719049479;   // 0x18C2EEAD5B345F07
 
    public override void DeserializeBin(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0)) {
+         br.ReadString();
          DeserializeBin(br);
       }
    }
@@ -242,6 +243,7 @@ public long Name_TagID = 1784250830719049479;   // 0x18C2EEAD5B345F07
    public override void DeserializeBinZip(byte[] data) {
       byte[] d1 = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(d1, 0)) {
+         br.ReadString();
          DeserializeBin(br);
       }
    }
@@ -287,6 +289,7 @@ public long Name_TagID = 1784250830719049479;   // 0x18C2EEAD5B345F07
 
    public static clTaskType DeserializeObject(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0)) {
+         br.ReadString();
          return DeserializeObject(br);
       }
    }
@@ -393,6 +396,7 @@ private delegate void DReadclTaskTypeField(GBufferReader br, clTaskType obj);
 
    public override void DeserializeBinVersionSafe(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0)) {
+         br.ReadString();
          DeserializeBinVersionSafe(br);
       }
    }
@@ -400,12 +404,14 @@ private delegate void DReadclTaskTypeField(GBufferReader br, clTaskType obj);
    public override void DeserializeBinVersionSafeZip(byte[] data) {
       byte[] d1 = Utils.DecompressData(data);
       using (GBufferReader br = new GBufferReader(d1, 0)) {
+         br.ReadString();
          DeserializeBinVersionSafe(br);
       }
    }
 
    public static clTaskType DeserializeObjectVersionSafe(byte[] data) {
       using (GBufferReader br = new GBufferReader(data, 0)) {
+         br.ReadString();
          return DeserializeObjectVersionSafe(br);
       }
    }
@@ -622,8 +628,9 @@ private delegate void DReadclTaskTypeField(GBufferReader br, clTaskType obj);
             clAbilityItem obj32 = null;
             // Matching is done by static ID among the current items, so a mod updates an existing
             // item in place rather than duplicating it.
+            if (this.AbItems == null) this.AbItems = new System.Collections.Generic.List<LogicEngine.clAbilityItem>();
             foreach (clAbilityItem o32 in this.AbItems) {
-               if (o32.Static_ObjectID == l32) {
+               if (o32 != null && o32.Static_ObjectID == l32) {
                  obj32 = o32;
                  break;
               }
@@ -690,8 +697,8 @@ private delegate void DReadclTaskTypeField(GBufferReader br, clTaskType obj);
           if (kvp0.Value.Exists("StaticObjectID")) l32 = kvp0.Value.ReadInt64("StaticObjectID");
           if (l32 != 0) {
             clAbilityItem obj32 = null;
-            foreach (clAbilityItem o32 in this.AbItems) {
-               if (o32.Static_ObjectID == l32) {
+            foreach (clAbilityItem o32 in this.AbItems ?? new System.Collections.Generic.List<LogicEngine.clAbilityItem>()) {
+               if (o32 != null && o32.Static_ObjectID == l32) {
                  obj32 = o32;
                  break;
               }

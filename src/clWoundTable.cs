@@ -217,9 +217,7 @@ namespace LogicEngine
          using (GBufferWriter bw = new GBufferWriter())
          {
             this.SerializeBin(bw);
-            // This non-Zip method returns compressed bytes, while SerializeBinZip below returns
-            // raw bytes; callers must pair them with the matching reader.
-            return Utils.CompressData(bw.ToArray());
+            return bw.ToArray();
          }
       }
       public byte[] SerializeBinZip()
@@ -227,7 +225,7 @@ namespace LogicEngine
          using (GBufferWriter bw = new GBufferWriter())
          {
             this.SerializeBin(bw);
-            return bw.ToArray();
+            return Utils.CompressData(bw.ToArray());
          }
       }
 
@@ -383,6 +381,7 @@ namespace LogicEngine
         {
            using (GBufferReader br = new GBufferReader(data, 0))
            {
+            br.ReadString();
             this.DeserializeBin(br);
            }
         }
@@ -392,6 +391,7 @@ namespace LogicEngine
         	byte[] cmpdata = Utils.DecompressData(data);
            using (GBufferReader br = new GBufferReader(cmpdata, 0))
            {
+              br.ReadString();
               this.DeserializeBin(br);
            }
         }
@@ -438,6 +438,7 @@ namespace LogicEngine
 		{
            using (GBufferReader br = new GBufferReader(data, 0))
            {
+              br.ReadString();
               return clWoundTable.DeserializeObject(br);
            }
 		 }
@@ -515,6 +516,7 @@ namespace LogicEngine
         {
            using (GBufferReader br = new GBufferReader(data, 0))
            {
+           		br.ReadString();
            		DeserializeBinVersionSafe(br);
            }
         }
@@ -525,6 +527,7 @@ namespace LogicEngine
 		  	byte[] cmpdata=Utils.DecompressData(data);
 		   using (GBufferReader br = new GBufferReader(cmpdata, 0))
 		   {
+		      br.ReadString();
 		      this.DeserializeBinVersionSafe(br);
 		   }
 		}
@@ -533,6 +536,7 @@ namespace LogicEngine
         {
            using (GBufferReader br = new GBufferReader(data, 0))
            {
+              br.ReadString();
               return DeserializeObjectVersionSafe(br);
            }
         }
@@ -824,10 +828,9 @@ namespace LogicEngine
                		if (Wounds_key!=0)
                		{
                			clWound obj=null;
-               			// Finds the existing wound by static ID; this loop assumes Wounds is
-               			// non-null and holds no null entries.
+               			// Finds the existing wound by static ID; this loop assumes Wounds is non-null.
                			foreach (var del in Wounds)
-               			if (del.Static_ObjectID==Wounds_key)
+               			if (del != null && del.Static_ObjectID==Wounds_key)
                			{
                				obj=del;
                				break;
@@ -910,7 +913,7 @@ namespace LogicEngine
                      {
                         clWound obj = null;
                         foreach (var del in Wounds)
-                            if (del.Static_ObjectID == Wounds_key)
+                            if (del != null && del.Static_ObjectID == Wounds_key)
                             {
                                 obj = del;
                                 break;

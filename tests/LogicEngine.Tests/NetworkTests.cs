@@ -139,6 +139,10 @@ namespace LogicEngine.Tests
 				Send(u1, EComFlag.SelfSequence, 1, "self 1 again");
 				Send(u1, EComFlag.None, 7, "u1 7");
 				Assert.Equal(new[] { "async", "self 1", "u1 7" }, new[] { Ran().Text, Ran().Text, Ran().Text });
+				// a sequence that wraps past the int range goes on
+				Send(u2, EComFlag.None, int.MaxValue, "u2 max");
+				Send(u2, EComFlag.None, int.MinValue, "u2 wrapped");
+				Assert.Equal(new[] { "u2 max", "u2 wrapped" }, new[] { Ran()?.Text, Ran()?.Text });
 			}
 		}
 
@@ -222,6 +226,29 @@ namespace LogicEngine.Tests
 				client.Close();
 				Assert.False(client.Connected);
 				Assert.True(SpinWait.SpinUntil(() => !peer.Connected, 2000));
+			}
+			finally { listener.Stop(); }
+		}
+
+		[Fact]
+		public void TcpServerEndRunsACommandThatArrivedBeforeItStartedReading()
+		{
+			Register();
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			try
+			{
+				using (var user = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+				{
+					user.Connect((IPEndPoint)listener.LocalEndpoint);
+					var note = new NoteCommand { Text = "early" };
+					user.Send(TcpProtocol.BuildCommand(note.CommandID, note.Serialize()));
+					var sock = listener.AcceptSocket();
+					Assert.True(SpinWait.SpinUntil(() => sock.Available > 0, 2000));
+					var peer = new TcpServerClient(sock);
+					Assert.Equal("early", Ran()?.Text);
+					peer.Close();
+				}
 			}
 			finally { listener.Stop(); }
 		}

@@ -53,12 +53,13 @@ namespace LogicEngine.Tests
 		public void CraftTurnsIngredientsIntoTheProduct()
 		{
 			Engine.NewGame();
-			// every recipe finds one copy's ingredients in a store that holds them
+			// every recipe finds one copy's ingredients in a store that holds them; a recipe with
+			// ingredient properties needs a unit for them besides, not the same units again
 			foreach (var r in GameData.Recipe)
 			{
 				var store = new clList<clItem>();
 				AddIngredients(r, store);
-				Assert.True(QuestLogic.GetCraftingStock(r, store, 1, out _) != null, r.ToString());
+				Assert.True((QuestLogic.GetCraftingStock(r, store, 1, out _) != null) == (r.IngredientProperties.Count == 0), r.ToString());
 			}
 
 			// charmed leather gauntlets: flax, wool, hide and an opal
@@ -147,6 +148,23 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void APatientStaysOnItsHealingWhileATeacherKeepsALesson()
+		{
+			Engine.NewGame();
+			var patient = SM.Characters[3];
+			patient.ChangeHealth(-5 * CONST.HP_MULT);
+			// the mage, who leads the hour's work list, heals; two apprentices hold a lesson
+			var heal = Task(GameData.QuestTypes_Obj.Heal, QuestLogic.GetHealingGoal(patient), SM.Mage, patient);
+			heal.MageTime = CONST.HOURS_IN_DAY;
+			var skill = GameData.Skills[7];
+			SM.Characters[2].GetSkill(skill).Theory = 3;
+			SM.Characters[1].GetSkill(skill).Theory = 0;
+			Task(GameData.QuestTypes_Obj.Teach, skill, SM.Characters[2], SM.Characters[1]);
+			MainLogic.SimulateWorld().Wait();
+			Assert.Same(heal, patient.Quest);
+		}
+
+		[Fact]
 		public void RecipeTakesWholeCopiesOfItsIngredients()
 		{
 			Engine.NewGame();
@@ -161,6 +179,9 @@ namespace LogicEngine.Tests
 			ItemLogic.AddItem(GameData.Items_Obj.Meat, 2, food);
 			ItemLogic.AddItem(GameData.Items_Obj.Roots, 1, food);
 			Assert.Same(GameData.Items_Obj.Roots, QuestLogic.GetCraftingStock(GameData.Recipe[40], food, 1, out _).Last().Item.ItemType);
+			// a recipe of meat and salt that finds no salt takes none of the meat
+			Assert.Equal(0, ItemLogic.GetIngredients(GameData.Recipe[42], food, 1, true));
+			Assert.Equal(2, ItemLogic.GetItemQuantity(GameData.Items_Obj.Meat, food));
 
 			// without ingredients in the spire the craft is no work for anyone
 			SM.Items.RemoveAll(i => i.ItemType == Flax);
