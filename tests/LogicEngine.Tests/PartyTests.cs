@@ -5,7 +5,7 @@ using Xunit;
 
 namespace LogicEngine.Tests
 {
-	/// <summary>Hex parties and paths (J14).</summary>
+	/// <summary>Hex parties and paths.</summary>
 	public class PartyTests
 	{
 		static HexMap Map => SM.Game.Map;

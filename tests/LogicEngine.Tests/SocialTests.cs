@@ -4,7 +4,7 @@ using Xunit;
 
 namespace LogicEngine.Tests
 {
-	/// <summary>Knowledge (J10), talks and reactions (J11); the end of the game (J12) is tested in TimeTests, through the hourly loop.</summary>
+	/// <summary>Knowledge, talks and reactions; the end of the game is tested in TimeTests, through the hourly loop.</summary>
 	public class SocialTests
 	{
 		// Stingtail, a level-3 creature knowledge that a new game never knows; StingtailPoison needs it
