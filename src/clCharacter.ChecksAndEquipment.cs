@@ -555,8 +555,8 @@ namespace LogicEngine
             clScriptData CallData = new clScriptData();
             RunScripts(GameData.Events_Obj.AppetiteCheck, CallData);
 
-            // Script modifiers reduce effective hunger, so a positive bonus makes the character
-            // less willing to eat.
+            // Script modifiers lower the fullness weighed here, so a positive bonus makes the
+            // character more willing to eat.
             need -= CallData.Bonus * CallData.Percent / 100;
 
             return need <= CONST.WILL_EAT;
