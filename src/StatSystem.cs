@@ -38,7 +38,7 @@ namespace LogicEngine
             // Проходим по параметрам
             foreach (var p in Parameters)
             {
-                if ((ParameterType)p.Type == (ParameterType)parameter)
+                if (p.Type == parameter)
                 {
                     return p.Value; // Возвращаем значение
                 }
@@ -56,7 +56,7 @@ namespace LogicEngine
             // Проходим по параметрам
             foreach (var p in Parameters)
             {
-                if ((ParameterType)p.Type == (ParameterType)parameter)
+                if (p.Type == parameter)
                 {
                     p.Value = value; // Устанавливаем значение
                 }

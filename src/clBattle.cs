@@ -943,7 +943,7 @@ namespace LogicEngine
             int maxAttack = GetMaximumAttack(battleItem.Target);
             // Counts how many of the strongest combined attacks the target can take. maxAttack is
             // at least 1, so this cannot divide by zero.
-            int attacksLess = (int)(battleItem.Target.Health / maxAttack);
+            int attacksLess = battleItem.Target.Health / maxAttack;
   
 
             if (battleItem.Target.Health <= maxAttack)
@@ -956,9 +956,9 @@ namespace LogicEngine
                 int biggestDamage = GetMaximumAttack(battleItem.Target, counterAbility);
                 // Integer division, so any defense under 100 becomes 0.
                 int defense = battleItem.Target.GetMaximumDefense(battleItem.AbilityMod.AbilityItem.Ability) / 100;
-                int attacksTarget = (int)(biggestDamage / defense);
+                int attacksTarget = biggestDamage / defense;
                 int counter = defense + battleItem.AbilityMod.AbilityItem.Percent / 100;
-                int residueDamage = (int)(attacksTarget - attacksTarget * counter);
+                int residueDamage = attacksTarget - attacksTarget * counter;
 
                 result += (biggestDamage - residueDamage);      
             }

@@ -226,7 +226,7 @@ namespace LogicEngine
 				{
 					return TagValues.GetValue(Name_TagID);
 				}
-				return OnGetTag_Name(this, TagValues.GetValue((long)Name_TagID));
+				return OnGetTag_Name(this, TagValues.GetValue(Name_TagID));
 			}
 		}
 
@@ -238,7 +238,7 @@ namespace LogicEngine
 				{
 					return TagValues.GetValue(Description_TagID);
 				}
-				return OnGetTag_Description(this, TagValues.GetValue((long)Description_TagID));
+				return OnGetTag_Description(this, TagValues.GetValue(Description_TagID));
 			}
 		}
 
