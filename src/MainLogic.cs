@@ -781,8 +781,7 @@ namespace LogicEngine
 				if (bal > 0) income += bal;
 				if (bal < 0) sumCosts += bal;
 			}
-			int allIncome = income + sumCosts;
-			return allIncome;
+			return income + sumCosts;
 		}
 		/// <summary>
 		/// Добавляет новое знание и, в случае Level = 1, подключает ему все нижестоящие знания

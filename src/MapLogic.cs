@@ -749,9 +749,7 @@ namespace LogicEngine {
 
                 biomeRolls = DistortedLandsBiomeRolls;
             }
-            clBiomeType biomeType = (clBiomeType)DM.Roll(biomeRolls, false);
-
-            return biomeType;
+            return (clBiomeType)DM.Roll(biomeRolls, false);
         }
 
         private static void GenerateBiome(clBiomeType biomeType, HexCoord coord) {

@@ -99,8 +99,7 @@ namespace LogicEngine
             {
                 if (pool.Count > 0)
                 {
-                    TPEventArg arg = pool.Dequeue();
-                    return arg;
+                    return pool.Dequeue();
                 }
             }
 

@@ -275,8 +275,7 @@ namespace LogicEngine {
 				if (Counter != null) Power -= (Power * victim.GetMaximumDefense(Counter) / 100);
 				TempAttacks.Add(Power);
 			}
-			int res = TempAttacks.Count > 0 ? TempAttacks.Max() : 0;
-			return res;
+			return TempAttacks.Count > 0 ? TempAttacks.Max() : 0;
 		}
 		List<clAbilityMod> GetAttack() {
 			return Unit.GetAbilityList((IAbility)GameData.Events_Obj.Attack,

@@ -361,8 +361,7 @@ namespace LogicEngine
            using (GBufferWriter bw = new GBufferWriter())
            {
                SerializeBin(bw);
-               byte[] Res = bw.ToArray();
-               return Res;
+               return bw.ToArray();
            }
        }
        /// <summary>
@@ -765,8 +764,7 @@ namespace LogicEngine
            using (GBufferWriter bw = new GBufferWriter())
            {
                SerializeBinVersionSafe(bw);
-               byte[] Res = bw.ToArray();
-               return Res;
+               return bw.ToArray();
            }
        }
        /// <summary>

@@ -251,8 +251,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                var data = bw.ToArray();
-                return data;
+                return bw.ToArray();
             }
         }
 
@@ -261,9 +260,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBin(bw);
-                var data = bw.ToArray();
-                var result = Utils.CompressData(data);
-                return result;
+                return Utils.CompressData(bw.ToArray());
             }
         }
 
@@ -320,8 +317,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBinVersionSafe(bw);
-                var data = bw.ToArray();
-                return data;
+                return bw.ToArray();
             }
         }
         public byte[] SerializeBinVersionSafeZip()
@@ -329,9 +325,7 @@ namespace LogicEngine
             using (var bw = new GBufferWriter())
             {
                 SerializeBinVersionSafe(bw);
-                var data = bw.ToArray();
-                var result = Utils.CompressData(data);
-                return result;
+                return Utils.CompressData(bw.ToArray());
             }
         }
 

@@ -179,8 +179,7 @@ public byte[] SerializeBin()
    using (GBufferWriter bw = new GBufferWriter())
    {
        SerializeBin(bw);
-       byte[] res = bw.ToArray();
-       return res;
+       return bw.ToArray();
    }
 }
 #endregion

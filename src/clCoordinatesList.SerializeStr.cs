@@ -138,8 +138,7 @@ namespace LogicEngine
 
 		public clCoordinatesList Clone()
 		{
-			clCoordinatesList clone = new clCoordinatesList(this);
-			return clone;
+			return new clCoordinatesList(this);
 		}
 
 		#endregion

@@ -106,8 +106,7 @@ namespace LogicEngine
 
 		public clFilterParameter Clone()
 		{
-		    var res = new clFilterParameter(this);
-		    return res;
+		    return new clFilterParameter(this);
 		}
 
 		#endregion				

@@ -136,8 +136,7 @@ namespace LogicEngine
 
         public clFogReport Clone()
         {
-            var res = new clFogReport(this);
-            return res;
+            return new clFogReport(this);
         }
 
         

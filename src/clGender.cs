@@ -190,8 +190,7 @@ namespace LogicEngine
     // Клонирование объекта
     public clGender Clone()
     {
-        clGender res = new clGender(this);
-        return res;
+        return new clGender(this);
     }
 
   

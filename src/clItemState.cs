@@ -193,8 +193,7 @@ namespace LogicEngine
 
         public clItemState Clone()
         {
-            clItemState _newObj = new clItemState(this);
-            return _newObj;
+            return new clItemState(this);
         }
 
 

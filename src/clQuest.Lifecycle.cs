@@ -708,8 +708,7 @@ namespace LogicEngine
       }
       
       // Recalc loaded and capacity
-      float FreeSpace = Space - Loaded;
-      return FreeSpace;
+      return Space - Loaded;
     }
 
     // check whether book quest is correct, or skill quest is correct
@@ -860,8 +859,7 @@ namespace LogicEngine
     
     public clCraftType GetCraft()
     {
-      clCraftType Result = QuestType.Craft;
-      return Result;
+      return QuestType.Craft;
     }
     
     public int GetProgress(clCharacter Character)

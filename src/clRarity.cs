@@ -269,10 +269,7 @@ MinLootDifficulty = obj.MinLootDifficulty;
             {
                 SerializeBin(bw);
 
-                byte[] data = bw.ToArray();
-
-
-                return data;
+                return bw.ToArray();
             }
         }
 

@@ -42,8 +42,7 @@ namespace LogicEngine
         /// </summary>
         public int GetMaxEnergy()
         {
-            var magicEnergyStorage = this.GetRoomPower(GameData.Rooms_Obj.MagicEnergyStorage);
-            return magicEnergyStorage;
+            return this.GetRoomPower(GameData.Rooms_Obj.MagicEnergyStorage);
         }
 
         /// <summary>
@@ -52,8 +51,7 @@ namespace LogicEngine
         /// </summary>
         public int GetEnergyIncome()
         {
-            var energySource = this.GetRoomPower(GameData.Rooms_Obj.EnergySource);
-            return energySource;
+            return this.GetRoomPower(GameData.Rooms_Obj.EnergySource);
         }
 
         /// <summary>
@@ -154,8 +152,7 @@ namespace LogicEngine
         /// </summary>
         public int GetCurrentRoomCost(clRoomType RoomType)
         {
-            var result = GetRoomCost(RoomType);
-            return result;
+            return GetRoomCost(RoomType);
         }
 
         /// <summary>

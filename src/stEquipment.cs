@@ -84,8 +84,7 @@ namespace LogicEngine
 
 		public string SerializeStruct()
 		{
-			string res = "";
-			return res;
+			return "";
 		}
 
 		public stEquipment(string s)
