@@ -205,10 +205,10 @@ namespace LogicEngine
 			SM.Idlers.Clear();
 			// A copy is made so that the shuffle below reorders only this local list, not the
 			// caller's list or SM.Characters.
-			List<clCharacter> travelers = new List<clCharacter>(characters);
+			List<clCharacter> residents = new List<clCharacter>(characters);
 			if (SM.StudentSchedule[currentTime] != Tasks_Obj.Work)
 			{
-				foreach (clCharacter character in travelers)
+				foreach (clCharacter character in residents)
 				{
 					// Everyone's quest is cleared at the start of each hour, so assignments never
 					// carry over from the previous hour.
@@ -220,21 +220,21 @@ namespace LogicEngine
 			else
 			{
 				//Ищем квесты для учеников/членов гильдии				
-				DM.ShuffleWithLeader(travelers);
-				foreach (clCharacter character in travelers)
+				DM.ShuffleWithLeader(residents);
+				foreach (clCharacter character in residents)
 				{
 					character.Quest = null;
 					character.ConditionSystem.SelfTreatment();
 					character.FindWork(SM.Quests);
 				}				
-				List<clCharacter> travelersUpdate;
-				List<clCharacter> healers = new List<clCharacter>();
-				travelersUpdate = new List<clCharacter>();
+				List<clCharacter> teachers;
+				List<clCharacter> seekers = new List<clCharacter>();
+				teachers = new List<clCharacter>();
 				clList<clQuest> questsUpdate = new clList<clQuest>(SM.Quests);
-				// The word "healers" here collects everyone who must look for work again. Healers
-				// leading a Heal quest keep their patient, and Teach leaders wait in
-				// travelersUpdate. Teach members who are not leaders are released.
-				foreach (var c in travelers)
+				// seekers collects everyone who must look for work again. Healers leading a Heal
+				// quest keep their patient, and Teach leaders wait in teachers. Teach members who
+				// are not leaders are released.
+				foreach (var c in residents)
 				{
 					if (c.Quest != null)
 					{
@@ -247,26 +247,26 @@ namespace LogicEngine
 								c.Quest.Assign(patient);
 								// The patient is tied to this quest, so it is removed from the
 								// re-search list if it was already added there.
-								if (healers.Contains(patient)) healers.Remove(patient);
+								if (seekers.Contains(patient)) seekers.Remove(patient);
 								continue;
 							}
 							else if (c.Quest.Group2[0] == c && c.Quest.Group1[0].Quest == c.Quest
-								&& travelers.IndexOf(c.Quest.Group1[0]) >= 0
-								&& travelers.IndexOf(c.Quest.Group1[0]) < travelers.IndexOf(c)) continue;
+								&& residents.IndexOf(c.Quest.Group1[0]) >= 0
+								&& residents.IndexOf(c.Quest.Group1[0]) < residents.IndexOf(c)) continue;
 						}
 						if (c.Quest.QuestType == QuestTypes_Obj.Teach)
 						{
 							// Обучение
-							if (c.Quest.Group1[0] == c) travelersUpdate.Add(c);
+							if (c.Quest.Group1[0] == c) teachers.Add(c);
 							else
 							{
 								c.Quest.Reassign(c, null);
-								healers.Add(c);
+								seekers.Add(c);
 							}
 							continue;
 						}
 					}
-					healers.Add(c);
+					seekers.Add(c);
 				}								
 				// A Teach quest whose leader did not choose it cannot be joined in the second
 				// pass.
@@ -276,14 +276,14 @@ namespace LogicEngine
 				}				
 				// The redistribution pass runs only when at least one teacher kept a Teach quest.
 				// Otherwise everyone keeps their first-pass result.
-				if (travelersUpdate.Count > 0)
+				if (teachers.Count > 0)
 				{
-					foreach (var c in healers)
+					foreach (var c in seekers)
 					{
 						if (c.Quest != null) c.Quest.Reassign(c, null);
 						c.FindWork(questsUpdate);
 					}					
-					foreach (var t in travelersUpdate)
+					foreach (var t in teachers)
 					{
 						// Teach quests are removed from the pool before the remaining free
 						// characters search again. If no student joined, the teacher is released
@@ -305,8 +305,8 @@ namespace LogicEngine
 					}
 				}
 				// Released teachers are appended last, so they pick only after the others.
-				healers.AddRange(travelersUpdate);
-				foreach (var c in healers)
+				seekers.AddRange(teachers);
+				foreach (var c in seekers)
 				{
 					// Anyone still without a quest after this search is recorded as an idler for
 					// this hour and gets free time.
@@ -847,7 +847,7 @@ namespace LogicEngine
 				{
 					if(cond.Knowledge == Knowledge)
 					{
-						clItemType minRaritySkill = null;
+						clItemType cheapestCure = null;
 						// ищем самый дешевый способ лечения
 						foreach(var ability in cond.HealMethods)
 						{
@@ -855,14 +855,14 @@ namespace LogicEngine
 							{
 								if (item.GetAbility(ability) != null)
 								{
-									if (minRaritySkill == null || item.Knowledge.SkillValue < minRaritySkill.Knowledge.SkillValue)
-										minRaritySkill = item;
+									if (cheapestCure == null || item.Knowledge.SkillValue < cheapestCure.Knowledge.SkillValue)
+										cheapestCure = item;
 								}
 							}
 						}
 						// если дешевая, то изучаем, но только 0 уровень
-						if (minRaritySkill != null && minRaritySkill.Knowledge.SkillValue <= 5 && GetKnowledge(minRaritySkill.Knowledge) == null)
-							AddKnowledge(minRaritySkill.Knowledge, 0);
+						if (cheapestCure != null && cheapestCure.Knowledge.SkillValue <= 5 && GetKnowledge(cheapestCure.Knowledge) == null)
+							AddKnowledge(cheapestCure.Knowledge, 0);
 					}
 				}
 			}
