@@ -81,19 +81,19 @@ namespace LogicEngine
 					}
 					for (int j = location.InnerLocations.Count - 1; j >= 0; j--) 
 					{
-						clLocation location1 = location.InnerLocations[j];
-						if(location1 == null || location1.IsBroken())
+						clLocation inner = location.InnerLocations[j];
+						if(inner == null || inner.IsBroken())
 						{							
 							location.InnerLocations.RemoveAt(j);
 						}
 						else
 						{
-							for (int jj = location1.Loot.Count - 1; jj >= 0; jj--) 
+							for (int jj = inner.Loot.Count - 1; jj >= 0; jj--) 
 							{
-								clItem Item = location1.Loot[jj];
+								clItem Item = inner.Loot[jj];
 								if(Item.ItemType == null)
 								{
-									location1.Loot.RemoveAt(jj);
+									inner.Loot.RemoveAt(jj);
 								}
 							}
 						}						
@@ -166,12 +166,12 @@ namespace LogicEngine
     {
 			get 
 			{
-				string asd = Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName) + "\\";
+				string path = Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName) + "\\";
 				// Strips a leading "file:\" so the result is a plain file system path with a
 				// trailing backslash.
-				if (asd.IndexOf("file:\\")>-1)
-				    asd=asd.Substring(6);
-				return asd;
+				if (path.IndexOf("file:\\")>-1)
+				    path=path.Substring(6);
+				return path;
 			}
 		}
 		public static void InitValues()

@@ -249,11 +249,11 @@ namespace LogicEngine
 
             if (recipe.IngredientProperties.Count > 0)
             {
-                bool Stop = true;
+                bool AllFound = true;
 
                 // With quantity 0 the loop counts as many crafts as possible. With quantity > 0 it
                 // stops once that many are reached.
-                while (Stop && (quantity == 0 || Result < quantity))
+                while (AllFound && (quantity == 0 || Result < quantity))
                 {
                     // Within one craft each item type may satisfy only one ingredient property, so
                     // a single item cannot count twice.
@@ -322,14 +322,14 @@ namespace LogicEngine
                             else
                                 return 0;
 
-                            Stop = false; // We break the loop if no ingredient was found
+                            AllFound = false; // We break the loop if no ingredient was found
                             break;
                         }
                     }
 
                     // Result only goes up when every property found an item. Units used by a
                     // failed partial pass stay taken from InventoryTmp.
-                    if (Stop)
+                    if (AllFound)
                         Result++;
                 }
             }

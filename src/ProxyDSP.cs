@@ -40,7 +40,7 @@ namespace LogicEngine
             {
                 //ищем первый файл мода
 
-                var modPath1 = "";
+                var modFile = "";
 
 	            // Only the first file with the .mod extension is used. Any further .mod files in
 	            // the same folder are ignored.
@@ -48,15 +48,15 @@ namespace LogicEngine
 	            {
 		            if (Path.GetExtension(s) == ".mod")
 		            {
-			            modPath1 = s;
+			            modFile = s;
 			            break;
 		            }
 	            }
 
 	            // The empty string means no .mod file was found.
-	            if (modPath1 != "")
+	            if (modFile != "")
                 {
-	                var data = File.ReadAllBytes(modPath1);
+	                var data = File.ReadAllBytes(modFile);
 
 	                if (data.Length > 0)
                     {
@@ -71,7 +71,7 @@ namespace LogicEngine
                         }
                         catch (ReflectionTypeLoadException e)
                         {
-                            Error.AddError("Load Mod Types " + modPath1 + " "+e.Message+Utils.GetLineNum(e));
+                            Error.AddError("Load Mod Types " + modFile + " "+e.Message+Utils.GetLineNum(e));
                         }
 
 		                foreach (Type sc in asm.GetTypes())

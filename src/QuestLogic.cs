@@ -153,10 +153,10 @@ namespace LogicEngine
         }
 
         /// <summary>
-        /// The bottleneck across slots if every candidate of itenType were kept only in slot
+        /// The bottleneck across slots if every candidate of itemType were kept only in slot
         /// slotIndex. Passing null counts all candidates. Returns -1 when there are no slots.
         /// </summary>
-        private static int GetPorential(List<stRecipeSlot> slots, clItemType itenType, int slotIndex, List<stCraftStock> stock)
+        private static int GetPotential(List<stRecipeSlot> slots, clItemType itemType, int slotIndex, List<stCraftStock> stock)
         {
             int result = -1;
 
@@ -167,7 +167,7 @@ namespace LogicEngine
                 foreach (clItem item in slots[i].Used)
                     cur += GetFreeItems(item, stock);
                 foreach (clItem item in slots[i].Candidates)
-                    if ((itenType != item.ItemType) || (i == slotIndex))
+                    if ((itemType != item.ItemType) || (i == slotIndex))
                         cur += GetFreeItems(item, stock);
 
                 if ((result < 0) || (cur < result))
@@ -254,7 +254,7 @@ namespace LogicEngine
                 {
                     // The bottleneck is the smallest total (used plus candidates) over all slots.
                     // If it is 0, some slot has nothing at all and the recipe cannot be made.
-                    int needPot = GetPorential(slots, null, 0, result);
+                    int needPot = GetPotential(slots, null, 0, result);
                     if (needPot == 0)
                     {
                         maxQuantity = 0;
@@ -272,7 +272,7 @@ namespace LogicEngine
                             // Potential if this item type went to slot1: the bottleneck after
                             // removing the type from every other slot. The choice that keeps the
                             // bottleneck highest wins.
-                            int curPrt = GetPorential(slots, item1.ItemType, slot1, result);
+                            int curPrt = GetPotential(slots, item1.ItemType, slot1, result);
                             if (prt == curPrt)
                             {
                                 // On a tie for the same item type, the slot with the smaller total
@@ -330,7 +330,7 @@ namespace LogicEngine
 
                 // After assignment each slot holds only its own types, so the smallest slot total
                 // is the number of crafts the property slots allow.
-                int needQuantity2 = GetPorential(slots, null, 0, result);
+                int needQuantity2 = GetPotential(slots, null, 0, result);
 
                 // maxQuantity becomes the smaller of the item-type limit and the slot limit.
                 if ((maxQuantity < 0) || (needQuantity2 < maxQuantity))
@@ -494,26 +494,26 @@ namespace LogicEngine
                 }
             }
 
-            int r1 = CONST.SCOUTING_RADIUS;
-            bool f = false;
+            int radius = CONST.SCOUTING_RADIUS;
+            bool hasClearCell = false;
             // Looks for any fogless cell inside the scouting circle; the upper bounds exclude the
             // map size, so indices stay within the map.
-            for (int xx = DM.GetMax(x - r1, 0); xx < DM.GetMin(x + r1, SM.Map.Settings.X); xx++)
+            for (int xx = DM.GetMax(x - radius, 0); xx < DM.GetMin(x + radius, SM.Map.Settings.X); xx++)
             {
-                if (f)
+                if (hasClearCell)
                     break;
-                for (int yy = DM.GetMax(y - r1, 0); yy < DM.GetMin(y + r1, SM.Map.Settings.Y); yy++)
+                for (int yy = DM.GetMax(y - radius, 0); yy < DM.GetMin(y + radius, SM.Map.Settings.Y); yy++)
                 {
-                    if (MapLogic.IsInsideCircle(xx, yy, x, y, r1) && !SM.Map.Fog[xx][yy])
+                    if (MapLogic.IsInsideCircle(xx, yy, x, y, radius) && !SM.Map.Fog[xx][yy])
                     {
-                        f = true;
+                        hasClearCell = true;
                         break;
                     }
                 }
             }
             // Exploration is added at most once, and only when a cell without fog lies within the
             // radius.
-            if (f)
+            if (hasClearCell)
                 result.Quests.Add(GameData.QuestTypes_Obj.Exploration, new clPossibleQuests());
 
             return result;
@@ -546,14 +546,14 @@ namespace LogicEngine
                 // location.
                 if (location.LocationType.GetAbility(GameData.Abilities_Obj.EnergyIncome) != null)
                 {
-                    bool f = true;
+                    bool noRitual = true;
                     foreach (clRitual r in SM.Rituals)
                         if (r.Location == location)
                         {
-                            f = false;
+                            noRitual = false;
                             break;
                         }
-                    if (f)
+                    if (noRitual)
                         CheckRitual(result, GameData.Abilities_Obj.EnergyIncome);
                 }
             }
@@ -592,8 +592,8 @@ namespace LogicEngine
             if ((location.LocationType == GameData.LocationTypes_Obj.Areal || 
                 location.LocationType == GameData.LocationTypes_Obj.Dwelling) && location.Dweller != null)
             {
-                clDweller deweller = location.Dweller;
-                clKnowledge k = MainLogic.GetKnowledge(deweller.Creature.Knowledge);
+                clDweller dweller = location.Dweller;
+                clKnowledge k = MainLogic.GetKnowledge(dweller.Creature.Knowledge);
                 if (k != null)
                 {
                     // Hunting or fishing needs the dweller creature to be known. Otherwise the
@@ -624,14 +624,14 @@ namespace LogicEngine
             }
 
             // разведка.
-            bool f1 = false;
-            foreach (clLocation ll in location.InnerLocations)
-                if (ll.Visibility == eVisibility.Hidden)
+            bool hasHidden = false;
+            foreach (clLocation inner in location.InnerLocations)
+                if (inner.Visibility == eVisibility.Hidden)
                 {
-                    f1 = true;
+                    hasHidden = true;
                     break;
                 }
-            if (f1)
+            if (hasHidden)
                 result.Quests.Add(GameData.QuestTypes_Obj.Exploration, new clPossibleQuests());
 
             return result;

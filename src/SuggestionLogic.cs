@@ -183,12 +183,12 @@ namespace LogicEngine
         {
             // Each hour costs the full hourly hunger plus half the work hunger. Both are ints, so
             // HUNGER_FOR_WORK / 2 drops an odd remainder.
-            int enrgyNeeds = Quest.EstimatedTime * ( CONST.HUNGER_FOR_HOUR + CONST.HUNGER_FOR_WORK / 2 );
+            int energyNeeds = Quest.EstimatedTime * ( CONST.HUNGER_FOR_HOUR + CONST.HUNGER_FOR_WORK / 2 );
             int power = GameData.Items_Obj.RationSimple.GetAbility(GameData.Abilities_Obj.HungerChange).Power;
             // Energy needed by the whole group, divided by the ration power and rounded up, so
             // with needs 100, power 30 and 4 members the result is 14. A
             // HungerChange power of zero throws DivideByZeroException.
-            int q = (enrgyNeeds * Quest.WholeGroup.Count + power - 1) / power;
+            int q = (energyNeeds * Quest.WholeGroup.Count + power - 1) / power;
             return new clItemsNeeded() { Quantity = q , ItemType = GameData.Items_Obj.RationSimple };
         }
 
@@ -200,38 +200,38 @@ namespace LogicEngine
             // food is used only to cover a shortfall.
             list = list.OrderByDescending(x => x.AbilityItem.Power).ToList();
             // Jdu od nejlepsiho po nejhorsi a zkousim jak dlouho vydrzi ve vsech charakteru
-            int enrgyNeeds = Quest.EstimatedTime * (CONST.HUNGER_FOR_HOUR + CONST.HUNGER_FOR_WORK / 2) * Quest.WholeGroup.Count;
+            int energyNeeds = Quest.EstimatedTime * (CONST.HUNGER_FOR_HOUR + CONST.HUNGER_FOR_WORK / 2) * Quest.WholeGroup.Count;
             int energy = 0;
             foreach (clAbilityMod mod in list)
             {
                 int n = 0;
-                clItemsNeeded cin = new clItemsNeeded { Quantity = 0 , ItemType = mod.AbilityData.Item.ItemType };
+                clItemsNeeded needed = new clItemsNeeded { Quantity = 0 , ItemType = mod.AbilityData.Item.ItemType };
                 // Takes one unit at a time until the target is met or the stock runs out. Only the
                 // last food type can be partly used.
-                while ((energy < enrgyNeeds) && (n < mod.AbilityData.Item.Quantity))
+                while ((energy < energyNeeds) && (n < mod.AbilityData.Item.Quantity))
                 {
-                    cin.Quantity += 1;
+                    needed.Quantity += 1;
                     energy += mod.AbilityItem.Power;
                     n++;
                 }
                 // An entry is added even when zero units were taken.
-                FoodInSpire.Add(cin);
+                FoodInSpire.Add(needed);
                 // Jestlize uz jsem dal dost vydrze, nepotrebuji lepsi a koncim
-                if (energy >= enrgyNeeds) break;
+                if (energy >= energyNeeds) break;
             }
 
             // Ja nedostal dost veci ze zasoby jeste precist jestli chce neco koupit ($$BUY food$$)
-            if (enrgyNeeds > energy)
+            if (energyNeeds > energy)
             {
                 int power = GameData.Items_Obj.RationSimple.GetAbility(GameData.Abilities_Obj.HungerChange).Power;
-                int q = (enrgyNeeds - energy) / power;
+                int q = (energyNeeds - energy) / power;
                 // Rounds up, as GiveFoodSuggestion does: a 70 shortfall at power 30 asks for 3
                 // rations.
-                if ((enrgyNeeds - energy) % power > 0) q++;
-                clItemsNeeded cin = new clItemsNeeded();
-                cin.ItemType = GameData.Items_Obj.RationSimple;
-                cin.Quantity = q;
-                NeedMoreFood.Add(cin);
+                if ((energyNeeds - energy) % power > 0) q++;
+                clItemsNeeded needed = new clItemsNeeded();
+                needed.ItemType = GameData.Items_Obj.RationSimple;
+                needed.Quantity = q;
+                NeedMoreFood.Add(needed);
             }
         }
 
