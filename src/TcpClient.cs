@@ -77,17 +77,17 @@ namespace LogicEngine
             }
             // Created outside the lock: a new object is not shared, and only the queue needs
             // protecting.
-            TPEventArg ria = new TPEventArg();
+            TPEventArg newArg = new TPEventArg();
 
-            ria.Completed += onEvent;
+            newArg.Completed += onEvent;
 
-            ria.Data = new byte[data.Length];
+            newArg.Data = new byte[data.Length];
 
-            Array.Copy(data, ria.Data, ria.Data.Length);
+            Array.Copy(data, newArg.Data, newArg.Data.Length);
 
-            ria.SetBuffer(ria.Data, 0, ria.Data.Length);
+            newArg.SetBuffer(newArg.Data, 0, newArg.Data.Length);
 
-            return ria;
+            return newArg;
         }
         /// <summary>
         /// Returns receive args. A new object gets an 8192-byte buffer, and pooled ones keep
@@ -103,14 +103,14 @@ namespace LogicEngine
                 }
             }
 
-            TPEventArg ria = new TPEventArg();
+            TPEventArg newArg = new TPEventArg();
 
-            ria.Completed += onEvent;
+            newArg.Completed += onEvent;
 
-            ria.Data = new byte[8192];
-            ria.SetBuffer(ria.Data, 0, ria.Data.Length);
+            newArg.Data = new byte[8192];
+            newArg.SetBuffer(newArg.Data, 0, newArg.Data.Length);
 
-            return ria;
+            return newArg;
         }
 
         /// <summary>
@@ -515,49 +515,49 @@ namespace LogicEngine
         Queue<WaitComItem> waitPool = new Queue<WaitComItem>();
         object waitLocker = new object();
 
-        WaitComItem waitNew(byte[] answ, AutoResetEvent ewt, int num, int t_out)
+        WaitComItem waitNew(byte[] answer, AutoResetEvent waitEvent, int comNum, int timeOut)
         {
             lock (waitLocker)
             {
                 if (waitPool.Count > 0)
                 {
-                    WaitComItem arg = waitPool.Dequeue();
+                    WaitComItem item = waitPool.Dequeue();
 
-                    arg.Answer = answ;
+                    item.Answer = answer;
 
-                    arg.ComNum = num;
-                    arg.WaitEvent = ewt;
-                    // t_out is in milliseconds, turned into Stopwatch ticks.
-                    arg.TimeOutTick = sw.ElapsedTicks + t_out * Stopwatch.Frequency / 1000;
+                    item.ComNum = comNum;
+                    item.WaitEvent = waitEvent;
+                    // timeOut is in milliseconds, turned into Stopwatch ticks.
+                    item.TimeOutTick = sw.ElapsedTicks + timeOut * Stopwatch.Frequency / 1000;
 
-                    return arg;
+                    return item;
                 }
             }
-            WaitComItem ria = new WaitComItem()
+            WaitComItem newItem = new WaitComItem()
             {
-                Answer = answ,
-                ComNum = num,
-                WaitEvent = ewt,
-                TimeOutTick = sw.ElapsedTicks + t_out * Stopwatch.Frequency / 1000
+                Answer = answer,
+                ComNum = comNum,
+                WaitEvent = waitEvent,
+                TimeOutTick = sw.ElapsedTicks + timeOut * Stopwatch.Frequency / 1000
             };
 
-            return ria;
+            return newItem;
         }
         /// <summary>
         /// Clears the entry before pooling it, so a late answer or Set cannot reach a later request
         /// through a reused object.
         /// </summary>
-        void waitFree(WaitComItem oc)
+        void waitFree(WaitComItem item)
         {
-            Interlocked.Exchange(ref oc.Answer, null);
-            Interlocked.Exchange(ref oc.WaitEvent, null);
-            Interlocked.Exchange(ref oc.ComNum, 0);
-            Interlocked.Exchange(ref oc.TimeOutTick, 0L);
-            oc.Answer = null;
+            Interlocked.Exchange(ref item.Answer, null);
+            Interlocked.Exchange(ref item.WaitEvent, null);
+            Interlocked.Exchange(ref item.ComNum, 0);
+            Interlocked.Exchange(ref item.TimeOutTick, 0L);
+            item.Answer = null;
 
             lock (waitLocker)
             {
-                waitPool.Enqueue(oc);
+                waitPool.Enqueue(item);
             }
         }
 
@@ -599,20 +599,20 @@ namespace LogicEngine
             waitTimer.Enabled = false;
             try
             {
-                WaitComItem wc = null;
+                WaitComItem expired = null;
                 lock (wListLocker)
                 {
                     foreach (var wci in waitList.Values)
                     {
                         if (wci.TimeOutTick < sw.ElapsedTicks)
                         {
-                            wc = wci;
+                            expired = wci;
                             break;
                         }
                     }
                 }
 
-                if (wc != null)
+                if (expired != null)
                 {
                     using (BackgroundWorker bgw = new BackgroundWorker())
                     {
@@ -620,18 +620,18 @@ namespace LogicEngine
                            {
                                ((WaitComItem)args.Argument).WaitEvent.Set();
                            };
-                        bgw.RunWorkerAsync(wc);
+                        bgw.RunWorkerAsync(expired);
                     }
                 }
             }
             finally { if (waitStarted) waitTimer.Enabled = true; }
         }
 
-        void addWaitList(byte[] answ, AutoResetEvent ewt, int com_num, int tout)
+        void addWaitList(byte[] answer, AutoResetEvent waitEvent, int com_num, int timeOut)
         {
             lock (wListLocker)
             {
-                var wci = waitNew(answ, ewt, com_num, tout);
+                var wci = waitNew(answer, waitEvent, com_num, timeOut);
 
                 waitList[com_num] = wci;
                 // The timer runs while requests wait; a closed connection stops it.
@@ -773,25 +773,25 @@ namespace LogicEngine
                         // releases waiting requests.
                         closeWorkSocket();
 
-                        bool db;
+                        bool connected;
                         try
                         {
                             workSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
                             workSocket.Connect(workIP, workPort);
 
-                            db = workSocket.Connected;
+                            connected = workSocket.Connected;
                         }
                         catch (Exception e)
                         {
-                            db = false;
+                            connected = false;
 
                             Error.AddError(e);
 
                             autoEvent.WaitOne(checkConnectTime);
                         }
 
-                        if (db)
+                        if (connected)
                         {
                             Interlocked.Exchange(ref lastReadPingTick, sw.ElapsedTicks);
 							Interlocked.Exchange(ref lastSendPingTick, sw.ElapsedTicks);

@@ -12,8 +12,8 @@ namespace LogicEngine {
 		/// silence before an active user turns idle, and 100,000,000 ticks is 10 more seconds
 		/// before the slot is freed.
 		/// </summary>
-		static long FREE_INTERVAL = 1000000000L;
-		static long FREE_INTERVAL2 = 100000000L;
+		static long IDLE_INTERVAL = 1000000000L;
+		static long RELEASE_INTERVAL = 100000000L;
 		static UDPServer server = new UDPServer();
 
 		public static UDPConfirm Confirm = new UDPConfirm();
@@ -83,12 +83,12 @@ namespace LogicEngine {
 		private static void CheckUser(UdpUser user)
 		{
 			if (user.Use == 1) {
-				if (DateTime.Now.Ticks - user.LastPingTick > FREE_INTERVAL) {
+				if (DateTime.Now.Ticks - user.LastPingTick > IDLE_INTERVAL) {
 					Interlocked.Exchange(ref user.LastPingTick, DateTime.Now.Ticks);
 					Interlocked.Exchange(ref user.Use, 2);
 				}
 			} else if(user.Use == 2) {
-				if (DateTime.Now.Ticks - user.LastPingTick > FREE_INTERVAL2) {
+				if (DateTime.Now.Ticks - user.LastPingTick > RELEASE_INTERVAL) {
 					user.Clear();
 					Interlocked.Exchange(ref user.Use, 0);
 				}
@@ -191,13 +191,13 @@ namespace LogicEngine {
 			var comData = new UdpComData(data);
 
 			if (OnLog != null) {
-				string t1 = comData.IsCommand ? "1" : comData.IsConfirm ? "2" : "0";
-				string t2 = comData.IsNeedConfirm ? "1" : "0";
-				string t3 = comData.IsSelfSequence ? "1" : "0";
-				string t4 = comData.IsAsync ? "1" : "0";
-				string t5 = comData.IsSendAll ? "1" : "0";
-				string t6 = data.Length.ToString("000");
-				OnLog("Server: Received data length = " + t6 + " Flags = " + t1 + t2 + t3 + t4 + t5 + " Sequence = " + comData.Sequence + " ComID = " + comData.ComID + " ID = " + comData.ID);
+				string kindFlag = comData.IsCommand ? "1" : comData.IsConfirm ? "2" : "0";
+				string confirmFlag = comData.IsNeedConfirm ? "1" : "0";
+				string selfSequenceFlag = comData.IsSelfSequence ? "1" : "0";
+				string asyncFlag = comData.IsAsync ? "1" : "0";
+				string sendAllFlag = comData.IsSendAll ? "1" : "0";
+				string length = data.Length.ToString("000");
+				OnLog("Server: Received data length = " + length + " Flags = " + kindFlag + confirmFlag + selfSequenceFlag + asyncFlag + sendAllFlag + " Sequence = " + comData.Sequence + " ComID = " + comData.ComID + " ID = " + comData.ID);
 			}
 
 			if (comData.IsConfirm) {
@@ -217,11 +217,11 @@ namespace LogicEngine {
 
 				if (com != null) {
 					if (comData.IsAsync) {
-						var command1 = ComDsp.DeserializeCommand(com);
-						if (OnLog != null) OnLog("Server: Command " + command1.CommandName + " received ");
-						command1.Client = client;
+						var command = ComDsp.DeserializeCommand(com);
+						if (OnLog != null) OnLog("Server: Command " + command.CommandName + " received ");
+						command.Client = client;
 						if (comData.IsSendAll) {
-							int newSeq = command1.GetNewSequence;
+							int newSeq = command.GetNewSequence;
 							// GetCommand returned non-null, so data has more than 5 bytes and
 							// bytes 1..4 exist. The received buffer is rewritten in place with the
 							// relay's own sequence before it is forwarded.
@@ -229,33 +229,33 @@ namespace LogicEngine {
 								*(int*)p = newSeq;
 							}
 							SendData(data, addr);
-							if (OnLog != null) OnLog("Server: Command " + command1.CommandName + " Sendeed to All Users in group.");
+							if (OnLog != null) OnLog("Server: Command " + command.CommandName + " Sendeed to All Users in group.");
 						}
 
-						ComDsp.ExecuteCommand(command1, null);
-						if (OnLog != null) OnLog("Server: Command " + command1.CommandName + " Async executed.");
+						ComDsp.ExecuteCommand(command, null);
+						if (OnLog != null) OnLog("Server: Command " + command.CommandName + " Async executed.");
 					} else {
 						if (comData.IsSelfSequence) {
-							var command2 = ComDsp.DeserializeCommand(com);
-							command2.Client = client;
+							var command = ComDsp.DeserializeCommand(com);
+							command.Client = client;
 							// Ordering is checked against the command's LastSequence, not the
 							// client's.
-							bool cs = checkSequence(command2.LastSequence, comData.Sequence);
-							if (cs) {
+							bool inOrder = checkSequence(command.LastSequence, comData.Sequence);
+							if (inOrder) {
 								if (comData.IsSendAll) {
-									int newSeq = command2.GetNewSequence;
+									int newSeq = command.GetNewSequence;
 									fixed (byte* p = &(data[1])) {
 										*(int*)p = newSeq;
 									}
 									SendData(data, addr);
-									if (OnLog != null) OnLog("Server: Command " + command2.CommandName + " Sendeed to All Users in group.");
+									if (OnLog != null) OnLog("Server: Command " + command.CommandName + " Sendeed to All Users in group.");
 								}
 								// The sequence is recorded after relaying and before execution.
-								command2.LastSequence = comData.Sequence;
-								ComDsp.ExecuteCommand(command2, null);
-								if (OnLog != null) OnLog("Server: Command " + command2.CommandName + " ComSequence executed.");
+								command.LastSequence = comData.Sequence;
+								ComDsp.ExecuteCommand(command, null);
+								if (OnLog != null) OnLog("Server: Command " + command.CommandName + " ComSequence executed.");
 							} else {
-								if (OnLog != null) OnLog("Server: Command " + command2.CommandName + " Failed ComSequence <= LastSequence. " + comData.Sequence + " <= " + command2.LastSequence);
+								if (OnLog != null) OnLog("Server: Command " + command.CommandName + " Failed ComSequence <= LastSequence. " + comData.Sequence + " <= " + command.LastSequence);
 							}
 						} else {
 							if (checkSequence(client.LastSequence, comData.Sequence)) {
@@ -269,10 +269,10 @@ namespace LogicEngine {
 									SendData(data, addr);
 									if (OnLog != null) OnLog("Server: Command Sended to All Users in group.");
 								}
-								var command3 = ComDsp.DeserializeCommand(com);
-								command3.Client = client;
-								ComDsp.ExecuteCommand(command3, null);
-								if (OnLog != null) OnLog("Server: Command " + command3.CommandName + " ServerSequence executed.");
+								var command = ComDsp.DeserializeCommand(com);
+								command.Client = client;
+								ComDsp.ExecuteCommand(command, null);
+								if (OnLog != null) OnLog("Server: Command " + command.CommandName + " ServerSequence executed.");
 							} else {
 								if (OnLog != null) OnLog("Server: Command Failed ServerSequence <= LastSequence. " + comData.Sequence + " <= " + client.LastSequence);
 							}
