@@ -158,8 +158,7 @@ namespace LogicEngine {
       // negative, and Roll then drops the idle entry.
       int iIdleLogic = CeilToInt(AbilMax * IdlePercent / (100f - IdlePercent));
       iRollList.Add(new clRollObj { Object = null, Possibility = iIdleLogic });
-      object tRolled = Roll(iRollList, false); // Exclude=false потому что здесь нет абилки соответствующей результату броска, чтобы исключить
-      return (clAbilityMod)tRolled;
+      return (clAbilityMod)Roll(iRollList, false); // Exclude=false потому что здесь нет абилки соответствующей результату броска, чтобы исключить
     }
 
     public static void Shuffle<T>(List<T> objList) {
@@ -189,11 +188,8 @@ namespace LogicEngine {
     /// Random selection from list or null. Doesn't modify original list
     /// </summary>
     public static T GetRandom<T>(List<T> objList) where T : class {
-      // tmp is the same list, not a copy; the list is only read here.
-      List<T> tmp = objList;
-      if (tmp.Count > 0) {
-        int wich = RandomOut(tmp.Count);
-        return tmp[wich];
+      if (objList.Count > 0) {
+        return objList[RandomOut(objList.Count)];
       } else
         return default(T);
     }

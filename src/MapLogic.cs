@@ -834,8 +834,7 @@ namespace LogicEngine {
                     min = dis;
                     // A free cell is taken each time a closer forest is found. Only the last one
                     // chosen becomes the spire position.
-                    HexCoord E = SM.Game.Map.GetBiomeFreeCoord(B);
-                    spire.Coord = E;
+                    spire.Coord = SM.Game.Map.GetBiomeFreeCoord(B);
                     biome = B;
                 }
             }
@@ -1069,8 +1068,7 @@ namespace LogicEngine {
                                 break;
                             }
                             if (NewResource) {
-                                clResource CR = new clResource { Item = Resource, Deposit = Value };
-                                TakenResource.Resource = CR;
+                                TakenResource.Resource = new clResource { Item = Resource, Deposit = Value };
                             }
                             break;
                         }
@@ -1080,8 +1078,7 @@ namespace LogicEngine {
                 // minimum radius.
                 if (TakenResourceIsAbsent) {
                     clLocation Add = new clLocation { X = X, Y = Y, LocationType = GameData.LocationTypes_Obj.TakenResources, Radius = GameData.LocationTypes_Obj.TakenResources.RadiusMin };
-                    clResource CR = new clResource { Item = Resource, Deposit = Value };
-                    Add.Resource = CR;
+                    Add.Resource = new clResource { Item = Resource, Deposit = Value };
                     SM.Map.Locations.Add(Add);
                 }
             }

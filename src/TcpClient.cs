@@ -533,15 +533,13 @@ namespace LogicEngine
                     return item;
                 }
             }
-            WaitComItem newItem = new WaitComItem()
+            return new WaitComItem()
             {
                 Answer = answer,
                 ComNum = comNum,
                 WaitEvent = waitEvent,
                 TimeOutTick = sw.ElapsedTicks + timeOut * Stopwatch.Frequency / 1000
             };
-
-            return newItem;
         }
         /// <summary>
         /// Clears the entry before pooling it, so a late answer or Set cannot reach a later request

@@ -28,11 +28,10 @@ namespace LogicEngine
 				AbilityMod = ability,
 				Target = target
 			};
-			var ret = new clRollObj() {
+			return new clRollObj() {
 				Object = ability_mod,
 				Possibility = priority
 			};
-			return ret;
 		}
 		#endregion EditorOnly
 		#region EditorOnly

@@ -952,8 +952,7 @@ namespace LogicEngine
         #region ExpStuff
         public int GetSkillPracticeExp(clSkillType SkillType, int NeedTheory)
         {
-            int TheoryDiff = CONST.SKILL_CHECK_EXP_BASE + NeedTheory * CONST.SKILL_CHECK_LEVEL_MULTIPLIER;             //1st approximate value
-            return TheoryDiff;       //Return practice exp value
+            return CONST.SKILL_CHECK_EXP_BASE + NeedTheory * CONST.SKILL_CHECK_LEVEL_MULTIPLIER;       //Return practice exp value, a 1st approximate value
         }
         #endregion
 
