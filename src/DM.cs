@@ -156,8 +156,8 @@ namespace LogicEngine {
       // IdlePercent 25, idle is ceil(30*25/75) = 10, giving 10/40 = 25%. AbilMax counts all
       // positive priorities, including those cut by MaxAbilities. IdlePercent above 100 makes this
       // negative, and Roll then drops the idle entry.
-      int iIdleLogic = CeilToInt(AbilMax * IdlePercent / (100f - IdlePercent));
-      iRollList.Add(new clRollObj { Object = null, Possibility = iIdleLogic });
+      int idleWeight = CeilToInt(AbilMax * IdlePercent / (100f - IdlePercent));
+      iRollList.Add(new clRollObj { Object = null, Possibility = idleWeight });
       return (clAbilityMod)Roll(iRollList, false); // Exclude=false потому что здесь нет абилки соответствующей результату броска, чтобы исключить
     }
 
@@ -210,13 +210,13 @@ namespace LogicEngine {
 
 
     public static T FindInHistory<T>(List<BaseObject> History) where T : BaseObject {
-      T tObject = default(T);
-      foreach (BaseObject tHisObject in History) {
+      T found = default(T);
+      foreach (BaseObject entry in History) {
         // Returns the first entry of type T in list order, or null when there is none.
-        tObject = tHisObject as T;
-        if (tObject != null) break;
+        found = entry as T;
+        if (found != null) break;
       }
-      return tObject;
+      return found;
     }
     #region FiltrAbility
     // ищем (игнорим и костыляем только абилки входящие в заданный подключ)
@@ -305,24 +305,24 @@ namespace LogicEngine {
     /// При загрузке считываются с нуля и у ранее записанных свойств перезаписываются значения
     /// </summary>
     public static void DeserializeBinVersionSafe(GBufferReader br) {
-      int tEndTag = br.ReadInt32();
-      for (int i = 0; i < tEndTag; i++) {
+      int fieldCount = br.ReadInt32();
+      for (int i = 0; i < fieldCount; i++) {
         DeserializeFieldVersionSafe(br);
       }
     }
     private static void DeserializeFieldVersionSafe(GBufferReader br) {
       if (OnBeforeDeserialize != null) OnBeforeDeserialize();
-      string str_name = br.ReadString();
-      string id_name = br.ReadString();
+      string hashId = br.ReadString();
+      string hashName = br.ReadString();
       int position = br.ReadInt32();
-      // Lookup tries str_name first and then id_name. When neither is found, the reader jumps to
+      // Lookup tries hashId first and then hashName. When neither is found, the reader jumps to
       // the stored position so the next field can still be read.
-      if (ReadField.ContainsKey(str_name)) ReadField[str_name](br);
+      if (ReadField.ContainsKey(hashId)) ReadField[hashId](br);
       else {
-        Error.AddError("DeserializeBinVersionSafe: HashID DM."+id_name+" not found. Try load by hashName...", "");
-        if (ReadField.ContainsKey(id_name)) ReadField[id_name](br);
+        Error.AddError("DeserializeBinVersionSafe: HashID DM."+hashName+" not found. Try load by hashName...", "");
+        if (ReadField.ContainsKey(hashName)) ReadField[hashName](br);
         else {
-          Error.AddError("DeserializeBinVersionSafe: HashName DM."+id_name+" not found. Goto next field.", "");
+          Error.AddError("DeserializeBinVersionSafe: HashName DM."+hashName+" not found. Goto next field.", "");
           br.Position = position;
         }
       }

@@ -356,8 +356,8 @@ namespace LogicEngine
 			{
 				entityPool[i] = new Entity(i, "FreeEntity" + i, this);
 			}
-			int count1 = br.ReadInt32();
-			for (int i = 0; i < count1; i++)
+			int count = br.ReadInt32();
+			for (int i = 0; i < count; i++)
 			{
 				int num = br.ReadInt32();
 				string key = br.ReadString();

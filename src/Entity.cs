@@ -139,8 +139,8 @@ namespace LogicEngine
         public void Deserialize(GBufferReader br)
         {
             Use = 2;
-            int co = br.ReadInt32();
-            for (int i = 0; i < co; i++)
+            int count = br.ReadInt32();
+            for (int i = 0; i < count; i++)
             {
                 int num = br.ReadInt32();
                 int poolNum = br.ReadInt32();

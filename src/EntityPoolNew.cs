@@ -41,8 +41,8 @@ namespace LogicEngine
             TypeName = br.ReadString();
             IsList = br.ReadBool();
             Use = 2;
-            int e = br.ReadInt32();
-            if (e == -1)
+            int count = br.ReadInt32();
+            if (count == -1)
             {
                 Data = null;
             }
@@ -97,96 +97,96 @@ namespace LogicEngine
                 switch (TypeName)
                 {
                     case typeInt:
-                        var l_int = new List<int>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_int = new List<int>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_int.Add(br.ReadInt32());
                         }
                         Data = l_int;
                         break;
                     case typeBool:
-                        var l_bool = new List<bool>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_bool = new List<bool>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_bool.Add(br.ReadBool());
                         }
                         Data = l_bool;
                         break;
                     case typeString:
-                        var l_string = new List<string>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_string = new List<string>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_string.Add(br.ReadString());
                         }
                         Data = l_string;
                         break;
                     case typeDateTime:
-                        var l_DateTime = new List<DateTime>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_DateTime = new List<DateTime>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_DateTime.Add(br.ReadDateTime());
                         }
                         Data = l_DateTime;
                         break;
                     case typeByte:
-                        var l_byte = new List<byte>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_byte = new List<byte>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_byte.Add(br.ReadByte());
                         }
                         Data = l_byte;
                         break;
                     case typeLong:
-                        var l_long = new List<long>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_long = new List<long>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_long.Add(br.ReadInt64());
                         }
                         Data = l_long;
                         break;
                     case typeShort:
-                        var l_short = new List<short>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_short = new List<short>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_short.Add(br.ReadInt16());
                         }
                         Data = l_short;
                         break;
                     case typeFloat:
-                        var l_float = new List<float>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_float = new List<float>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_float.Add(br.ReadFloat());
                         }
                         Data = l_float;
                         break;
                     case typeDouble:
-                        var l_double = new List<double>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_double = new List<double>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_double.Add(br.ReadDouble());
                         }
                         Data = l_double;
                         break;
                     case typeUInt:
-                        var l_uint = new List<uint>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_uint = new List<uint>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_uint.Add(br.ReadUInt32());
                         }
                         Data = l_uint;
                         break;
                     case typeULong:
-                        var l_ulong = new List<ulong>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_ulong = new List<ulong>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_ulong.Add(br.ReadUInt64());
                         }
                         Data = l_ulong;
                         break;
                     case typeUShort:
-                        var l_ushort = new List<ushort>(e);
-                        for (int i = 0; i < e; i++)
+                        var l_ushort = new List<ushort>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             l_ushort.Add(br.ReadUInt16());
                         }
@@ -194,7 +194,7 @@ namespace LogicEngine
                         break;
 
                     default:
-                        Data = ClassCreator.CreateBinList(TypeName, br, e);
+                        Data = ClassCreator.CreateBinList(TypeName, br, count);
                         break;
 
                 }
@@ -407,12 +407,12 @@ namespace LogicEngine
                 bool timerOn = false;
                 lock (poolLocker)
                 {
-                    long tc = DateTime.Now.Ticks;
+                    long now = DateTime.Now.Ticks;
                     for (int i = 0; i < pool.Length; i++)
                     {
                         if (pool[i].Use == 1)
                         {
-                            if ((tc - pool[i].freeTick) > 10000000)
+                            if ((now - pool[i].freeTick) > 10000000)
                             {
                                 Interlocked.Exchange(ref pool[i].Data, null);
                                 Interlocked.Exchange(ref pool[i].Use, 0);
@@ -569,20 +569,20 @@ namespace LogicEngine
                         return pool[i];
                     }
                 }
-                EntityPoolItem[] ex = new EntityPoolItem[pool.Length];
-                Array.Copy(pool, ex, ex.Length);
+                EntityPoolItem[] grown = new EntityPoolItem[pool.Length];
+                Array.Copy(pool, grown, grown.Length);
                 EntityPoolItem[] add = new EntityPoolItem[10];
                 for (int i = 0; i < add.Length; i++)
                 {
                     add[i] = new EntityPoolItem();
-                    add[i].PoolNum = ex.Length + i;
+                    add[i].PoolNum = grown.Length + i;
                 }
-                int l1 = ex.Length;
-                Array.Resize(ref ex, ex.Length + add.Length);
-                Array.Copy(add, 0, ex, l1, add.Length);
-                ex[l1].Use = 2;
-                Interlocked.Exchange(ref pool, ex);
-                return ex[l1];
+                int oldLength = grown.Length;
+                Array.Resize(ref grown, grown.Length + add.Length);
+                Array.Copy(add, 0, grown, oldLength, add.Length);
+                grown[oldLength].Use = 2;
+                Interlocked.Exchange(ref pool, grown);
+                return grown[oldLength];
             }
         }
 

@@ -36,7 +36,7 @@ namespace LogicEngine {
 
         private static List<clBiomeType> allowedBiomeTypes = new List<clBiomeType>();
 
-        private static Dictionary<clBiomeType, List<clRollObj>> BiomeResorucesRolls = new Dictionary<clBiomeType, List<clRollObj>>();
+        private static Dictionary<clBiomeType, List<clRollObj>> BiomeResourcesRolls = new Dictionary<clBiomeType, List<clRollObj>>();
         private static Dictionary<clBiomeType, List<clRollObj>> BiomeCreaturesRolls = new Dictionary<clBiomeType, List<clRollObj>>();
 
         private static Dictionary<clLocationType, clRollObj> EmpireLocationRolls = new Dictionary<clLocationType, clRollObj>();
@@ -409,9 +409,9 @@ namespace LogicEngine {
 
         #region Method region
         private static void GenerateResources() {
-            BiomeResorucesRolls.Clear();
+            BiomeResourcesRolls.Clear();
             foreach (clBiomeType biomeType in GameData.Biomes) {
-                BiomeResorucesRolls.Add(biomeType, new List<clRollObj>());
+                BiomeResourcesRolls.Add(biomeType, new List<clRollObj>());
             }
             foreach (clItemType itemType in GameData.Items) {
                 if (itemType.BiomeGen > 0) {
@@ -419,7 +419,7 @@ namespace LogicEngine {
                         // The indexer requires every biome listed on an item to be in
                         // GameData.Biomes. Creatures guard this with ContainsKey, but items do
                         // not.
-                        BiomeResorucesRolls[biomeType].Add(new clRollObj() { Object = itemType, Possibility = itemType.BiomeGen });
+                        BiomeResourcesRolls[biomeType].Add(new clRollObj() { Object = itemType, Possibility = itemType.BiomeGen });
                     }
                 }
             }
@@ -427,8 +427,8 @@ namespace LogicEngine {
                 // The loop bound calls DM.Random again on every pass, so the count is not fixed by
                 // one roll.
                 for (int i = 0; i < DM.Random(0, 2); i++) {
-                    clItemType resoruceType = (clItemType)DM.Roll(BiomeResorucesRolls[biome.Type], false);
-                    AddResourceToBiome(biome, resoruceType);
+                    clItemType resourceType = (clItemType)DM.Roll(BiomeResourcesRolls[biome.Type], false);
+                    AddResourceToBiome(biome, resourceType);
                 }
             }
         }
@@ -826,16 +826,16 @@ namespace LogicEngine {
             // comparison. With no AncientForest biome, biome stays null and the spire stays at (0,
             // 0).
             int min = 9999;
-            HexCoord THexCoord = HexUtils.GetCoordFromXY(SM.Game.Map.SizeX / 2, SM.Game.Map.SizeY / 2);
+            HexCoord center = HexUtils.GetCoordFromXY(SM.Game.Map.SizeX / 2, SM.Game.Map.SizeY / 2);
             Biome biome = null;
-            foreach (Biome B in ListBiome) {
-                int dis = HexCoord.Distance(B.GetHexCoord(), THexCoord);
+            foreach (Biome forest in ListBiome) {
+                int dis = HexCoord.Distance(forest.GetHexCoord(), center);
                 if (dis < min) {
                     min = dis;
                     // A free cell is taken each time a closer forest is found. Only the last one
                     // chosen becomes the spire position.
-                    spire.Coord = SM.Game.Map.GetBiomeFreeCoord(B);
-                    biome = B;
+                    spire.Coord = SM.Game.Map.GetBiomeFreeCoord(forest);
+                    biome = forest;
                 }
             }
             SM.Game.Spire = spire;
@@ -979,13 +979,13 @@ namespace LogicEngine {
             for (int i = 0; i < SM.Map.Settings.X; i++) {
                 for (int j = 0; j < SM.Map.Settings.Y; j++) {
                     // This reads the older SM.Map grid with Settings sizes, not SM.Game.Map.
-                    int B = SM.Map.BiomeMap[DM.GetKeyByXY(i, j)];
-                    if (!Result.Coords.ContainsKey(B)) {
-                        Result.Coords.Add(B, new clCoordinates());
+                    int BiomeID = SM.Map.BiomeMap[DM.GetKeyByXY(i, j)];
+                    if (!Result.Coords.ContainsKey(BiomeID)) {
+                        Result.Coords.Add(BiomeID, new clCoordinates());
                     }
                     coord.X = i;
                     coord.Y = j;
-                    Result.Coords[B].Point.Add(new stCoordinate(coord.X, coord.Y));
+                    Result.Coords[BiomeID].Point.Add(new stCoordinate(coord.X, coord.Y));
                 }
             }
             return Result;
@@ -1026,25 +1026,25 @@ namespace LogicEngine {
         public static void MapChangeResource(int X, int Y, clItemType Resource, int Value) {
             bool NotFound = true;
             if (Resource.BiomeGen > 0) {
-                List<clLocation> R = new List<clLocation>();
+                List<clLocation> InRange = new List<clLocation>();
                 foreach (clLocation LOC in SM.Map.Locations) {
                     if (LOC.LocationType == GameData.LocationTypes_Obj.Deposit && IsInsideCircle(X, Y, LOC.X, LOC.Y, LOC.Radius)) {
                         if (LOC.Resource.Item == Resource) {
-                            R.Add(LOC);
+                            InRange.Add(LOC);
                         }
                     }
                 }
-                if (R.Count > 0) {
+                if (InRange.Count > 0) {
                     NotFound = false;
-                    foreach (clLocation RES in R) {
-                        clResource LOR = RES.Resource;
-                        if (LOR != null) {
-                            if (Resource == LOR.Item) {
+                    foreach (clLocation DepositLocation in InRange) {
+                        clResource DepositResource = DepositLocation.Resource;
+                        if (DepositResource != null) {
+                            if (Resource == DepositResource.Item) {
                                 // The change is split evenly with integer division. For example,
                                 // 10 over 3 deposits adds 3 to each, and the remainder of 1 is
                                 // dropped. Gains are capped at MaxDeposit.
-                                LOR.Deposit += Value / R.Count;
-                                if (LOR.Deposit > LOR.MaxDeposit) LOR.Deposit = LOR.MaxDeposit;
+                                DepositResource.Deposit += Value / InRange.Count;
+                                if (DepositResource.Deposit > DepositResource.MaxDeposit) DepositResource.Deposit = DepositResource.MaxDeposit;
                             }
                         }
                     }
@@ -1077,9 +1077,9 @@ namespace LogicEngine {
                 // The first change at a cell creates the TakenResources location, with that type's
                 // minimum radius.
                 if (TakenResourceIsAbsent) {
-                    clLocation Add = new clLocation { X = X, Y = Y, LocationType = GameData.LocationTypes_Obj.TakenResources, Radius = GameData.LocationTypes_Obj.TakenResources.RadiusMin };
-                    Add.Resource = new clResource { Item = Resource, Deposit = Value };
-                    SM.Map.Locations.Add(Add);
+                    clLocation NewLocation = new clLocation { X = X, Y = Y, LocationType = GameData.LocationTypes_Obj.TakenResources, Radius = GameData.LocationTypes_Obj.TakenResources.RadiusMin };
+                    NewLocation.Resource = new clResource { Item = Resource, Deposit = Value };
+                    SM.Map.Locations.Add(NewLocation);
                 }
             }
         }
@@ -1087,24 +1087,24 @@ namespace LogicEngine {
         public static int GetLocationLevel(int X, int Y) {
             int Level = 1;
             // This divisor is zero when SizeX is below 2.
-            int sizeXp5 = SM.Game.Map.SizeX / 2;
+            int halfWidth = SM.Game.Map.SizeX / 2;
 
-            stVector2Int FriendlyLocCoord = HexUtils.GetCorrected(new HexCoord(X, Y));
+            stVector2Int siteCoord = HexUtils.GetCorrected(new HexCoord(X, Y));
             // SM.Game.Spire must already be set, so every caller has to run after GenerateSpire.
-            stVector2Int BottomLeftClosestLocationCoord = HexUtils.GetCorrected(SM.Game.Spire.Coord);
+            stVector2Int spireCoord = HexUtils.GetCorrected(SM.Game.Spire.Coord);
 
             // East of the spire the level rises by up to 14 per half map width, and west of it by
             // only 5. For example, with SizeX 200 (half width 100), a site 50 columns east adds 50
             // * 14 / 100 = 7, and 50 columns west adds 50 * 5 / 100 = 2. Integer division drops
             // fractions.
-            if (FriendlyLocCoord.x > BottomLeftClosestLocationCoord.x)
-                Level = Level + ((FriendlyLocCoord.x - BottomLeftClosestLocationCoord.x) * 14 / sizeXp5);
+            if (siteCoord.x > spireCoord.x)
+                Level = Level + ((siteCoord.x - spireCoord.x) * 14 / halfWidth);
             else
-                Level = Level + ((BottomLeftClosestLocationCoord.x - FriendlyLocCoord.x) * 5 / sizeXp5);
+                Level = Level + ((spireCoord.x - siteCoord.x) * 5 / halfWidth);
 
             // Vertical distance adds up to 4 per half map height, whichever side of the spire the
             // site lies on.
-            Level = Level + Math.Abs(BottomLeftClosestLocationCoord.y - FriendlyLocCoord.y) * 4 / (SM.Game.Map.SizeY / 2);
+            Level = Level + Math.Abs(spireCoord.y - siteCoord.y) * 4 / (SM.Game.Map.SizeY / 2);
 
             // The result is clamped to the range 0..15.
             if (Level < 0)
@@ -1139,18 +1139,18 @@ namespace LogicEngine {
                 // out of the roll.
                 int Poss = ItemType.Rarity.Possibility - 25 + Level * 2;
                 if (Poss > 0) {
-                    bool OK = true;
+                    bool InAllGroups = true;
                     // When Groups is given, an item type must belong to every listed group, not
                     // just one of them. A null list applies no group filter.
                     if (Groups != null) {
                         foreach (clItemGroup ItemGroup in Groups) {
                             if (!ItemType.Groups.Contains(ItemGroup)) {
-                                OK = false;
+                                InAllGroups = false;
                                 break;
                             }
                         }
                     }
-                    if (OK) {
+                    if (InAllGroups) {
                         Rolls.Add(new clRollObj() {
                             Object = ItemType,
                             Possibility = Poss
@@ -1161,17 +1161,17 @@ namespace LogicEngine {
             // Each roll takes its type out of the list, so the loot holds distinct types and ends
             // early when no type is left.
             for (int i = 0; i < Items && Rolls.Count > 0; i++) {
-                clItem TempItem = new clItem();
-                TempItem.ItemType = DM.Roll(Rolls, true) as clItemType;
-                TempItem.Quantity = 1;
+                clItem LootItem = new clItem();
+                LootItem.ItemType = DM.Roll(Rolls, true) as clItemType;
+                LootItem.Quantity = 1;
                 // Only items with zero durability stack. For example, with rarity 40 at level 5
                 // and a random part of 10, the bonus is (20 + 15 + 10) / 20 = 2 by integer
                 // division, so the quantity becomes 3. The bonus is 0 whenever the sum is under
                 // 20.
-                if (TempItem.ItemType.Durability == 0) TempItem.Quantity += (TempItem.ItemType.Rarity.Possibility / 2 + Level * 3 + DM.RandomOut(TempItem.ItemType.Rarity.Possibility + Level * 3)) / 20;
-                TempItem.Durability = TempItem.ItemType.Durability;
-                Result.Add(TempItem);
-                Log.AddLog(TempItem.ItemType.ToString() + " (" + TempItem.Quantity + ")");
+                if (LootItem.ItemType.Durability == 0) LootItem.Quantity += (LootItem.ItemType.Rarity.Possibility / 2 + Level * 3 + DM.RandomOut(LootItem.ItemType.Rarity.Possibility + Level * 3)) / 20;
+                LootItem.Durability = LootItem.ItemType.Durability;
+                Result.Add(LootItem);
+                Log.AddLog(LootItem.ItemType.ToString() + " (" + LootItem.Quantity + ")");
             }
             // This happens when DM.Random(Min, Max) rolls zero items.
             if (Result.Count < 1) Log.AddLog("!Warning! Empty loot!");
