@@ -186,7 +186,7 @@ namespace LogicEngine
 		/// Slots are pre-created and never removed, only reused. Entity numbers are therefore
 		/// stable indices into this array.
 		/// </summary>
-		Entity[] entityPool = new Entity[100];
+		Entity[] entityPool = new Entity[EntityConst.PoolSize];
 		Dictionary<string, int> entityNameList = new Dictionary<string, int>();
 		public Entity this[int num]
 		{
@@ -253,7 +253,7 @@ namespace LogicEngine
 				{
 					// Use 0 means free and 2 means in use. The atomic compare-and-set claims a
 					// slot even if Use is changed outside this lock.
-					if (Interlocked.CompareExchange(ref entityPool[i].Use, 2, 0) == 0)
+					if (Interlocked.CompareExchange(ref entityPool[i].Use, EntityConst.PoolUsed, EntityConst.PoolFree) == EntityConst.PoolFree)
 					{
 						e = entityPool[i];
 						if (key == "")
@@ -275,13 +275,13 @@ namespace LogicEngine
 				// When no slot is free, the pool grows by 10, for example from 100 to 110, and the
 				// first new slot is taken.
 				int oldLength = entityPool.Length;
-				Array.Resize(ref entityPool, entityPool.Length + 10);
+				Array.Resize(ref entityPool, entityPool.Length + EntityConst.PoolAddSize);
 				for (int i = oldLength; i < entityPool.Length; i++)
 				{
 					entityPool[i] = new Entity(i, "FreeEntity" + i, this);
 				}
 				e = entityPool[oldLength];
-				e.Use = 2;
+				e.Use = EntityConst.PoolUsed;
 				if (key == "")
 				{
 					key = "Entity" + e.EntityNum;
@@ -332,7 +332,7 @@ namespace LogicEngine
 			{
 				// Only claimed slots (Use == 2) are written, each with its slot number so it
 				// returns to the same index.
-				if (entityPool[i].Use == 2)
+				if (entityPool[i].Use == EntityConst.PoolUsed)
 				{
 					ls.Add(new EntitySerializeItem() { Entity = entityPool[i], PoolNum = i });
 				}
@@ -367,7 +367,7 @@ namespace LogicEngine
 				while (entityPool.Length <= num)
 				{
 					int oldLength = entityPool.Length;
-					Array.Resize(ref entityPool, entityPool.Length + 10);
+					Array.Resize(ref entityPool, entityPool.Length + EntityConst.PoolAddSize);
 					for (int j = oldLength; j < entityPool.Length; j++)
 					{
 						entityPool[j] = new Entity(j, "FreeEntity" + j, this);

@@ -53,7 +53,7 @@ namespace LogicEngine
 
         public Entity(int num, string key, EntityContext context)
         {
-            Use = 0;
+            Use = EntityConst.PoolFree;
             EntityNum = num;
             ContextKey = key;
             Context = context;
@@ -138,7 +138,7 @@ namespace LogicEngine
 
         public void Deserialize(GBufferReader br)
         {
-            Use = 2;
+            Use = EntityConst.PoolUsed;
             int count = br.ReadInt32();
             for (int i = 0; i < count; i++)
             {
@@ -166,7 +166,7 @@ namespace LogicEngine
                 }
             }
 
-            Interlocked.Exchange(ref Use, 0);
+            Interlocked.Exchange(ref Use, EntityConst.PoolFree);
 
         }
 

@@ -40,7 +40,7 @@ namespace LogicEngine
         {
             TypeName = br.ReadString();
             IsList = br.ReadBool();
-            Use = 2;
+            Use = EntityConst.PoolUsed;
             int count = br.ReadInt32();
             if (count == -1)
             {
@@ -389,7 +389,7 @@ namespace LogicEngine
         private object poolLocker = new object();
         public long ID { get; set; }
         public int PoolID { get; set; }
-        private EntityPoolItem[] pool = new EntityPoolItem[100];
+        private EntityPoolItem[] pool = new EntityPoolItem[EntityConst.PoolSize];
         private System.Timers.Timer checkTimer;
 
         public EntityPool()
@@ -400,7 +400,7 @@ namespace LogicEngine
                 pool[i].Data = null;
                 pool[i].PoolNum = i;
             }
-            checkTimer = new System.Timers.Timer(1000);
+            checkTimer = new System.Timers.Timer(EntityConst.PoolCheckTime);
             checkTimer.Elapsed += (s, a) =>
             {
                 checkTimer.Enabled = false;
@@ -410,12 +410,12 @@ namespace LogicEngine
                     long now = DateTime.Now.Ticks;
                     for (int i = 0; i < pool.Length; i++)
                     {
-                        if (pool[i].Use == 1)
+                        if (pool[i].Use == EntityConst.PoolDoFree)
                         {
                             if ((now - pool[i].freeTick) > 10000000)
                             {
                                 Interlocked.Exchange(ref pool[i].Data, null);
-                                Interlocked.Exchange(ref pool[i].Use, 0);
+                                Interlocked.Exchange(ref pool[i].Use, EntityConst.PoolFree);
                             }
                             else
                                 timerOn = true;
@@ -435,7 +435,7 @@ namespace LogicEngine
             {
                 for (int i = 0; i < pool.Length; i++)
                 {
-                    if (pool[i].Use == 2)
+                    if (pool[i].Use == EntityConst.PoolUsed)
                     {
                         li.Add(pool[i]);
                     }
@@ -457,7 +457,7 @@ namespace LogicEngine
                 for (int i = 0; i < pool.Length; i++)
                 {
                     pool[i].Data = null;
-                    pool[i].Use = 0;
+                    pool[i].Use = EntityConst.PoolFree;
                     pool[i].TypeName = "";
                     pool[i].freeTick = 0;
                 }
@@ -473,7 +473,7 @@ namespace LogicEngine
                     if (num >= pool.Length)
                     {
                         int len = pool.Length;
-                        long newLen = len + ((long)(num - len) / 10 + 1) * 10;
+                        long newLen = len + ((long)(num - len) / EntityConst.PoolAddSize + 1) * EntityConst.PoolAddSize;
                         if (newLen > int.MaxValue)
                         {
                             throw new InvalidDataException("Invalid pool item index.");
@@ -481,7 +481,7 @@ namespace LogicEngine
                         Array.Resize(ref pool, (int)newLen);
                         for (int i = len; i < pool.Length; i++)
                         {
-                            pool[i] = new EntityPoolItem() { PoolNum = i, Use = 0 };
+                            pool[i] = new EntityPoolItem() { PoolNum = i, Use = EntityConst.PoolFree };
                         }
                     }
                     var it = GetItem(num);
@@ -519,7 +519,7 @@ namespace LogicEngine
             {
                 foreach (var item in pool)
                 {
-                    item.Use = 1;
+                    item.Use = EntityConst.PoolDoFree;
                     if (item.Data is IEntityComponent)
                         ((IEntityComponent)item.Data).Clear();
                     item.Data = null;
@@ -564,14 +564,14 @@ namespace LogicEngine
             {
                 for (int i = 0; i < pool.Length; i++)
                 {
-                    if (Interlocked.CompareExchange(ref pool[i].Use, 2, 0) == 0)
+                    if (Interlocked.CompareExchange(ref pool[i].Use, EntityConst.PoolUsed, EntityConst.PoolFree) == EntityConst.PoolFree)
                     {
                         return pool[i];
                     }
                 }
                 EntityPoolItem[] grown = new EntityPoolItem[pool.Length];
                 Array.Copy(pool, grown, grown.Length);
-                EntityPoolItem[] add = new EntityPoolItem[10];
+                EntityPoolItem[] add = new EntityPoolItem[EntityConst.PoolAddSize];
                 for (int i = 0; i < add.Length; i++)
                 {
                     add[i] = new EntityPoolItem();
@@ -580,7 +580,7 @@ namespace LogicEngine
                 int oldLength = grown.Length;
                 Array.Resize(ref grown, grown.Length + add.Length);
                 Array.Copy(add, 0, grown, oldLength, add.Length);
-                grown[oldLength].Use = 2;
+                grown[oldLength].Use = EntityConst.PoolUsed;
                 Interlocked.Exchange(ref pool, grown);
                 return grown[oldLength];
             }
@@ -603,7 +603,7 @@ namespace LogicEngine
                     }
                     else
                         pool[poolNum].Data = null;
-                    Interlocked.Exchange(ref pool[poolNum].Use, 1);
+                    Interlocked.Exchange(ref pool[poolNum].Use, EntityConst.PoolDoFree);
                     Interlocked.Exchange(ref pool[poolNum].freeTick, DateTime.Now.Ticks);
                     if (!checkTimer.Enabled)
                         checkTimer.Enabled = true;

@@ -105,7 +105,7 @@ namespace LogicEngine.Tests
 			Assert.Null(c["e"]);
 			Assert.Same(e, c.NewEntity("again"));
 			Assert.False(e.Exists(EC.Slot0));
-			for (int i = 1; i < 100; i++) c.NewEntity();
+			for (int i = 1; i < EntityConst.PoolSize; i++) c.NewEntity();
 			Assert.NotSame(c.NewEntity("grown1"), c.NewEntity("grown2"));
 		}
 	}
