@@ -193,14 +193,15 @@ namespace LogicEngine
         public clConditionType ChangeHunger(int value)
         {
             Hunger += value;
-            // Hunger never goes below MAX_STARVING or above 100, and going above 100 adds Overeat.
+            // Hunger never goes below MAX_STARVING or above MAX_FOOD, and going above MAX_FOOD adds
+            // Overeat.
             if (Hunger < CONST.MAX_STARVING)
             {
                 Hunger = CONST.MAX_STARVING;
             }
-            if (Hunger > 100)
+            if (Hunger > CONST.MAX_FOOD)
             {
-                Hunger = 100;
+                Hunger = CONST.MAX_FOOD;
                 AddCondition(GameData.Conditions_Obj.Overeat);
                 // Overeat returns early, so the Food-group conditions are not checked on this
                 // path.
