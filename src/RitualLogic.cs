@@ -58,9 +58,8 @@ namespace LogicEngine
                 return ClientEvents.GenerateCharacter(Dictionary.Gender_Obj.Any, eVisibility.Any, eOriginGroup.Call);
             // The rolled location serves as both the home and the origin location of the new
             // character.
-            clLocation HomeLocation = result;
             clCharacter Apprentice = new clCharacter(GameData.CharacterPrototype);
-            Apprentice.Generate(Dictionary.Gender_Obj.Any, HomeLocation, result, eVisibility.Any, eOriginGroup.Call);
+            Apprentice.Generate(Dictionary.Gender_Obj.Any, result, result, eVisibility.Any, eOriginGroup.Call);
             return Apprentice;
         }
 
