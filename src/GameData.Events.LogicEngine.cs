@@ -145,8 +145,8 @@ namespace LogicEngine
         {
             // The leading Int32 is the number of stored fields. SerializeBinVersionSafe writes 0
             // there, so that data reads back with no fields.
-            int MaxSize = br.ReadInt32();
-            for (int i = 0; i < MaxSize; i++)
+            int FieldCount = br.ReadInt32();
+            for (int i = 0; i < FieldCount; i++)
             {
                 DeserializeFieldVersionSafe(br);
             }
@@ -602,18 +602,18 @@ namespace LogicEngine
                 Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.TrapPoisonousDartsNoticed);
                 ReactionLogic.CheckReactions(Quest.WholeGroup, GameData.Reactions_Obj.TrapNoticed);
 
-                clCharacter Charecter = SubEvents.GetSpecialist(GameData.SkillChecks_Obj.LockPickAndDisarm, Quest.WholeGroup, QuestEventLogic.Difficulty);
+                clCharacter Character = SubEvents.GetSpecialist(GameData.SkillChecks_Obj.LockPickAndDisarm, Quest.WholeGroup, QuestEventLogic.Difficulty);
                 // Without anyone able to disarm, the event fails with no damage.
-                if (Charecter == null)
+                if (Character == null)
                 {
                     Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.TrapPoisonousDartsTooHard);
                     return eEventResult.QuestFailed;
                 }
 
-                Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.TrapPoisonousDartsDisarmAttempt, Charecter);
+                Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.TrapPoisonousDartsDisarmAttempt, Character);
 
                 // Пробуем обезвредить
-                bool Result = Charecter.CheckSkill(GameData.Skills_Obj.DomesticMagic, null, QuestEventLogic.Difficulty, true);
+                bool Result = Character.CheckSkill(GameData.Skills_Obj.DomesticMagic, null, QuestEventLogic.Difficulty, true);
                 if (Result)
                 {
                     // Обезвредил
@@ -625,7 +625,7 @@ namespace LogicEngine
                 {
                     Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.TrapPoisonousDartsDisarmFail);
                     // Не обезвредил
-                    Charecter.AddCondition(GameData.Conditions_Obj.CreepingVenom);
+                    Character.AddCondition(GameData.Conditions_Obj.CreepingVenom);
 
                     Quest.AddLogBlock(GameData.LogBlockTypes_Obj.Text, GameData.LogTexts_Obj.TrapPoisonousDartsEnd);
                     Location.Remove();
@@ -1383,12 +1383,12 @@ namespace LogicEngine
         static void AddSpellKnowledge(clQuest Quest, clSkillType Skill)
         {
             List<clRollObj> spells = new List<clRollObj>();
-            bool flag = true;
+            bool searching = true;
 
             // There are at most two passes. The first collects unknown spells of the given skill.
             // If none are found, Skill is cleared and the second pass takes unknown spells of any
             // skill. If Skill is null from the start, there is only one pass.
-            while (flag) // Сначала ищем по выбранному навыку, затем без фильтра
+            while (searching) // Сначала ищем по выбранному навыку, затем без фильтра
             {
                 foreach (clSpell Spell in GameData.Spells)
                 {
@@ -1403,14 +1403,14 @@ namespace LogicEngine
                         }
                 }
 
-                flag = false;
+                searching = false;
                 // The retry happens only when the filtered pass found nothing and a filter was
                 // set. This stops an endless loop when no unknown spell exists at all.
                 if (spells.Count < 1 && Skill != null)
                 {
                     // Выполняем уже без фильтра по навыку
                     Skill = null;
-                    flag = true;
+                    searching = true;
                 }
             }
 

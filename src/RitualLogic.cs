@@ -108,16 +108,16 @@ namespace LogicEngine
             // Free rooms are the living-quarters power minus every non-mage character already
             // housed. For example, power 4 with 3 housed leaves 1, so the apprentice gets a room;
             // with 4 housed, it gets none.
-            int Room = SM.Game.Spire.GetRoomPower(GameData.Rooms_Obj.LivingQuarters);
+            int FreeRooms = SM.Game.Spire.GetRoomPower(GameData.Rooms_Obj.LivingQuarters);
             foreach (clCharacter Character in SM.Characters)
             {
                 if (Character != SM.Mage)
                 {
                     if (Character.HasRoom)
-                        Room -= 1;
+                        FreeRooms -= 1;
                 }
             }
-            if (Room < 1)
+            if (FreeRooms < 1)
             {
                 Apprentice.HasRoom = false;
             }
