@@ -278,15 +278,15 @@ namespace LogicEngine {
 			return TempAttacks.Count > 0 ? TempAttacks.Max() : 0;
 		}
 		List<clAbilityMod> GetAttack() {
-			return Unit.GetAbilityList((IAbility)GameData.Events_Obj.Attack,
+			return Unit.GetAbilityList(GameData.Events_Obj.Attack,
 				new clScriptData() { Caster = Unit, DangerLevel = 3 });
 		}
 		List<clAbilityMod> GetAbsorb() {
-			return Unit.GetAbilityList((IAbility)GameData.Abilities_Obj.AbsorbDamage,
+			return Unit.GetAbilityList(GameData.Abilities_Obj.AbsorbDamage,
 				new clScriptData() { Caster = Unit, DangerLevel = 3 });
 		}
 		List<clAbilityMod> GetDefense() {
-			return Unit.GetRunScriptsList((IAbility)GameData.Events_Obj.Defense);
+			return Unit.GetRunScriptsList(GameData.Events_Obj.Defense);
 		}
 		public bool CheckKnowledge(clBattleUnit Target) {
 			return !Target.IsUnknown;
@@ -337,7 +337,7 @@ namespace LogicEngine {
 			int Random_place = Damage / CONST.DAMAGE_RANDOMNESS;
 			int Real_attack = DM.Random(Damage - Random_place, Damage + Random_place);
 			// Attacks granted by an item train the character's battle magic skill.
-			if ((IsCharacter != null) && ((object)AttackType.Owner is clItemType)) {
+			if ((IsCharacter != null) && (AttackType.Owner is clItemType)) {
 				IsCharacter.UseSkill(GameData.Skills_Obj.BattleMagic, null, CurrentBattle.DifficultyLevel);
 			}
 			if (BattleAction.AbsorbPower > 0) {

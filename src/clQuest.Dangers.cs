@@ -36,9 +36,9 @@
                         var d = location.Dweller;
                         if (d != null)
                         {
-                            // The cast compares references, not values, so only the exact
+                            // This compares references, not values, so only the exact
                             // GameData.Reputation_Obj.Agressive instance counts as hostile.
-                            if ((object)d.Reputation == (object)GameData.Reputation_Obj.Agressive)
+                            if (d.Reputation == GameData.Reputation_Obj.Agressive)
                             {
                                 // A hostile dweller adds both Attack and Defense, each at most
                                 // once.

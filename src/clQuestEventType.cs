@@ -185,9 +185,7 @@ namespace LogicEngine
                         clItemGroup itemGroup = filter.Parameters[0].Object as clItemGroup;
                         if (itemGroup != null)
                         {
-                            // Quest.Items is cast to List<clItem>, so it must really be a
-                            // List<clItem> at runtime or the cast throws.
-                            clItem foundItem = ItemLogic.FindItem(itemGroup, (List<clItem>)Quest.Items);
+                            clItem foundItem = ItemLogic.FindItem(itemGroup, Quest.Items);
                             if (foundItem == null)
                             {
                                 Log.AddLog("Item Group failed");

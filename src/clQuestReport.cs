@@ -225,9 +225,7 @@ namespace LogicEngine
                     }
                 }
             }
-            // The cast requires Quest.Items to be a List<clItem> at runtime, or an
-            // InvalidCastException is thrown.
-            MergeEquipment((List<clItem>)Quest.Items, Items);
+            MergeEquipment(Quest.Items, Items);
 
             foreach (KeyValuePair<long, clLogDictionary> a in Characters)
             {
