@@ -342,7 +342,7 @@ namespace LogicEngine
 	                            // connection is not dropped for lack of pings.
 	                            Interlocked.Exchange(ref lastReadPingTick, sw.ElapsedTicks);
 
-                                // Flag bit 1 marks an answer to one of our requests. Without it,
+                                // Flag bit 0 marks an answer to one of our requests. Without it,
                                 // the frame is a new command from the peer.
                                 if ((comFlags & 1) == 0)
                                 {
