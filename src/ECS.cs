@@ -301,8 +301,8 @@ namespace LogicEngine
 		{
 			lock (entityLocker)
 			{
-				// Only the name mapping is dropped. The slot's Use flag is not reset here, so the
-				// slot is not reused through NewEntity.
+				// Only the name mapping is dropped here. Entity.Free, which calls this, then resets
+				// the slot's Use flag, and NewEntity can reuse the slot.
 				entityNameList.Remove(e.ContextKey);
 			}
 		}
