@@ -910,8 +910,9 @@ namespace LogicEngine
 					// Each diner is expected to need one hour's hunger plus half of the work
 					// hunger, since each works half the day.
 					spent += CONST.HUNGER_FOR_HOUR + CONST.HUNGER_FOR_WORK / 2; // каждый будет работать половину дня
-					// Food a diner already has above WILL_EAT counts as stock. Both results are in
-					// whole days of food, using integer division.
+					// Food a diner already has above WILL_EAT counts as stock. spent is the diners'
+					// hunger for one hour, so both results are in whole hours of food, using integer
+					// division.
 					foodCount += diner.Hunger - CONST.WILL_EAT;
 				}
 				Cooked = cookedCount / spent;
