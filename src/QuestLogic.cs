@@ -261,8 +261,8 @@ namespace LogicEngine
                         return null;
                     }
 
-                    int prt = -1;
-                    clItemType prtItem = null;
+                    int bestPot = -1;
+                    clItemType bestItemType = null;
                     int slotIndex = 0;
 
                     for (int slot1 = 0; slot1 < slots.Count; slot1++)
@@ -272,32 +272,32 @@ namespace LogicEngine
                             // Potential if this item type went to slot1: the bottleneck after
                             // removing the type from every other slot. The choice that keeps the
                             // bottleneck highest wins.
-                            int curPrt = GetPotential(slots, item1.ItemType, slot1, result);
-                            if (prt == curPrt)
+                            int curPot = GetPotential(slots, item1.ItemType, slot1, result);
+                            if (bestPot == curPot)
                             {
                                 // On a tie for the same item type, the slot with the smaller total
                                 // gets it, because the richer slot can more easily spare it.
-                                if ((prtItem == item1.ItemType) && (GetSlotPotential(slots[slot1], result) < GetSlotPotential(slots[slotIndex], result)))
+                                if ((bestItemType == item1.ItemType) && (GetSlotPotential(slots[slot1], result) < GetSlotPotential(slots[slotIndex], result)))
                                     slotIndex = slot1;
                             }
-                            if ((prt < 0) || (curPrt > prt))
+                            if ((bestPot < 0) || (curPot > bestPot))
                             {
-                                prt = curPrt;
-                                prtItem = item1.ItemType;
+                                bestPot = curPot;
+                                bestItemType = item1.ItemType;
                                 slotIndex = slot1;
                             }
                             // No choice can beat the current bottleneck, so the search stops early
                             // at the first assignment that keeps it.
-                            if (prt == needPot)
+                            if (bestPot == needPot)
                                 break;
                         }
-                        if (prt == needPot)
+                        if (bestPot == needPot)
                             break;
                     }
 
                     // Only reached when every slot's candidate list is empty, which the loop
                     // condition should already have ruled out.
-                    if (prtItem == null)
+                    if (bestItemType == null)
                     {
                         Log.AddLog("! Error in GetCraftingStock, cannot choose ingredient! Recipe: " + recipe.Item.Knowledge.Name);
                         maxQuantity = 0;
@@ -310,7 +310,7 @@ namespace LogicEngine
                         // walked.
                         for (int item1 = slots[slot1].Candidates.Count - 1; item1 >= 0; item1--)
                         {
-                            if (slots[slot1].Candidates[item1].ItemType == prtItem)
+                            if (slots[slot1].Candidates[item1].ItemType == bestItemType)
                             {
                                 if (slot1 == slotIndex)
                                     slots[slot1].Used.Add(slots[slot1].Candidates[item1]);
