@@ -179,9 +179,8 @@ namespace LogicEngine
                 AddLogBlock(skillCheck);
             }
 
-            // This overload always passes Success=false, so experience is always divided by
-            // SKILL_FAIL_PENALTY whatever the roll.
-            UseSkill(SkillType, Craft, Value, false);
+            // Only a failed roll divides the experience by SKILL_FAIL_PENALTY.
+            UseSkill(SkillType, Craft, Value, Result);
 
             return Result;
         }

@@ -285,6 +285,24 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void APassedSkillCheckTrainsWithoutTheFailPenalty()
+		{
+			Engine.NewGame();
+			var c = SM.Characters[1];
+			var skill = Skills_Obj.DomesticMagic;
+			var s = c.GetSkill(skill);
+			s.Theory = 20;
+			s.Practice = 10;
+			s.PracticeExp = 0;
+			// a check it can't fail, through the overload a trap's disarming uses
+			Assert.True(c.GetSkillChance(skill, 1) >= 100);
+			int whole = c.ConvertExp(skill, c.GetSkillPracticeExp(skill, 1), true);
+			Assert.True(c.CheckSkill(skill, null, 1, true));
+			Assert.Equal(10, s.Practice);
+			Assert.Equal(whole, s.PracticeExp);
+		}
+
+		[Fact]
 		public void ExplorationWidensTheSightAndComesHomeWithKnowledge()
 		{
 			Engine.NewGame();
