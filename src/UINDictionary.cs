@@ -236,23 +236,25 @@ namespace LogicEngine
 
 		IEnumerator<T> System.Collections.Generic.IEnumerable<T>.GetEnumerator()
 		{
-			return null;
+			this.Reset();
+			return this;
 		}
 
 		public IEnumerator GetEnumerator()
 		{
+			this.Reset();
 			return this;
 		}
 
 		/// <summary>
-		/// The dictionary is its own enumerator, so all enumerations share one position. The
-		/// increment comes before the read, which skips the unused index 0. Deleted entries are
-		/// yielded as default(T).
+		/// The dictionary is its own enumerator, so all enumerations share one position, which
+		/// GetEnumerator starts over. The increment comes before the read, which skips the unused
+		/// index 0. Deleted entries are yielded as default(T).
 		/// </summary>
 		public bool MoveNext()
 		{
 			this.position++;
-			return this.position < this.values.Length;
+			return this.values != null && this.position < this.values.Length;
 		}
 
 		public void Reset()
@@ -265,6 +267,12 @@ namespace LogicEngine
 
 		public void Clear()
 		{
+			this.hashList = new GHashItem[this.hashList.Length];
+			this.nextList = null;
+			this.values = null;
+			this.count = 0;
+			this.currAddNext = 0;
+			this.position = 0;
 		}
 
 		/// <summary>
@@ -366,20 +374,37 @@ namespace LogicEngine
 				if (newCapacity == 0) return;
 				this.mask = newCapacity - 1;
 				var newHashList = new GHashItem[newCapacity];
+				var newNextList = new GHashItem[count + 1];
+				int newNext = 0;
 				int newMask = newHashList.Length - 1;
-				// Only primary entries are rehashed. Each carries its Next chain, and nextList and
-				// values are left unchanged.
-				for (int i = 0; i < this.hashList.Length; i++)
+				// Every live entry, primary or chained, is placed under the new mask with its Num;
+				// one whose slot is taken gets a node of the new nextList chained from that slot.
+				// values is left unchanged, and the free list starts empty.
+				int oldNext = this.nextList == null ? 0 : this.nextList.Length;
+				for (int i = 0; i < this.hashList.Length + oldNext; i++)
 				{
-					if (this.hashList[i].Data != 0L)
+					GHashItem item = i < this.hashList.Length ? this.hashList[i] : this.nextList[i - this.hashList.Length];
+					if (item.Data != 0L)
 					{
-						int uinHash = GetUinHash(this.hashList[i].Data, newMask);
-						newHashList[uinHash].Data = this.hashList[i].Data;
-						newHashList[uinHash].Next = this.hashList[i].Next;
-						newHashList[uinHash].Num = this.hashList[i].Num;
+						int uinHash = GetUinHash(item.Data, newMask);
+						if (newHashList[uinHash].Data == 0L)
+						{
+							newHashList[uinHash].Data = item.Data;
+							newHashList[uinHash].Num = item.Num;
+						}
+						else
+						{
+							newNext++;
+							newNextList[newNext].Data = item.Data;
+							newNextList[newNext].Num = item.Num;
+							newNextList[newNext].Next = newHashList[uinHash].Next;
+							newHashList[uinHash].Next = newNext;
+						}
 					}
 				}
 				System.Threading.Interlocked.Exchange(ref this.hashList, newHashList);
+				this.nextList = newNextList;
+				this.currAddNext = 0;
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -107,6 +108,40 @@ namespace LogicEngine.Tests
 			Assert.False(e.Exists(EC.Slot0));
 			for (int i = 1; i < EntityConst.PoolSize; i++) c.NewEntity();
 			Assert.NotSame(c.NewEntity("grown1"), c.NewEntity("grown2"));
+		}
+
+		[Fact]
+		public void UinDictionaryKeepsEveryKeyWhenItResizes()
+		{
+			// 1 and 17 share a slot under mask 15, so 17 is chained; the 11th key grows the table to 64
+			var d = new UINDictionary<string>();
+			for (long k = 1; k <= 11; k++) d[k == 2 ? 17 : k] = "v" + k;
+			Assert.Equal(64, d.Capacity);
+			Assert.Equal("v2", d[17]);
+			// 1 and 33 have their own slots under mask 63 and share one under mask 31; with 5 keys left
+			// the next insert shrinks the table to 32
+			d[33] = "v33";
+			for (long k = 3; k <= 10; k++) d.Del(k);
+			d[12] = "v12";
+			Assert.Equal(32, d.Capacity);
+			Assert.Equal("v1", d[1]);
+			Assert.Equal("v33", d[33]);
+			Assert.Equal("v2", d[17]);
+			Assert.Equal("v11", d[11]);
+		}
+
+		[Fact]
+		public void UinDictionaryEnumeratesEachTimeAndClears()
+		{
+			var d = new UINDictionary<string>();
+			Assert.Empty(d);
+			d[1] = "a";
+			d[2] = "b";
+			Assert.Equal(new[] { "a", "b" }, d.ToList());
+			Assert.Equal(new[] { "a", "b" }, d.ToList());
+			d.Clear();
+			Assert.False(d.Exists(1));
+			Assert.Equal(0, d.Count);
 		}
 	}
 }
