@@ -200,7 +200,7 @@ namespace LogicEngine
                 if (logObject != null)
                 {
                     currentBlock.ObjList.Add(logObject);
-                    break;
+                    continue;
                 }
 
                 // The as-cast leaves Obj null for values that are not BaseObject. The type checks
@@ -441,8 +441,9 @@ namespace LogicEngine
 
         /// <summary>
         /// Splits one event by block type. The first block of each type creates a clone of the
-        /// event, and later blocks of that type are appended to that clone. The clones are added to
-        /// filteredEvents, so calling this twice on the same event indexes it twice.
+        /// event, and every block of that type, the first included, is added to that clone. The
+        /// clones are added to filteredEvents, so calling this twice on the same event indexes it
+        /// twice.
         /// </summary>
         public void FilterEvent(clLogEvent logEvent)
         {
@@ -457,6 +458,7 @@ namespace LogicEngine
                 else
                 {
                     filteredEvent.Add(block.Type, logEvent.CloneEvent());
+                    filteredEvent[block.Type].BlockList.Add(block);
                 }
             }
 

@@ -188,6 +188,31 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void ReadyLogEntriesInOneCallAreAllLogged()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			// as a battle sums up the items lost, here in one call
+			quest.AddLogEvent(LogEventTypes_Obj.Encounter);
+			quest.AddLogBlock(LogBlockTypes_Obj.ItemDestroyed, LogIcons_Obj.ItemLost);
+			quest.AddLogObjects(new clLogObject { Obj = Items_Obj.Dagger, Value = 1 }, new clLogObject { Obj = Items_Obj.Bandage, Value = 2 });
+			var objs = quest.GameLog.GetCurrentLogEvent().BlockList.Last().ObjList.Select(o => o.Obj);
+			Assert.Equal(new BaseObject[] { Items_Obj.Dagger, Items_Obj.Bandage }, objs.TakeLast(2));
+		}
+
+		[Fact]
+		public void EndedEventIsFoundByItsBlockType()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			quest.AddLogEvent(LogEventTypes_Obj.Encounter);
+			quest.AddLogBlock(LogBlockTypes_Obj.ItemDestroyed, LogIcons_Obj.ItemLost, Items_Obj.Dagger);
+			quest.GameLog.EndEvent();
+			var block = quest.GameLog.FilterByBlockType(LogBlockTypes_Obj.ItemDestroyed).Last().BlockList.Single();
+			Assert.Contains(block.ObjList, o => o.Obj == Items_Obj.Dagger);
+		}
+
+		[Fact]
 		public void PlacesOfferTheirResourcesAndExploration()
 		{
 			Engine.NewGame();
