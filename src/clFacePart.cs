@@ -490,9 +490,9 @@ namespace LogicEngine
       {
         Pictures.Clear();
       }
-      Group.Clear();
-      Subgroup.Clear();
-      Gender.Clear();
+      Group = null;
+      Subgroup = null;
+      Gender = null;
       Possibility = 0;
       FemalePossChange = 0;
       if (RestrictedParts != null)

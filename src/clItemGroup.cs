@@ -153,12 +153,12 @@ namespace LogicEngine
 		}
 
 		/// <summary>
-		/// Clear cascades into the referenced skill and parent group, which other groups may share.
+		/// Clear drops the references to the skill and parent group, which other groups may share.
 		/// </summary>
 		public override void Clear()
 		{
-			if(this.GatherSkill!=null)this.GatherSkill.Clear();
-			if(this.MainGroup!=null)this.MainGroup.Clear();
+			this.GatherSkill=null;
+			this.MainGroup=null;
 			base.Clear();
 		}
 		public clItemGroup Clone()

@@ -93,6 +93,30 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void ClearingACopyLeavesTheSharedGroupsAlone()
+		{
+			Engine.NewGame();
+			// a new face part has no group, subgroup or gender
+			new clFacePart().Clear();
+			var part = GameData.FaceParts[48].Clone();
+			var faceGroup = part.Group;
+			int possibility = faceGroup.Possibility;
+			long genderID = part.Gender.ID;
+			part.Clear();
+			Assert.Null(part.Group);
+			Assert.Equal(possibility, faceGroup.Possibility);
+			Assert.Equal(genderID, GameData.FaceParts[48].Gender.ID);
+
+			var source = GameData.ItemGroups[30];
+			long skillID = source.GatherSkill.ID, mainID = source.MainGroup.ID;
+			var group = source.Clone();
+			group.Clear();
+			Assert.Null(group.MainGroup);
+			Assert.Equal(skillID, source.GatherSkill.ID);
+			Assert.Equal(mainID, source.MainGroup.ID);
+		}
+
+		[Fact]
 		public void LootKeepsToGroupsAndRarity()
 		{
 			Engine.NewGame();
