@@ -112,8 +112,8 @@ namespace LogicEngine
                             sw.WriteField("OriginNeeds[" + i + "].Hash", OriginNeeds[i].GetHashCode());
                             if (!sw.ObjSet.Contains(OriginNeeds[i].GetHashCode()))
                             {
-                                OriginNeeds[i].Serialize(sw, "OriginNeeds[" + i + "]");
                                 sw.ObjSet.Add(OriginNeeds[i].GetHashCode());
+                                OriginNeeds[i].Serialize(sw, "OriginNeeds[" + i + "]");
                             }
                         }
                 	}
@@ -137,8 +137,8 @@ namespace LogicEngine
                             sw.WriteField("OriginRestrict[" + i + "].Hash", OriginRestrict[i].GetHashCode());
                             if (!sw.ObjSet.Contains(OriginRestrict[i].GetHashCode()))
                             {
-                                OriginRestrict[i].Serialize(sw, "OriginRestrict[" + i + "]");
                                 sw.ObjSet.Add(OriginRestrict[i].GetHashCode());
+                                OriginRestrict[i].Serialize(sw, "OriginRestrict[" + i + "]");
                             }
                         }
                 	}

@@ -95,6 +95,21 @@ namespace LogicEngine.Tests
 			Assert.Same(ability, Assert.Single(condition.AbItems));
 		}
 
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void TextRoundTripOfOriginsThatNeedOrRestrictEachOther(bool needs)
+		{
+			Engine.Load();
+			var a = new clOrigin { Possibility = 3 };
+			var b = new clOrigin { Possibility = 5 };
+			(needs ? a.OriginNeeds : a.OriginRestrict).Add(b);
+			(needs ? b.OriginNeeds : b.OriginRestrict).Add(a);
+			clOrigin copy = clOrigin.Deserialize(a.Serialize("clOrigin"), "clOrigin");
+			clOrigin other = Assert.Single(needs ? copy.OriginNeeds : copy.OriginRestrict);
+			Assert.Equal((3, 5, 3), (copy.Possibility, other.Possibility, Assert.Single(needs ? other.OriginNeeds : other.OriginRestrict).Possibility));
+		}
+
 		[Fact]
 		public void OfferedQuestsRecordRoundTripReadsEachTypesOffer()
 		{
