@@ -107,7 +107,7 @@ namespace LogicEngine
             System.IO.File.WriteAllBytes(fileName, Utils.CompressData(SerializeBin()));
         }
 
-        /// <summary>Возвращает бинарный буфер со сжатием</summary>
+        /// <summary>Возвращает бинарный буфер без сжатия</summary>
         public byte[] SerializeBin()
         {
             using (GBufferWriter wr = new GBufferWriter())
@@ -117,7 +117,7 @@ namespace LogicEngine
             }
         }
 
-        /// <summary>Возвращает бинарный буфер без сжатия</summary>
+        /// <summary>Возвращает бинарный буфер со сжатием</summary>
         public byte[] SerializeBinZip()
         {
             using (GBufferWriter wr = new GBufferWriter())
