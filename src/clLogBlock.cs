@@ -143,28 +143,21 @@ namespace LogicEngine{
 		}
 
 		/// <summary>
-		/// Clear calls Clear on Character, Type and Room themselves, not just on these references.
-		/// Those objects may be shared with other blocks, and each of those blocks then sees the
-		/// cleared state. The references stay set.
+		/// Clear drops the references to Character, Type and Room rather than clearing those
+		/// objects, which may be shared with other blocks.
 		/// </summary>
 		public override void Clear(){
 			if(ObjList != null){
 				ObjList.Clear();
 			}
 		
-			if(Character != null){
-				Character.Clear();
-			}
+			Character = null;
 		
-			if(Type != null){
-				Type.Clear();
-			}
+			Type = null;
 		
 			Time = 0;
 		
-			if(Room != null){
-				Room.Clear();
-			}
+			Room = null;
 		
 			base.Clear();
 		}

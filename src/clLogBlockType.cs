@@ -146,17 +146,15 @@ namespace LogicEngine
 		}
 
 		/// <summary>
-		/// Clears the referenced ReactionType and NewEvent in place; because these objects can be
-		/// shared, other holders see the change too.
+		/// Drops the references to ReactionType and NewEvent rather than clearing them in place,
+		/// because these objects can be shared.
 		/// </summary>
 		public override void Clear()
 			{
-				if (ReactionType != null)
-					ReactionType.Clear();
+				ReactionType = null;
 				NotStackable = false;
 				Priority = 0;
-				if (NewEvent != null)
-					NewEvent.Clear();
+				NewEvent = null;
 				base.Clear();
 			}
 

@@ -433,13 +433,13 @@ public long clLoot_ObjectID;
     
     public void Clear()
     {
-        // Clear resets the referenced objects themselves, which may be shared with other entries
-        // or be static objects. References are kept and not set to null.
-        if (this.Item != null) this.Item.Clear();
-        if (this.ItemGroup != null) this.ItemGroup.Clear();
+        // Clear drops the references rather than resetting the referenced objects, which may be
+        // shared with other entries or be static objects.
+        this.Item = null;
+        this.ItemGroup = null;
         this.StableDrop = false;
         this.UseSkill = false;
-        if (this.MaxRarity != null) this.MaxRarity.Clear();
+        this.MaxRarity = null;
         this.Possibility = 0;
         // Clear sets the quantities to 0, not to the constructor defaults of 1, so a cleared entry
         // differs from a new one.

@@ -611,13 +611,10 @@ namespace LogicEngine
             Time = eOriginTime.Place;
             Possibility = 0;
             FemalePossChange = 0;
-            // Referenced objects are cleared themselves rather than detached. Gender defaults to
-            // Dictionary.Gender_Obj.Any, and the location fields may be shared, so the clear
-            // reaches every holder of those objects.
-            if (Gender != null)
-            {
-                Gender.Clear();
-            }
+            // Referenced objects are detached rather than cleared. Gender defaults to
+            // Dictionary.Gender_Obj.Any, and the location fields may be shared, so clearing them
+            // would reach every holder of those objects.
+            Gender = null;
             if (OriginNeeds != null)
             {
                 OriginNeeds.Clear();
@@ -655,18 +652,9 @@ namespace LogicEngine
             {
                 AllowedLocations.Clear();
             }
-            if (NeedSublocation != null)
-            {
-                NeedSublocation.Clear();
-            }
-            if (NeedBiome != null)
-            {
-                NeedBiome.Clear();
-            }
-            if (NewLocation != null)
-            {
-                NewLocation.Clear();
-            }
+            NeedSublocation = null;
+            NeedBiome = null;
+            NewLocation = null;
             // TalentState becomes Hidden and Proceed becomes false, which differ from the
             // constructor defaults Any and true.
             TalentState = eVisibility.Hidden;

@@ -111,6 +111,23 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void ClearDropsSharedReferencesAndLeavesTheSharedObjectsAsTheyWere()
+		{
+			Engine.Load();
+			var biome = new clBiomeType { Priority = 4 };
+			var rarity = new clRarity { Number = 3 };
+			var room = new clRoomType { StartQuantity = 5 };
+			var reaction = new clReactionStates { Priority = 2 };
+			var origin = new clOrigin { NeedBiome = biome };
+			var loot = new clLoot { MaxRarity = rarity };
+			var type = new clLogBlockType { ReactionType = reaction };
+			var block = new clLogBlock { Type = type, Room = room };
+			origin.Clear(); loot.Clear(); block.Clear(); type.Clear();
+			Assert.Equal((4, 3, 5, 2), (biome.Priority, rarity.Number, room.StartQuantity, reaction.Priority));
+			Assert.True(origin.NeedBiome == null && loot.MaxRarity == null && block.Room == null && type.ReactionType == null);
+		}
+
+		[Fact]
 		public void OfferedQuestsRecordRoundTripReadsEachTypesOffer()
 		{
 			Engine.Load();
