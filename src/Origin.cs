@@ -144,7 +144,8 @@ namespace LogicEngine
                 }
                 // OriginNeeds and OriginRestrict hold other clOrigin objects. An inline entry
                 // recurses into this same method, and the hash cache lets several origins share
-                // one nested instance.
+                // one nested instance. An entry is cached before its body is read, so an origin
+                // inside it that refers back to it gets the same instance.
                 objectReader = sr.ReadObject("OriginNeeds");
                 if (objectReader != null)
                 {
@@ -167,9 +168,9 @@ namespace LogicEngine
                             else
                             {
                                 OriginNeeds[ie] = new clOrigin();
+                                if (hashcode != 0) objectReader.StringReader.Objects[hashcode] = OriginNeeds[ie];
                                 ReadItem tempRI = objectReader.ReadObject("OriginNeeds[" + ie + "]");
                                 OriginNeeds[ie].Deserialize(tempRI, isStatic);
-                                if (hashcode != 0) objectReader.StringReader.Objects[hashcode] = OriginNeeds[ie];
                             }
                         }
                     }
@@ -196,9 +197,9 @@ namespace LogicEngine
                             else
                             {
                                 OriginRestrict[ie] = new clOrigin();
+                                if (hashcode != 0) objectReader.StringReader.Objects[hashcode] = OriginRestrict[ie];
                                 ReadItem tempRI = objectReader.ReadObject("OriginRestrict[" + ie + "]");
                                 OriginRestrict[ie].Deserialize(tempRI, isStatic);
-                                if (hashcode != 0) objectReader.StringReader.Objects[hashcode] = OriginRestrict[ie];
                             }
                         }
                     }

@@ -107,7 +107,9 @@ namespace LogicEngine.Tests
 			(needs ? b.OriginNeeds : b.OriginRestrict).Add(a);
 			clOrigin copy = clOrigin.Deserialize(a.Serialize("clOrigin"), "clOrigin");
 			clOrigin other = Assert.Single(needs ? copy.OriginNeeds : copy.OriginRestrict);
-			Assert.Equal((3, 5, 3), (copy.Possibility, other.Possibility, Assert.Single(needs ? other.OriginNeeds : other.OriginRestrict).Possibility));
+			clOrigin inner = Assert.Single(needs ? other.OriginNeeds : other.OriginRestrict);
+			Assert.Equal((3, 5, 3), (copy.Possibility, other.Possibility, inner.Possibility));
+			Assert.Same(other, Assert.Single(needs ? inner.OriginNeeds : inner.OriginRestrict));
 		}
 
 		[Fact]
