@@ -1556,6 +1556,22 @@ namespace LogicEngine
                 }
                 pc.IncMax(1);
             }
+            if (Gender != null)
+            {
+                if (this.Gender.clGender_ObjectID != 0)
+                {
+                    pc.IncMax(1);
+                }
+                else
+                {
+                    if (!pc.ObjSet.Contains(Gender.GetHashCode()))
+                    {
+                        pc.ObjSet.Add(Gender.GetHashCode());
+                        this.Gender.CalcMaxSize(pc);
+                    }
+                    else pc.IncMax(1);
+                }
+            } //Gender
             if (MinStats != null)
             {
                 if (this.MinStats.clStat_ObjectID != 0)
@@ -1641,6 +1657,22 @@ namespace LogicEngine
                 pc.IncMax(1);
             }
             if (Priority != 0) pc.IncMax(1); //Priority
+            if (MageGender != null)
+            {
+                if (this.MageGender.clGender_ObjectID != 0)
+                {
+                    pc.IncMax(1);
+                }
+                else
+                {
+                    if (!pc.ObjSet.Contains(MageGender.GetHashCode()))
+                    {
+                        pc.ObjSet.Add(MageGender.GetHashCode());
+                        this.MageGender.CalcMaxSize(pc);
+                    }
+                    else pc.IncMax(1);
+                }
+            } //MageGender
             if ((int)NeedOriginGroup != 0) pc.IncMax(1); //NeedOriginGroup
 
             // One more unit for the closing item of this object.
@@ -1763,6 +1795,26 @@ namespace LogicEngine
                 }
                 fsi = new FSItem('E') { Name = "Types", FieldID = "5742F9B3D955FE7F" }; fs.Write(fsi);
             }
+            //clGender Gender
+            if (Gender != null)
+            {
+                if (this.Gender.clGender_ObjectID != 0)
+                {
+                    fsi = new FSItem('P') { Name = "Gender", ClassID = "718233004D871C5D", FieldType = "Class", FieldID = "3642F9B3F2E2600F", StaticID = Gender.clGender_ObjectID.ToString() }; fs.Write(fsi);
+                }
+                else
+                {
+                    if (!fs.ObjSet.Contains(Gender.GetHashCode()))
+                    {
+                        fs.ObjSet.Add(Gender.GetHashCode());
+                        this.Gender.Save(fs, "Gender", "3642F9B3F2E2600F", ((uint)this.Gender.GetHashCode()).ToString());
+                    }
+                    else
+                    {
+                        fsi = new FSItem('P') { Name = "Gender", Hash = ((uint)Gender.GetHashCode()).ToString(), ClassID = "718233004D871C5D", FieldType = "Class", FieldID = "3642F9B3F2E2600F" }; fs.Write(fsi);
+                    }
+                }
+            }
             //clStat MinStats
             if (MinStats != null)
             {
@@ -1873,6 +1925,26 @@ namespace LogicEngine
             if (Priority != 0)
             {
                 fsi = new FSItem('P') { Name = "Priority", FieldType = "Int", FieldID = "3D82F9B44B3EAC4D", Value = Priority.ToString() }; fs.Write(fsi);
+            }
+            //clGender MageGender
+            if (MageGender != null)
+            {
+                if (this.MageGender.clGender_ObjectID != 0)
+                {
+                    fsi = new FSItem('P') { Name = "MageGender", ClassID = "718233004D871C5D", FieldType = "Class", FieldID = "024345356BACEBE2", StaticID = MageGender.clGender_ObjectID.ToString() }; fs.Write(fsi);
+                }
+                else
+                {
+                    if (!fs.ObjSet.Contains(MageGender.GetHashCode()))
+                    {
+                        fs.ObjSet.Add(MageGender.GetHashCode());
+                        this.MageGender.Save(fs, "MageGender", "024345356BACEBE2", ((uint)this.MageGender.GetHashCode()).ToString());
+                    }
+                    else
+                    {
+                        fsi = new FSItem('P') { Name = "MageGender", Hash = ((uint)MageGender.GetHashCode()).ToString(), ClassID = "718233004D871C5D", FieldType = "Class", FieldID = "024345356BACEBE2" }; fs.Write(fsi);
+                    }
+                }
             }
             //eOriginGroup NeedOriginGroup
             if ((int)NeedOriginGroup != 0)

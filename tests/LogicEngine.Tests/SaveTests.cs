@@ -135,5 +135,22 @@ namespace LogicEngine.Tests
 			finally { Console.SetError(stderr); }
 			Assert.DoesNotContain("not found", errors.ToString());
 		}
+
+		// A single record saved in the tagged form keeps the rule objects it points at.
+		[Fact]
+		public void FlavourTextRecordLoadsBackItsGenders()
+		{
+			Engine.Load();
+			string file = Path.GetTempFileName();
+			try
+			{
+				new clFlavourText { Gender = Dictionary.Gender_Obj.Female, MageGender = Dictionary.Gender_Obj.Male }.Save(file);
+				var copy = new clFlavourText();
+				copy.Load(file);
+				Assert.Same(Dictionary.Gender_Obj.Female, copy.Gender);
+				Assert.Same(Dictionary.Gender_Obj.Male, copy.MageGender);
+			}
+			finally { File.Delete(file); }
+		}
 	}
 }
