@@ -152,10 +152,9 @@ namespace LogicEngine
     // Clear 
     public void Clear()
     {
-      // This clears the referenced part in place. Because Clone and CopyFrom share that reference,
-      // the part is also cleared for every other owner.
-      if (FacePart != null)
-        FacePart.Clear();
+      // Clone and CopyFrom share the part, so only the reference is dropped and the part keeps its
+      // values for every other owner.
+      FacePart = null;
       Probability = 0;
     }
 

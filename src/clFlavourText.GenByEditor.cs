@@ -286,10 +286,9 @@ namespace LogicEngine
             {
 				this.Types.Clear();
             }
-			// Clears the gender object itself; if it is a shared static object such as the
-			// default, every holder of it sees the change. Gender, MinStats, MaxStats and
-			// MageGender must be non-null here or this throws.
-			this.Gender.Clear();
+			// The gender objects are shared, such as the default Any, so only the references are
+			// dropped. MinStats and MaxStats must be non-null here or this throws.
+			this.Gender = null;
 			this.MinStats.Clear();
 			this.MaxStats.Clear();
 			if (this.Perks != null)
@@ -302,7 +301,7 @@ namespace LogicEngine
             }
 			// Resets to 0, not to the initializer value of 100.
 			this.Priority = 0;
-			this.MageGender.Clear();
+			this.MageGender = null;
 			this.NeedOriginGroup = eOriginGroup.None;
 			// Base fields are cleared last, after this class's own fields.
 			base.Clear();

@@ -285,11 +285,11 @@ InUse = obj.InUse;
 		public override void Clear()
 
 		{
-			ItemType.Clear();
-Quantity = 0; State.Clear();
+			ItemType = null;
+Quantity = 0; State = null;
 Temp = 0;
 Identify = 0;
-Durability = 0; InUse.Clear();
+Durability = 0; InUse = null;
 			
 			base.Clear();
 		}

@@ -563,31 +563,31 @@ namespace LogicEngine
 
     /// <summary>
     /// Resets every field to its default and then calls base.Clear(). LocationType, Room, Resource,
-    /// InnerOf, BiomeType and Dweller are cleared in place rather than set to null, so they must be
-    /// non-null when this is called. The objects they point to may be shared with other locations.
-    /// The three lists are checked for null before they are emptied.
+    /// InnerOf, BiomeType and Dweller are set to null, so the objects they pointed to, which may be
+    /// shared with other locations, keep their values. The three lists are checked for null before
+    /// they are emptied.
     /// </summary>
     public override void Clear()
     {
-      LocationType.Clear();
+      LocationType = null;
       X = 0;
       Y = 0;
       Level = 0;
       Name = "";
-      Room.Clear();
+      Room = null;
       Radius = 0;
       Time = 0;
-      Resource.Clear();
+      Resource = null;
       // Goes through the property, so clearing raises OnVisibilityChanged.
       Visibility = eVisibility.Hidden;
       if (InnerLocations != null)
       {
         InnerLocations.Clear();
       }
-      InnerOf.Clear();
+      InnerOf = null;
       BiomeNum = 0;
-      BiomeType.Clear();
-      Dweller.Clear();
+      BiomeType = null;
+      Dweller = null;
       if (Satellites != null)
       {
         Satellites.Clear();

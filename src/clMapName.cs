@@ -270,9 +270,9 @@ namespace LogicEngine
 		public void Clear()
 		{
 			// Биом карты
-			Biome.Clear();
+			Biome = null;
 			// Тип локации
-			Location.Clear();
+			Location = null;
 			// Тип встраивания
 			Placement = eMapPlacement.None;
 			// Реальность - от 1 до 1000 - все события умножаются на это число и делятся на 1000

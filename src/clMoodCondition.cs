@@ -124,9 +124,9 @@ namespace LogicEngine
 		{
 			MinMood = (int)default; 
 			MaxMood = (int)default; 
-			// Condition is cleared in place, not detached. Any other holder of the same instance,
-			// including a shared static object, sees the cleared state.
-			if (Condition != null) Condition.Clear();
+			// Condition is shared with any copy and may be a static object, so it is detached
+			// rather than cleared.
+			Condition = null;
 		}
 
 		/// <summary>
