@@ -631,13 +631,13 @@ namespace LogicEngine
 
         /// <summary>
         /// Clears the contents in place, so any log that shares these lists through CopyFrom is
-        /// cleared too.
+        /// cleared too. The quest is dropped, not cleared: it is the quest that holds this log.
         /// </summary>
         public void Clear()
         {
             if (List != null) List.Clear();
             if (Banned != null) Banned.Clear();
-            if (CurrentQuest != null) CurrentQuest.Clear();
+            CurrentQuest = null;
         }
 
         public clGameLog Clone()

@@ -8,12 +8,11 @@ namespace LogicEngine
 		
 		public void Clear()
 		{						
-			// Throws NullReferenceException when ItemType or Property is null. The shared
-			// sub-objects themselves are cleared, not detached.
-			ItemType.Clear();
+			// The shared sub-objects are detached, not cleared.
+			ItemType = null;
 			Quantity = 0;
 			Level = 0;
-			Property.Clear();
+			Property = null;
 					}
 		
 		public clItemsNeeded Clone()

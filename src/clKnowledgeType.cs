@@ -458,17 +458,14 @@ public class clKnowledgeType : BaseObject, ISerializeBin {
 
     #region Clear
     /// <summary>
-    /// Clears the referenced skill and craft objects themselves, not just this object's links.
-    /// These objects may be shared (see CopyFrom and the static objects), so clearing reaches every
-    /// holder. NeedKnowledge is emptied but kept non-null.
+    /// Drops the links to the skill and craft objects rather than clearing them, as these may be
+    /// shared (see CopyFrom and the static objects). NeedKnowledge is emptied but kept non-null.
     /// </summary>
     public override void Clear()
     {
-        if (SkillType != null)
-            this.SkillType.Clear();
+        this.SkillType = null;
         this.SkillValue = 0;
-        if (CraftType != null)
-            this.CraftType.Clear();
+        this.CraftType = null;
 
         if (NeedKnowledge != null)
         {

@@ -188,6 +188,18 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void ClearingAQuestsLogLeavesTheQuest()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			quest.AddLogEvent(LogEventTypes_Obj.Encounter);
+			long typeID = quest.QuestType.ID;
+			quest.GameLog.Clear();
+			Assert.Equal(typeID, quest.QuestType.ID);
+			Assert.Empty(quest.GameLog.List);
+		}
+
+		[Fact]
 		public void ReadyLogEntriesInOneCallAreAllLogged()
 		{
 			Engine.NewGame();

@@ -158,7 +158,7 @@ namespace LogicEngine.Tests
 		public void ClearingARecordLeavesTheObjectsItPointsAt()
 		{
 			Engine.Load();
-			var shared = new object[] { new clItemType { ID = 7 }, new clBiomeType { ID = 7 }, new clLocationType { ID = 7 }, new clGender { ID = 7 }, new clConditionType { ID = 7 }, new clFacePart { ID = 7 } };
+			var shared = new object[] { new clItemType { ID = 7 }, new clBiomeType { ID = 7 }, new clLocationType { ID = 7 }, new clGender { ID = 7 }, new clConditionType { ID = 7 }, new clFacePart { ID = 7 }, new clSkillType { ID = 7 } };
 			new clItem { ItemType = (clItemType)shared[0] }.Clear();
 			new clLocation { LocationType = (clLocationType)shared[2], BiomeType = (clBiomeType)shared[1] }.Clear();
 			new clMapName { Biome = (clBiomeType)shared[1], Location = (clLocationType)shared[2] }.Clear();
@@ -166,6 +166,8 @@ namespace LogicEngine.Tests
 			new clFlavourText { Gender = (clGender)shared[3], MageGender = (clGender)shared[3], MinStats = stat, MaxStats = stat }.Clear();
 			new clMoodCondition { Condition = (clConditionType)shared[4] }.Clear();
 			new clFacePartProbability { FacePart = (clFacePart)shared[5] }.Clear();
+			new clKnowledgeType { SkillType = (clSkillType)shared[6] }.Clear();
+			new clItemsNeeded { ItemType = (clItemType)shared[0] }.Clear();
 			Assert.All(shared, o => Assert.Equal(7L, o is BaseObject b ? b.ID : ((clFacePart)o).ID));
 		}
 	}
