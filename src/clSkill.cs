@@ -412,7 +412,7 @@ public clSkill()
 //==========================
  public override void Clear()
  {
-  SkillType.Clear();
+  SkillType = null;
   Theory = 0;
   Practice = 0;
   Visibility = eVisibility.Hidden;

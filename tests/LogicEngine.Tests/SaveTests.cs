@@ -168,6 +168,7 @@ namespace LogicEngine.Tests
 			new clFacePartProbability { FacePart = (clFacePart)shared[5] }.Clear();
 			new clKnowledgeType { SkillType = (clSkillType)shared[6] }.Clear();
 			new clItemsNeeded { ItemType = (clItemType)shared[0] }.Clear();
+			new clSkill { SkillType = (clSkillType)shared[6] }.Clear();
 			Assert.All(shared, o => Assert.Equal(7L, o is BaseObject b ? b.ID : ((clFacePart)o).ID));
 		}
 	}
