@@ -444,10 +444,9 @@ namespace LogicEngine
         public override void Clear()
         {
             this.Time = 0;
-            // This clears the referenced item types in place. Anything else holding the same
-            // instance sees them cleared too.
-            if (Item != null) Item.Clear();
-            if (WrongItem != null) WrongItem.Clear();
+            // The item types are shared rule objects, so only the references are dropped.
+            this.Item = null;
+            this.WrongItem = null;
             this.Output = 0;
             this.MaximumCopies = 0;
             // List references are kept and emptied. Other recipes that share these lists, such as

@@ -114,6 +114,13 @@ namespace LogicEngine.Tests
 			Assert.Null(group.MainGroup);
 			Assert.Equal(skillID, source.GatherSkill.ID);
 			Assert.Equal(mainID, source.MainGroup.ID);
+
+			// a recipe's product is a shared item type
+			var recipe = GameData.Recipe[0].Clone();
+			long itemID = recipe.Item.ID;
+			recipe.Clear();
+			Assert.Null(recipe.Item);
+			Assert.Equal(itemID, GameData.Recipe[0].Item.ID);
 		}
 
 		[Fact]
