@@ -143,7 +143,7 @@ namespace LogicEngine {
         /// </summary>
         public override void Clear()
         {
-            PerkType.Clear();
+            PerkType = null;
             Value = 0;
             Visibility = eVisibility.Hidden;
             Possibility = 0;

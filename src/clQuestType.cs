@@ -570,24 +570,18 @@ namespace LogicEngine
 			this.GivesTheoryExp = obj.GivesTheoryExp;
 		}
 		/// <summary>
-		/// Clears the referenced objects themselves. Shared static objects are cleared for every
-		/// holder. AbItems, ID and the name tag are left untouched.
+		/// Drops the links to the referenced objects rather than clearing them, as these may be
+		/// shared static objects. AbItems, ID and the name tag are left untouched.
 		/// </summary>
 		public override void Clear()
 		{
 			this.TaskFlag = false;
-			if (this.Skill != null)
-				this.Skill.Clear();
-			if (this.Craft != null)
-				this.Craft.Clear();
-			if (this.RoomType != null)
-				this.RoomType.Clear();
-			if (this.EventType != null)
-				this.EventType.Clear();
-			if (this.LogIcon != null)
-				this.LogIcon.Clear();
-			if (this.SkillCheck != null)
-				this.SkillCheck.Clear();
+			this.Skill = null;
+			this.Craft = null;
+			this.RoomType = null;
+			this.EventType = null;
+			this.LogIcon = null;
+			this.SkillCheck = null;
 			// Zero, not the constructor defaults of 25 and 2.
 			this.StaminaPerHour = 0;
 			this.HungerPerHour = 0;

@@ -203,7 +203,7 @@ namespace LogicEngine
 		// Очистить объект - для освобождения занятой памяти
 		public override void Clear()
 		{
-			Type.Clear();
+			Type = null;
 			Quantity = 0;
 			base.Clear();
 		}

@@ -124,9 +124,14 @@ namespace LogicEngine.Tests
 			var loot = new clLoot { MaxRarity = rarity };
 			var type = new clLogBlockType { ReactionType = reaction };
 			var block = new clLogBlock { Type = type, Room = room };
-			origin.Clear(); loot.Clear(); block.Clear(); type.Clear();
-			Assert.Equal((4, 3, 5, 2), (biome.Priority, rarity.Number, room.StartQuantity, reaction.Priority));
+			var perkType = new clPerkType { DefaultValue = 6 };
+			var perk = new clPerk { PerkType = perkType };
+			var place = new clRoom { Type = room };
+			var quest = new clQuestType { RoomType = room };
+			origin.Clear(); loot.Clear(); block.Clear(); type.Clear(); perk.Clear(); place.Clear(); quest.Clear();
+			Assert.Equal((4, 3, 5, 2, 6), (biome.Priority, rarity.Number, room.StartQuantity, reaction.Priority, perkType.DefaultValue));
 			Assert.True(origin.NeedBiome == null && loot.MaxRarity == null && block.Room == null && type.ReactionType == null);
+			Assert.True(perk.PerkType == null && place.Type == null && quest.RoomType == null);
 		}
 
 		[Fact]
