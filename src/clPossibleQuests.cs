@@ -718,7 +718,7 @@ namespace LogicEngine
                 {
                     if (Objects[i] != null)
                     {
-                        if (Objects[i].BaseObject_ObjectID != 0)
+                        if (Objects[i].Static_ObjectID != 0)
                         {
                             pc.IncMax(1);
                         }
@@ -823,9 +823,9 @@ namespace LogicEngine
                 {
                     if (Objects[Index] != null)
                     {
-                        if (Objects[Index].BaseObject_ObjectID != 0)
+                        if (Objects[Index].Static_ObjectID != 0)
                         {
-                            fs.Write(new FSItem('P') { Name = "Objects[" + Index + "]", StaticID = Objects[Index].BaseObject_ObjectID.ToString() });
+                            fs.Write(new FSItem('P') { Name = "Objects[" + Index + "]", StaticID = Objects[Index].Static_ObjectID.ToString() });
                         }
                         else
                         {
@@ -1303,9 +1303,9 @@ namespace LogicEngine
                 {
                     if (Objects[Index] != null)
                     {
-                        if (Objects[Index].BaseObject_ObjectID != 0)
+                        if (Objects[Index].Static_ObjectID != 0)
                         {
-                            sw.WriteField("Objects[" + Index + "].ObjectID", Objects[Index].BaseObject_ObjectID);
+                            sw.WriteField("Objects[" + Index + "].ObjectID", Objects[Index].Static_ObjectID);
                         }
                         else
                         {

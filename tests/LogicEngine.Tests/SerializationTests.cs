@@ -142,6 +142,8 @@ namespace LogicEngine.Tests
 			var offer = new clPossibleQuests();
 			offer.Objects.Add(GameData.Items_Obj.DaggerEnchanted);
 			list.Quests[GameData.QuestTypes_Obj.Exploration] = offer;
+			// the offered item is a shared rule object and reads back as that object in the text form too
+			Assert.Same(GameData.Items_Obj.DaggerEnchanted, Assert.Single(clPossibleQuests.Deserialize(offer.Serialize(""), "").Objects));
 			string file = Path.GetTempFileName();
 			try
 			{
@@ -150,7 +152,7 @@ namespace LogicEngine.Tests
 				copy.Load(file);
 				var entry = Assert.Single(copy.Quests);
 				Assert.Same(GameData.QuestTypes_Obj.Exploration, entry.Key);
-				Assert.Single(entry.Value.Objects);
+				Assert.Same(GameData.Items_Obj.DaggerEnchanted, Assert.Single(entry.Value.Objects));
 			}
 			finally { File.Delete(file); }
 		}
