@@ -65,7 +65,7 @@ public partial class clScriptData : ISerializeBin
         }
         this.AbilityMod = abilityMod;
         CollectDataFromAbilityItem(abilityMod.AbilityItem);
-        if (CharacterMain != null && Quest != null)
+        if (CharacterMain != null && Quest == null)
         {
             Quest = CharacterMain.Quest;
         }

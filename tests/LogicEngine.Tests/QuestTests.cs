@@ -200,6 +200,16 @@ namespace LogicEngine.Tests
 		}
 
 		[Fact]
+		public void AbilityOfAMemberLogsToTheQuest()
+		{
+			Engine.NewGame();
+			var quest = Send(QuestTypes_Obj.Exploration, NearDeposit().Coord, 0, Party);
+			var mod = new clAbilityMod(Spells_Obj.MagicShield.AbItems[0], new List<BaseObject> { Party[0] });
+			mod.AbilityData.CollectDataForAbility(mod);
+			Assert.Same(quest, mod.AbilityData.GameLog);
+		}
+
+		[Fact]
 		public void ReadyLogEntriesInOneCallAreAllLogged()
 		{
 			Engine.NewGame();
