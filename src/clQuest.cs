@@ -481,7 +481,7 @@ namespace LogicEngine
                         if (!Q.Fake && Q.QuestType == GameData.QuestTypes_Obj.ReadBook && Q.Goal == this.Goal)
                         {
                             clSkillType GoalSkill = Goal as clSkillType;
-                            if (GoalSkill != null && !QuestLogic.GetBookToRead(reader, GoalSkill)) Finish();
+                            if (GoalSkill != null && !QuestLogic.GetBookToRead(reader, GoalSkill)) Q.Finish();
                         }
                     }
                     Log.AddLog("Book " + Book.Name + " is used up!");

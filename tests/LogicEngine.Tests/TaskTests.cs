@@ -93,6 +93,15 @@ namespace LogicEngine.Tests
 			ItemLogic.AddItem(novel, 1, SM.Items);
 			RunUntilFinished(Task(GameData.QuestTypes_Obj.ReadBook, ItemLogic.FindItem(novel, SM.Items), SM.Characters[2]));
 			Assert.NotNull(SM.Characters[2].GetCondition(GameData.Conditions_Obj.GoodBook));
+			// two lasting readers on one skill: its last book used up ends both quests, each once
+			var tome = GameData.Books[312];
+			ItemLogic.AddItem(tome, 1, SM.Items);
+			ItemLogic.FindItem(tome, SM.Items).Durability = 1;
+			SM.Characters[2].GetSkill(tome.Skill).Theory = SM.Characters[3].GetSkill(tome.Skill).Theory = tome.GetSkill();
+			var readers = new[] { Task(GameData.QuestTypes_Obj.ReadBook, tome.Skill, SM.Characters[2]), Task(GameData.QuestTypes_Obj.ReadBook, tome.Skill, SM.Characters[3]) };
+			foreach (var q in readers) q.Permanent = true;
+			for (int i = 0; i < 72 && readers.Any(SM.Quests.Contains); i++) MainLogic.SimulateWorld().Wait();
+			Assert.All(readers, q => Assert.Single(SM.OldQuests, q));
 		}
 
 		[Fact]
